@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using System.IO.IsolatedStorage;
+
+namespace braroMex.IXVIVEL.Utility
+{
+    public static class ActionXMLSerializer<T> where T : class
+    {
+        public static void Save(T objectToSerialize, string path, IsolatedStorageFile isolatedStorageFolder)
+        {
+            try
+            {
+                using (FileStream stream = new FileStream(path, FileMode.CreateNew))
+                {
+                    XmlSerializer xSer = new XmlSerializer(objectToSerialize.GetType());
+                    xSer.Serialize(stream, objectToSerialize);
+                }
+            }
+            catch (Exception )
+            {
+            }
+        }
+
+        public static TextWriter CreateTextWriter(string path, IsolatedStorageFile isolatedStorageFolder)
+        {
+            TextWriter textWri = null;
+
+            try
+            {
+                if (isolatedStorageFolder == null)
+                    textWri = new StreamWriter(path);
+                else
+                    textWri = new StreamWriter(new IsolatedStorageFileStream(path, FileMode.OpenOrCreate, isolatedStorageFolder));
+            }
+            catch (Exception )
+            {
+            }
+            return textWri;
+        }
+
+        public static T Load(string path, IsolatedStorageFile isolatedStorageFolder)
+        {
+            T objToLoad = null;
+
+            try
+            {
+                using (TextReader textRead = CreateTextReader(path, isolatedStorageFolder))
+                {
+
+                    XmlSerializer deSerializer = new XmlSerializer(typeof(T));
+                    objToLoad = deSerializer.Deserialize(textRead) as T;
+
+                }
+            }
+            catch (Exception )
+            {
+            }
+
+            return objToLoad;
+
+        }
+        public static TextReader CreateTextReader(string path, IsolatedStorageFile isolatedStorageFolder)
+        {
+            TextReader textReader = null;
+
+            try
+            {
+                if (isolatedStorageFolder == null)
+                    textReader = new StreamReader(path);
+                else
+                    textReader = new StreamReader(new IsolatedStorageFileStream(path, FileMode.OpenOrCreate, isolatedStorageFolder));
+            }
+            catch (Exception )
+            {
+            }
+            return textReader;
+        }
+
+    }
+}

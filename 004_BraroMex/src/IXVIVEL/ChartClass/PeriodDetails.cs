@@ -1,0 +1,6 @@
+namespace braroMex.IXVIVEL.Classes
+{
+	public class PeriodDetails
+	{
+	}
+}
