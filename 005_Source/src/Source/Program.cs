@@ -55,7 +55,7 @@ namespace PrepToolPatch
             try
             {
                 string currentPath = Path.GetDirectoryName(
-                                 Assembly.GetExecutingAssembly().CodeBase).Replace(@"file:\", "").Replace("/", @"\");
+                                 new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
                 bool checkandUpdateExcel = false;
                 if (ConfigurationSettings.AppSettings["CheckAndUpdateExcel_3264bit"] == "1")
@@ -114,9 +114,9 @@ namespace PrepToolPatch
                         if (Directory.Exists(path))
                         {
                             if (is64bit)
-                                arrBitAddinPath.Add(path + @"\x64");
+                                arrBitAddinPath.Add(Path.Combine(path, "x64"));
                             else
-                                arrBitAddinPath.Add(path + @"\x32");
+                                arrBitAddinPath.Add(Path.Combine(path, "x32"));
 
                             arrBitAddinPathCopy.Add(path);
                         }
@@ -265,11 +265,11 @@ namespace PrepToolPatch
                         continue;
                     }
 
-                    string opFName = theEntry.Name.Replace('/', '\\');
+                    string opFName = theEntry.Name.Replace('/', Path.DirectorySeparatorChar);
                     string workingFile = opFolder;
                     if (theEntry.IsDirectory)
                     {
-                        workingFile += "\\" + opFName;
+                        workingFile += Path.DirectorySeparatorChar + opFName;
 
                         if (!IsInsideFolder(opFolder, workingFile))
                         {
@@ -291,7 +291,7 @@ namespace PrepToolPatch
                     }
                     else if (theEntry.IsFile)
                     {
-                        workingFile += "\\" + opFName;
+                        workingFile += Path.DirectorySeparatorChar + opFName;
 
                         if (!IsInsideFolder(opFolder, workingFile))
                         {
@@ -337,8 +337,8 @@ namespace PrepToolPatch
 
         private static bool IsInsideFolder(string folder, string path)
         {
-            string root = Path.GetFullPath(folder).TrimEnd('\\') + "\\";
-            string full = Path.GetFullPath(path).TrimEnd('\\') + "\\";
+            string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
     }

@@ -21,6 +21,8 @@ namespace TaxonomyLoader
         
         #region Declarations...
         public static string _logFilePath;
+        public static bool ToUseFNV;
+        public static string _DownloadFolderPath;
         static List<string> SchemaFileNames;
         public string DownloadFolderPath;
         public ProxySettings proxyObject;
@@ -46,7 +48,7 @@ namespace TaxonomyLoader
 
         public TaxonomyLoading(string downloadFolderPath, ProxySettings proxyObject, BackgroundWorker _bgw)
         {
-            DownloadFolderPath = downloadFolderPath;
+            DownloadFolderPath = _DownloadFolderPath = downloadFolderPath;
             this.proxyObject = proxyObject;
             this._bgw = _bgw;
         }
@@ -967,7 +969,7 @@ namespace TaxonomyLoader
             }
             else
             {
-                files = txPath.Split('\\');
+                files = txPath.Split('\\', '/');
             }
             string xsdFileName = files[files.Length - 1]; // the last item is the file name
             // till here, we got file name

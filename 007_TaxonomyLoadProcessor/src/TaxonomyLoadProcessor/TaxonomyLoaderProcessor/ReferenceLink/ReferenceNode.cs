@@ -1,7 +1,8 @@
 using System;
 
-namespace TaxonomyLoaderProcessor
+namespace TaxonomyLoader
 {
+    [Serializable]
     public class ReferenceNode
     {
         public ReferenceNode()
