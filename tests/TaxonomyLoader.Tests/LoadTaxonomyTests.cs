@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using TaxonomyLoader;
+using Xunit;
+
+namespace TaxonomyLoader.Tests
+{
+    [Collection("DTS")]
+    public class LoadTaxonomyTests
+    {
+        private readonly TaxonomyManaging tm = new TaxonomyManaging();
+
+        public LoadTaxonomyTests()
+        {
+            TinyTaxonomy.Load();
+        }
+
+        [Fact]
+        public void LabelsComeWithTheirRolesAndTrimmedSuffixes()
+        {
+            Assert.Equal("Cash and cash equivalents", tm.GetLabelValue("tiny.xsd#tiny_Cash", "http://www.xbrl.org/2003/role/label"));
+            Assert.Equal("Total assets", tm.GetLabelValue("tiny.xsd#tiny_Assets", "http://www.xbrl.org/2003/role/totalLabel"));
+            Assert.Equal("Segments", tm.GetLabelValue("tiny.xsd#tiny_SegmentsAxis", "http://www.xbrl.org/2003/role/label"));
+        }
+
+        [Fact]
+        public void ExtendedLinksListTheRolesWithTheirTitles()
+        {
+            List<TaxonomyManaging.ExtendedLink> links = tm.GetExtendedLinks("http://www.xbrl.org/2003/role/presentationLinkbaseRef");
+            Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Revenue" }, links.Select(l => l.RoleUri).OrderBy(r => r));
+            Assert.Contains(links, l => l.Title == "10 - Balance sheet");
+        }
+
+        [Fact]
+        public void PresentationAndCalculationArcsKeepOrderAndWeight()
+        {
+            List<PresentationArc> pres = tm.GetFlatPresentationArcs("http://example.com/tiny/role/BalanceSheet", false, false);
+            Assert.Equal(new[] { "tiny.xsd#tiny_CompanyName", "tiny.xsd#tiny_Cash", "tiny.xsd#tiny_Receivables", "tiny.xsd#tiny_Assets" },
+                pres.Where(a => a.FromHref == "tiny.xsd#tiny_BalanceSheetAbstract").Select(a => a.ToHref));
+
+            List<CalculationArc> calc = tm.GetFlatCalculationArcs("http://example.com/tiny/role/BalanceSheet", false);
+            Assert.Equal(2, calc.Count(a => a.FromHref == "tiny.xsd#tiny_Assets" && a.Weight == 1));
+        }
+
+        [Fact]
+        public void DimensionsAndDomainsComeFromTheDefinitionLinkbase()
+        {
+            Assert.Equal(new[] { "tiny.xsd#tiny_SegmentsAxis" }, tm.GetAllDimensionElements());
+            Dictionary<string, List<string>> domains = tm.GetDimensionDomainList("tiny.xsd#tiny_RevenueTable", "http://example.com/tiny/role/Revenue");
+            Assert.Contains("tiny.xsd#tiny_RetailMember", domains["tiny.xsd#tiny_SegmentsAxis"]);
+            List<DefinitionArc> def = tm.GetFlatDefinitionArcs("http://example.com/tiny/role/Revenue", false);
+            Assert.Contains(def, a => a.ToHref == "tiny.xsd#tiny_WholesaleMember" && a.FromHref == "tiny.xsd#tiny_AllSegmentsMember");
+        }
+
+        [Fact]
+        public void ReferencesAreReadFromTheReferenceLinkbase()
+        {
+            ReferenceNode reference = tm.GetReferenceDetailByHref("tiny.xsd#tiny_Cash");
+            Assert.Equal("IAS", reference.Name);
+            Assert.Equal("7", reference.Number);
+            Assert.Equal("45", reference.Paragraph);
+            Assert.Equal(2020, reference.URIDate.Year);
+            Assert.Null(tm.GetReferenceDetailByHref("tiny.xsd#tiny_Assets"));
+        }
+    }
+}

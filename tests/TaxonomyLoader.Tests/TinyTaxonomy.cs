@@ -1,0 +1,20 @@
+using System;
+using System.IO;
+using TaxonomyLoader;
+
+namespace TaxonomyLoader.Tests
+{
+    /// <summary>
+    /// Loads the tiny test taxonomy once per test class (the loader keeps the DTS in a static).
+    /// </summary>
+    public static class TinyTaxonomy
+    {
+        public static readonly string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Taxonomy");
+        public static readonly string Entry = Path.Combine(Folder, "tiny.xsd");
+
+        public static void Load()
+        {
+            new TaxonomyLoading(Folder + Path.DirectorySeparatorChar, null, null).LoadEntireTaxonomy(Entry, true, true, false);
+        }
+    }
+}
