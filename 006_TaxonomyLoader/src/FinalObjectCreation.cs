@@ -4,6 +4,8 @@ using System.Data;
 using TaxonomyLoader;
 using System.Windows.Forms;
 using System.IO;
+using System.IO.Compression;
+using System.Runtime.Serialization.Formatters.Binary;
 using TaxonomyLoader.Render;
 
 namespace TaxonomyLoader.Render
@@ -120,9 +122,10 @@ namespace TaxonomyLoader.Render
             string basepath = IEntity.Settings.BaseTexonomyPath;
             string sobjctsPth = IEntity.Settings.UploadedTexonomyPath;
 
-            string directoryname = System.DateTime.Now.ToString("dd_mm_yyyy_hh_mm_ss_tt");
+            string directoryname = System.DateTime.Now.ToString("dd_mm_yyyy_hh_mm_ss_tt") + "_" + Guid.NewGuid().ToString("N"); // a fresh folder per upload
             Directory.CreateDirectory(sobjctsPth + directoryname);
             string tempPath = sobjctsPth + directoryname;
+            ZipFile.ExtractToDirectory(ZipFilepathsource, tempPath);
 
             instanceName = RenderingFunctions.FinInstanceFilePath(tempPath);
             
@@ -195,6 +198,7 @@ namespace TaxonomyLoader.Render
                 List<XsdElement> lstColHeadings = new List<XsdElement>();
                 List<ExplicitMember> domainValue = new List<ExplicitMember>();
                 bool hasDim = false;
+                int dimDept = 0;
                 string DimNs = "", DimensionName = "", dimHref = "";
                 foreach (GenNode gn in lstDepth)
                 {
@@ -214,7 +218,7 @@ namespace TaxonomyLoader.Render
                         switch (sg)
                         {
                             case @"http://www.xbrl.org/2003/instance:item":
-                                if (hasDim)
+                                if (hasDim && gn.Dept > dimDept) // members sit under their dimension; line items do not
                                 {
                                     string rsltDomain = xElmntDetails.Name; ;
                                     domainValue.Add(new ExplicitMember()
@@ -228,10 +232,12 @@ namespace TaxonomyLoader.Render
                                     break;
 
                                 }
+                                hasDim = false; // past the dimension's members
                                 lstColHeadings.Add(xElmntDetails);
                                 break;
                             case @"http://xbrl.org/2005/xbrldt:dimensionItem":
                                 hasDim = true;
+                                dimDept = gn.Dept;
                                 DimNs = pLName;
                                 DimensionName = xElmntDetails.Name;
                                 dimHref = gn.PreArc.ToHref;
@@ -248,7 +254,7 @@ namespace TaxonomyLoader.Render
                 List<GenNode> lstGenItem = new List<GenNode>();
                 foreach (GenNode gn in lstDepth)
                 {
-                    if (gn.XelementDetails != null)
+                    if (gn.XelementDetails != null && lstColHeadings.Contains(gn.XelementDetails)) // GetDatatable pairs it with lstColHeadings
                         lstGenItem.Add(gn);
                 }
 
@@ -279,6 +285,11 @@ namespace TaxonomyLoader.Render
             eobj.Pobj = pobj;
             eobj.Instancefilename = Path.GetFileName(instanceName);
             string sfname = IEntity.Settings.SobjectsPath + Path.GetFileName(instanceName) + ".dev";
+            Directory.CreateDirectory(IEntity.Settings.SobjectsPath);
+            using (FileStream fs = new FileStream(sfname, FileMode.Create))
+            {
+                new BinaryFormatter().Serialize(fs, eobj);
+            }
             return sfname;
         }
         public FinalObjectCreation()

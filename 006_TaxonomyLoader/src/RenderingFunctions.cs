@@ -175,7 +175,7 @@ namespace TaxonomyLoader.Render
                 PresentationArc temppArc = new PresentationArc();
                 temppArc.ArcRole = pArc.ArcRole;
                 temppArc.PreferredLabel = pArc.PreferredLabel;
-                temppArc.ToHref = pArc.FromHref;
+                temppArc.ToHref = pArc.ToHref; // the level-1 node holds the root arc to the top concept
                 temppArc.FromHref = pArc.FromHref;
                 trgen.Add(new GenNode { PreArc = temppArc, PresentationLink = trn.Text, Dept = trn.Level, ParentNode = (trgen.Count > 0) ? trgen[trgen.Count - 1] : null });
             }

@@ -169,6 +169,7 @@ namespace TaxonomyLoader
         /// <returns></returns>
         public string GetHrefByPrefixName(string trgtNs, string name)
         {
+            if (_DTS == null) return ""; // no taxonomy loaded yet (an instance read before its taxonomy)
             foreach (XsdSchema xsd in _DTS.XsdSchemas)
             {
                 if (trgtNs == xsd.TargetNamespace)
@@ -184,6 +185,7 @@ namespace TaxonomyLoader
         }
         public string GetHrefByPrefixName(string trgtNs, string name, out string elementId)
         {
+            if (_DTS == null) { elementId = String.Empty; return ""; }
             foreach (XsdSchema xsd in _DTS.XsdSchemas)
             {
                 if (trgtNs == xsd.TargetNamespace)

@@ -45,6 +45,20 @@ namespace TaxonomyLoader.Tests
         }
 
         [Fact]
+        public void InstanceDocumentsLoadWithTheirTaxonomies()
+        {
+            new TaxonomyLoading(TinyTaxonomy.NewFolder() + Path.DirectorySeparatorChar, null, null)
+                .LoadInstanceDocuments(new List<string>() { Path.Combine(TinyTaxonomy.Folder, "tiny_instance.xml") }, false, true);
+
+            InstanceData instance = TaxonomyManaging._Instances.Single();
+            TaxonomyManaging tm = new TaxonomyManaging();
+            Assert.Equal(new[] { "tiny.xsd" }, tm.GetSchemaFileNames(true)); // its schemaRef, found beside the instance
+            Assert.Equal(2, tm.GetExtendedLinks("http://www.xbrl.org/2003/role/presentationLinkbaseRef").Count); // with the entry's linkbases
+            Assert.Equal("tiny.xsd#tiny_Cash", instance.insEls.Single(e => e.value == "1500").ElementHref);
+            Assert.Equal("tiny.xsd#tiny_RetailMember", instance.insCtxs.Single(c => c.Id == "D2024_Retail").explicitMembers.Single().DomainHref);
+        }
+
+        [Fact]
         public void ContextsSortByMemberOrderThenLatestPeriodFirst()
         {
             ExplicitMember wholesale = new ExplicitMember() { Dimension = "SegmentsAxis", Domain = "WholesaleMember", DimensionHref = "d", DomainHref = "w" };

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TaxonomyLoader;
 using Xunit;
@@ -61,6 +62,59 @@ namespace TaxonomyLoader.Tests
             Assert.Equal("45", reference.Paragraph);
             Assert.Equal(2020, reference.URIDate.Year);
             Assert.Null(tm.GetReferenceDetailByHref("tiny.xsd#tiny_Assets"));
+        }
+
+        [Fact]
+        public void NewTypesInTheDownloadFolderKeepTheirMinAndMaxLength()
+        {
+            string folder = TinyTaxonomy.NewFolder();
+            File.WriteAllText(Path.Combine(folder, "NewTypes.xml"), "<types><type name=\"codeItemType\" base=\"xbrli:stringItemType\" length=\"\" minlength=\"2\" maxlength=\"8\" pattern=\"[A-Z]+\"/></types>");
+
+            new TaxonomyLoading(folder + Path.DirectorySeparatorChar, null, null).LoadEntireTaxonomy(TinyTaxonomy.Entry, true, true, false);
+
+            CustomItemType code = TaxonomyManaging._DTS.CustType.Single(t => t.ItemTye == "codeItemType");
+            Assert.Equal(2, code.MinLength);
+            Assert.Equal(8, code.MaxLength);
+        }
+
+        [Fact]
+        public void SearchFindsTheRolesWhoseLinksHoldTheMatchingConcepts()
+        {
+            const string BalanceSheet = "http://example.com/tiny/role/BalanceSheet", Revenue = "http://example.com/tiny/role/Revenue";
+            TaxonomySearch total = new TaxonomySearch();
+            total.SearchPresentation("total assets"); // every word, in any label of the concept
+            Assert.Equal(new[] { BalanceSheet + " :Calculation", BalanceSheet + " :Presentation" }, total.hs.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "tiny.xsd#tiny_Assets" }, total.hs[BalanceSheet + " :Calculation"]);
+
+            TaxonomySearch revenue = new TaxonomySearch();
+            revenue.SearchPresentation("revenue");
+            Assert.Equal(new[] { Revenue + " :Defination", Revenue + " :Presentation" }, revenue.hs.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void ParsedFilesAreCachedUntilTheFileChanges()
+        {
+            string folder = TinyTaxonomy.NewFolder();
+            string path = Path.Combine(folder, "tiny_lab.xml");
+            File.Copy(Path.Combine(TinyTaxonomy.Folder, "tiny_lab.xml"), path);
+            new TaxonomyLoading(folder + Path.DirectorySeparatorChar, null, null); // the cache lives in the download folder
+            TaxonomyLoading.ToUseFNV = true;
+            try
+            {
+                long hash = 0;
+                Assert.Null(ManageFnv.GetFileFromFnvCache(path, path, ref hash));
+                ManageFnv.AddFileToFnvCache(path, hash, new LabelClasses().ReadLabelLinkbase(path));
+
+                LabelLinkbase cached = (LabelLinkbase)ManageFnv.GetFileFromFnvCache(path, path, ref hash);
+                Assert.Equal("Cash and cash equivalents", cached.LabelLinks.Single().LabArcs.Single(a => a.FromHref == "tiny.xsd#tiny_Cash").LabelValue);
+
+                File.AppendAllText(path, "<!-- changed -->");
+                Assert.Null(ManageFnv.GetFileFromFnvCache(path, path, ref hash));
+            }
+            finally
+            {
+                TaxonomyLoading.ToUseFNV = false;
+            }
         }
     }
 }

@@ -16,5 +16,11 @@ namespace TaxonomyLoader.Tests
         {
             new TaxonomyLoading(Folder + Path.DirectorySeparatorChar, null, null).LoadEntireTaxonomy(Entry, true, true, false);
         }
+
+        /// <summary>A fresh folder under the temp folder, for what a test writes.</summary>
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "TaxonomyLoader.Tests", Guid.NewGuid().ToString("N"))).FullName;
+        }
     }
 }

@@ -277,7 +277,7 @@ namespace TaxonomyLoader
                     else
                         for (int j = i + 1; j < item.DefArcs.Count; j++)
                         {
-                            if (item.DefArcs[i].FromLabel == item.DefArcs[j].FromLabel && item.DefArcs[i].ToLabel == item.DefArcs[j].ToLabel)
+                            if (item.DefArcs[i].FromLabel == item.DefArcs[j].FromLabel && item.DefArcs[i].ToLabel == item.DefArcs[j].ToLabel && item.DefArcs[i].ArcRole == item.DefArcs[j].ArcRole) // e.g. dimension-domain and dimension-default share from and to
                             {
                                 item.DefArcs.RemoveAt(j);
                                 j--;

@@ -121,9 +121,11 @@ namespace TaxonomyLoader
                         {
                             Role = c.Role;                            
                             temp = new List<string>();
+                            Roleval = false; // not the presentation search's last answer
                             if (ca.ToHref == href)
                             {
                                 temp.Add(ca.ToHref.ToString());
+                                Roleval = true;
                                
                             }
                             else
@@ -192,6 +194,7 @@ namespace TaxonomyLoader
                             if (da.ToHref == href)
                             {
                                 temp.Add(da.ToHref.ToString());
+                                Roleval = true;
                                 
                             }
                             else

@@ -84,7 +84,7 @@ namespace TaxonomyLoader.Render
             foreach (var item in prArcs)
             {
                 TreeNode tn2 = new TreeNode();
-                SetDefCalLabelArc(ref tn2, item.FromHref, "http://www.xbrl.org/2003/role/label");
+                SetDefCalLabelArc(ref tn2, item.ToHref, "http://www.xbrl.org/2003/role/label"); // the readers' root arc: FromHref null, ToHref the top concept
                 tn2.Tag = item;
                 bool unique = true;
                 foreach (TreeNode tNode in tn1.Nodes)
@@ -97,7 +97,7 @@ namespace TaxonomyLoader.Render
                     }
                 }
                 if (unique) tn1.Nodes.Add(tn2);
-                GetPresentationTreeRecursive(item, ref tn2);
+                foreach (PresentationArc child in item.Children) GetPresentationTreeRecursive(child, ref tn2);
             }
             tpls = tplChildForPrsLink;
             return tn1;
@@ -161,7 +161,7 @@ namespace TaxonomyLoader.Render
             }
             else
             {
-                List<PresentationArc> pa = GetPresentationArcs(prsLink, prArc.ToHref);
+                List<PresentationArc> pa = prArc.Children;
                 foreach (PresentationArc item in pa)
                 {
                     GetPresentationTreeRecursive(item, ref trn2);
@@ -176,11 +176,11 @@ namespace TaxonomyLoader.Render
             TreeNode trn = new TreeNode();
             trn.Text = calLink;
 
-            List<CalculationArc> caArcs = txm.GetCalculationArcs(calLink, "");
+            List<CalculationArc> caArcs = txm.GetCalculationArcs(calLink) ?? new List<CalculationArc>();
             foreach (var item in caArcs)
             {
                 TreeNode tn2 = new TreeNode();
-                SetDefCalLabelArc(ref tn2, item.FromHref, "http://www.xbrl.org/2003/role/label");
+                SetDefCalLabelArc(ref tn2, item.ToHref, "http://www.xbrl.org/2003/role/label");
                 tn2.Tag = item;
                 bool unique = true;
                 foreach (TreeNode tNode in trn.Nodes)
@@ -193,7 +193,7 @@ namespace TaxonomyLoader.Render
                     }
                 }
                 if (unique) trn.Nodes.Add(tn2);
-                GetCalculationTreeRecursive(item, ref tn2);
+                foreach (CalculationArc child in item.Children) GetCalculationTreeRecursive(child, ref tn2);
             }
             return trn;        
         }
@@ -203,7 +203,7 @@ namespace TaxonomyLoader.Render
             TreeNode tn = new TreeNode();
             SetDefCalLabelArc(ref tn, calArc.ToHref, "http://www.xbrl.org/2003/role/label");
             tn.Tag = calArc;
-            List<CalculationArc> tmpCalArcs = txm.GetCalculationArcs(calLink, calArc.ToHref);
+            List<CalculationArc> tmpCalArcs = calArc.Children;
             foreach (var item in tmpCalArcs)
             {
                 GetCalculationTreeRecursive(item, ref tn);
@@ -220,7 +220,7 @@ namespace TaxonomyLoader.Render
             foreach (var item in dfArcs)
             {
                 TreeNode tn2 = new TreeNode();
-                SetDefCalLabelArc(ref tn2, item.FromHref, "http://www.xbrl.org/2003/role/label");
+                SetDefCalLabelArc(ref tn2, item.ToHref, "http://www.xbrl.org/2003/role/label");
                 tn2.Tag = item;
                 bool unique = true;
                 foreach (TreeNode tNode in trn.Nodes)
@@ -233,7 +233,7 @@ namespace TaxonomyLoader.Render
                     }
                 }
                 if(unique)trn.Nodes.Add(tn2);
-                GetDefinitionTreeRecursive(item, ref tn2);
+                foreach (DefinitionArc child in item.Children) GetDefinitionTreeRecursive(child, ref tn2);
             }
             return trn;
         }
@@ -280,7 +280,7 @@ namespace TaxonomyLoader.Render
             TreeNode tn = new TreeNode();
             SetDefCalLabelArc(ref tn, dfArc.ToHref, "http://www.xbrl.org/2003/role/label");
             tn.Tag = dfArc;
-            List<DefinitionArc> tmpDfArcs = GetDefinitionArcs(dfLink, dfArc.ToHref);
+            List<DefinitionArc> tmpDfArcs = dfArc.Children;
             foreach (var item in tmpDfArcs)
             {
                 GetDefinitionTreeRecursive(item, ref tn);

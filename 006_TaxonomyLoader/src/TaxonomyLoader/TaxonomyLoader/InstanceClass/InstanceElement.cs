@@ -77,6 +77,7 @@ namespace TaxonomyLoader
 
         public InstanceElement()
         {
+            FootNotes = new List<string>();
         }
         public InstanceElement(InstanceElement copy)
         {

@@ -72,8 +72,11 @@ namespace TaxonomyLoader
                 InstanceData indt = insc.ReadInstance(instancepath);
                 foreach (string sref in indt.SchemaRef)
                 {
-                    LoadEntireTaxonomy(sref, false, false, false);
+                    string spath = ResolvePath(sref, Path.GetDirectoryName(Path.GetFullPath(instancepath)) + Path.DirectorySeparatorChar); // schemaRef is relative to the instance
+                    if (TaxonomyManaging._DTS.EntryPath == null) TaxonomyManaging._DTS.EntryPath = spath;
+                    LoadEntireTaxonomy(spath, loadAllLevelLinkbases, false, false);
                 }
+                indt = insc.ReadInstance(instancepath); // again, now that its taxonomy resolves the hrefs
                 TaxonomyManaging._Instances.Add(indt);
             }
         }
@@ -518,7 +521,7 @@ namespace TaxonomyLoader
             List<CustomItemType> clst = new List<CustomItemType>();
 
             // Reading NewTypes.xml file and stroking in clst.
-            string customItemTypeFilePath = folderpath + @"\NewTypes.xml";
+            string customItemTypeFilePath = Path.Combine(folderpath, "NewTypes.xml");
             if (File.Exists(customItemTypeFilePath))
             {
                 XmlReaderSettings readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
@@ -532,8 +535,8 @@ namespace TaxonomyLoader
                         ItemTye = xele.Attribute("name").Value,
                         BaseItemType = xele.Attribute("base").Value,
                         Length = xele.Attribute("length").Value == "" ? (double?)null : Convert.ToInt32(xele.Attribute("length").Value),
-                        MaxLength = xele.Attribute("minlength").Value == "" ? (double?)null : Convert.ToInt32(xele.Attribute("minlength").Value),
-                        MinLength = xele.Attribute("maxlength").Value == "" ? (double?)null : Convert.ToInt32(xele.Attribute("maxlength").Value),
+                        MinLength = xele.Attribute("minlength").Value == "" ? (double?)null : Convert.ToInt32(xele.Attribute("minlength").Value),
+                        MaxLength = xele.Attribute("maxlength").Value == "" ? (double?)null : Convert.ToInt32(xele.Attribute("maxlength").Value),
                         Pattern = xele.Attribute("pattern").Value,
 
                     }).ToList();
