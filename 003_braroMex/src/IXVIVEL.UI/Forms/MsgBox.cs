@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace braroMex.IXVIVEL.Utility
 {
-    public class MsgBox
+    public partial class MsgBox
     {
         public static void Show(string caption,string msg, int msgtype)
         {

@@ -47,7 +47,7 @@ namespace braroMex.IXVIVEL.Utility
 
         public static string GetApplicationStartupPath()
         {
-            string filePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Replace(@"file:\", "").Replace(@"/", @"\");
+            string filePath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             return filePath;
         }
 
@@ -69,18 +69,18 @@ namespace braroMex.IXVIVEL.Utility
             DataStructure.CompanyRuleFileName = GetApplicationStartupPath() + ConfigurationSettings.AppSettings["CompanyRuleFileName"];
             if (!string.IsNullOrEmpty(DataStructure.CompanyRuleFileName) && System.IO.File.Exists(DataStructure.CompanyRuleFileName) && DataStructure.CompanyRuleMasterObject == null)
             {
-                DataStructure.CompanyRuleMasterObject = ActionXMLSerializer<CompanyRuleMaster>.Load(DataStructure.CompanyRuleFileName);
+                DataStructure.CompanyRuleMasterObject = ActionXMLSerializer<CompanyRuleMaster>.Load(DataStructure.CompanyRuleFileName, null);
             }
             DataStructure.SynonymRuleFileName = GetApplicationStartupPath() + ConfigurationSettings.AppSettings["SynonymRuleFileName"];
             if (!string.IsNullOrEmpty(DataStructure.SynonymRuleFileName) && System.IO.File.Exists(DataStructure.SynonymRuleFileName) && DataStructure.SynonymsRuleMasterObject == null)
             {
-                DataStructure.SynonymsRuleMasterObject = ActionXMLSerializer<SynonymsRuleMaster>.Load(DataStructure.SynonymRuleFileName);
+                DataStructure.SynonymsRuleMasterObject = ActionXMLSerializer<SynonymsRuleMaster>.Load(DataStructure.SynonymRuleFileName, null);
             }
         }
 
         public static AllowedCharacters GetAllowedCharacterSets()
         {
-            AllowedCharacters allowedChars = ActionXMLSerializer<AllowedCharacters>.Load(GetApplicationStartupPath() + ConfigurationSettings.AppSettings["CharactersAllowed"]);
+            AllowedCharacters allowedChars = ActionXMLSerializer<AllowedCharacters>.Load(GetApplicationStartupPath() + ConfigurationSettings.AppSettings["CharactersAllowed"], null);
             return allowedChars;
         }
 

@@ -20,7 +20,7 @@ namespace braroMex.braroMexCore.Classes
 
         public static SheetTables GetTableXml(string path)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(braroMex.braroMexCore.Classes.SheetTables));
+            XmlSerializer serializer = new XmlSerializer(typeof(braroMex.braroMexCore.Classes.SheetTables), new XmlRootAttribute("TableXml"));
             System.IO.TextReader reader = new System.IO.StreamReader(path);
             XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
               SheetTables t = (SheetTables)serializer.Deserialize(XmlReader.Create(reader, settings));

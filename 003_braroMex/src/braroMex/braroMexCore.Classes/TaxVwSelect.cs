@@ -11,11 +11,8 @@ using braroMex.braroMexCore;
 using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.UserControls;
 using TaxonomyLoader;
-using TaxonomyLoader.TaxonomyManagerLib;
-using TaxonomyLoader.ExtendedLinkOperations.BL;
 using braroMex.braroMexCore.UI.Forms;
 using System.Text.RegularExpressions;
-using DataManagerLib.DataManager;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 
 namespace braroMex.braroMexCore.Classes

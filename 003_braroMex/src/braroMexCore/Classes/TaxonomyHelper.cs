@@ -126,7 +126,7 @@ namespace braroMex.braroMexCore.Classes
             TaxonomyLoading txl = new TaxonomyLoading(this.weargs.downloadTaxonomyFolder, this.weargs.prx,
                 this._bgw);
 
-            txl.LoadEntireTaxonomy(this.weargs.entryPath, this.weargs.LoadAllLinkbases, true);
+            txl.LoadEntireTaxonomy(this.weargs.entryPath, this.weargs.LoadAllLinkbases, true, false);
 
             BackgroundForm.CloseBackgroundForm();
 
@@ -143,7 +143,7 @@ namespace braroMex.braroMexCore.Classes
             TaxonomyLoading txl = new TaxonomyLoading(wargs.downloadTaxonomyFolder, wargs.prx,
                 this._bgw);
 
-            txl.LoadEntireTaxonomy(wargs.entryPath, wargs.LoadAllLinkbases, true);
+            txl.LoadEntireTaxonomy(wargs.entryPath, wargs.LoadAllLinkbases, true, false);
 
             e.Result = 0;
         }

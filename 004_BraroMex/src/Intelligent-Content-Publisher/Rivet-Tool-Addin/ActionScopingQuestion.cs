@@ -4,26 +4,19 @@ namespace braroMex.IXVIVEL.Utility
     using System;
     using System.Linq;
     using System.Xml.XPath;
-    using RestSharp;
-    using Newtonsoft.Json.Linq;
     using System.Net.Mail;
     using OfficeOpenXml = Microsoft.Office.Interop.Excel;
     using System.Web;
     using System.Xml.Schema;
     using System.Configuration;
-    using Newtonsoft.Json;
     using System.Resources;
     using braroMex.IXVIVEL.Classes;
     using braroMex.IXVIVEL.UI.Forms;
-    using braroMex.iXBRL.Core;
     using System.Net.NetworkInformation;
     using System.Windows.Forms;
     using System.Collections.Generic;
     using ICSharpCode.SharpZipLib.Zip;
-    using ICSharpCode.SharpZipLib.Checksums;
     using TaxonomyLoader;
-    using braroMex.IXVIVEL.Classes.Taxonomy;
-    using braroMex.IXVIVEL.UI.Forms.Taxonomy;
     #endregion
 
     public partial class ActionScopingQuestion

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using braroMex.IXVIVEL.Utility.Excel;
 using braroMex.IXVIVEL.Utility;
-using braroMex.braroMexCore.Engine;
-using braroMex.braroMexCore.Classes.BusinessLib;
 using braroMex.braroMexCore.UI.Forms;
-using braroMex.IXVIVEL.Utility.COMInterop;
-using xbrlEngine;
 using System.Text.RegularExpressions;
 using TXTextControl;
 

@@ -5,11 +5,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Windows.Forms;
 using braroMex.IXVIVEL.Classes;
-using braroMex.IXVIVEL.Forms;
-using braroMex.IXVIVEL.SqlDAC;
 using braroMex.IXVIVEL.UI.Forms;
-using braroMex.Classes;
-using braroMex.braroMexCore.BusinessActions;
 using System.Linq;
 using braroMex.braroMexCore.Classes;
 

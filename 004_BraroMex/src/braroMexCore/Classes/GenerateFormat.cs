@@ -7,14 +7,13 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using braroMex.IXVIVEL.BL;
 using braroMex.IXVIVEL.Utility;
 using braroMex.braroMexCore.UI.Forms;
 using Microsoft.Office.Core;
 using Microsoft.VisualBasic.Compatibility.VB6;
 using TaxonomyLoader;
 using braroMex.IXVIVEL.UI.UserControls;
-using braroMex.IXVIVEL.Classes.Constant;
+using static braroMex.IXVIVEL.Classes.Constant;
 using braroMex.braroMexCore.UI.UserControls;
 
 

@@ -1498,7 +1498,7 @@ namespace braroMex.IXVIVEL.UI.UserControls
 
                 braroMexCore.Classes.Startup StartupObj = new braroMexCore.Classes.Startup();
                 StartupObj.UnProtect();
-                StartupObj.UnlockAllSheets(ws.Name);
+                braroMexCore.Classes.Startup.UnlockAllSheets(ws.Name);
                 
                 if (initialEditorText != EditorControl.Text)
                 {                   
@@ -1555,7 +1555,7 @@ namespace braroMex.IXVIVEL.UI.UserControls
                     }
                 }
 
-                StartupObj.LockAllSheets(ws.Name);
+                braroMexCore.Classes.Startup.LockAllSheets(ws.Name);
                 StartupObj.Protect();
 
                 if (!formDisposing)

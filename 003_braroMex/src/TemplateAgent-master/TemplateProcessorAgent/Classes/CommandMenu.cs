@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using braroMex.Classes;  
 using System.Xml.Serialization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using braroMex.Controls;
 
 namespace braroMex.IXVIVEL.Classes
 {

@@ -35,7 +35,7 @@ namespace braroMex.IXVIVEL.Utility
 
         private string GetMenuXMLFileName()
         {
-            string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Replace("file:\\", "").Replace("/","\\");
+            string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             path += ConfigurationSettings.AppSettings["MenuItems"];
             return path;
         }
@@ -208,7 +208,7 @@ namespace braroMex.IXVIVEL.Utility
                         }
 
                         string currSheetNm = (CommonData._WORKBOOK.ActiveSheet as Worksheet).Name;
-                        string currColNm = ExtensionMethods.Chr(CommonData._WORKBOOK.Application.ActiveCell.Column);
+                        string currColNm = braroMex.braroMexCore.Classes.ExtensionMethods.Chr(CommonData._WORKBOOK.Application.ActiveCell.Column);
                         int currRowNm = CommonData._WORKBOOK.Application.ActiveCell.Row;
 
                         //generate instance in background and block the UI

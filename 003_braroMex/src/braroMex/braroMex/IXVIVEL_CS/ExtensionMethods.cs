@@ -180,7 +180,7 @@ namespace braroMex.braroMexCore.Classes
         }
 
 
-        private static void AddCommentForRange(ref Microsoft.Office.Interop.Excel.Range oRng, string cmt)
+        internal static void AddCommentForRange(ref Microsoft.Office.Interop.Excel.Range oRng, string cmt)
         {
             int i;
             Microsoft.Office.Interop.Excel.Range rngLoop;

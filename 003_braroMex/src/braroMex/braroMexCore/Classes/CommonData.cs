@@ -9,7 +9,6 @@ using System.IO;
 using Microsoft.Office.Interop.Excel;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.BZip2;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
 using ICSharpCode.SharpZipLib.Zip;
@@ -18,7 +17,7 @@ using TaxonomyLoader;
 
 namespace braroMex.braroMexCore.Classes
 {
-    class CommonData
+    partial class CommonData
     {
         public static string FolderSettingsPath;
         public static ThisWorkbook _WORKBOOK;

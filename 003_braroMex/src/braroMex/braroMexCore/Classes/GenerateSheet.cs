@@ -71,11 +71,11 @@ namespace braroMex.braroMexCore.Classes
                 _Sheet.SheetName = _sheetXmlsheet.SheetName;
                 if (Convert.ToBoolean(_sheetXmlsheet.IsMandatory))
                 {
-                    _Sheet.MandatoryOption = LayoutMandOption.AtleastOneValueInAnyLayout;
+                    _Sheet.MandatoryOption = SheetMandatoryOptions.AtleastOneValueInAnyLayout;
                 }
                 else
                 {
-                    _Sheet.MandatoryOption = LayoutMandOption.NotMandatory;
+                    _Sheet.MandatoryOption = SheetMandatoryOptions.NotMandatory;
                 }
                 _Sheet.IsActive = true;
                 _Sheet.ExtendedLink = _presLink.Role;
@@ -153,7 +153,7 @@ namespace braroMex.braroMexCore.Classes
                         _currentLayout.LayoutID = Guid.NewGuid().ToString();
 
                         _currentLayout.LayoutName = _Sheet.SheetName + "_" + (intCntr + 1).ToString();
-                        _currentLayout.MandatoryOption = LayoutMandOption.NotMandatory;
+                        _currentLayout.MandatoryOption = LayoutMandatoryOptions.NotMandatory;
                         _currentLayout.IsActive = true;
                         _currentLayout.LayoutHycHref = hyc;
 
@@ -305,7 +305,7 @@ namespace braroMex.braroMexCore.Classes
                         _currentLayout.LayoutID = Guid.NewGuid().ToString();
 
                         _currentLayout.LayoutName = _Sheet.SheetName + "_" + (intCntr + 1).ToString();
-                        _currentLayout.MandatoryOption = LayoutMandOption.NotMandatory;
+                        _currentLayout.MandatoryOption = LayoutMandatoryOptions.NotMandatory;
                         _currentLayout.IsActive = true;
                         _currentLayout.LayoutHycHref = hyc;
                         string[] Hyc0 = Regex.Split(hyclst[intCntr], "@@");
@@ -694,9 +694,9 @@ namespace braroMex.braroMexCore.Classes
                     }
                 }
 
-                _generateFormat.Format(_wrksht);
+                _generateFormat.Format(_wrksht, string.Empty);
                 _formatSheets.WriteTitleForAllSheets(_wrksht);
-                _generateFormat.InsertImanges(_wrksht);
+                GenerateTemplate.InsertImangesInTemplate(new List<string> { _wrksht.Name });
 
                 _validateCAl.ValidateAll(_wrksht);
 

@@ -11,7 +11,6 @@ using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using System.Configuration;
-using XPRESS;
 using TaxonomyLoader;
 using Excel = Microsoft.Office.Interop.Excel;
 using braroMex.braroMexCore.Classes;
@@ -33,7 +32,7 @@ namespace braroMex.braroMexCore.Classes
         public static void GenerateRestatedColumns()
         {
             Startup _objStartup = new Startup();
-            _objStartup.UnlockAllSheets("");
+            Startup.UnlockAllSheets("");
 
             foreach (Excel.Worksheet columnSheet in CommonData._WORKBOOK.Sheets)
             {
@@ -44,7 +43,7 @@ namespace braroMex.braroMexCore.Classes
                        
                 bool blnTwoColumnsPresent = false;
 
-                if (CommonData._IsRestated && !SheetEditorBL.IsDefaultSheet(columnSheet.Name, out blnTwoColumnsPresent))
+                if (CommonData._IsRestated && !SheetEditorBL.IsDefaultSheet(columnSheet.Name, ref blnTwoColumnsPresent))
                         continue;
                     
                
@@ -107,7 +106,7 @@ namespace braroMex.braroMexCore.Classes
                         string tempDom = "";
                         if (IsRestatedPlaceholderPresentInLayout(lyt, ref objCurrws, ref tempDom))
                         {
-                            if (SheetEditorBL.IsDefaultSheet(columnSheet.Name, out blnTwoColumnsPresent))
+                            if (SheetEditorBL.IsDefaultSheet(columnSheet.Name, ref blnTwoColumnsPresent))
                             {
                                 RemoveRestatedDomain(lyt, ref objCurrws, prevstrDt, prevendDt, true);
                                 lstLayout = _objLayout.GetLayoutDetailsFromSheet(columnSheet.Name, true);
@@ -138,7 +137,7 @@ namespace braroMex.braroMexCore.Classes
                 }
 
             }
-            _objStartup.LockAllSheets("");
+            Startup.LockAllSheets("");
         }
 
 
@@ -489,7 +488,7 @@ namespace braroMex.braroMexCore.Classes
 
 
             Startup _objStartup = new Startup();
-            _objStartup.UnlockAllSheets("");
+            Startup.UnlockAllSheets("");
 
             foreach (Excel.Worksheet columnSheet in CommonData._WORKBOOK.Sheets)
             {
@@ -558,7 +557,7 @@ namespace braroMex.braroMexCore.Classes
             }
 
 
-            _objStartup.LockAllSheets("");
+            Startup.LockAllSheets("");
 
         }
 
@@ -1047,7 +1046,7 @@ namespace braroMex.braroMexCore.Classes
         public static void DeleteCustomdatesFromSheet()
         {
             Startup _objStartup = new Startup();
-            _objStartup.UnlockAllSheets("");
+            Startup.UnlockAllSheets("");
 
             foreach (Excel.Worksheet columnSheet in CommonData._WORKBOOK.Sheets)
             {
@@ -1147,14 +1146,14 @@ namespace braroMex.braroMexCore.Classes
                 }
             }
 
-            _objStartup.LockAllSheets("");
+            Startup.LockAllSheets("");
 
         }
 
         public static void InsertImangesInTemplate(List<string> ToAddSht)
         {
             Startup _objStartup = new Startup();
-            _objStartup.UnlockAllSheets("");
+            Startup.UnlockAllSheets("");
 
             // Loop through each sheet - Insert images in the Sheet
 
@@ -1195,7 +1194,7 @@ namespace braroMex.braroMexCore.Classes
 
                 
             }
-            _objStartup.LockAllSheets("");
+            Startup.LockAllSheets("");
         }       
     }
 }

@@ -12,8 +12,8 @@ namespace braroMex.braroMexCore.Classes
 
             try
             {
-                if ((cell.Interior.Pattern == XlPattern.xlPatternLightHorizontal || cell.Interior.Pattern == XlPattern.xlPatternLightUp)
-                   && cell.Interior.PatternColorIndex == 15 && cell.Interior.ColorIndex == 2)
+                if ((Convert.ToInt32(cell.Interior.Pattern) == (int)XlPattern.xlPatternLightHorizontal || Convert.ToInt32(cell.Interior.Pattern) == (int)XlPattern.xlPatternLightUp)
+                   && Convert.ToInt32(cell.Interior.PatternColorIndex) == 15 && Convert.ToInt32(cell.Interior.ColorIndex) == 2)
                 {
                     return true;
                 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using braroMex.IXVIVEL.Classes.Constant;
+using static braroMex.IXVIVEL.Classes.Constant;
 using braroMex.IXVIVEL.Utility;
 using braroMex.braroMexCore.Utility;
 using Microsoft.Office.Interop.Excel;
@@ -105,7 +105,7 @@ namespace braroMex.braroMexCore.Classes
                             string namspace = tm.GetNamespaceNameForHref(elhm.TypedDomainRef, ref typedomns, ref typedomlink);
 
                             string basetype = string.Empty;
-                            SimpleRestriction rest = XbrlType.GetSimpleRestrictionForType(typedomlink, typedomns, out basetype);
+                            SimpleRestriction rest = XbrlType.GetSimpleRestrictionForType(typedomlink, typedomns, ref basetype);
 
                             domnIsForDate.Add(basetype == "http://www.w3.org/2001/XMLSchema:date");
                             dimtionHrefs.Add(hycstr[1]);

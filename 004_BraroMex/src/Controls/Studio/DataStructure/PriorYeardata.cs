@@ -11,40 +11,14 @@ using System.Windows.Forms;
 using System.Configuration;
 using System.Runtime.Serialization.Formatters.Binary;
 using braroMex.IXVIVEL.Classes;
-using braroMex.IXVIVEL.DataStructureOdsMapping;
 using braroMex.IXVIVEL.Utility;
-using braroMex.IXVIVEL.WorkSheet_Opened_Helper;
-using braroMex.IXVIVEL.WorkSheetOpenedTasks;
 using braroMex.braroMexCore.UI.Forms;
 
 namespace braroMex.braroMexCore.Classes
 {
-    internal class PriorYearData
+    internal partial class PriorYearData
     {
         #region fields
-
-        TaxonomyLoader.InstanceData insData;
-        TaxonomyLoader.TaxonomyManaging txm = new TaxonomyLoader.TaxonomyManaging();
-        SheetEditorBL shtBl = new SheetEditorBL();
-        DateTimeFormatInfo dtfi = new CultureInfo("fr-FR", false).DateTimeFormat;
-        List<string> negativeElementIds = new List<string>();
-
-
-        private string _StEnDateStr;
-
-        private string _PrvStEnDateStr;
-
-        private string _PrvToPrvStEnDate;
-
-        private string _OldPrvStEnDateStr;
-
-        private string _OldPrvToPrvStEnDate;
-
-        GroupDate _gpOldDate = null;
-
-        private bool ToImportAll = false;
-
-        List<FootNotes> fnsWithoutText;
 
         #endregion
 

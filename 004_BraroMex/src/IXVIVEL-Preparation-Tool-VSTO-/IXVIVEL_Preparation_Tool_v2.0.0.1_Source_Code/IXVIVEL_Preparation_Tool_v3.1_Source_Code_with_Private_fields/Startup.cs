@@ -12,17 +12,10 @@ using System.Threading;
 using System.Xml.Serialization;
 using System.IO;
 using System.Reflection;
-using braroMex.UI.UserControls;
-using braroMex.ExternalDiffEngine;
 using TaxonomyLoader;
-using braroMex.Utility;
-using braroMex.UI.Forms;
-using braroMex.Forms;
 using System.Security;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Vbe.Interop.Forms;
-using braroMex.Classes;
 
 namespace braroMex.braroMexCore.Classes
 {

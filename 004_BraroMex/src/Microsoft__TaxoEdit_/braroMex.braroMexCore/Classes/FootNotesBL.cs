@@ -1,5 +1,5 @@
 using braroMex.IXVIVEL.Classes;
-using braroMex.IXVIVEL.Classes.Constant;
+using static braroMex.IXVIVEL.Classes.Constant;
 using braroMex.IXVIVEL.Utility;
 using Microsoft.Office.Interop.Excel;
 using System;

@@ -4,7 +4,6 @@ using Microsoft.Office.Interop.Excel;
 using TaxonomyLoader;
 using braroMex.IXVIVEL.Utility;
 using System.Windows.Forms;
-using braroMex.IXVIVEL.ApplicationLayer;
 using System.Linq;
 
 namespace braroMex.braroMexCore.Classes

@@ -3,8 +3,6 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml.XPath;
-using TaxonomyLoader.Elements;
-using TaxonomyLoader.Roles;
 
 namespace braroMex.IXVIVEL.Utility
 {

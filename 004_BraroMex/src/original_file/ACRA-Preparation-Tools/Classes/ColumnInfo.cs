@@ -1,16 +1,12 @@
-using braroMex.braroMexCore.Compile;
-using braroMex.braroMexCore.XBRL;
 
 
 
 using System.Web;
 using Microsoft.Office.Tools.Excel;
-using IFiling.Classes;
 using Microsoft.Office.Core;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
-using Microsoft.Office.Interop.Word;
 using TXTextControl;
 
 namespace braroMex.braroMexCore.Classes

@@ -14,15 +14,8 @@ using Microsoft.Office.Interop.Excel;
 
 namespace braroMex.braroMexCore.Classes
 {
-    internal class PriorYearData
+    internal partial class PriorYearData
     {
-        TaxonomyLoader.InstanceData insData;
-        LayoutEditorBL lytBl;
-        TaxonomyLoader.TaxonomyManaging txm;
-        CalculationSheetHelper calcHelp;
-        SheetEditorBL shtBl;
-        List<string> TypedAxisDefaultLinItmHrefs;
-        Dictionary<string, string> ColRowRangeNames;
 
         private List<string> CallPopulateImportedData(List<string> allSheets, ImportPriorYearArgs args, ref Exception expection)
         {

@@ -10,12 +10,8 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Security.Cryptography;
-using braroMex.Helpers;
 using System.Windows.Forms;
-using braroMex.braroMexCore.GlobalReference;
-using braroMex.braroMexCore.Extended.UI;
 using System.Security.Policy;
-using braroMex.Contract;
 
 namespace braroMex.braroMexCore.Classes
 {

@@ -338,7 +338,7 @@ namespace braroMex.braroMexCore.Utility
                             prnt = (PresentationArc)treeNode.Parent.Tag;
                         if (prnt != null)
                         {
-                            if (parEl == ExtensionMethods.ElementId(prnt.ToHref))
+                            if (parEl == braroMex.braroMexCore.Classes.ExtensionMethods.ElementId(prnt.ToHref))
                             {
                                 IsMatch = true;
                             }

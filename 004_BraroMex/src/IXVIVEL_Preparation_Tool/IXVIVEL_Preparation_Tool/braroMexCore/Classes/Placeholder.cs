@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace braroMex.braroMexCore.Classes
 {
-    public class Placeholder
+    public partial class Placeholder
     {
         private string _StCol = null;
 

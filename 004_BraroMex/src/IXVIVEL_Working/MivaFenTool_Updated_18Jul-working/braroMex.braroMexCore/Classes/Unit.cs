@@ -1,4 +1,3 @@
-using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

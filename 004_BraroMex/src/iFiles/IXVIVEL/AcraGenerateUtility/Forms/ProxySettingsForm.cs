@@ -63,7 +63,7 @@ namespace braroMex.IXVIVEL.UI.Forms
                     }
                     catch (Exception ex)
                     {
-                        Classes.Util.ApplicationLog.WriteLog(ex);
+                        Utility.ApplicationLog.WriteLog(ex);
                     }
                 }
             }

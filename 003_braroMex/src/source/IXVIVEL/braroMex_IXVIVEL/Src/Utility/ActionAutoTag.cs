@@ -9,6 +9,7 @@ using System.Data;
 using braroMex.IXVIVEL.Classes;
 using braroMex.braroMexCore.Classes;
 using System.IO;
+using TableCell = TXTextControl.TableCell;
 namespace braroMex.IXVIVEL.Utility
 {
     public class ActionAutoTag
@@ -683,7 +684,7 @@ namespace braroMex.IXVIVEL.Utility
                                                 {
                                                     startValueTableCellVal = Convert.ToString(SetTagFigureValue(primaryTagCellVal, dtResult, isNoteColumn, j));
 
-                                                    if (ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + j)) + "" + i, Type.Missing).Locked)
+                                                    if (Convert.ToBoolean(ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + j)) + "" + i, Type.Missing).Locked))
                                                     {
                                                         ws.Unprotect("123");
                                                         ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + j)) + "" + i, Type.Missing).Value2 = startValueTableCellVal;
@@ -755,7 +756,7 @@ namespace braroMex.IXVIVEL.Utility
                                             {
                                                 if (!overWrite.HasValue || overWrite.Value || ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Value2 == null)
                                                 {
-                                                    if (ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Locked)
+                                                    if (Convert.ToBoolean(ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Locked))
                                                     {
 
                                                         string strr = Convert.ToString(SetTagFigureValue(primaryTagCellVal, dtResult, isNoteColumn, j));
@@ -816,7 +817,7 @@ namespace braroMex.IXVIVEL.Utility
         /// <returns></returns>
         private bool IsFigureValueCellForEdit(Microsoft.Office.Interop.Excel.Worksheet ws, object startCellRange, string primaryTagWithHref)
         {
-                if (ws != null && (startCellRange != null) && (!string.IsNullOrEmpty(primaryTagWithHref)) && ws.get_Range(startCellRange, Type.Missing).Locked)
+                if (ws != null && (startCellRange != null) && (!string.IsNullOrEmpty(primaryTagWithHref)) && Convert.ToBoolean(ws.get_Range(startCellRange, Type.Missing).Locked))
                 {
                     return false;
                 }

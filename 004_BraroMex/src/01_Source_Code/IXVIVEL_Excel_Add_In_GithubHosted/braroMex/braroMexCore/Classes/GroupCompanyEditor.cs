@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using System.Text.RegularExpressions;
 using TaxonomyLoader;
-using TidyNet;
 using braroMex.braroMexCore;
 using braroMex.IXVIVEL.Utility;
 
@@ -704,7 +703,7 @@ namespace braroMex.braroMexCore.Classes
                     string[] arrHypDim = Regex.Split(strDomString, DomainElement.S_HycDimDom);
                     if (arrHypDim.Length > 1)
                     {
-                        if (arrHypDim[1].ElementId() == TaxonomyLoader.InstanceContext.ConsolidatedDimensionId)
+                        if (arrHypDim[1].ElementId() == CommonData._APPCONFIG.NatureOfReportConsolidated.Split(':')[1])
                         {
                             rowno = row;
                             return true;
@@ -732,7 +731,7 @@ namespace braroMex.braroMexCore.Classes
 
                     if (arrTopDoms.Length > 1)
                     {
-                        if (arrTopDoms[1].ElementId() == TaxonomyLoader.InstanceContext.ConsolidatedDimensionId)
+                        if (arrTopDoms[1].ElementId() == CommonData._APPCONFIG.NatureOfReportConsolidated.Split(':')[1])
                         {
                             stcol = cur.Chr();
                             return true;
@@ -756,7 +755,7 @@ namespace braroMex.braroMexCore.Classes
 
                 if (arrTopDoms.Length > 1)
                 {
-                    if (arrTopDoms[1].ElementId() == TaxonomyLoader.InstanceContext.ConsolidatedDimensionId)
+                    if (arrTopDoms[1].ElementId() == CommonData._APPCONFIG.NatureOfReportConsolidated.Split(':')[1])
                     {
                         return true;
                     }

@@ -56,7 +56,7 @@ namespace braroMex.braroMexCore.Classes {
         public static List<TableXmlSheet> GetSheetXmlForSheets(List<string> selSheets)
         {
             var tableXmlSheetForsel = new List<TableXmlSheet>();
-            var tableXmlSheets=braroMexCore.Utility.UtilSheetXml.GetTableXmlSheets(TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml")));
+            var tableXmlSheets=braroMexCore.Utility.UtilSheetXml.GetTableXmlSheets(TableXml.GetTableXml(CommonData.GetPath("Tablexml")));
             foreach (var sheetName in tableXmlSheets)
             {
                 if (selSheets.Contains(sheetName.SheetName))
@@ -69,7 +69,7 @@ namespace braroMex.braroMexCore.Classes {
 
         public static TableXmlSheet GetSheetXmlForSheet(string sheetName)
         {
-            var tableXmlObj = TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml"));
+            var tableXmlObj = TableXml.GetTableXml(CommonData.GetPath("Tablexml"));
             foreach (var obj in tableXmlObj.Items)
             {
                 if (obj.GetType() == typeof(TableXmlSheet))
@@ -86,7 +86,7 @@ namespace braroMex.braroMexCore.Classes {
 
         public static string GetSheetNameFromExtLink(string extLink)
         {
-            var tableXmlObj = TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml"));
+            var tableXmlObj = TableXml.GetTableXml(CommonData.GetPath("Tablexml"));
             foreach (var obj in tableXmlObj.Items)
             {
                 if (obj.GetType() == typeof(TableXmlSheet))
@@ -103,7 +103,7 @@ namespace braroMex.braroMexCore.Classes {
 
         public static string GetSheeTitleFromExtLink(string extLink)
         {
-            var tableXmlObj = TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml"));
+            var tableXmlObj = TableXml.GetTableXml(CommonData.GetPath("Tablexml"));
             foreach (var obj in tableXmlObj.Items)
             {
                 if (obj.GetType() == typeof(TableXmlSheet))
@@ -120,7 +120,7 @@ namespace braroMex.braroMexCore.Classes {
 
         public static string GetExtLinkFromSheetTile(string title)
         {
-            var tableXmlObj = TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml"));
+            var tableXmlObj = TableXml.GetTableXml(CommonData.GetPath("Tablexml"));
             foreach (var obj in tableXmlObj.Items)
             {
                 if (obj.GetType() == typeof(TableXmlSheet))
@@ -137,7 +137,7 @@ namespace braroMex.braroMexCore.Classes {
 
         public static string GetExtLinkFromSheetName(string sheetName)
         {
-            var tableXmlObj = TableXml.GetTableXml(AppCommon.CommonData.GetPath("Tablexml"));
+            var tableXmlObj = TableXml.GetTableXml(CommonData.GetPath("Tablexml"));
             foreach (var obj in tableXmlObj.Items)
             {
                 if (obj.GetType() == typeof(TableXmlSheet))

@@ -3,7 +3,6 @@ using System;
 using Business = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Excel;
 using braroMex.braroMexCore.UI.Forms;
-using braroMex.braroMexCore.UI.Tree;
 
 #endregion
 
@@ -19,7 +18,7 @@ namespace braroMex.braroMexCore.Classes
                 int endCol = lytDet.TablePlaceholder.EndCol.Asc();
                 for (int i = startCol; i <= endCol; i++)
                 {
-                    var domEles = GetPlaceholderValue.GetTopDimenstionDomainForCell(i.Chr(),
+                    var domEles = GetPlaceholderValue.GetTopDimensionDomainForCell(i.Chr(),
                        lytDet.TablePlaceholder.StartRow, ref ws, ref lytDet);
                     if (domEles != null)
                     {

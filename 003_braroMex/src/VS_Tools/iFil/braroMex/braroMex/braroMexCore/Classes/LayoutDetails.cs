@@ -8,7 +8,7 @@ using braroMex.braroMexCore.Classes;
 
 namespace braroMex.braroMexCore.Classes
 {
-    public class LayoutDetails : Placeholder
+    public partial class LayoutDetails : Placeholder
     {
 
         #region Attributes
@@ -206,11 +206,12 @@ namespace braroMex.braroMexCore.Classes
                 LayoutName = sLayoutInfo[1].Trim();
                 MandatoryOption = sLayoutInfo[2];
                 IsActive = Boolean.Parse(sLayoutInfo[3]);
-                if (sLayoutInfo.Length == 6)
+                if (sLayoutInfo.Length >= 6)
                 {
                     LayoutAbsPrHref = sLayoutInfo[4];
                     LayoutHycHref = sLayoutInfo[5];
                 }
+                ReadExtraLayoutInformation(sLayoutInfo);
             }
         }
 
@@ -223,7 +224,7 @@ namespace braroMex.braroMexCore.Classes
         {
             // Changes for Arelle Plugin - V2 -start
             string extraLayoutInfo = LayoutID + ":~:" + LayoutName +
-            ":~:" + MandatoryOption + ":~:" + IsActive + ":~:" + LayoutAbsPrHref + ":~:" + LayoutHycHref;
+            ":~:" + MandatoryOption + ":~:" + IsActive + ":~:" + LayoutAbsPrHref + ":~:" + LayoutHycHref + ExtraLayoutInformation();
             ws.Range[ExtensionMethods.Chr(ExtensionMethods.Asc(StartCol) - 1) + (StartRow - 4), Type.Missing].Value2 = extraLayoutInfo;
         }
 

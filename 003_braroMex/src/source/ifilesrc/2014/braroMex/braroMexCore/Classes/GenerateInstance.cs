@@ -282,7 +282,7 @@ namespace braroMex.braroMexCore.Classes
 
                     if (presentationLinks.Count > 0)
                     {
-                        preLink = PresentationClasses.WritePresentationLinkbase(ref roleTypesAllowed, ref roleRefs, presentationLinks, genDetails.SchemaFileName);
+                        preLink = PresentationClasses.WritePresentationLinkbase(ref roleTypesAllowed, roleRefs, presentationLinks, genDetails.SchemaFileName, new List<string>(), null);
                         preLink = preLink.Replace(".xsd#pref_", genDetails.SchemaFileName + "#" + genDetails.Prefix + "_");
                         prLink = "pre_" + System.IO.Path.GetFileNameWithoutExtension(genDetails.SchemaFileName) + ".xml";
                     }
@@ -769,7 +769,7 @@ namespace braroMex.braroMexCore.Classes
                     LabelsToAdd.Add(lbNode);
                 }
             }
-            String labelString = LabelLinkbase.GetLabelLinkbaseString(locator, ArcsToAdd, LabelsToAdd);
+            String labelString = LabelLinkbase.GetLabelLinkbaseString(locator, ArcsToAdd, LabelsToAdd, null);
             return labelString;
         }
         private void RemoveHierarchy(DefinitionLink Main, DefinitionArc pls)

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using TaxonomyLoader;
 using Excel = Microsoft.Office.Interop.Excel;
-using Microsoft.Vbe.Interop;
 
 
 namespace braroMex.braroMexCore.Classes

@@ -9,7 +9,6 @@ using braroMex.IXVIVEL.Utility;
 using braroMex.IXVIVEL.UI.Forms;
 using braroMex.braroMexCore.Utility;
 using braroMex.braroMexCore.Classes;
-using braroMex.IXVIVEL.Constants;
 
 namespace braroMex.IXVIVEL.Utility
 {
