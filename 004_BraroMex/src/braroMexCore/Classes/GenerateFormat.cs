@@ -226,7 +226,7 @@ namespace braroMex.braroMexCore.Classes
 
                         Microsoft.Office.Interop.Excel.Range range = ws.Range[lyt.TablePlaceholder.StartCol + rowNo, lyt.TablePlaceholder.StartCol + rowNo];
 
-                        braroMex.IXVIVEL.BL.PrimaryElement prim = GetPlaceholderValue.GetPrimaryElementForCell(lyt.TablePlaceholder.StartCol, rowNo, ref ws, ref lyt, primary);
+                        braroMex.braroMexCore.Classes.PrimaryElement prim = GetPlaceholderValue.GetPrimaryElementForCell(lyt.TablePlaceholder.StartCol, rowNo, ref ws, ref lyt, primary);
 
                         if (prim == null)
                         {
@@ -246,8 +246,8 @@ namespace braroMex.braroMexCore.Classes
                         }
                         else
                         {
-                            braroMex.IXVIVEL.BL.NewElementRep rp = new braroMex.IXVIVEL.BL.NewElementRep();
-                            braroMex.IXVIVEL.BL.NewElement newEle = rp.GetNewElementDetailsByHref(href);
+                            braroMex.braroMexCore.Classes.NewElementRep rp = new braroMex.braroMexCore.Classes.NewElementRep();
+                            braroMex.braroMexCore.Classes.NewElement newEle = rp.GetNewElementDetailsByHref(href);
 
                             dataType = newEle.DataType;
                             if (newEle.ElType != "PrimaryElement")
@@ -333,7 +333,7 @@ namespace braroMex.braroMexCore.Classes
 
                         Microsoft.Office.Interop.Excel.Range range = ws.Range[(colAsc.Chr()) + lyt.TablePlaceholder.StartRow, (colAsc.Chr()) + lyt.TablePlaceholder.StartRow];
 
-                        braroMex.IXVIVEL.BL.PrimaryElement prim = GetPlaceholderValue.GetPrimaryElementForCell(colAsc.Chr(), lyt.TablePlaceholder.StartRow, ref ws, ref lyt, primary);
+                        braroMex.braroMexCore.Classes.PrimaryElement prim = GetPlaceholderValue.GetPrimaryElementForCell(colAsc.Chr(), lyt.TablePlaceholder.StartRow, ref ws, ref lyt, primary);
 
                         if (prim == null)
                         {
@@ -353,8 +353,8 @@ namespace braroMex.braroMexCore.Classes
                         }
                         else
                         {
-                            braroMex.IXVIVEL.BL.NewElementRep rp = new braroMex.IXVIVEL.BL.NewElementRep();
-                            braroMex.IXVIVEL.BL.NewElement newEle = rp.GetNewElementDetailsByHref(href);
+                            braroMex.braroMexCore.Classes.NewElementRep rp = new braroMex.braroMexCore.Classes.NewElementRep();
+                            braroMex.braroMexCore.Classes.NewElement newEle = rp.GetNewElementDetailsByHref(href);
 
                             dataType = newEle.DataType;
                             if (newEle.ElType != "PrimaryElement")
@@ -493,8 +493,8 @@ namespace braroMex.braroMexCore.Classes
             }
             else
             {
-                braroMex.IXVIVEL.BL.NewElementRep rp = new braroMex.IXVIVEL.BL.NewElementRep();
-                braroMex.IXVIVEL.BL.NewElement newEle = rp.GetNewElementDetailsByHref(href);
+                braroMex.braroMexCore.Classes.NewElementRep rp = new braroMex.braroMexCore.Classes.NewElementRep();
+                braroMex.braroMexCore.Classes.NewElement newEle = rp.GetNewElementDetailsByHref(href);
 
                 dataType = newEle.DataType;
                 if (newEle.ElType != "PrimaryElement")
@@ -973,8 +973,8 @@ namespace braroMex.braroMexCore.Classes
                     }
                     else
                     {
-                        braroMex.IXVIVEL.BL.NewElementRep rp = new braroMex.IXVIVEL.BL.NewElementRep();
-                        braroMex.IXVIVEL.BL.NewElement newEle = rp.GetNewElementDetailsByHref(prim.ElHref);
+                        braroMex.braroMexCore.Classes.NewElementRep rp = new braroMex.braroMexCore.Classes.NewElementRep();
+                        braroMex.braroMexCore.Classes.NewElement newEle = rp.GetNewElementDetailsByHref(prim.ElHref);
 
                         if (newEle.DataType == "http://www.xbrl.org/2003/instance:dateItemType" || newEle.DataType == "http://www.xbrl.org/2003/instance:datetimeItemType")
                         {
@@ -1028,8 +1028,8 @@ namespace braroMex.braroMexCore.Classes
                     }
                     else
                     {
-                        braroMex.IXVIVEL.BL.NewElementRep rp = new braroMex.IXVIVEL.BL.NewElementRep();
-                        braroMex.IXVIVEL.BL.NewElement newEle = rp.GetNewElementDetailsByHref(prim.ElHref);
+                        braroMex.braroMexCore.Classes.NewElementRep rp = new braroMex.braroMexCore.Classes.NewElementRep();
+                        braroMex.braroMexCore.Classes.NewElement newEle = rp.GetNewElementDetailsByHref(prim.ElHref);
 
                         if (newEle.DataType == "http://www.xbrl.org/2003/instance:dateItemType" || newEle.DataType == "http://www.xbrl.org/2003/instance:datetimeItemType")
                         {
@@ -1453,7 +1453,7 @@ namespace braroMex.braroMexCore.Classes
                                 if ((ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2).ToString() == "Unit - Scale")
                                 {
                                     // If the primary element is monetary datatype set the Unit Scale
-                                    braroMex.IXVIVEL.BL.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(colAsc.Chr(), lyt.TablePlaceholder.StartRow, ref ws, ref lyt, prim);
+                                    braroMex.braroMexCore.Classes.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(colAsc.Chr(), lyt.TablePlaceholder.StartRow, ref ws, ref lyt, prim);
                                     XsdElement priEle = txm.GetElementDetailByHref(priElement.ElHref);
                                     if (priEle.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
                                     {
@@ -1487,7 +1487,7 @@ namespace braroMex.braroMexCore.Classes
                         {
                             for (int row = lyt.TablePlaceholder.StartRow; row <= lyt.TablePlaceholder.EndRow; row++)
                             {
-                                braroMex.IXVIVEL.BL.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(lyt.TablePlaceholder.StartCol, row, ref ws, ref lyt, prim);
+                                braroMex.braroMexCore.Classes.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(lyt.TablePlaceholder.StartCol, row, ref ws, ref lyt, prim);
                                 XsdElement priEle = txm.GetElementDetailByHref(priElement.ElHref);
                                 if (priEle.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
                                 {
@@ -2073,8 +2073,8 @@ namespace braroMex.braroMexCore.Classes
         private void genrateInstanceMethod()
         {
 
-            ActionToolMenu actToolMenu = new ActionToolMenu();
-            actToolMenu.GenerateDocument();
+            GenerateInstance instToGenerate = new GenerateInstance(true);
+            new BackgroundForm(instToGenerate.CreateInstance, LngLbl.Get("Generating instance data")).RunBackgroundForm();
         }
         private void CmdToolBoxBtn_Click()
         {

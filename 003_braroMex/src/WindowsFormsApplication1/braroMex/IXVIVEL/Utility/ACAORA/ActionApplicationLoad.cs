@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace braroMex.IXVIVEL.Utility
 {
-    public static class ActionApplicationLoad
+    public static partial class ActionApplicationLoad
     {
         public static void InitialApplicationLoad(ThisWorkbook thisWorkbook)
         {

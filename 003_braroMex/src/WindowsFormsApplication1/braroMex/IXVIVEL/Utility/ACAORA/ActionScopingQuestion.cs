@@ -137,6 +137,18 @@ namespace braroMex.IXVIVEL.Utility
                 DataStructure.TaxonomyTableXMLPathObject = selected.TaxonomyTableXMLPath;
         }
 
+        /// <summary>
+        /// Keeps the answers in the workbook (the cell the CustomConfigureApp file names) and loads them
+        /// </summary>
+        public void SaveScopingToSheet(List<Question> questions)
+        {
+            Scoping scoping = DataStructure.CustomConfigureAppObject.Scoping;
+            string xml = ActionXMLSerializer<ActionScopingQuestion>.Save(new ActionScopingQuestion { ScopingQuestion = questions });
+            Excel.Worksheet ws = CommonData._WORKBOOK.Sheets[scoping.SheetName] as Excel.Worksheet;
+            ws.get_Range(scoping.SavedCell, Type.Missing).Value2 = xml;
+            GetScopingFromSheet();
+        }
+
         private static string ReadSavedScoping()
         {
             if (DataStructure.CustomConfigureAppObject == null || DataStructure.CustomConfigureAppObject.Scoping == null || CommonData._WORKBOOK == null)

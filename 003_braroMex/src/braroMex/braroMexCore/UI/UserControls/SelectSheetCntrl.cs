@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using braroMex.braroMexCore.Classes;
+using braroMex.braroMexCore.Utility;
+
+namespace braroMex.braroMexCore.UI.UserControls
+{
+    /// <summary>
+    /// The sheet selector of the actions pane: the sheets of the sheet catalogue (Tablexml), the ones already in the workbook
+    /// ticked; the user ticks more and generates them.
+    /// </summary>
+    public partial class SelectSheetCntrl : UserControl
+    {
+        #region Data members
+
+        /// <summary>
+        /// Extended links the scoping answers leave out: their sheets are not offered
+        /// </summary>
+        public static List<string> _RoleUrisToDelete = new List<string>();
+
+        #endregion
+
+        public SelectSheetCntrl()
+        {
+            InitializeComponent();
+            FillSheets();
+        }
+
+        #region Methods
+
+        /// <summary>
+        /// Shows a new sheet selector in the actions pane
+        /// </summary>
+        public static void AddToActionPane()
+        {
+            foreach (Control old in CommonData._WORKBOOK.ActionsPane.Controls.OfType<SelectSheetCntrl>().ToList())
+                CommonData._WORKBOOK.ActionsPane.Controls.Remove(old);
+            SelectSheetCntrl selector = new SelectSheetCntrl();
+            selector.Dock = DockStyle.Fill;
+            CommonData._WORKBOOK.ActionsPane.Controls.Add(selector);
+            CommonData._WORKBOOK.ActionsPane.Visible = true;
+            CommonData._WORKBOOK.ActionsPane.Show();
+        }
+
+        private void FillSheets()
+        {
+            chkSheets.Items.Clear();
+            string path = CommonData.GetPath("Tablexml");
+            if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path))
+                return;
+            foreach (TableXmlSheet sheet in UtilSheetXml.GetTableXmlSheets(TableXml.GetTableXml(path)))
+            {
+                if (_RoleUrisToDelete.Contains(sheet.LinkName))
+                    continue;
+                bool present = CommonUtilExcel.WorkbookSheet(sheet.SheetName) != null;
+                chkSheets.Items.Add(sheet.SheetName, present);
+            }
+        }
+
+        private void btnGenerate_Click(object sender, EventArgs e)
+        {
+            List<string> toAdd = new List<string>();
+            foreach (string sheetName in chkSheets.CheckedItems)
+            {
+                if (CommonUtilExcel.WorkbookSheet(sheetName) == null)
+                    toAdd.Add(sheetName);
+            }
+            if (toAdd.Count == 0)
+                return;
+            GenerateTemplate.GenerateSelectedTemplate(toAdd);
+            FillSheets();
+        }
+
+        #endregion
+    }
+}

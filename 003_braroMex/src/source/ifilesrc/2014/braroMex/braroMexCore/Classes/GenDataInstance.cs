@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Microsoft.Office.Interop.Excel;
+using TaxonomyLoader;
+
+namespace braroMex.braroMexCore.Classes
+{
+    /// <summary>
+    /// The facts of a sheet: every filled data cell of its layouts (read by LayoutData.GetLayoutData) becomes an instance element
+    /// with its context (entity, period, dimension members) and, for numbers, its unit and decimals (from the cell's scale).
+    /// </summary>
+    class GenDataInstance
+    {
+        #region Data members
+
+        private readonly TaxonomyManaging txm = new TaxonomyManaging();
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Adds the facts of the sheet to insd. Messages get the data errors of the cells, strErrorBuilder the failures;
+        /// allDataSheetsEmpty is cleared when the sheet has a value; currentCumulate counts the facts; NamespacesUsed gets the
+        /// namespaces of the elements used.
+        /// </summary>
+        public void FillInstanceData(Worksheet sheet, ref List<string> Messages, ref StringBuilder strErrorBuilder, ref bool allDataSheetsEmpty,
+            ref double currentCumulate, ref List<string> NamespacesUsed, ref InstanceData insd, ref List<TupleInstance> tupleInstancedata)
+        {
+            SheetDetails sheetDetails = new SheetEditorBL().GetSheetDetails(sheet.Name, true, true);
+            GenerationDetails genDetails = new GenerationDetails();
+            List<Unit> units = Unit.GetUnits(true, true, true, true);
+            List<ScaleDetails> scales = ScaleDetails.GetScales();
+            List<string> typedDefaults = txm.GetTypedAxisDefaultLineItems();
+            string dateFormat = ConfigurationManager.AppSettings["dateFormat"] ?? "dd/MM/yyyy";
+
+            foreach (LayoutDetails lyt in sheetDetails.Layouts)
+            {
+                if (lyt.isTupleLayout())
+                    continue;
+                List<ErrorsToDisplay> errors = null;
+                List<LayoutCellProperties> cells = LayoutData.GetLayoutData(sheet, lyt, GetPlaceholderValue.GlobalCurrentStartDate(),
+                    GetPlaceholderValue.GlobalCurrentEndDate(), GetPlaceholderValue.GlobalUnit(), GetPlaceholderValue.GlobalScale(),
+                    typedDefaults, ref errors, dateFormat);
+                if (errors != null)
+                {
+                    foreach (ErrorsToDisplay error in errors)
+                        Messages.Add("Error>> " + error.errorMesg + " " + string.Join(", ", error.lstEleLink.Select(p => p.linkelementExcelAddr)));
+                }
+                foreach (LayoutCellProperties cell in cells)
+                {
+                    if (string.IsNullOrEmpty(cell.CellValue))
+                        continue;
+                    allDataSheetsEmpty = false;
+                    try
+                    {
+                        AddFact(cell, insd, genDetails, units, scales, NamespacesUsed);
+                        currentCumulate++;
+                    }
+                    catch (Exception ex)
+                    {
+                        strErrorBuilder.Append("Error>> " + sheet.Name + "!" + cell.ColName + cell.RowNo + ": " + ex.Message).Append(Environment.NewLine);
+                    }
+                }
+            }
+        }
+
+        private void AddFact(LayoutCellProperties cell, InstanceData insd, GenerationDetails genDetails, List<Unit> units, List<ScaleDetails> scales, List<string> namespacesUsed)
+        {
+            string href = cell.PrimaryElement.ElHref;
+            XsdElement element = txm.GetElementDetailByHref(href);
+            if (element == null)
+                throw new Exception("the element " + href + " is not in the taxonomy");
+            string ns = string.Empty, name = string.Empty;
+            txm.GetNamespaceNameForHref(href, ref ns, ref name);
+            if (!namespacesUsed.Contains(ns))
+                namespacesUsed.Add(ns);
+
+            InstanceElement fact = new InstanceElement();
+            fact.Element = name;
+            fact.ElementNs = ns;
+            fact.ElementHref = href;
+            fact.ElementId = element.Id;
+            fact.ExcelAddress = cell.SheetName + "!" + cell.ColName + cell.RowNo;
+            fact.contextRef = GetContext(cell, element, insd, genDetails, namespacesUsed).Id;
+
+            string type = XbrlType.GetKnownBaseType(element.Type);
+            if (XbrlType.IsNumericType(type))
+            {
+                Unit unit = units.Find(p => p.UnitID == cell.Unit || p.UnitLabel == cell.Unit);
+                if (unit == null)
+                    throw new Exception("the unit " + cell.Unit + " is not defined");
+                if (insd.insUns.Find(p => p.Id == unit.UnitID) == null)
+                    insd.insUns.Add(Unit.GetInstanceUnit(unit));
+                fact.unitRef = unit.UnitID;
+                ScaleDetails scale = scales.Find(p => p.ScaleID == cell.Scale || p.ScaleLabel == cell.Scale);
+                decimal multiplier = scale == null ? 1 : decimal.Parse(scale.ScaleMultiplier, CultureInfo.InvariantCulture);
+                decimal number = decimal.Parse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture) * multiplier;
+                fact.value = number.ToString(CultureInfo.InvariantCulture);
+                fact.decimals = (-(int)Math.Round(Math.Log10((double)multiplier))).ToString(CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                fact.value = System.Security.SecurityElement.Escape(cell.CellValue);
+            }
+            insd.insEls.Add(fact);
+        }
+
+        /// <summary>
+        /// The context of the cell: an existing one with the same period and members, or a new one
+        /// </summary>
+        private InstanceContext GetContext(LayoutCellProperties cell, XsdElement element, InstanceData insd, GenerationDetails genDetails, List<string> namespacesUsed)
+        {
+            InstanceContext context = new InstanceContext();
+            context.EntityScheme = genDetails.Scheme;
+            context.EntityIdentifier = genDetails.Identifier;
+            context.IsInstant = element.PeriodType == "instant";
+            context.InstanceDate = cell.EndDate;
+            context.PeriodStartDate = cell.StartDate;
+            context.PeriodEndDate = cell.EndDate;
+            foreach (DomainElement member in cell.DomainElements ?? new List<DomainElement>())
+                context.explicitMembers.Add(GetMember(member.DimHref, member.DomHref, null, namespacesUsed));
+            foreach (DomainElement member in cell.TypedDomainElements ?? new List<DomainElement>())
+                context.explicitMembers.Add(GetMember(member.DimHref, null, member.DomHref, namespacesUsed));
+
+            string key = ContextKey(context);
+            InstanceContext existing = insd.insCtxs.Find(p => ContextKey(p) == key);
+            if (existing != null)
+                return existing;
+            context.Id = "c" + (insd.insCtxs.Count + 1);
+            insd.insCtxs.Add(context);
+            return context;
+        }
+
+        private ExplicitMember GetMember(string dimensionHref, string domainHref, string typedValue, List<string> namespacesUsed)
+        {
+            ExplicitMember member = new ExplicitMember();
+            string ns = string.Empty, name = string.Empty;
+            txm.GetNamespaceNameForHref(dimensionHref, ref ns, ref name);
+            member.DimensionHref = dimensionHref;
+            member.DimensionNs = ns;
+            member.Dimension = name;
+            member.DimensionId = dimensionHref.ElementId();
+            if (typedValue == null)
+            {
+                txm.GetNamespaceNameForHref(domainHref, ref ns, ref name);
+                member.DomainHref = domainHref;
+                member.DomainNs = ns;
+                member.Domain = name;
+                member.DomainId = domainHref.ElementId();
+            }
+            else
+            {
+                XsdElement dimension = txm.GetElementDetailByHref(dimensionHref);
+                txm.GetNamespaceNameForHref(dimension.TypedDomainRef, ref ns, ref name);
+                member.TypedDtNs = ns;
+                member.TypedDtName = name;
+                member.TypedDomian = typedValue;
+            }
+            if (!namespacesUsed.Contains(ns))
+                namespacesUsed.Add(ns);
+            return member;
+        }
+
+        private static string ContextKey(InstanceContext context)
+        {
+            string period = context.IsInstant ? context.InstanceDate.ToString("yyyy-MM-dd")
+                : context.PeriodStartDate.ToString("yyyy-MM-dd") + "/" + context.PeriodEndDate.ToString("yyyy-MM-dd");
+            return period + "|" + string.Join("|", context.explicitMembers.Select(p => p.DimensionHref + "=" + (p.DomainHref ?? p.TypedDomian)).OrderBy(p => p));
+        }
+
+        #endregion
+    }
+}
