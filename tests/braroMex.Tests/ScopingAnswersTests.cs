@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using braroMex.IXVIVEL.Classes;
+using braroMex.IXVIVEL.Utility;
+using Xunit;
+
+namespace braroMex.Tests
+{
+    /// <summary>
+    /// The scoping (filing information) answers are kept in the workbook and give the start-up its period and taxonomy
+    /// </summary>
+    [Collection("AddIn")]
+    public class ScopingAnswersTests
+    {
+        [Fact]
+        public void SavedAnswersAreReadBackAndSelectTheTaxonomy()
+        {
+            StandInWorkbook.Get();
+            StandInWorkbook.NewSheet("Scoping1");
+            TaxonomyName older = new TaxonomyName { name = "SFRS", year = "2016", TaxonomyTableXMLPath = new TaxonomyTableXMLPath { TaxonomyPath = "old.xsd" } };
+            TaxonomyName newer = new TaxonomyName { name = "SFRS", year = "2018", IsLatest = true, TaxonomyTableXMLPath = new TaxonomyTableXMLPath { TaxonomyPath = "new.xsd" } };
+            DataStructure.CustomConfigureAppObject = new CustomConfigureApp
+            {
+                Scoping = new Scoping { SheetName = "Scoping1", SavedCell = "B2" },
+                MappingTaxonomy = new MappingTaxonomy { TaxonomyNames = new List<TaxonomyName> { older, newer } }
+            };
+            List<Question> answers = new List<Question>
+            {
+                new Question { ElementID = "sg-dei_UniqueEntityNumber", TextValue = "201912345a" },
+                new Question { ElementID = "sg-dei_CurrentPeriodStartDate", TextValue = "01/01/2023" },
+                new Question { ElementID = "sg-dei_LevelOfRoundingUsedInFinancialStatements", TextValue = "Thousands", DefaultValue = "3" },
+                new Question { ElementID = "sg-dei_TaxonomyVersion", TextValue = "SFRS 2016" },
+                new Question { ElementID = "sg-dei_WhetherCompanyIsPreparingFinancialStatementsForFirstTimeSinceIncorporation", TextValue = "No" }
+            };
+
+            ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
+            scoping.SaveScopingToSheet(answers);
+            scoping.SetTaxonomySelectedFromObject();
+
+            Assert.True(scoping.IsScopingSavedDataExist());
+            Assert.Equal("201912345a", scoping.CompanyRegisterationNo);
+            Assert.Equal("201912345A", DataStructure.CompanyRegistrationNo);
+            Assert.Equal("01/01/2023", scoping.CurrentStartDate);
+            Assert.Equal("Thousands", scoping.LevelOfRoundingText);
+            Assert.Equal("3", scoping.LevelOfRoundingValue);
+            Assert.False(scoping.IsFirstYearIncorporation);
+            Assert.Equal("old.xsd", DataStructure.TaxonomyTableXMLPathObject.TaxonomyPath);
+        }
+    }
+}
