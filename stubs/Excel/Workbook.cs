@@ -59,7 +59,7 @@ namespace Microsoft.Office.Interop.Excel
         internal string NextSheetName()
         {
             string n;
-            do n = "Sheet" + (++sheetCounter); while (FindSheet(n) != null);
+            do n = "Sheet" + (++sheetCounter); while (FindSheet(n) != null || sheets.Any(s => string.Equals(s.CodeName, n, StringComparison.OrdinalIgnoreCase)));
             return n;
         }
 
