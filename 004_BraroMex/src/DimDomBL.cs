@@ -1,11 +1,19 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using braroMex.IXVIVEL.Classes;
+using braroMex.IXVIVEL.Utility;
 using Microsoft.Office.Interop.Excel;
 
 namespace braroMex.braroMexCore.Classes
 {
     /// <summary>
-    /// Resizes a layout's table to the typed-domain members entered for it and writes the members' domain strings
+    /// Resizes a layout's table to the typed-domain members entered for it and writes the members' domain strings;
+    /// keeps the domain combinations of a sheet's layouts in a file (SaveExistingDomComb)
     /// </summary>
     class DimDomBL
     {
@@ -53,6 +61,77 @@ namespace braroMex.braroMexCore.Classes
                         ws.get_Range(col + topDomains[d].StartRow).Value2 = members[d][i];
                 }
             }
+        }
+
+        /// <summary>
+        /// Saves the domain combinations of the active sheet's layouts (per layout and position: the domain strings of its rows or
+        /// columns and, per dimension, the member labels shown) as "Domain Combination#sheet.xml" in the user's braroMex2Temp folder
+        /// </summary>
+        public void SaveExistingDomComb()
+        {
+            Worksheet ws = CommonData._WORKBOOK.ActiveSheet as Worksheet;
+            XElement extendedLink = new XElement(Constant.SaveDomainCombination.ExtendedLink,
+                new XAttribute(Constant.SaveDomainCombination.ExtendedLinkName, new SheetDetails(ws.Name).ExtendedLink ?? string.Empty));
+            foreach (LayoutDetails lyt in new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true))
+            {
+                foreach (bool left in new[] { true, false })
+                {
+                    XElement domains = GetDomComb(ws, lyt, left);
+                    if (domains != null)
+                    {
+                        extendedLink.Add(new XElement(Constant.SaveDomainCombination.Hypercube,
+                            new XAttribute(Constant.SaveDomainCombination.HypercubeName, lyt.LayoutHycHref ?? string.Empty),
+                            new XAttribute(Constant.SaveDomainCombination.PositionAttribute, left ? Constant.SaveDomainCombination.LeftPosition : Constant.SaveDomainCombination.TopPosition),
+                            domains));
+                    }
+                }
+            }
+            string path = Path.Combine(Path.GetDirectoryName(ApplicationLog.LogFilePath), Constant.SaveDomainCombination.FileNamePrefix + ws.Name + ".xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            new XDocument(new XElement(Constant.SaveDomainCombination.RootElement, extendedLink)).Save(path);
+            MessageBox.Show(LngLbl.Get("Domain combinations saved to") + " " + path);
+        }
+
+        /// <summary>
+        /// The domain strings of the table rows (left) or columns (top) and the member labels of each dimension there, or null
+        /// when the layout has no domain placeholder on that side
+        /// </summary>
+        private static XElement GetDomComb(Worksheet ws, LayoutDetails lyt, bool left)
+        {
+            List<Placeholder> domains = lyt.GetPlaceholderInRegion(PlaceholderIdentifier.Domain, left ? PlaceholderType.Left : PlaceholderType.Top);
+            if (domains.Count == 0)
+                return null;
+            List<string> cells = new List<string>();
+            if (left)
+            {
+                for (int row = lyt.TablePlaceholder.StartRow; row <= lyt.TablePlaceholder.EndRow; row++)
+                    cells.Add(row.ToString());
+            }
+            else
+            {
+                for (int col = lyt.TablePlaceholder.StartCol.Asc(); col <= lyt.TablePlaceholder.EndCol.Asc(); col++)
+                    cells.Add(col.Chr());
+            }
+            XElement tags = new XElement(Constant.SaveDomainCombination.DomainTagElement);
+            foreach (string cell in cells)
+            {
+                string tag = left ? lyt.GetLeftDomainCol() + cell : cell + lyt.GetTopDomainRow();
+                tags.Add(new XElement(Constant.SaveDomainCombination.TagElement, ExtensionMethods.ToNullString(ws.get_Range(tag, Type.Missing).Value2) ?? string.Empty));
+            }
+            XElement dimensions = new XElement(Constant.SaveDomainCombination.DimensionRootElement);
+            foreach (Placeholder domain in domains)
+            {
+                string hycDim = ExtensionMethods.ToNullString(ws.get_Range(left ? domain.StartCol + lyt.GetTopDomainRow() : lyt.GetLeftDomainCol() + domain.StartRow, Type.Missing).Value2) ?? string.Empty;
+                XElement values = new XElement(Constant.SaveDomainCombination.ValuesRootElement);
+                foreach (string cell in cells)
+                {
+                    string label = left ? domain.StartCol + cell : cell + domain.StartRow;
+                    values.Add(new XElement(Constant.SaveDomainCombination.ValueElement, ExtensionMethods.ToNullString(ws.get_Range(label, Type.Missing).Value2) ?? string.Empty));
+                }
+                dimensions.Add(new XElement(Constant.SaveDomainCombination.DimensionElement,
+                    new XElement(Constant.SaveDomainCombination.DimensionNameElement, Regex.Split(hycDim, DomainElement.S_HycDimDom).Last()), values));
+            }
+            return new XElement(Constant.SaveDomainCombination.SheetDomainElement, tags, dimensions);
         }
 
         private static void Reload(LayoutEditorBL bl, Worksheet ws, ref LayoutDetails lyt)

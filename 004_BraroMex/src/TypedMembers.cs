@@ -12,7 +12,7 @@ using DataTable = System.Data.DataTable;
 
 namespace braroMex.braroMexCore.Classes
 {
-    class TypedMembers
+    partial class TypedMembers
     {
         /// <summary>
         /// Checks whether any typed member is present in a original layout

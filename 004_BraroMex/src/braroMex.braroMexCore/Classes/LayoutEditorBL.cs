@@ -8,7 +8,7 @@ using braroMex.IXVIVEL.Utility;
 
 namespace braroMex.braroMexCore.Classes
 {
-    class LayoutEditorBL
+    partial class LayoutEditorBL
     {
         /// <summary>
         /// Prints the layout at the specified location in the specified worksheet

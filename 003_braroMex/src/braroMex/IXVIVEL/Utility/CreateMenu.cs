@@ -19,7 +19,7 @@ namespace braroMex.IXVIVEL.Utility
 {
     public class ManageResourceReader
     {
-        private static System.Resources.ResourceManager Rm = null;
+        private static System.Resources.ResourceManager Rm = new System.Resources.ResourceManager(typeof(ManageResourceReader));
 
 
         public static System.Resources.ResourceManager ReadResources()

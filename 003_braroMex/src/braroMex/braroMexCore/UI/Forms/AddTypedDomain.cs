@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using braroMex.braroMexCore.Classes;
 using TaxonomyLoader;
 using Excel = Microsoft.Office.Interop.Excel;
+using ExtensionMethods = braroMex.braroMexCore.Classes.ExtensionMethods;
 
 namespace braroMex.braroMexCore.UI.Forms
 {
@@ -32,8 +33,8 @@ namespace braroMex.braroMexCore.UI.Forms
                 lstTypedDimHref.Add(href);
             }
 
-            Dictionary<LabelHref, List<LabelHref>> dimDoms = TypedMembers.GetimensionDomainListInLayout(ref currWs, lyt);
-            globDimDoms = TypedMembers.SetDimensionOrderAccordingToLayout(ref currWs, ref lyt, dimDoms);
+            Dictionary<LabelHref, List<LabelHref>> dimDoms = TypedMembers.GetimensionDomainListInLayout(currWs, lyt);
+            globDimDoms = TypedMembers.SetDimensionOrderAccordingToLayout(currWs, ref lyt, dimDoms);
             dgDimDom.AllowUserToAddRows = false;
 
             if (globDimDoms.Count > 0)
@@ -187,7 +188,7 @@ namespace braroMex.braroMexCore.UI.Forms
             {
                 if (selDim.IsNumeric)
                 {
-                    int latest = TypedMembers.GetLatestIntegerValue(ref currWs, lyt, selDim.strHref, _rowNo);
+                    int latest = TypedMembers.GetLatestIntegerValue(currWs, lyt, selDim.strHref, _rowNo);
                     string latestText = Convert.ToString(latest);
                     if (latest < 10)
                         latestText = "0" + latestText;

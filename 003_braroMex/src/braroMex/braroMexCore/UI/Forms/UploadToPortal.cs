@@ -85,7 +85,10 @@ namespace braroMex.braroMexCore.UI.Forms
                     client.QueryString.Add("email", txtEmail.Text);
                     client.QueryString.Add(Constant.UploadPortal.PrepToolSPH, Constant.UploadPortal.PrepToolPH1);
                     byte[] response = client.UploadFile(portal.TrimEnd('/') + "/" + Constant.UploadPortal.MultiUploadFileForValidation, dialog.FileName);
-                    MessageBox.Show(System.Text.Encoding.UTF8.GetString(response), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    using (NewValidationWindow result = new NewValidationWindow(ReturnValidationResult.Read(System.Text.Encoding.UTF8.GetString(response))))
+                    {
+                        result.ShowDialog(this);
+                    }
                 }
                 this.Close();
             }

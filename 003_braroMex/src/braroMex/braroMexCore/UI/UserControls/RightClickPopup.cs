@@ -120,15 +120,15 @@ namespace braroMex.braroMexCore.UI.UserControls
             {
                 MessageBox.Show(LngLbl.Get("Cannot clear footnote because no footnote data is entered"));
             }
-            FootNotesBL fbl = new FootNotesBL();
+            FootNotesBL fbl = new FootNotesBL(true);
             if (!fbl.DeleteFootNote(rowNo, colName, ref ws))
             {
                 MessageBox.Show(LngLbl.Get("Clearing footnote failed"));
             }
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             Microsoft.Office.Interop.Excel.Range _r = ws.get_Range((colName + rowNo), Type.Missing);
             CommentData.DeleteFootnoteComment(ref _r);
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
         public void btnRtx_Click(object sender, EventArgs e)
         {
@@ -174,10 +174,10 @@ namespace braroMex.braroMexCore.UI.UserControls
                 FootNotesBL fbl = new FootNotesBL(false);
                 if (fbl.DeleteFootNote(rowNo, colName, ref ws))
                 {
-                    st.UnlockAllSheets(ws.Name);
+                    Startup.UnlockAllSheets(ws.Name);
                     ws.get_Range((colName + rowNo)).Value2 = "Add Text Block";
                     ws.get_Range((colName + rowNo)).Locked = true;
-                    st.LockAllSheets(ws.Name);
+                    Startup.LockAllSheets(ws.Name);
                     MessageBox.Show(LngLbl.Get("Text block deleted sucessfully"));
                 }
                 else
@@ -219,10 +219,10 @@ namespace braroMex.braroMexCore.UI.UserControls
                 return;
             }
             List<XsdElement> xsde = new List<XsdElement>();
-            if (TypedMembers.IsTypedMemberPresentInLayout(ref ws, lyt, ref xsde))
+            if (TypedMembers.IsTypedMemberPresentInLayout(ws, lyt, ref xsde))
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 TaxonomyManaging ts = new TaxonomyManaging();
                 LayoutEditorBL led = new LayoutEditorBL();
                 CustomItemType ci = new CustomItemType();
@@ -256,7 +256,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                             string href = ts.GetHrefById(xe.Id);
                             List<string> href1 = new List<string>();
                             href1.Add(href);
-                            int i = TypedMembers.GetLatestIntegerValue(ref ws, lyt, href, rowNo);
+                            int i = TypedMembers.GetLatestIntegerValue(ws, lyt, href, rowNo);
                             TypedMembers.SetTypedDomainInLayout(ref ws, ref lyt, DE, href1, true, ref rowNo);
                             string domid = Convert.ToString(i);
                             if (i < 10)
@@ -268,7 +268,7 @@ namespace braroMex.braroMexCore.UI.UserControls
 
                 }
 
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
             else
             {
@@ -320,12 +320,12 @@ namespace braroMex.braroMexCore.UI.UserControls
             }
 
             List<XsdElement> xsde = new List<XsdElement>();
-            if (TypedMembers.IsTypedMemberPresentInLayout(ref ws, lyt, ref xsde))
+            if (TypedMembers.IsTypedMemberPresentInLayout(ws, lyt, ref xsde))
             {
                 if (MessageBox.Show(LngLbl.Get("Do you really want to delete selected typed domain?"), LngLbl.Get("Confirm Delete"), MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     Startup st = new Startup();
-                    st.UnlockAllSheets(ws.Name);
+                    Startup.UnlockAllSheets(ws.Name);
                     string href = "";
                     bool IsNumericType = false;
                     TaxonomyManaging ts = new TaxonomyManaging();
@@ -339,8 +339,8 @@ namespace braroMex.braroMexCore.UI.UserControls
                         }
 
                     }
-                    TypedMembers.DeleteTypedDomainFromLayout(ref ws, rowNo, ref lyt, href, IsNumericType);
-                    st.LockAllSheets(ws.Name);
+                    TypedMembers.DeleteTypedDomainFromLayout(ws, rowNo, colName, ref lyt, xsde);
+                    Startup.LockAllSheets(ws.Name);
                 }
 
             }
@@ -419,7 +419,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                 LayoutEditorBL led = new LayoutEditorBL();
                 int j = 0;
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
 
                 if (lyt.IsPlaceholderVertical(plc))
                 {
@@ -471,7 +471,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                     }
                 }
 
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
 
         }
@@ -622,7 +622,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             }
             Startup st = new Startup();
             st.UnProtect();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             PrimaryElement prel = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo, ref ws, ref lyt, plc);
             PrimaryElement prelUp = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo - 1, ref ws, ref lyt, plc);
             if (prel.IndentLevel != 0 || prelUp != null)
@@ -673,7 +673,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                             }
                         }
 
-                        st.LockAllSheets(ws.Name);
+                        Startup.LockAllSheets(ws.Name);
                         st.Protect();
                     }
                 }
@@ -740,7 +740,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             }
             Startup st = new Startup();
             st.UnProtect();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             PrimaryElement prel = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo, ref ws, ref lyt, plc);
             PrimaryElement prelUp = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo + 1, ref ws, ref lyt, plc);
 
@@ -790,7 +790,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                     }
                 }
 
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
                 st.Protect();
             }
         }
@@ -848,9 +848,9 @@ namespace braroMex.braroMexCore.UI.UserControls
                     if (MessageBox.Show(LngLbl.Get("Do you want to the delete date-column for dates " + startDate + " to " + endDate), LngLbl.Get("Confirm Delete"), MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         Startup st = new Startup();
-                        st.UnlockAllSheets(ws.Name);
+                        Startup.UnlockAllSheets(ws.Name);
                         CustomDate.DeleteDatePlaceholder(ref ws, colName, rowNo, startDate, endDate);
-                        st.LockAllSheets(ws.Name);
+                        Startup.LockAllSheets(ws.Name);
                     }
                 }
                 else
@@ -967,7 +967,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                 return;
             }
             Startup st = new Startup();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             if (!GenerateTemplate.IsRestatedPlaceholderPresent(lyt, colName, ref ws))
             {
                 foreach (Placeholder plc1 in lyt.TopPlaceholders())
@@ -989,7 +989,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                     }
                 }
             }
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
 
         private void btnClear_Click(object sender, EventArgs e)
@@ -1020,7 +1020,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (MessageBox.Show("Do you really want to clear restated columns?", "Confrim", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 if (GenerateTemplate.IsRestatedPlaceholderPresent(lyt, colName, ref ws))
                 {
                     foreach (Placeholder plc1 in lyt.TopPlaceholders())
@@ -1041,7 +1041,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                         }
                     }
                 }
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
         }
         private void btnAdd_Click(object sender, EventArgs e)
@@ -1098,7 +1098,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (MessageBox.Show(LngLbl.Get("Do you really want to delete restated columns?"), LngLbl.Get("Confrim Delete"), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 if (GenerateTemplate.IsRestatedPlaceholderPresent(lyt, colName, ref ws))
                 {
                     foreach (Placeholder plc1 in lyt.TopPlaceholders())
@@ -1119,7 +1119,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                         }
                     }
                 }
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
         }
         private void btnSetConsolidate_Click(object sender, EventArgs e)
@@ -1148,9 +1148,9 @@ namespace braroMex.braroMexCore.UI.UserControls
             }
 
             Startup st = new Startup();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             GenerateTemplate.SetConsolidatedDomain(lyt, lyt.TablePlaceholder.StartCol, lyt.TablePlaceholder.EndCol, ref ws);
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
         private void btnAddConsolidate_Click(object sender, EventArgs e)
         {
@@ -1180,12 +1180,12 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (!GenerateTemplate.IsConsolidatedPlaceholderPresent(lyt, ref ws, ref href))
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 LayoutEditorBL lb = new LayoutEditorBL();
                 List<LayoutDetails> layouts = lb.GetLayoutDetailsFromSheet(ws.Name, true);
                 GenerateTemplate.AddNatureOfReportDimension(lyt, ref ws, ref layouts, "Consolidated");
 
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
             else
             {
@@ -1219,11 +1219,11 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (MessageBox.Show(LngLbl.Get("Do you really want to delete consolidated columns?"), LngLbl.Get("Confrim Delete"), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 LayoutEditorBL lb = new LayoutEditorBL();
                 List<LayoutDetails> layouts = lb.GetLayoutDetailsFromSheet(ws.Name, true);
                 GenerateTemplate.RemoveNatureOfReportDomain(lyt, ref ws, "Consolidated", true);
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
 
         }
@@ -1253,9 +1253,9 @@ namespace braroMex.braroMexCore.UI.UserControls
             }
 
             Startup st = new Startup();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             GenerateTemplate.SetStandaloneDomain(lyt, lyt.TablePlaceholder.StartCol, lyt.TablePlaceholder.EndCol, ref ws);
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
         private void btnAddStandalone_Click(object sender, EventArgs e)
         {
@@ -1285,12 +1285,12 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (!GenerateTemplate.IsStandaloneDomainPresent(lyt, ref ws, ref href))
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 LayoutEditorBL lb = new LayoutEditorBL();
                 List<LayoutDetails> layouts = lb.GetLayoutDetailsFromSheet(ws.Name, true);
                 GenerateTemplate.AddNatureOfReportDimension(lyt, ref ws, ref layouts, "Standalone");
 
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
             else
             {
@@ -1324,11 +1324,11 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (MessageBox.Show(LngLbl.Get("Do you really want to delete standalone columns?"), LngLbl.Get("Confrim Delete"), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 Startup st = new Startup();
-                st.UnlockAllSheets(ws.Name);
+                Startup.UnlockAllSheets(ws.Name);
                 LayoutEditorBL lb = new LayoutEditorBL();
                 List<LayoutDetails> layouts = lb.GetLayoutDetailsFromSheet(ws.Name, true);
                 GenerateTemplate.RemoveNatureOfReportDomain(lyt, ref ws, "Standalone", true);
-                st.LockAllSheets(ws.Name);
+                Startup.LockAllSheets(ws.Name);
             }
         }
 
@@ -1534,9 +1534,9 @@ namespace braroMex.braroMexCore.UI.UserControls
                     {
                         if (r != null)
                         {
-                            st.UnlockAllSheets(ws.Name);
+                            Startup.UnlockAllSheets(ws.Name);
                             r.Delete(Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftUp);
-                            st.LockAllSheets(ws.Name);
+                            Startup.LockAllSheets(ws.Name);
                         }
                     }
                 }
@@ -1619,7 +1619,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             SheetDetails sd = sbl.GetSheetDetails(ws.Name, true, true);
             Startup st = new Startup();
             LayoutEditorBL leb = new LayoutEditorBL();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             sd.Layouts.Reverse();
             for (int i = 0; i < sd.Layouts.Count; i++)
             {
@@ -1652,13 +1652,13 @@ namespace braroMex.braroMexCore.UI.UserControls
                 SavePlcInfoBL splinfo = new SavePlcInfoBL();
                 splinfo.RestoreLayoutPlcInfo(ref ws, ref lytDet, "#DIMUSRLBL#");
             }
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
 
         private void btnHideUsrLbl_Click(object sender, EventArgs e)
         {
             Worksheet ws = CommonData._WORKBOOK.ActiveSheet as Worksheet;
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             SheetEditorBL sbl = new SheetEditorBL();
             LayoutEditorBL leb = new LayoutEditorBL();
             SheetDetails sd = sbl.GetSheetDetails(ws.Name, true, true);
@@ -1679,7 +1679,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                 }
 
             }
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
 
         private void btnShowSerPlc_Click(object sender, EventArgs e)
@@ -1689,7 +1689,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             SheetDetails sd = sbl.GetSheetDetails(ws.Name, true, true);
             Startup st = new Startup();
             LayoutEditorBL leb = new LayoutEditorBL();
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             sd.Layouts.Reverse();
             for (int i = 0; i < sd.Layouts.Count; i++)
             {
@@ -1707,13 +1707,13 @@ namespace braroMex.braroMexCore.UI.UserControls
                 SavePlcInfoBL splinfo = new SavePlcInfoBL();
                 splinfo.RestoreLayoutPlcInfo(ref ws, ref lytDet, "#SERIAL#");
             }
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
 
         private void btnHideSerPlc_Click(object sender, EventArgs e)
         {
             Worksheet ws = CommonData._WORKBOOK.ActiveSheet as Worksheet;
-            st.UnlockAllSheets(ws.Name);
+            Startup.UnlockAllSheets(ws.Name);
             SheetEditorBL sbl = new SheetEditorBL();
             LayoutEditorBL leb = new LayoutEditorBL();
             SheetDetails sd = sbl.GetSheetDetails(ws.Name, true, true);
@@ -1734,7 +1734,7 @@ namespace braroMex.braroMexCore.UI.UserControls
                 }
 
             }
-            st.LockAllSheets(ws.Name);
+            Startup.LockAllSheets(ws.Name);
         }
 
         private IContainer components = null;

@@ -191,7 +191,7 @@ namespace braroMex.braroMexCore.UI.Forms
                 else
                 {
                     Startup st = new Startup();
-                    st.UnlockAllSheets(_currws.Name);
+                    Startup.UnlockAllSheets(_currws.Name);
                     LayoutEditorBL lBL = new LayoutEditorBL();
                     List<LayoutDetails> lDetails = lBL.GetLayoutDetailsFromSheet(_currws.Name, true);
                     if (rbAllLayout.Checked)
@@ -237,7 +237,7 @@ namespace braroMex.braroMexCore.UI.Forms
                                 if (CustomDate.GetDatePlaceholderDetails(ref _currws, lDetail, dtStdt.Text, dtEnddt.Text, ref plcid, ref period))
                                 {
                                     MessageBox.Show(LngLbl.Get("Selected custom date placeholder is already part of layout"));
-                                    st.LockAllSheets(_currws.Name);
+                                    Startup.LockAllSheets(_currws.Name);
                                     return;
                                 }
 
@@ -248,7 +248,7 @@ namespace braroMex.braroMexCore.UI.Forms
                                 if (CustomDate.GetDatePlaceholderDetails(ref _currws, lDetail, dtStdt.Text, dtEnddt.Text, ref plcid, ref period))
                                 {
                                     MessageBox.Show(LngLbl.Get("Selected custom date placeholder is already part of layout"));
-                                    st.LockAllSheets(_currws.Name);
+                                    Startup.LockAllSheets(_currws.Name);
                                     return;
                                 }
                                 if (CustomDate.GetDatePlaceholderDetails(ref _currws, lDetail, CustomDate.startDt, CustomDate.endDt, ref plcid, ref period))
@@ -261,7 +261,7 @@ namespace braroMex.braroMexCore.UI.Forms
                         }
 
                     }
-                    st.LockAllSheets(_currws.Name);
+                    Startup.LockAllSheets(_currws.Name);
                     this.Close();
                 }
             }
@@ -280,7 +280,7 @@ namespace braroMex.braroMexCore.UI.Forms
                 else
                 {
                     Startup st = new Startup();
-                    st.UnlockAllSheets(_currws.Name);
+                    Startup.UnlockAllSheets(_currws.Name);
                     LayoutEditorBL lBL = new LayoutEditorBL();
                     List<LayoutDetails> lDetails = lBL.GetLayoutDetailsFromSheet(_currws.Name, true);
                     LayoutDetails lDetail = lBL.GetLayoutForCell(_col, _row, ref lDetails);
@@ -289,7 +289,7 @@ namespace braroMex.braroMexCore.UI.Forms
                     if (CustomDate.GetDatePlaceholderDetails(ref _currws, lDetail, dtStdt.Text, dtEnddt.Text, ref plcid, ref period))
                     {
                         MessageBox.Show(LngLbl.Get("Selected restated date is already part of layout"));
-                        st.LockAllSheets(_currws.Name);
+                        Startup.LockAllSheets(_currws.Name);
                         return;
                     }
 
@@ -299,7 +299,7 @@ namespace braroMex.braroMexCore.UI.Forms
                     dt2 = dtEnddt.Text;
                     GenerateTemplate.AddRestatedDate(lDetail, ref _currws, dt1, dt2, dt1, dt2, true, ref lDetails);
 
-                    st.LockAllSheets(_currws.Name);
+                    Startup.LockAllSheets(_currws.Name);
                     this.Close();
                 }
             }

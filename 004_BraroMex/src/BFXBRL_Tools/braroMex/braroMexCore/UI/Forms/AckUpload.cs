@@ -1,8 +1,5 @@
-using braroMex.IXVIVEL.Constants;
-using braroMex.IXVIVEL.DAL;
 using braroMex.IXVIVEL.Utility;
 using braroMex.braroMexCore.Classes;
-using braroMex.braroMexCore.DAL;
 using System;
 using System.ComponentModel;
 using System.Data;

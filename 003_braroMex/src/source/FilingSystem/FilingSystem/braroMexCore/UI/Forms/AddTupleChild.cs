@@ -119,7 +119,7 @@ namespace braroMex.braroMexCore.UI.Forms
             
             try
             {
-                clsStrt.UnlockAllSheets(_ws.Name);
+                Startup.UnlockAllSheets(_ws.Name);
 
                 //add 1 row to the insert range
                 Range newRng = _ws.get_Range(lytDets.StartCol + "" + newRow, (lytDets.EndCol.Asc() - 1).Chr() + "" + newRow).EntireRow;
@@ -165,7 +165,7 @@ namespace braroMex.braroMexCore.UI.Forms
 
                 _ws.get_Range(lytDets.StartCol + "" + (newRow + 1), (lytDets.EndCol.Asc() - 1).Chr() + "" + (newRow + 1)).Borders.LineStyle = XlLineStyle.xlDot;
 
-                clsStrt.LockAllSheets(_ws.Name);
+                Startup.LockAllSheets(_ws.Name);
 
             }
             catch (Exception ex)
