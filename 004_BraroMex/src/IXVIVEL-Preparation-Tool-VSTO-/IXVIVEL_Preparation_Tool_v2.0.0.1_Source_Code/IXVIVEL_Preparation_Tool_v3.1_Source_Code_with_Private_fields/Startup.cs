@@ -19,7 +19,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace braroMex.braroMexCore.Classes
 {
-    internal class Startup
+    internal partial class Startup
     {
         public static bool IsFirst = false;
 

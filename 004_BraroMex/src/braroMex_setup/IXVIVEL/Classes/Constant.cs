@@ -19,7 +19,7 @@ namespace braroMex.IXVIVEL.Classes
     {
         public const string ToolName = "BizFinˣ Preparation Tool";
 
-        public static string CommonDir = ConfigurationManager.AppSettings["BaseFolder"];
+        public static string CommonDir = Path.Combine(braroMex.IXVIVEL.Utility.CommonUtil.GetApplicationStartupPath(), ConfigurationManager.AppSettings["BaseFolder"] ?? "");
         public const string CheckOtherUENForRulesInComapnyMaster = "CheckOtherUENForRulesInComapnyMaster";
         public const string AppName = "AppName";
         public const string AppVersion = "AppVersion";
