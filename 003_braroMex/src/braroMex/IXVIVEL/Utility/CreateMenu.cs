@@ -193,8 +193,16 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             string Comandstring = "\"" + TaxonomyManaging._DTS.EntryPath + "\" ";
                             Comandstring += "\"" + "1" + "\"";
-                            Process.Start(CommonData.FolderSettingsPath + "\\AdvancedTaxonomyEditor\\Taxonomy Editor.exe", Comandstring);
+                            Process.Start(Path.Combine(CommonData.FolderSettingsPath, "AdvancedTaxonomyEditor", "Taxonomy Editor.exe"), Comandstring);
                         }
+                        break;
+
+                    #endregion
+
+                    #region "Taxonomy Prefix"
+                    case "TaxonomyPrefix":
+                        braroMexCore.UI.Forms.TaxPrfNs objTaxPrfNs = new braroMexCore.UI.Forms.TaxPrfNs();
+                        objTaxPrfNs.ShowDialog();
                         break;
 
                     #endregion

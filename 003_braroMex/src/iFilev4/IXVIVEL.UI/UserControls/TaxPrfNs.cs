@@ -19,7 +19,7 @@ namespace braroMex.braroMexCore.UI.Forms
             for (int i = 0; i < _text.Length; i++)
             {
                 int _char=_text[i];
-                if (_char < 65 || _char > 91)
+                if (_char < 65 || _char > 90)
                 {
                     MessageBox.Show("Found invalid character '" + _text[i] + "' in prefix text");
                     txtPrefix.Focus();

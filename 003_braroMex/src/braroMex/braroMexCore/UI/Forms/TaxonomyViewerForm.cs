@@ -5,7 +5,7 @@ using braroMex.braroMexCore.UI.UserControls;
 namespace braroMex.braroMexCore.UI.Forms
 {
     /// <summary>
-    /// The taxonomy viewer: one window per loaded taxonomy, holding the viewer control (presentation links and their trees).
+    /// The taxonomy viewer: one window per loaded taxonomy, holding the viewer control (the roles and their presentation, calculation and definition trees).
     /// </summary>
     public partial class TaxonomyViewerForm : Form
     {
