@@ -271,6 +271,15 @@ namespace Microsoft.Office.Interop.Excel
                         return IsErr(c) ? c : (double)c != 0 ? (args.Count > 1 ? arg(1) : true) : (args.Count > 2 ? arg(2) : false);
                     case "CONCATENATE": return err ?? string.Concat(flat.Select(Text));
                     case "DATE": return Arith(arg(0), arg(1), (y, mo) => new DateTime((int)y, 1, 1).AddMonths((int)mo - 1).AddDays(Convert.ToDouble(Num(arg(2))) - 1).ToOADate());
+                    case "MID":
+                        object start = Num(arg(1)), count = Num(arg(2));
+                        if (err != null || IsErr(start) || IsErr(count)) return err ?? (IsErr(start) ? start : count);
+                        string whole = Text(arg(0));
+                        int from = Math.Min((int)(double)start - 1, whole.Length);
+                        return from < 0 ? new Err(A1.ErrValue) : (object)whole.Substring(from, Math.Min((int)(double)count, whole.Length - from));
+                    case "TEXT":
+                        object shown = arg(0) is string ? Num(arg(0)) : arg(0);
+                        return err ?? (IsErr(shown) ? Text(arg(0)) : A1.Display(shown, Text(arg(1))));
                     default: return new Err(A1.ErrName);
                 }
             }

@@ -1,9 +1,9 @@
 // Stand-in for the Excel host: one sheet tab of the Excel window. A grid shows the sheet's cells (display text, fill,
-// font colour, bold, alignment, row heights, column widths, hidden rows and columns) over the used range plus a margin;
+// font colour, bold, alignment, indent, row heights, column widths, hidden rows and columns) over the used range plus a margin;
 // the user's actions reach the sheet as in Excel: typing writes the cell (Change), selecting selects the range
 // (SelectionChange), double-click and right-click raise BeforeDoubleClick/BeforeRightClick, and when not cancelled
-// edit the cell or show the "Cell" command bar. Controls the add-in places on the sheet (Controls.AddPictureBox)
-// are shown over the cells.
+// edit the cell or show the "Cell" command bar; a click on a hyperlink follows it. Controls the add-in places on the
+// sheet (Controls.AddPictureBox) are shown over the cells.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -52,6 +52,7 @@ namespace ExcelHost
             grid.CellFormatting += CellFormatting;
             grid.SelectionChanged += SelectionChanged;
             grid.CellDoubleClick += CellDoubleClick;
+            grid.CellClick += FollowLink;
             grid.CellMouseDown += CellMouseDown;
             grid.KeyDown += GridKeyDown;
             grid.KeyPress += GridKeyPress;
@@ -145,7 +146,8 @@ namespace ExcelHost
             if (a.SequenceEqual(shownSelection) || a[0] >= grid.RowCount || a[1] >= grid.ColumnCount) return;
             shownSelection = a;
             if (!grid.Rows[a[0]].Visible || !grid.Columns[a[1]].Visible) return;
-            grid.CurrentCell = grid[a[1], a[0]];
+            try { grid.CurrentCell = grid[a[1], a[0]]; }
+            catch (ArgumentOutOfRangeException) { return; }   // Mono's grid cannot scroll while a row is taller than its area (not laid out yet)
             grid.ClearSelection();
             for (int r = a[0]; r <= Math.Min(a[2], grid.RowCount - 1); r++)
                 for (int c = a[1]; c <= Math.Min(a[3], grid.ColumnCount - 1); c++) grid[c, r].Selected = true;
@@ -158,6 +160,14 @@ namespace ExcelHost
             e.Value = editing == new Point(e.ColumnIndex, e.RowIndex) ? Convert.ToString(cell.Formula) : Convert.ToString(cell.Text);
         }
 
+        /// <summary>A click on a cell with a hyperlink follows it, as in Excel (a link into the workbook selects its place).</summary>
+        private void FollowLink(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            XL.Hyperlinks links = Cell(e.RowIndex, e.ColumnIndex).Hyperlinks;
+            if (links.Count > 0) links[1].Follow();
+        }
+
         private void CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
@@ -166,6 +176,8 @@ namespace ExcelHost
             if (back != White) e.CellStyle.BackColor = ColorOf(back);
             if (fore != 0) e.CellStyle.ForeColor = ColorOf(fore);
             if (true.Equals(cell.Font.Bold)) e.CellStyle.Font = boldFont;
+            int indent = Convert.ToInt32(cell.IndentLevel);
+            if (indent > 0) e.CellStyle.Padding = new Padding(indent * 9, 0, 0, 0);   // Excel indents about a character a level
             switch (Convert.ToInt32(cell.HorizontalAlignment))
             {
                 case (int)XL.XlHAlign.xlHAlignCenter: e.CellStyle.Alignment = DataGridViewContentAlignment.BottomCenter; break;

@@ -127,7 +127,7 @@ namespace braroMex.Tests
         /// <summary>
         /// Keeps each scoping question's default answer in the workbook, as the scoping screen keeps the answers it is given
         /// </summary>
-        private static void SaveDefaultAnswers(Excel.Workbook wb, string folder)
+        internal static void SaveDefaultAnswers(Excel.Workbook wb, string folder)
         {
             CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
             List<Question> answers = new List<Question>();

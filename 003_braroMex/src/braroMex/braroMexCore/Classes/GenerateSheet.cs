@@ -507,6 +507,7 @@ namespace braroMex.braroMexCore.Classes
 
                         LayoutEditorBL LayoutBLDataTable = new LayoutEditorBL();
                         LayoutBLDataTable.PrintLayoutToTheSheet(_currentLayout, _Sheet.SheetName);
+                        _generateFormat.WhiteLayoutMetaInfo(_wrksht, _currentLayout);
                         string startLetter = "";
                         int startLineNo = 0;
 

@@ -57,11 +57,14 @@ namespace braroMex.braroMexCore.UI.UserControls
                 bool present = CommonUtilExcel.WorkbookSheet(sheet.SheetName) != null;
                 chkSheets.Items.Add(sheet.SheetName, present);
             }
+            chkSheets.Invalidate();   // Mono leaves the ticks of re-added items unpainted
         }
 
         private void btnGenerate_Click(object sender, EventArgs e)
         {
             List<string> toAdd = new List<string>();
+            // the ticked sheets in catalogue order: a new sheet goes after the ticked sheet before it (GenerateSheet.GetAfterSheet)
+            GenerateTemplate.selsheet = chkSheets.CheckedItems.Cast<string>().ToList();
             foreach (string sheetName in chkSheets.CheckedItems)
             {
                 if (CommonUtilExcel.WorkbookSheet(sheetName) == null)
@@ -70,6 +73,8 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (toAdd.Count == 0)
                 return;
             GenerateTemplate.GenerateSelectedTemplate(toAdd);
+            // the content page links the sheets of the workbook, the new ones too
+            new Startup().ReloadNavigatorSheet();
             FillSheets();
         }
 

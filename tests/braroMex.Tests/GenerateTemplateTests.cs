@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using braroMex.braroMexCore.Classes;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace braroMex.Tests
+{
+    /// <summary>
+    /// The sheet selector's job on the add-in's workbook template after the start (as AddInStartupTests runs it, the
+    /// scoping answers given): BalanceSheet ticked in the pane the start docks, "Generate sheets" pressed; the sheet is read
+    /// back as the user and the instance generation see it.
+    /// </summary>
+    [Collection("AddIn")]
+    public class GenerateTemplateTests
+    {
+        [Fact]
+        public void GeneratingTheBalanceSheetGivesLabelsPlaceholdersPeriodsFormatsAndALinkOnTheContentPage()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(GenerateAndRead);
+
+            Assert.Equal(new[] { "BalanceSheet=True", "Revenue=False" }, (string[])got["pane"]);
+            Assert.Equal("10 - Balance sheet", got["D1"]);
+
+            // labels and tags of the role's line items in presentation order, the children indented
+            Assert.Equal(new[] { "Balance sheet", "Name of company", "Cash and cash equivalents", "Trade receivables", "Total assets" }, (string[])got["labels"]);
+            Assert.Equal(new[] { 0, 2, 2, 2, 2 }, (int[])got["indents"]);
+            Assert.Equal(new[] { "tiny.xsd#tiny_BalanceSheetAbstract", "tiny.xsd#tiny_CompanyName", "tiny.xsd#tiny_Cash", "tiny.xsd#tiny_Receivables",
+                "tiny.xsd#tiny_Assets@http://www.xbrl.org/2003/role/totalLabel" }, (string[])got["tags"]);
+
+            // the layout's tags (white) and its placeholders as the program reads them back
+            Assert.Equal("#LAYOUTSCSR#|2", got["C8"]);
+            Assert.Equal("#LAYOUTECER#|2", got["H20"]);
+            Assert.Equal(new[] { "#STDTENDTDATE#", "#UNITSCALE#", "#STDT#", "#ENDT#", "#PRIM#" }, (string[])got["placeholders"]);
+            Assert.Equal("E14:F18", got["table"]);
+
+            // period columns: the years over the current and prior period, their dates and the unit from the MainSheet
+            Assert.Equal(new[] { "2024", "2023" }, (string[])got["years"]);
+            Assert.Equal(new[] { "01/01/2024", "31/12/2024", "01/01/2023", "31/12/2023" }, (string[])got["dates"]);
+            Assert.Equal(new[] { "SGD", "SGD" }, (string[])got["units"]);
+
+            // formats by XBRL type: monetary numeric and validated, string open text, abstract locked, total calculated
+            Assert.Equal("#,##0|False|2|-999999999999999|999999999999999", got["E16"]);
+            Assert.Equal("General|False|none", got["E15"]);
+            Assert.Equal("True", got["E14"]);
+            Assert.Equal("=E16+E17|True|37", got["E18"]);
+
+            Assert.Equal(new[] { "'BalanceSheet'!A2= Balance sheet" }, (string[])got["contentPage"]);
+        }
+
+        [Fact]
+        public void ATotalThatDoesNotFollowTheCalculationArcsIsReported()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(GenerateAndBreakTheTotal);
+
+            // a formula leaving out a child: reported, and the total follows the arcs again
+            Assert.Equal(new[] { "BalanceSheet:E18" }, (string[])got["wrongFormula"]);
+            Assert.Equal("=E16+E17", got["E18 after"]);
+            // a child not in the layout: reported for each period, the total opened for input with its value
+            Assert.Equal(new[] { "BalanceSheet:E18", "BalanceSheet:F18" }, (string[])got["missingChild"]);
+            Assert.Contains("Trade receivables", (string)got["message"]);
+            Assert.Equal("|False|30", got["E18 open"]);
+        }
+
+        #region The add-in's domain
+
+        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
+            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
+            try
+            {
+                domain.SetData("folder", folder);
+                domain.DoCallBack(job);
+                return (Dictionary<string, object>)domain.GetData("got");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// The start on the template with the default answers, then the pane's job for BalanceSheet
+        /// </summary>
+        private static Excel.Worksheet StartAndGenerate(Dictionary<string, object> got)
+        {
+            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
+            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
+                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
+                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
+                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
+            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
+            items.ForEach(i => i.InitializeDataBindings());
+            items.ForEach(i => i.FinishInitialization());
+
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
+            sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);
+            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            got["pane"] = Enumerable.Range(0, sheets.Items.Count).Select(i => sheets.Items[i] + "=" + sheets.GetItemChecked(i)).ToArray();
+            return (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+        }
+
+        private static void GenerateAndRead()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Worksheet ws = StartAndGenerate(got);
+            Func<string, Excel.Range> at = a => ws.get_Range(a, Type.Missing);
+            Func<string, string> text = a => Convert.ToString(at(a).Text);
+
+            got["D1"] = Convert.ToString(at("D1").Value2);
+            got["labels"] = Enumerable.Range(14, 5).Select(r => text("D" + r)).ToArray();
+            got["indents"] = Enumerable.Range(14, 5).Select(r => Convert.ToInt32(at("D" + r).IndentLevel)).ToArray();
+            got["tags"] = Enumerable.Range(14, 5).Select(r => text("A" + r)).ToArray();
+            got["C8"] = text("C8") + "|" + at("C8").Font.ColorIndex;
+            got["H20"] = text("H20") + "|" + at("H20").Font.ColorIndex;
+
+            LayoutDetails lyt = new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true).Single();
+            got["placeholders"] = lyt.Placeholders.OrderBy(p => p.StartRow).ThenBy(p => p.StartCol).Select(p => p.PlaceholderId).ToArray();
+            got["table"] = lyt.TablePlaceholder.StartCol + lyt.TablePlaceholder.StartRow + ":" + lyt.TablePlaceholder.EndCol + lyt.TablePlaceholder.EndRow;
+
+            got["years"] = new[] { text("E9"), text("F9") };
+            got["dates"] = new[] { text("E11"), text("E12"), text("F11"), text("F12") };
+            got["units"] = new[] { text("E10"), text("F10") };
+
+            Excel.Range money = at("E16");
+            got["E16"] = money.NumberFormat + "|" + money.Locked + "|" + money.Validation.Type + "|" + money.Validation.Formula1 + "|" + money.Validation.Formula2;
+            string stringValidation;
+            try { stringValidation = Convert.ToString(at("E15").Validation.Type); }
+            catch (System.Runtime.InteropServices.COMException) { stringValidation = "none"; }
+            got["E15"] = at("E15").NumberFormat + "|" + at("E15").Locked + "|" + stringValidation;
+            got["E14"] = Convert.ToString(at("E14").Locked);
+            got["E18"] = at("E18").Formula + "|" + at("E18").Locked + "|" + at("E18").Interior.ColorIndex;
+
+            Excel.Worksheet contents = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Content Page"];
+            got["contentPage"] = contents.Hyperlinks.Cast<Excel.Hyperlink>().Where(h => h.SubAddress != "").Select(h => h.SubAddress + "=" + h.TextToDisplay).ToArray();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        private static void GenerateAndBreakTheTotal()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Worksheet ws = StartAndGenerate(got);
+            ValidateCalculation check = new ValidateCalculation();
+
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("E18", Type.Missing).Formula = "=E16";
+            check.ValidateAll(ws);
+            got["wrongFormula"] = check.Errors.Select(e => e.lstEleLink[0].linkelementExcelAddr).ToArray();
+            got["E18 after"] = Convert.ToString(ws.get_Range("E18", Type.Missing).Formula);
+
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("A17", Type.Missing).Value2 = "tiny.xsd#tiny_CompanyName";
+            ws.get_Range("E16", Type.Missing).Value2 = 30.0;
+            check.ValidateAll(ws);
+            got["missingChild"] = check.Errors.Select(e => e.lstEleLink[0].linkelementExcelAddr).ToArray();
+            got["message"] = check.Errors[0].errorMesg;
+            Excel.Range total = ws.get_Range("E18", Type.Missing);
+            got["E18 open"] = (total.HasFormula.Equals(true) ? "formula" : "") + "|" + total.Locked + "|" + total.Value2;
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        #endregion
+    }
+}
