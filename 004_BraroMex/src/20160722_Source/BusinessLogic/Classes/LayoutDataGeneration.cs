@@ -34,7 +34,7 @@ namespace braroMex.braroMexCore.Classes
         }
         private static string GetScaleForCell(string datatype, string globalScale)
         {
-            if (datatype == "http://www.xbrl.org/2003/instance:monetaryItemType")
+            if (datatype != "http://www.xbrl.org/2003/instance:monetaryItemType")
             {
                 return "Actual";
             }
@@ -377,7 +377,7 @@ namespace braroMex.braroMexCore.Classes
                             LayoutCellProperties mydate = new LayoutCellProperties();
                             if (!string.IsNullOrEmpty(valcal1) && XbrlType.IsNumericType(memdatatype))
                             {
-                                if (valcal1.ToUpper().Contains("E"))
+                                if (valcal is double && valcal1.ToUpper().Contains("E"))
                                 {
                                     valcal1 = FormatDecimalToString.ToLongString(valcal1);
                                 }

@@ -568,6 +568,8 @@ namespace braroMex.IXVIVEL.Utility
                         }
                     }
 
+                    if (primary == null)
+                        continue;
                     if (primary.StartCol == primary.EndCol)
                     {
                         for (int i = primary.StartRow; i < primary.EndRow; i++)

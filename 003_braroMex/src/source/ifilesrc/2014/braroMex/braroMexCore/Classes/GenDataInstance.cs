@@ -33,6 +33,7 @@ namespace braroMex.braroMexCore.Classes
         {
             SheetDetails sheetDetails = new SheetEditorBL().GetSheetDetails(sheet.Name, true, true);
             GenerationDetails genDetails = new GenerationDetails();
+            genDetails.Identifier = GetPlaceholderValue.GetIdentifier() ?? string.Empty;
             List<Unit> units = Unit.GetUnits(true, true, true, true);
             List<ScaleDetails> scales = ScaleDetails.GetScales();
             List<string> typedDefaults = txm.GetTypedAxisDefaultLineItems();
@@ -42,6 +43,8 @@ namespace braroMex.braroMexCore.Classes
             {
                 if (lyt.isTupleLayout())
                     continue;
+                // the members go where the hypercube's 'all' arc puts them (GenExtension writes the same context element)
+                bool inScenario = !string.IsNullOrEmpty(lyt.LayoutHycHref) && (txm.GetContextElementForHypercubeByHref(lyt.LayoutHycHref) ?? "scenario") == "scenario";
                 List<ErrorsToDisplay> errors = null;
                 List<LayoutCellProperties> cells = LayoutData.GetLayoutData(sheet, lyt, GetPlaceholderValue.GlobalCurrentStartDate(),
                     GetPlaceholderValue.GlobalCurrentEndDate(), GetPlaceholderValue.GlobalUnit(), GetPlaceholderValue.GlobalScale(),
@@ -49,49 +52,51 @@ namespace braroMex.braroMexCore.Classes
                 if (errors != null)
                 {
                     foreach (ErrorsToDisplay error in errors)
-                        Messages.Add("Error>> " + error.errorMesg + " " + string.Join(", ", error.lstEleLink.Select(p => p.linkelementExcelAddr)));
+                        Messages.Add("Error>> " + error.errorMesg + " '" + error.lstEleLink[0].linkelementLabel + "' [" + error.lstEleLink[0].linkelementExcelAddr + "]");
                 }
                 foreach (LayoutCellProperties cell in cells)
                 {
                     if (string.IsNullOrEmpty(cell.CellValue))
                         continue;
                     allDataSheetsEmpty = false;
+                    string address = " [" + sheet.Name + ":" + cell.ColName + cell.RowNo + "]";
                     try
                     {
-                        AddFact(cell, insd, genDetails, units, scales, NamespacesUsed);
-                        currentCumulate++;
+                        string invalid = AddFact(cell, insd, genDetails, units, scales, NamespacesUsed, dateFormat, inScenario);
+                        if (invalid != null)
+                            Messages.Add("Error>> " + invalid + address);
+                        else
+                            currentCumulate++;
                     }
                     catch (Exception ex)
                     {
-                        strErrorBuilder.Append("Error>> " + sheet.Name + "!" + cell.ColName + cell.RowNo + ": " + ex.Message).Append(Environment.NewLine);
+                        strErrorBuilder.Append("Error>> " + ex.Message + address).Append(Environment.NewLine);
                     }
                 }
             }
         }
 
-        private void AddFact(LayoutCellProperties cell, InstanceData insd, GenerationDetails genDetails, List<Unit> units, List<ScaleDetails> scales, List<string> namespacesUsed)
+        /// <summary>
+        /// Adds the fact of the cell; returns the error text when the value does not fit the element's type (no fact then)
+        /// </summary>
+        private string AddFact(LayoutCellProperties cell, InstanceData insd, GenerationDetails genDetails, List<Unit> units, List<ScaleDetails> scales,
+            List<string> namespacesUsed, string dateFormat, bool inScenario)
         {
             string href = cell.PrimaryElement.ElHref;
             XsdElement element = txm.GetElementDetailByHref(href);
             if (element == null)
-                throw new Exception("the element " + href + " is not in the taxonomy");
-            string ns = string.Empty, name = string.Empty;
-            txm.GetNamespaceNameForHref(href, ref ns, ref name);
-            if (!namespacesUsed.Contains(ns))
-                namespacesUsed.Add(ns);
+                throw new Exception(LngLbl.Get("Cannot find schema element for") + " " + href);
 
             InstanceElement fact = new InstanceElement();
-            fact.Element = name;
-            fact.ElementNs = ns;
-            fact.ElementHref = href;
-            fact.ElementId = element.Id;
-            fact.ExcelAddress = cell.SheetName + "!" + cell.ColName + cell.RowNo;
-            fact.contextRef = GetContext(cell, element, insd, genDetails, namespacesUsed).Id;
-
             string type = XbrlType.GetKnownBaseType(element.Type);
+            string name = type.Substring(type.LastIndexOf(':') + 1).Replace("ItemType", "");
             if (XbrlType.IsNumericType(type))
             {
-                Unit unit = units.Find(p => p.UnitID == cell.Unit || p.UnitLabel == cell.Unit);
+                decimal number;
+                if (!decimal.TryParse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                    return InvalidValue(cell, element);
+                Unit unit = units.Find(p => string.Equals(p.UnitID, cell.Unit, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(p.UnitLabel, cell.Unit, StringComparison.OrdinalIgnoreCase));
                 if (unit == null)
                     throw new Exception("the unit " + cell.Unit + " is not defined");
                 if (insd.insUns.Find(p => p.Id == unit.UnitID) == null)
@@ -99,21 +104,57 @@ namespace braroMex.braroMexCore.Classes
                 fact.unitRef = unit.UnitID;
                 ScaleDetails scale = scales.Find(p => p.ScaleID == cell.Scale || p.ScaleLabel == cell.Scale);
                 decimal multiplier = scale == null ? 1 : decimal.Parse(scale.ScaleMultiplier, CultureInfo.InvariantCulture);
-                decimal number = decimal.Parse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture) * multiplier;
-                fact.value = number.ToString(CultureInfo.InvariantCulture);
-                fact.decimals = (-(int)Math.Round(Math.Log10((double)multiplier))).ToString(CultureInfo.InvariantCulture);
+                // accurate to the scale, or to the decimals typed where there are more
+                int typedDecimals = (int)((decimal.GetBits(number)[3] >> 16) & 0xFF);
+                fact.value = (number * multiplier).ToString("0.############################", CultureInfo.InvariantCulture);
+                fact.decimals = (typedDecimals - (int)Math.Round(Math.Log10((double)multiplier))).ToString(CultureInfo.InvariantCulture);
+            }
+            else if (name == "date")
+            {
+                DateTime date;
+                double serial;
+                if (double.TryParse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture, out serial) && serial > 0 && serial < 2958466)
+                    date = DateTime.FromOADate(serial);
+                else if (!DateTime.TryParseExact(cell.CellValue, dateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                    return InvalidValue(cell, element);
+                fact.value = date.ToString("yyyy-MM-dd");
+            }
+            else if (name == "boolean")
+            {
+                string flag = cell.CellValue.Trim().ToLowerInvariant();
+                if (flag != "true" && flag != "false" && flag != "1" && flag != "0")
+                    return InvalidValue(cell, element);
+                fact.value = flag;
             }
             else
             {
                 fact.value = System.Security.SecurityElement.Escape(cell.CellValue);
             }
+
+            string ns = string.Empty, elementName = string.Empty;
+            txm.GetNamespaceNameForHref(href, ref ns, ref elementName);
+            if (!namespacesUsed.Contains(ns))
+                namespacesUsed.Add(ns);
+            fact.Element = elementName;
+            fact.ElementNs = ns;
+            fact.ElementHref = href;
+            fact.ElementId = element.Id;
+            fact.ExcelAddress = cell.SheetName + "!" + cell.ColName + cell.RowNo;
+            fact.contextRef = GetContext(cell, element, insd, genDetails, namespacesUsed, inScenario).Id;
             insd.insEls.Add(fact);
+            return null;
+        }
+
+        private string InvalidValue(LayoutCellProperties cell, XsdElement element)
+        {
+            return LngLbl.Get("The value for element '") + txm.GetLabelValue(cell.PrimaryElement.ElHref, cell.PrimaryElement.LabelRole) + "' "
+                + LngLbl.Get("has invalid value '") + cell.CellValue + "', " + LngLbl.Get("must be of type") + " " + XbrlType.GetPrefixType(element.Type);
         }
 
         /// <summary>
         /// The context of the cell: an existing one with the same period and members, or a new one
         /// </summary>
-        private InstanceContext GetContext(LayoutCellProperties cell, XsdElement element, InstanceData insd, GenerationDetails genDetails, List<string> namespacesUsed)
+        private InstanceContext GetContext(LayoutCellProperties cell, XsdElement element, InstanceData insd, GenerationDetails genDetails, List<string> namespacesUsed, bool inScenario)
         {
             InstanceContext context = new InstanceContext();
             context.EntityScheme = genDetails.Scheme;
@@ -126,6 +167,8 @@ namespace braroMex.braroMexCore.Classes
                 context.explicitMembers.Add(GetMember(member.DimHref, member.DomHref, null, namespacesUsed));
             foreach (DomainElement member in cell.TypedDomainElements ?? new List<DomainElement>())
                 context.explicitMembers.Add(GetMember(member.DimHref, null, member.DomHref, namespacesUsed));
+            foreach (ExplicitMember member in context.explicitMembers)
+                member.isScenario = inScenario;
 
             string key = ContextKey(context);
             InstanceContext existing = insd.insCtxs.Find(p => ContextKey(p) == key);
@@ -170,7 +213,7 @@ namespace braroMex.braroMexCore.Classes
         {
             string period = context.IsInstant ? context.InstanceDate.ToString("yyyy-MM-dd")
                 : context.PeriodStartDate.ToString("yyyy-MM-dd") + "/" + context.PeriodEndDate.ToString("yyyy-MM-dd");
-            return period + "|" + string.Join("|", context.explicitMembers.Select(p => p.DimensionHref + "=" + (p.DomainHref ?? p.TypedDomian)).OrderBy(p => p));
+            return period + "|" + string.Join("|", context.explicitMembers.Select(p => (p.isScenario ? "s:" : "") + p.DimensionHref + "=" + (p.DomainHref ?? p.TypedDomian)).OrderBy(p => p));
         }
 
         #endregion

@@ -286,6 +286,12 @@ namespace braroMex.braroMexCore.Classes
                         preLink = preLink.Replace(".xsd#pref_", genDetails.SchemaFileName + "#" + genDetails.Prefix + "_");
                         prLink = "pre_" + System.IO.Path.GetFileNameWithoutExtension(genDetails.SchemaFileName) + ".xml";
                     }
+                    if (calculationLinks.Count > 0)
+                    {
+                        calString = CalculationClasses.WriteCalculationLinkbase(ref roleTypesAllowed, calculationLinks, genDetails.SchemaFileName);
+                        calString = calString.Replace(".xsd#pref_", genDetails.SchemaFileName + "#" + genDetails.Prefix + "_");
+                        calLink = "cal_" + System.IO.Path.GetFileNameWithoutExtension(genDetails.SchemaFileName) + ".xml";
+                    }
 
                     List<RoleType> ur = txm.GetRoleTypesFromEntryPoint();
                     foreach (DefinitionLinkbase defLB in TaxonomyManaging._DTS.DefinitionLinkbases)
@@ -391,7 +397,7 @@ namespace braroMex.braroMexCore.Classes
                 }
 
 
-                string tempDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\braroMex2Temp\\";
+                string tempDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "braroMex2Temp") + System.IO.Path.DirectorySeparatorChar;
                 try
                 {
                     if (!System.IO.Directory.Exists(tempDir))
@@ -416,14 +422,14 @@ namespace braroMex.braroMexCore.Classes
                 insS.Write(insB, 0, insB.Length);
                 insS.Seek(0, System.IO.SeekOrigin.Begin);
                 System.Xml.Linq.XDocument doc = System.Xml.Linq.XDocument.Load(new System.Xml.XmlTextReader(insS) { XmlResolver = null });
-                doc.Save(folder.FullName + "\\" + System.IO.Path.GetFileNameWithoutExtension(genDetails.SchemaFileName) + ".xml");
+                doc.Save(System.IO.Path.Combine(folder.FullName, System.IO.Path.GetFileNameWithoutExtension(genDetails.SchemaFileName) + ".xml"));
 
                 if (_WithExtension)
                 {
                     if (prString != "")
                     {
                         doc = System.Xml.Linq.XDocument.Parse(prString);
-                        doc.Save(folder.FullName + "\\" + genDetails.SchemaFileName);
+                        doc.Save(System.IO.Path.Combine(folder.FullName, genDetails.SchemaFileName));
                     }
                     String err = "";
 
@@ -458,7 +464,7 @@ namespace braroMex.braroMexCore.Classes
                                 }
                             }
                         }
-                        doc.Save(folder.FullName + "\\" + prLink);
+                        doc.Save(System.IO.Path.Combine(folder.FullName, prLink));
                     }
                     err += "DEFINITION LINKS" + Environment.NewLine + Environment.NewLine;
                     if (defString != "" && defLink != "")
@@ -483,14 +489,14 @@ namespace braroMex.braroMexCore.Classes
                                 for (int j = i + 1; j < arcs.Count; j++)
                                 {
                                     if (arcs[i].Attribute("{http://www.w3.org/1999/xlink}from").Value == arcs[j].Attribute("{http://www.w3.org/1999/xlink}from").Value &&
-                                        arcs[i].Attribute("{http://www.w3.org/1999/xlink}to").Value == arcs[j].Attribute("{http://www.w3.org/1999/xlink}to").Value)
+                                        arcs[i].Attribute("{http://www.w3.org/1999/xlink}to").Value == arcs[j].Attribute("{http://www.w3.org/1999/xlink}to").Value && arcs[i].Attribute("{http://www.w3.org/1999/xlink}arcrole").Value == arcs[j].Attribute("{http://www.w3.org/1999/xlink}arcrole").Value)
                                     {
                                         err += "ROLE " + root.Attribute("{http://www.w3.org/1999/xlink}role").Value + " " + arcs[i].Attribute("{http://www.w3.org/1999/xlink}from").Value + arcs[i].Attribute("{http://www.w3.org/1999/xlink}to").Value + Environment.NewLine;
                                     }
                                 }
                             }
                         }
-                        doc.Save(folder.FullName + "\\" + defString);
+                        doc.Save(System.IO.Path.Combine(folder.FullName, defString));
                     }
                     err += "CALCULATION LINKS" + Environment.NewLine + Environment.NewLine;
                     if (calLink != "" && calString != "")
@@ -522,7 +528,7 @@ namespace braroMex.braroMexCore.Classes
                                 }
                             }
                         }
-                        doc.Save(folder.FullName + "\\" + calLink);
+                        doc.Save(System.IO.Path.Combine(folder.FullName, calLink));
                     }
                     if (preLabLink != "" && labelString != "")
                     {
@@ -532,7 +538,7 @@ namespace braroMex.braroMexCore.Classes
                         labS.Seek(0, System.IO.SeekOrigin.Begin);
                         doc = System.Xml.Linq.XDocument.Load(new System.Xml.XmlTextReader(labS) { XmlResolver = null });
 
-                        doc.Save(folder.FullName + "\\" + preLabLink);
+                        doc.Save(System.IO.Path.Combine(folder.FullName, preLabLink));
                     }
                     BackgroundForm.CloseBackgroundForm();
                     if (err != "PRESENTATION LINKS" + Environment.NewLine + Environment.NewLine + "DEFINITION LINKS" + Environment.NewLine 

@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Office.Core;
+using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using braroMex.braroMexCore.Classes;
+using braroMex.braroMexCore.UI.UserControls;
+using braroMex.IXVIVEL.Utility;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace braroMex.Tests
+{
+    /// <summary>
+    /// The menu's Generate Document on the add-in's workbook after the start (as AddInStartupTests runs it, the rounding
+    /// answered "Thousands" in the first test) and the sheet selector's generation of BalanceSheet and Revenue: values typed for the current and prior period, Revenue's column
+    /// given the Retail member (its domain string as the task pane's Add Domain writes it), the command run from the menu,
+    /// its questions answered as the user answers them (confirm, save dialog, message), the saved zip read back.
+    /// </summary>
+    [Collection("AddIn")]
+    public class GenerateDocumentTests
+    {
+        private static readonly XNamespace Xbrli = "http://www.xbrl.org/2003/instance";
+
+        [Fact]
+        public void TheSavedZipHoldsTheInstanceWithTheTypedFactsTheirContextsAndUnitsAndTheExtension()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(GenerateWithValues);
+
+            Assert.Equal(new[] { "Do you want to generate instance document?", "Instance file generated successfully" }, (string[])got["messages"]);
+            string[] files = (string[])got["files"];
+            Assert.Contains("cmp_2024-12-31.xml", files);
+            Assert.Contains("cmp_2024-12-31.xsd", files);
+            Assert.Contains("pre_cmp_2024-12-31.xml", files);
+            Assert.Contains("cal_cmp_2024-12-31.xml", files);
+
+            XDocument instance = XDocument.Parse((string)got["cmp_2024-12-31.xml"]);
+            Dictionary<string, XElement> contexts = instance.Root.Elements(Xbrli + "context").ToDictionary(c => (string)c.Attribute("id"));
+            Func<XElement, string> period = f => string.Join("/", contexts[(string)f.Attribute("contextRef")].Element(Xbrli + "period").Elements().Select(p => p.Value));
+            string[] facts = instance.Root.Elements().Where(e => e.Attribute("contextRef") != null)
+                .Select(f => f.Name.LocalName + "=" + f.Value + "@" + period(f) + "|" + (string)f.Attribute("unitRef") + "|" + (string)f.Attribute("decimals"))
+                .OrderBy(f => f).ToArray();
+            Assert.Equal(new[]
+            {
+                "Assets=1000000@2023-12-31|SGD|-3", "Assets=1750500@2024-12-31|SGD|-2", "Cash=1500000@2024-12-31|SGD|-3", "Cash=900000@2023-12-31|SGD|-3",
+                "CompanyName=Acme Pte Ltd@2024-01-01/2024-12-31||", "Receivables=100000@2023-12-31|SGD|-3", "Receivables=250500@2024-12-31|SGD|-2",
+                "Revenue=700000@2024-01-01/2024-12-31|SGD|-3"
+            }, facts);
+            // the member in the segment, as the hypercube's 'all' arc says; the other contexts have none
+            XElement revenue = contexts[(string)instance.Root.Element(XName.Get("Revenue", "http://example.com/tiny")).Attribute("contextRef")];
+            XElement member = revenue.Element(Xbrli + "entity").Element(Xbrli + "segment").Elements().Single();
+            Assert.Equal("tiny:SegmentsAxis=tiny:RetailMember", (string)member.Attribute("dimension") + "=" + member.Value);
+            Assert.Equal(1, contexts.Values.Count(c => c.Descendants(Xbrli + "segment").Any()));
+            Assert.All(contexts.Values, c => Assert.Equal("201912345A", c.Element(Xbrli + "entity").Element(Xbrli + "identifier").Value));
+            Assert.Equal("iso4217:SGD", instance.Root.Element(Xbrli + "unit").Element(Xbrli + "measure").Value);
+            Assert.Equal("cmp_2024-12-31.xsd", (string)instance.Root.Element(XName.Get("schemaRef", "http://www.xbrl.org/2003/linkbase")).Attribute(XName.Get("href", "http://www.w3.org/1999/xlink")));
+        }
+
+        [Fact]
+        public void ATextInANumericCellIsListedAndNoInstanceIsSaved()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(GenerateWithATextForANumber);
+
+            Assert.Equal(new[] { "Do you want to generate instance document?" }, (string[])got["messages"]);
+            Assert.Equal("Found 1 errors", got["header"]);
+            string error = ((string[])got["errors"]).Single(e => e.Length > 0);
+            Assert.StartsWith("Error>> ", error);
+            Assert.Contains("'Cash and cash equivalents' has invalid value 'twelve'", error);
+            Assert.EndsWith("[BalanceSheet:E16]", error);
+            Assert.False((bool)got["saved"]);
+        }
+
+        [Fact]
+        public void ACompanyLabelTypedBesideALineItemIsKeptForTheCompany()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(GenerateWithACompanyLabel);
+
+            XElement rules = XDocument.Parse((string)got["rules"]).Root;
+            Assert.Equal(new[] { "201912345A:tiny_Cash=Cash in hand" }, rules.Elements("CompanyMaster")
+                .SelectMany(c => c.Elements("CompanyRules").Select(r => (string)c.Attribute("CompanyRegNo") + ":" + (string)r.Attribute("ElementName") + "=" + (string)r.Attribute("Label"))).ToArray());
+        }
+
+        #region The add-in's domain
+
+        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
+            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
+            try
+            {
+                domain.SetData("folder", folder);
+                domain.SetData("zip", Path.Combine(Path.GetTempPath(), "braroMex-document-" + Guid.NewGuid().ToString("N") + ".zip"));
+                domain.DoCallBack(job);
+                return (Dictionary<string, object>)domain.GetData("got");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// The start on the template with the default answers but the rounding, then the sheet selector's job for BalanceSheet
+        /// and Revenue
+        /// </summary>
+        private static Excel.Workbook StartAndGenerate(string rounding)
+        {
+            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
+            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            Excel.Range saved = ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B25", Type.Missing);
+            XDocument answers = XDocument.Parse((string)saved.Value2);
+            XElement level = answers.Descendants().Single(q => (string)q.Attribute("ElementID") == "sg-dei_LevelOfRoundingUsedInFinancialStatements");
+            level.SetAttributeValue("TextValue", rounding);
+            level.SetAttributeValue("DefaultValue", rounding == "Thousands" ? "3" : "0");
+            saved.Value2 = answers.ToString();
+            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
+                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
+                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
+                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
+            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
+            items.ForEach(i => i.InitializeDataBindings());
+            items.ForEach(i => i.FinishInitialization());
+
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
+            sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);
+            sheets.SetItemChecked(sheets.Items.IndexOf("Revenue"), true);
+            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            ((Excel.Worksheet)wb.Sheets["BalanceSheet"]).Activate();
+            return wb;
+        }
+
+        /// <summary>
+        /// Types the values as the user types them into the open cells
+        /// </summary>
+        private static void TypeInto(Excel.Worksheet ws, params object[] cellsAndValues)
+        {
+            for (int i = 0; i < cellsAndValues.Length; i += 2)
+                ws.get_Range((string)cellsAndValues[i], Type.Missing).Value2 = cellsAndValues[i + 1];
+        }
+
+        /// <summary>
+        /// Runs the menu's Generate Document, answering its questions as the user does: OK to the confirmation and the
+        /// messages (their texts noted), the save dialog given the zip path
+        /// </summary>
+        private static List<string> RunGenerateDocument(string zip)
+        {
+            List<string> messages = new List<string>();
+            Timer answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else if (form.GetType().Name == "DialogForm")
+                    {
+                        object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        Func<string, object> field = n => typeof(FileDialog).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                        ((ComboBox)field("fileNameComboBox")).Text = zip;
+                        ((Button)field("openSaveButton")).PerformClick();
+                    }
+                }
+            };
+            answer.Start();
+            try
+            {
+                CommandBar menuBar = ((Excel.Application)CommonData._WORKBOOK.Application).CommandBars["Worksheet Menu Bar"];
+                Commands(menuBar.Controls).Single(b => b.Parameter == "GenerateDocument").Execute();
+            }
+            finally
+            {
+                answer.Stop();
+            }
+            return messages;
+        }
+
+        private static IEnumerable<CommandBarButton> Commands(CommandBarControls controls)
+        {
+            foreach (CommandBarControl control in controls)
+            {
+                CommandBarPopup popup = control as CommandBarPopup;
+                if (popup != null)
+                {
+                    foreach (CommandBarButton button in Commands(popup.Controls))
+                        yield return button;
+                }
+                else if (control is CommandBarButton)
+                    yield return (CommandBarButton)control;
+            }
+        }
+
+        private static void GenerateWithValues()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            string zip = (string)AppDomain.CurrentDomain.GetData("zip");
+            Excel.Workbook wb = StartAndGenerate("Thousands");
+            TypeInto((Excel.Worksheet)wb.Sheets["BalanceSheet"], "E15", "Acme Pte Ltd", "E16", 1500.0, "E17", 250.5, "F16", 900.0, "F17", 100.0);
+            Excel.Worksheet revenue = (Excel.Worksheet)wb.Sheets["Revenue"];
+            LayoutDetails table = new LayoutEditorBL().GetLayoutDetailsFromSheet(revenue.Name, true).Single();
+            DomainElement retail = new DomainElement { HycHref = "tiny.xsd#tiny_RevenueTable", DimHref = "tiny.xsd#tiny_SegmentsAxis", DomHref = "tiny.xsd#tiny_RetailMember" };
+            Startup.UnlockAllSheets(revenue.Name);
+            TypeInto(revenue, "E" + table.GetTopDomainRow(), DomainElement.GetDomainString(new List<DomainElement> { retail }), "E16", 700.0);
+            Startup.LockAllSheets(revenue.Name);
+            got["messages"] = RunGenerateDocument(zip).ToArray();
+
+            List<string> files = new List<string>();
+            using (ZipFile archive = new ZipFile(zip))
+            {
+                foreach (ZipEntry entry in archive)
+                {
+                    files.Add(entry.Name);
+                    using (StreamReader reader = new StreamReader(archive.GetInputStream(entry)))
+                        got[entry.Name] = reader.ReadToEnd();
+                }
+            }
+            File.Delete(zip);
+            got["files"] = files.ToArray();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        private static void GenerateWithATextForANumber()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            string zip = (string)AppDomain.CurrentDomain.GetData("zip");
+            Excel.Worksheet ws = (Excel.Worksheet)StartAndGenerate("Units").Sheets["BalanceSheet"];
+            TypeInto(ws, "E16", "twelve", "E17", 250.0);
+            got["messages"] = RunGenerateDocument(zip).ToArray();
+
+            Form errors = Application.OpenForms["ErrorWindow"];
+            got["header"] = errors.Controls.Find("lblErrHdr", true)[0].Text;
+            got["errors"] = (string[])((ListBox)errors.Controls.Find("lsBxErr", true)[0]).DataSource;
+            errors.Close();
+            got["saved"] = File.Exists(zip);
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        /// <summary>
+        /// The task pane's Show User Label on BalanceSheet only (Revenue keeps none), a company label typed beside Cash
+        /// </summary>
+        private static void GenerateWithACompanyLabel()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            string zip = (string)AppDomain.CurrentDomain.GetData("zip");
+            Excel.Worksheet ws = (Excel.Worksheet)StartAndGenerate("Units").Sheets["BalanceSheet"];
+            string rulesFile = CommonUtil.GetCompanyRuleMasterFileName();
+            string shipped = File.ReadAllText(rulesFile);
+            try
+            {
+                ws.get_Range("E16", Type.Missing).Select();
+                RightClickPopup.AddToActionPane();
+                Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c is RightClickPopup);
+                typeof(RightClickPopup).GetMethod("btnShowUsrLbl_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane, new object[] { null, EventArgs.Empty });
+                LayoutDetails table = new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true).Single();
+                string labels = table.Placeholders.Single(p => p.PlaceholderId == "#PRMUSRLBL#").StartCol;
+                Startup.UnlockAllSheets(ws.Name);
+                TypeInto(ws, labels + "16", "Cash in hand", table.TablePlaceholder.StartCol + "16", 1500.0);
+                Startup.LockAllSheets(ws.Name);
+                RunGenerateDocument(zip);
+                got["rules"] = File.ReadAllText(rulesFile);
+            }
+            finally
+            {
+                File.WriteAllText(rulesFile, shipped);
+                File.Delete(zip);
+            }
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        #endregion
+    }
+}
