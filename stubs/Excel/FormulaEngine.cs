@@ -70,6 +70,15 @@ namespace Microsoft.Office.Interop.Excel
                     });
         }
 
+        /// <summary>Cut cells of area (r1, c1, r2, c2) moved dr rows and dc columns on ws: references to them follow them.</summary>
+        internal static void FollowMove(Worksheet ws, int[] area, int dr, int dc)
+        {
+            foreach (Worksheet s in ws.wb.sheets)
+                foreach (Cell cell in s.cells.Values.Where(c => c.Formula != null))
+                    cell.Formula = Rewrite(cell.Formula, (st, ca, c, ra, r) =>
+                        Target(s, st) != ws || r < area[0] || r > area[2] || c < area[1] || c > area[3] ? null : Ref(st, ca, c + dc, ra, r + dr));
+        }
+
         /// <summary>A formula copied dr rows and dc columns away: its relative references move by as much.</summary>
         internal static string Move(string formula, int dr, int dc)
         {

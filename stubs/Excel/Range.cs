@@ -181,6 +181,7 @@ namespace Microsoft.Office.Interop.Excel
         private void Write(object value)
         {
             ws.CheckEditable(r1, c1, r2, c2);
+            ws.wb.app.clipboard = null;     // as in Excel, entering values ends the copy/cut mode
             Array arr = value as Array;
             if (arr != null && arr.Rank == 2)
             {
@@ -473,7 +474,13 @@ namespace Microsoft.Office.Interop.Excel
                 int[] moved = src.ws == ws ? Worksheet.ShiftArea(new[] { src.r1, src.c1, src.r2, src.c2 }, down,
                     down ? space.c1 : space.r1, down ? space.c2 : space.r2, down ? r1 : c1, down ? space.RowCount : space.ColCount)
                     : new[] { src.r1, src.c1, src.r2, src.c2 };
-                space.Put(snap, src);
+                if (app.cutMode && src.ws == ws)
+                {
+                    // cut cells move as they are (their references stay), and references to them follow them
+                    space.Put(new Range(ws, moved[0], moved[1], moved[2], moved[3]).Snapshot(), space);
+                    FormulaEngine.FollowMove(ws, moved, space.r1 - moved[0], space.c1 - moved[1]);
+                }
+                else space.Put(snap, src);
                 if (app.cutMode)
                 {
                     Range gone = new Range(src.ws, moved[0], moved[1], moved[2], moved[3]);

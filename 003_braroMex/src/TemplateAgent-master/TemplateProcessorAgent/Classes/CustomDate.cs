@@ -148,6 +148,11 @@ namespace braroMex.braroMexCore.Classes
                     dtStart.NumberFormat = "General";
                     dtEnd.NumberFormat = "General";
                 }
+                else
+                {
+                    dtStart.NumberFormat = "@";
+                    dtEnd.NumberFormat = "@";
+                }
                 dtStart.Value2 = stDt;
                 dtEnd.Value2 = ednDt;
 

@@ -443,7 +443,7 @@ namespace braroMex.braroMexCore.Classes
         {
             if (_LOCKEDSHEETNAMES == null)
             {
-                _LOCKEDSHEETNAMES = new List<string>() { "MAINSHEET", "STARTUP", "DATA", "+FOOTNOTETEXTS", "+ELEMENTS" };
+                _LOCKEDSHEETNAMES = new List<string>() { "MAINSHEET", "STARTUP", "DATA", "+FOOTNOTETEXTS", "+FOOTNOTETEXTS0", "+FOOTNOTETEXTS1", "+FOOTNOTETEXTS2", "+FOOTNOTETEXTS3", "+FOOTNOTETEXTS4", "+ELEMENTS" };
             }
         }
         public static bool SaveInstanceDocument(string strFileNm)

@@ -112,6 +112,7 @@ namespace braroMex.braroMexCore.UI.Forms
                 int row = active.Row;
                 if (layoutEditor.AddRowsToTable(1, true, ref ws, row, lyt.TablePlaceholder.StartCol, true))
                 {
+                    CopyFromNeighbour(row.ToString(), (row + 1).ToString());
                     ws.get_Range(lyt.GetLeftDomainCol() + row, Type.Missing).Value2 = domComb;
                     for (int i = 0; i < regionDomains.Count; i++)
                         ws.get_Range(regionDomains[i].StartCol + row, Type.Missing).Value2 = labels[i];
@@ -122,6 +123,7 @@ namespace braroMex.braroMexCore.UI.Forms
                 string col = active.Column.Chr();
                 if (layoutEditor.AddColumnsToTable(1, true, ref ws, lyt.TablePlaceholder.StartRow, col, true))
                 {
+                    CopyFromNeighbour(col, (col.Asc() + 1).Chr());
                     ws.get_Range(col + lyt.GetTopDomainRow(), Type.Missing).Value2 = domComb;
                     for (int i = 0; i < regionDomains.Count; i++)
                         ws.get_Range(col + regionDomains[i].StartRow, Type.Missing).Value2 = labels[i];
@@ -156,6 +158,32 @@ namespace braroMex.braroMexCore.UI.Forms
             if (message != string.Empty)
                 ClearDomComb(found);
             Startup.LockAllSheets(ws.Name);
+        }
+
+        /// <summary>
+        /// A new domain row (column) takes the periods, units and value-cell formats of the one it was inserted before, as
+        /// GenerateTemplate's nature-of-report columns are copies of the table's columns: the neighbour's cells of the
+        /// placeholders on the same side other than domains and line items, and of the table, are copied; the value cells
+        /// open for input are emptied
+        /// </summary>
+        private void CopyFromNeighbour(string rowOrCol, string neighbour)
+        {
+            List<string> lines = (vertical ? lyt.LeftPlaceholders() : lyt.TopPlaceholders())
+                .Where(p => p.PlaceholderId != PlaceholderIdentifier.Domain && p.PlaceholderId != PlaceholderIdentifier.Primary)
+                .Select(p => vertical ? p.StartCol + "|" + p.EndCol : p.StartRow + "|" + p.EndRow).ToList();
+            lines.Add(vertical ? lyt.TablePlaceholder.StartCol + "|" + lyt.TablePlaceholder.EndCol : lyt.TablePlaceholder.StartRow + "|" + lyt.TablePlaceholder.EndRow);
+            foreach (string[] line in lines.Select(l => l.Split('|')))
+            {
+                Range source = vertical ? ws.get_Range(line[0] + neighbour, line[1] + neighbour) : ws.get_Range(neighbour + line[0], neighbour + line[1]);
+                source.Copy(vertical ? ws.get_Range(line[0] + rowOrCol, line[1] + rowOrCol) : ws.get_Range(rowOrCol + line[0], rowOrCol + line[1]));
+            }
+            Range table = vertical ? ws.get_Range(lyt.TablePlaceholder.StartCol + rowOrCol, lyt.TablePlaceholder.EndCol + rowOrCol)
+                : ws.get_Range(rowOrCol + lyt.TablePlaceholder.StartRow, rowOrCol + lyt.TablePlaceholder.EndRow);
+            foreach (Range cell in table.Cells)
+            {
+                if (!Convert.ToBoolean(cell.Locked))
+                    cell.Value2 = null;
+            }
         }
 
         /// <summary>
