@@ -2,8 +2,8 @@
 // font colour, bold, alignment, indent, row heights, column widths, hidden rows and columns) over the used range plus a margin;
 // the user's actions reach the sheet as in Excel: typing writes the cell (Change), selecting selects the range
 // (SelectionChange), double-click and right-click raise BeforeDoubleClick/BeforeRightClick, and when not cancelled
-// edit the cell or show the "Cell" command bar; a click on a hyperlink follows it. Controls the add-in places on the
-// sheet (Controls.AddPictureBox) are shown over the cells.
+// edit the cell or show the "Cell" command bar; a click on a hyperlink follows it; text dropped on a cell lands there.
+// Controls the add-in places on the sheet (Controls.AddPictureBox) are shown over the cells.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -59,6 +59,9 @@ namespace ExcelHost
             grid.RowPostPaint += RowPostPaint;
             grid.Scroll += (s, e) => PlaceOverlays();
             grid.DataError += (s, e) => e.ThrowException = false;
+            grid.AllowDrop = true;
+            grid.DragOver += GridDragOver;
+            grid.DragDrop += GridDragDrop;
             Controls.Add(grid);
             RefreshView();
         }
@@ -334,6 +337,39 @@ namespace ExcelHost
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (!Sheet.RaiseBeforeDoubleClick(Cell(e.RowIndex, e.ColumnIndex))) StartEdit(null);
+            changed();
+        }
+
+        /// <summary>Text dragged from another window can be dropped on a cell.</summary>
+        private void GridDragOver(object sender, DragEventArgs e)
+        {
+            Point at = grid.PointToClient(new Point(e.X, e.Y));
+            bool onCell = grid.HitTest(at.X, at.Y).Type == DataGridViewHitTestType.Cell;
+            e.Effect = onCell && e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        /// <summary>As in Excel, dropped text lands in the cell under the mouse (as if typed there): a line a row, tab-separated
+        /// parts in the cells to the right; protected cells refuse it.</summary>
+        private void GridDragDrop(object sender, DragEventArgs e)
+        {
+            Point at = grid.PointToClient(new Point(e.X, e.Y));
+            DataGridView.HitTestInfo hit = grid.HitTest(at.X, at.Y);
+            string text = Convert.ToString(e.Data.GetData(DataFormats.Text)) ?? "";
+            if (hit.Type != DataGridViewHitTestType.Cell || text.Length == 0) return;
+            string[][] lines = text.TrimEnd('\r', '\n').Split(new[] { "\r\n", "\n" }, StringSplitOptions.None).Select(l => l.Split('\t')).ToArray();
+            object[,] values = new object[lines.Length, lines.Max(l => l.Length)];
+            for (int r = 0; r < lines.Length; r++)
+                for (int c = 0; c < lines[r].Length; c++) values[r, c] = lines[r][c];
+            XL.Range target = Sheet.get_Range(Cell(hit.RowIndex, hit.ColumnIndex), Cell(hit.RowIndex + values.GetLength(0) - 1, hit.ColumnIndex + values.GetLength(1) - 1));
+            grid.Focus();
+            grid.CurrentCell = grid[hit.ColumnIndex, hit.RowIndex];
+            if (ProtectedFromUser(target))
+            {
+                ShowProtected();
+                return;
+            }
+            try { target.Value2 = values; }
+            catch (Exception ex) { HostForm.ShowError(ex); }
             changed();
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for TX Text Control's document filters (behind TextControl.Load/Save): a document as paragraphs (strings)
 // and tables (cell texts by row), written to and read from HTML (<p>, <table><tr><td>, in TX's XHTML frame) and DOCX
-// (WordprocessingML paragraphs and tables). RTF carries the table positions in an ignorable {\*\txtables} group.
+// (WordprocessingML paragraphs and tables). RTF carries the table positions in an ignorable {\*\txtables} group;
+// RTF of other programs gives its tables as rows (\trowd ... \cell ... \row).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -161,6 +162,40 @@ namespace TXTextControl
             marks = group.Groups[1].Value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                          .Select(m => m.Split(',').Select(int.Parse).ToArray()).Where(m => m.Length == 5).ToList();
             return group.Success ? rtf.Remove(group.Index, group.Length) : rtf;
+        }
+
+        /// <summary>Writes the rows of an RTF table (\trowd ... \cell ... \row, as other programs save tables) as lines of
+        /// tab-separated cells; gives each row's line number (paragraphs before it) and number of cells.</summary>
+        internal static string TableRowsToLines(string rtf, out List<int[]> rows)
+        {
+            rows = new List<int[]>();
+            StringBuilder result = new StringBuilder();
+            List<Match> cells = new List<Match>();
+            int line = 0, copied = 0;
+            foreach (Match word in Regex.Matches(rtf, @"\\(cell|row|par)(?![a-z])(?:-?\d+)? ?"))
+            {
+                if (word.Groups[1].Value == "cell")
+                {
+                    cells.Add(word);
+                    continue;
+                }
+                if (word.Groups[1].Value == "row")
+                {
+                    // cells are separated by tabs; the last one ends with the row
+                    for (int i = 0; i < cells.Count; i++)
+                    {
+                        result.Append(rtf, copied, cells[i].Index - copied).Append(i < cells.Count - 1 ? @"\tab " : string.Empty);
+                        copied = cells[i].Index + cells[i].Length;
+                    }
+                    if (cells.Count > 0)
+                        rows.Add(new[] { line, cells.Count });
+                    result.Append(rtf, copied, word.Index - copied).Append(@"\par ");
+                    copied = word.Index + word.Length;
+                }
+                cells.Clear();
+                line++;
+            }
+            return result.Append(rtf, copied, rtf.Length - copied).ToString();
         }
 
         #endregion

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
@@ -20,6 +21,8 @@ namespace TXTextControl
         private ButtonBar m_buttonBar;
         private RulerBar m_rulerBar, m_verticalRulerBar;
         private StatusBar m_statusBar;
+        private Point m_selection, m_lastSelection, m_dragFrom;
+        private Rectangle m_dragBox = Rectangle.Empty;
 
         public TextControl()
         {
@@ -27,13 +30,19 @@ namespace TXTextControl
             Tables = new TableCollection(this);
             PageUnit = MeasuringUnit.Centimeter;
             Box.TextChanged += Box_TextChanged;
-            Box.SelectionChanged += (s, e) => RefreshBars();
+            Box.SelectionChanged += (s, e) =>
+            {
+                m_lastSelection = m_selection;
+                m_selection = new Point(Box.SelectionStart, Box.SelectionLength);
+                RefreshBars();
+            };
             Box.VScroll += (s, e) => RefreshBars();
             Box.HScroll += (s, e) => RefreshBars();
             Box.KeyDown += Box_KeyDown;
             Box.KeyUp += (s, e) => OnKeyUp(e);
             Box.KeyPress += (s, e) => OnKeyPress(e);
-            Box.MouseDown += (s, e) => OnMouseDown(e);
+            Box.MouseDown += Box_MouseDown;
+            Box.MouseMove += Box_MouseMove;
             Box.MouseUp += (s, e) => OnMouseUp(e);
             Box.DragEnter += (s, e) => OnDragEnter(e);
             Box.DragOver += (s, e) => OnDragOver(e);
@@ -71,8 +80,8 @@ namespace TXTextControl
             }
         }
 
-        /// <summary>Dragging selected text with the mouse.</summary>
-        public bool AllowDrag { get => Box.EnableAutoDragDrop; set => Box.EnableAutoDragDrop = value; }
+        /// <summary>Dragging selected text with the mouse (done here: Mono's RichTextBox ignores EnableAutoDragDrop).</summary>
+        public bool AllowDrag { get; set; }
 
         public override bool AllowDrop { get => base.AllowDrop; set => base.AllowDrop = Box.AllowDrop = value; }
 
@@ -258,12 +267,26 @@ namespace TXTextControl
         private void LoadRtf(string rtf)
         {
             List<int[]> marks;
+            List<int[]> rows = new List<int[]>();
             string plain = DocumentFormats.RemoveTableMarks(rtf, out marks);
+            if (marks.Count == 0)
+                plain = DocumentFormats.TableRowsToLines(plain, out rows);
             Tables.List.Clear();
             Box.Rtf = plain;
             Box_TextChanged(Box, EventArgs.Empty);
             foreach (int[] mark in marks)
                 Tables.Restore(mark[0], mark[1], mark[2], mark[3], mark[4]);
+            // rows of other programs' RTF: each run of rows on consecutive lines with as many cells is a table
+            string[] lines = m_text.Split('\n');
+            for (int first = 0, last; first < rows.Count; first = last + 1)
+            {
+                for (last = first; last + 1 < rows.Count && rows[last + 1][0] == rows[last][0] + 1 && rows[last + 1][1] == rows[first][1]; last++)
+                {
+                }
+                int start = lines.Take(rows[first][0]).Sum(l => l.Length + 1);
+                if (rows[last][0] < lines.Length)
+                    Tables.Restore(0, start, start + lines.Skip(rows[first][0]).Take(last - first + 1).Sum(l => l.Length + 1) - 1, last - first + 1, rows[first][1]);
+            }
         }
 
         /// <summary>The document as paragraphs (strings) and tables (cell texts by row).</summary>
@@ -380,6 +403,30 @@ namespace TXTextControl
                      && !(e.KeyCode == Keys.Delete && pos < m_text.Length && Tables.IsStructure(pos)))
                 return;
             e.Handled = e.SuppressKeyPress = true;
+        }
+
+        /// <summary>With AllowDrag, a press on the selected text (which the RichTextBox has already turned into a caret)
+        /// may start dragging it: the selection is remembered until the mouse moves away or is released.</summary>
+        private void Box_MouseDown(object sender, MouseEventArgs e)
+        {
+            int pos = Box.GetCharIndexFromPosition(e.Location);
+            Point selected = m_selection.Y > 0 ? m_selection : m_lastSelection;
+            m_dragBox = AllowDrag && e.Button == MouseButtons.Left && selected.Y > 0 && pos >= selected.X && pos < selected.X + selected.Y
+                ? new Rectangle(e.X - SystemInformation.DragSize.Width / 2, e.Y - SystemInformation.DragSize.Height / 2, SystemInformation.DragSize.Width, SystemInformation.DragSize.Height)
+                : Rectangle.Empty;
+            m_dragFrom = selected;
+            OnMouseDown(e);
+        }
+
+        /// <summary>Dragging the selected text copies it to where it is dropped, as Copy puts it on the clipboard (table cells
+        /// separated by tabs, rows by line ends).</summary>
+        private void Box_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (m_dragBox.IsEmpty || e.Button != MouseButtons.Left || m_dragBox.Contains(e.Location))
+                return;
+            m_dragBox = Rectangle.Empty;
+            Box.Select(m_dragFrom.X, m_dragFrom.Y);
+            Box.DoDragDrop(m_text.Substring(m_dragFrom.X, Math.Min(m_dragFrom.Y, m_text.Length - m_dragFrom.X)).Replace("\n", "\r\n"), DragDropEffects.Copy);
         }
 
         /// <summary>The text fills the control; in PageView it lies on a grey border.</summary>

@@ -1371,6 +1371,10 @@ namespace braroMex.IXVIVEL.UI.UserControls
                     case ".docx":                                
                         EditorControl.Save(fileName, TXTextControl.StreamType.WordprocessingML);                        
                         break;
+
+                    case ".rtf":
+                        EditorControl.Save(fileName, TXTextControl.StreamType.RichTextFormat);
+                        break;
                 }                
                 
                 Utility.MsgBox.Show("File Saved", Utility.ManageResourceReader.ReadResources().GetString(199.ToString()), 3);

@@ -384,7 +384,7 @@ namespace braroMex.IXVIVEL.Utility
                                         CheckIsEmpty = true;
                                         break;
                                     }
-                                    if (Convert.ToDouble(tmpObj) > 0)
+                                    if (tmpObj is double && (double)tmpObj > 0)
                                         CheckIsEmpty = true;
                                     break;
                                 }

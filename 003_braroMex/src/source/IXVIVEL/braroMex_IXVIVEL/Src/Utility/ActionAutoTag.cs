@@ -572,7 +572,7 @@ namespace braroMex.IXVIVEL.Utility
                         continue;
                     if (primary.StartCol == primary.EndCol)
                     {
-                        for (int i = primary.StartRow; i < primary.EndRow; i++)
+                        for (int i = primary.StartRow; i <= primary.EndRow; i++)
                         {
                             labelCellVal = Convert.ToString(ws.get_Range("A" + i, Type.Missing).Value2);
                             if (!string.IsNullOrEmpty(labelCellVal))
@@ -590,7 +590,7 @@ namespace braroMex.IXVIVEL.Utility
                     }
                     else
                     {
-                        for (int i = ((int)primary.StartCol.ToCharArray()[0]); i < ((int)primary.EndCol.ToCharArray()[0]); i++)
+                        for (int i = ((int)primary.StartCol.ToCharArray()[0]); i <= ((int)primary.EndCol.ToCharArray()[0]); i++)
                         {
                             labelCellVal = Convert.ToString(ws.get_Range(((char)i) + (layoutDt.StartRow - 3).ToString(), Type.Missing).Value2);
                             if (!string.IsNullOrEmpty(labelCellVal))
@@ -653,7 +653,7 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             try
                             {
-                                for (int i = primary.StartRow, k = 0; i < primary.EndRow; i++, k++)
+                                for (int i = primary.StartRow, k = 0; i <= primary.EndRow; i++, k++)
                                 {
                                     labelCellVal = Convert.ToString(ws.get_Range("A" + i, Type.Missing).Value2);
                                     primaryTagCellVal = labelCellVal;
@@ -728,7 +728,7 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             try
                             {
-                                for (int i = Convert.ToInt32(primary.StartCol.ToCharArray()[0]), k = 0; i < Convert.ToInt32(primary.EndCol.ToCharArray()[0]); i++, k++)
+                                for (int i = Convert.ToInt32(primary.StartCol.ToCharArray()[0]), k = 0; i <= Convert.ToInt32(primary.EndCol.ToCharArray()[0]); i++, k++)
                                 {
                                     labelCellVal = Convert.ToString(ws.get_Range(((char)i) + "" + (layoutDt.StartRow - 3), Type.Missing).Value2);
                                     primaryTagCellVal = labelCellVal;

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
+using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using braroMex.braroMexCore.Classes;
+using braroMex.IXVIVEL.UI.UserControls;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace braroMex.Tests
+{
+    /// <summary>
+    /// The add-in's View Report and Source Document menu commands on generated sheets, run as the user runs them after the
+    /// start (the scoping questions' default answers given): the report is read from the editor it opens; a source document
+    /// (RTF with a table of labels and values) is chosen in the open dialog, its table selected and "Auto tag" clicked, the
+    /// overwrite question answered Yes.
+    /// </summary>
+    [Collection("AddIn")]
+    public class ReportAndSourceDocumentTests
+    {
+        private const string Rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\pard Extract\par
+{{rows}}\pard\par}";
+
+        [Fact]
+        public void TheReportShowsTheSheetsLabelsAndValuesLeavingOutRowsWithoutValues()
+        {
+            string[] lines = (string[])Reports["ViewReport"];
+
+            Assert.Equal("10 - Balance sheet", lines[0]);
+            Assert.Contains("\t2024\t2023", lines);
+            Assert.Contains("Cash and cash equivalents\t1500\t1200", lines);
+            Assert.Contains("Trade receivables\t500\t", lines);
+            Assert.Contains("Total assets\t2000\t1200", lines);
+            Assert.DoesNotContain(lines, l => l.StartsWith("Name of company"));
+        }
+
+        [Fact]
+        public void TheAgmReportKeepsTheSheetsPositiveAmountsBesideATextValue()
+        {
+            string[] lines = (string[])Reports["ViewAGM"];
+
+            Assert.Contains(lines, l => l.StartsWith("Cash and cash equivalents\t1500\t1200"));
+            Assert.Contains(lines, l => l.StartsWith("Total assets\t2000\t1200"));
+            Assert.DoesNotContain(lines, l => l.Contains("Acme"));
+        }
+
+        [Fact]
+        public void AutoTagFindsElementsByCompanyRuleAndSynonymAndAutoMapWritesTheirValues()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(() => ImportIntoSheet("BalanceSheet",
+                new[] { "Cash at bank|1,500", "Trade and other receivables|500", "Goodwill|9" }));
+
+            // company rule of the scoping answer's registration number, synonym of the sheet's role; no match left out
+            Assert.Equal(new[] { "Cash at bank=tiny_Cash=1500", "Trade and other receivables=tiny_Receivables=500" }, (string[])got["tags"]);
+            Assert.Equal(new object[] { 1500.0, 500.0, 2000.0 }, (object[])got["E16:E18"]);
+        }
+
+        [Fact]
+        public void AutoMapFillsTheLastLineItemOfALayout()
+        {
+            Dictionary<string, object> got = RunInAddInDomain(() => ImportIntoSheet("Revenue", new[] { "Sales|100" }));
+
+            Assert.Equal(new[] { "Sales=tiny_Revenue=100" }, (string[])got["tags"]);
+            Assert.Equal(100.0, ((object[])got["E16:E18"])[0]);
+        }
+
+        #region The add-in's domain
+
+        private static Dictionary<string, object> reports;
+
+        /// <summary>View Report and View AGM on one generated sheet, run once for the tests that read them</summary>
+        private static Dictionary<string, object> Reports
+        {
+            get { return reports ?? (reports = RunInAddInDomain(ViewReport)); }
+        }
+
+        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
+            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
+            try
+            {
+                domain.SetData("folder", folder);
+                domain.DoCallBack(job);
+                return (Dictionary<string, object>)domain.GetData("got");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// The start on the template with the default answers, then the sheet selector's job for the named sheets
+        /// </summary>
+        private static Excel.Workbook StartAndGenerate(params string[] names)
+        {
+            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
+            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
+                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
+                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
+                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
+            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
+            items.ForEach(i => i.InitializeDataBindings());
+            items.ForEach(i => i.FinishInitialization());
+
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
+            foreach (string name in names)
+                sheets.SetItemChecked(sheets.Items.IndexOf(name), true);
+            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            return wb;
+        }
+
+        /// <summary>
+        /// Clicks the add-in's menu command with the key
+        /// </summary>
+        private static void RunCommand(Excel.Workbook wb, string key)
+        {
+            Func<CommandBarControls, IEnumerable<CommandBarControl>> all = null;
+            all = controls => controls.Cast<CommandBarControl>().SelectMany(c => c is CommandBarPopup ? all(((CommandBarPopup)c).Controls) : new[] { c });
+            all(wb.Application.CommandBars["Worksheet Menu Bar"].Controls).Single(c => c.Parameter == key).Execute();
+        }
+
+        /// <summary>
+        /// The text of the editor the command opened (closed afterwards)
+        /// </summary>
+        private static string[] EditorText(string caption)
+        {
+            Form editor = Application.OpenForms.Cast<Form>().Last(f => f is FrmHtmlEditor && f.Text == caption);
+            string text = editor.Controls.OfType<TXTextControl.TextControl>().Single().Text;
+            editor.Close();
+            return text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+        }
+
+        private static void ViewReport()
+        {
+            Excel.Workbook wb = StartAndGenerate("BalanceSheet");
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            ws.get_Range("E16", Type.Missing).Value2 = "1500";
+            ws.get_Range("F16", Type.Missing).Value2 = "1200";
+            ws.get_Range("E17", Type.Missing).Value2 = "500";
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            RunCommand(wb, "ViewReport");
+            got["ViewReport"] = EditorText("Text Editor");
+            ws.get_Range("E15", Type.Missing).Value2 = "Acme Pte Ltd";
+            RunCommand(wb, "ViewAGM");
+            got["ViewAGM"] = EditorText("Text Editor");
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        /// <summary>
+        /// Source Document on the named sheet with an RTF of the rows (label|value); the dialogs are answered as the user does
+        /// </summary>
+        private static void ImportIntoSheet(string sheet, string[] rows)
+        {
+            Excel.Workbook wb = StartAndGenerate(sheet);
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets[sheet];
+            ws.Select();
+            string document = Path.Combine(Path.GetTempPath(), "braroMex source " + Guid.NewGuid().ToString("N") + ".rtf");
+            File.WriteAllText(document, Rtf.Replace("{{rows}}", string.Concat(rows.Select(r =>
+                @"\trowd\cellx4000\cellx6000\pard\intbl " + r.Replace("|", @"\cell ") + @"\cell\row" + "\r\n"))));
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (dialog.GetType().Name.Contains("MessageBox"))
+                        dialog.DialogResult = DialogResult.Yes;
+                    else if (dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+                    {
+                        dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = document;
+                        dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    }
+                }
+            };
+            answer.Start();
+            try
+            {
+                RunCommand(wb, "SourceDocument");
+                FrmHtmlEditor editor = Application.OpenForms.OfType<FrmHtmlEditor>().Single(f => f.Text == "Import source documents");
+                editor.AutoMap += (isNotes, table) => got["tags"] = table.Rows.Cast<DataRow>()
+                    .Select(r => r["LineItems"] + "=" + r["Tags"] + "=" + r["FigureValue1"]).ToArray();
+                TXTextControl.TextControl text = editor.Controls.OfType<TXTextControl.TextControl>().Single();
+                string plain = text.Text.Replace("\r\n", "\n");
+                string last = rows.Last().Split('|')[1];
+                text.Selection.Start = plain.IndexOf(rows[0].Split('|')[0]);
+                text.Selection.Length = plain.LastIndexOf(last) + last.Length - text.Selection.Start;
+                text.ContextMenuStrip.Items["AutoTag"].PerformClick();
+                editor.Close();
+            }
+            finally
+            {
+                answer.Stop();
+                File.Delete(document);
+            }
+            got["E16:E18"] = Enumerable.Range(16, 3).Select(r => ws.get_Range("E" + r, Type.Missing).Value2).ToArray();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        #endregion
+    }
+}
