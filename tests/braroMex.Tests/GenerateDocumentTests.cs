@@ -67,11 +67,14 @@ namespace braroMex.Tests
             Dictionary<string, object> got = RunInAddInDomain(GenerateWithATextForANumber);
 
             Assert.Equal(new[] { "Do you want to generate instance document?" }, (string[])got["messages"]);
-            Assert.Equal("Found 1 errors", got["header"]);
-            string error = ((string[])got["errors"]).Single(e => e.Length > 0);
-            Assert.StartsWith("Error>> ", error);
-            Assert.Contains("'Cash and cash equivalents' has invalid value 'twelve'", error);
-            Assert.EndsWith("[BalanceSheet:E16]", error);
+            // the text, and the total over it that Excel cannot compute
+            Assert.Equal("Found 2 errors", got["header"]);
+            string[] errors = ((string[])got["errors"]).Where(e => e.Length > 0).ToArray();
+            Assert.All(errors, e => Assert.StartsWith("Error>> ", e));
+            Assert.Contains("'Cash and cash equivalents' has invalid value 'twelve'", errors[0]);
+            Assert.EndsWith("[BalanceSheet:E16]", errors[0]);
+            Assert.Contains("'Total assets' has invalid value '#VALUE!'", errors[1]);
+            Assert.EndsWith("[BalanceSheet:E18]", errors[1]);
             Assert.False((bool)got["saved"]);
         }
 

@@ -82,6 +82,8 @@ namespace braroMex.braroMexCore.UI.Forms
             for (int i = 0; i < hycDims.Count; i++)
             {
                 string member = ExtensionMethods.ToNullString(dgDimDom.Rows[0].Cells[i].Value);
+                // Mono's combo cell keeps the shown label as its value, .NET's the ValueMember (the href)
+                member = members[i].Where(m => m.strLabel == member && m.strHref != member).Select(m => m.strHref).FirstOrDefault() ?? member;
                 if (string.IsNullOrEmpty(member))
                 {
                     MessageBox.Show(LngLbl.Get("Please select a domain for each dimension"));

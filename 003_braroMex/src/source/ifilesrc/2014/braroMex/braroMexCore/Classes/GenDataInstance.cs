@@ -60,6 +60,13 @@ namespace braroMex.braroMexCore.Classes
                         continue;
                     allDataSheetsEmpty = false;
                     string address = " [" + sheet.Name + ":" + cell.ColName + cell.RowNo + "]";
+                    Range shown = sheet.get_Range(cell.ColName + cell.RowNo, Type.Missing);
+                    if (shown.Value2 is int)
+                    {
+                        // an error value (#VALUE!, #DIV/0!, ...): Excel gives its code, a number that is no value
+                        Messages.Add("Error>> " + InvalidValue(cell, Convert.ToString(shown.Text), null) + address);
+                        continue;
+                    }
                     try
                     {
                         string invalid = AddFact(cell, insd, genDetails, units, scales, NamespacesUsed, dateFormat, inScenario);
@@ -94,7 +101,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 decimal number;
                 if (!decimal.TryParse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-                    return InvalidValue(cell, element);
+                    return InvalidValue(cell, cell.CellValue, element);
                 Unit unit = units.Find(p => string.Equals(p.UnitID, cell.Unit, StringComparison.OrdinalIgnoreCase)
                     || string.Equals(p.UnitLabel, cell.Unit, StringComparison.OrdinalIgnoreCase));
                 if (unit == null)
@@ -116,14 +123,14 @@ namespace braroMex.braroMexCore.Classes
                 if (double.TryParse(cell.CellValue, NumberStyles.Float, CultureInfo.InvariantCulture, out serial) && serial > 0 && serial < 2958466)
                     date = DateTime.FromOADate(serial);
                 else if (!DateTime.TryParseExact(cell.CellValue, dateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
-                    return InvalidValue(cell, element);
+                    return InvalidValue(cell, cell.CellValue, element);
                 fact.value = date.ToString("yyyy-MM-dd");
             }
             else if (name == "boolean")
             {
                 string flag = cell.CellValue.Trim().ToLowerInvariant();
                 if (flag != "true" && flag != "false" && flag != "1" && flag != "0")
-                    return InvalidValue(cell, element);
+                    return InvalidValue(cell, cell.CellValue, element);
                 fact.value = flag;
             }
             else
@@ -145,10 +152,10 @@ namespace braroMex.braroMexCore.Classes
             return null;
         }
 
-        private string InvalidValue(LayoutCellProperties cell, XsdElement element)
+        private string InvalidValue(LayoutCellProperties cell, string value, XsdElement element)
         {
             return LngLbl.Get("The value for element '") + txm.GetLabelValue(cell.PrimaryElement.ElHref, cell.PrimaryElement.LabelRole) + "' "
-                + LngLbl.Get("has invalid value '") + cell.CellValue + "', " + LngLbl.Get("must be of type") + " " + XbrlType.GetPrefixType(element.Type);
+                + LngLbl.Get("has invalid value '") + value + "'" + (element == null ? "" : ", " + LngLbl.Get("must be of type") + " " + XbrlType.GetPrefixType(element.Type));
         }
 
         /// <summary>
