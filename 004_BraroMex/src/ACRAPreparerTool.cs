@@ -92,7 +92,7 @@ namespace braroMex.braroMexCore.Classes
                                         {
                                             if (noteUserlblPlaceholderText != null)
                                             {
-                                                userlblBl.SetUserLabel(ws, lyt, dimEle.DomHref, dimLabelValue, noteUserlblPlaceholderText);
+                                                userlblBl.SetUserLabel(ref ws, ref lyt, dimEle.DomHref, dimLabelValue, ref noteUserlblPlaceholderText);
                                             }
                                             else
                                             {
@@ -263,7 +263,7 @@ namespace braroMex.braroMexCore.Classes
                                             {
                                                 if (noteUserlblPlaceholderText != null)
                                                 {
-                                                    userlblBl.SetUserLabel(ws, lyt, dimEle.DomHref, dimValueLabelValue, noteUserlblPlaceholderText);
+                                                    userlblBl.SetUserLabel(ref ws, ref lyt, dimEle.DomHref, dimValueLabelValue, ref noteUserlblPlaceholderText);
                                                 }
                                                 else
                                                 {

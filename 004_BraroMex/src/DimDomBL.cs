@@ -15,7 +15,7 @@ namespace braroMex.braroMexCore.Classes
     /// Resizes a layout's table to the typed-domain members entered for it and writes the members' domain strings;
     /// keeps the domain combinations of a sheet's layouts in a file (SaveExistingDomComb)
     /// </summary>
-    class DimDomBL
+    partial class DimDomBL
     {
         #region Methods
 

@@ -123,6 +123,27 @@ namespace TaxonomyLoader
         }
 
         /// <summary>
+        /// Whether a text is a valid value of the taxonomy type typeName (namespace ns): one of its enumerations, its pattern,
+        /// its lengths; a type without a restriction takes any text
+        /// </summary>
+        public static bool ValidateStringData(string typeName, string ns, string value)
+        {
+            string type = string.Empty;
+            SimpleRestriction res = GetSimpleRestrictionForType(typeName, ns, ref type);
+            if (res == null)
+                return true;
+            value = value ?? string.Empty;
+            if (res.Enumerations != null && res.Enumerations.Count > 0 && !res.Enumerations.Contains(value))
+                return false;
+            if (!string.IsNullOrEmpty(res.Pattern) && !System.Text.RegularExpressions.Regex.IsMatch(value, "^(" + res.Pattern + ")$"))
+                return false;
+            if ((res.Length.HasValue && value.Length != res.Length.Value) || (res.MinLength.HasValue && value.Length < res.MinLength.Value)
+                || (res.MaxLength.HasValue && value.Length > res.MaxLength.Value))
+                return false;
+            return true;
+        }
+
+        /// <summary>
         /// The form "prefix:localName" of a type, with the prefixes the extension schema declares
         /// (those of the loaded taxonomy, then xbrli, xbrldt and xsd)
         /// </summary>

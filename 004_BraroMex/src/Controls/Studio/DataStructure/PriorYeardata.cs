@@ -35,7 +35,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         reqLink = prLinkbase.PresentationLinks.Find(delegate (TaxonomyLoader.PresentationLink prLink)
                         {
-                            return (prLink.LinkRole.ToUpper().Contains(GetScopingQuestionExtendedLinkName())) ;
+                            return (prLink.Role.ToUpper().Contains(GetScopingQuestionExtendedLinkName())) ;
                         });
                         if (reqLink != null)
                             break;
@@ -58,10 +58,11 @@ namespace braroMex.braroMexCore.Classes
             listOfArcs.Sort(prArcSorter);
             listOfArcs.Find(delegate (TaxonomyLoader.PresentationArc prArc)
             {
-                return (tags.Add(prArc.ElementID) &&
-                                (prArc.InnerArcs != null &&
-                                prArc.InnerArcs.Count > 0 &&
-                                GetAllTagsInPresentationLink(prArc.InnerArcs).Count > 0));
+                tags.Add(prArc.ToHref.ElementId());
+                if (prArc.Children != null &&
+                                prArc.Children.Count > 0)
+                    tags.AddRange(GetAllTagsInPresentationLink(prArc.Children));
+                return false;
             });
             return tags;
         }
@@ -215,7 +216,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 if (CommonData._LOCKEDSHEETNAMES.Contains(ws.Name.ToUpper()))
                     continue;
-                SheetDetails shtDet = shtBl.GetSheetDetails(ws.Name);
+                SheetDetails shtDet = shtBl.GetSheetDetails(ws.Name, false, false);
                 if (shtDet == null || shtDet.IsActive == false)
                     continue;
                 shNames.Add(ws.Name);

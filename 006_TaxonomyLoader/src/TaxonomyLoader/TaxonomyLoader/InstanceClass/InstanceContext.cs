@@ -71,6 +71,31 @@ namespace TaxonomyLoader
         }
 
         /// <summary>
+        /// Gives this context the id of an equal context of the list (same entity, period and members: isNew false), or a new
+        /// id no context of the list has (isNew true: the caller adds it)
+        /// </summary>
+        public void SetID(List<InstanceContext> contexts, ref bool isNew)
+        {
+            foreach (InstanceContext ctx in contexts)
+            {
+                if (ctx != this && ctx.EntityIdentifier == EntityIdentifier && ctx.IsInstant == IsInstant && ctx.InstanceDate == InstanceDate
+                    && ctx.PeriodStartDate == PeriodStartDate && ctx.PeriodEndDate == PeriodEndDate && ctx.explicitMembers.Count == explicitMembers.Count
+                    && ctx.explicitMembers.All(m => explicitMembers.Exists(o => o.DimensionId == m.DimensionId && o.DomainId == m.DomainId && o.TypedDomian == m.TypedDomian)))
+                {
+                    Id = ctx.Id;
+                    isNew = false;
+                    return;
+                }
+            }
+            string baseId = (IsInstant ? "I" + InstanceDate.ToString("yyyyMMdd") : "D" + PeriodStartDate.ToString("yyyyMMdd") + "_" + PeriodEndDate.ToString("yyyyMMdd"));
+            string id = baseId;
+            for (int i = 1; contexts.Exists(c => c.Id == id); i++)
+                id = baseId + "_" + i;
+            Id = id;
+            isNew = true;
+        }
+
+        /// <summary>
         /// Contexts sort by their (sorted) dimension members in presentation order, then latest period first
         /// </summary>
         public int CompareTo(InstanceContext other)

@@ -128,7 +128,7 @@ namespace braroMex.braroMexCore.Classes
                             Range rng = ws.get_Range(layout.GetLeftPrimaryCol() + "" + layout.TablePlaceholder.StartRow,
                                                    layout.GetLeftPrimaryCol() + "" + layout.TablePlaceholder.EndRow);
 
-                            templist = CommonData.GetListValues(rng);
+                            templist = CommonData.GetListValues(rng, false);
                         }
                         else
                         {
@@ -245,7 +245,7 @@ namespace braroMex.braroMexCore.Classes
                                 foreach (DomainElement link_DomEle in link_PossibleDomEleAssgndToCurntLitm)
                                 {
                                     //Need this line since Restated Context is not used while creating workbook, but used in Taxonomy
-                                    if (link_DomEle.DimHref == InstanceContext.RestatedDimensionId)
+                                    if (link_DomEle.DimHref == CommonData._APPCONFIG.RestatedDimDom.Split(':')[1])
                                         continue;
                                     //Now check for match
                                     bool thisLinkDomEleIsTypedByDom = AxisHrfForTyped.Contains(link_DomEle.DimHref);
@@ -296,7 +296,7 @@ namespace braroMex.braroMexCore.Classes
                                 //Check if other are in order
                                 for (int m = 0; m < isLinkDomEleAssgndToCntxtDomEle.Length; m++)
                                 {
-                                    if (!isLinkDomEleAssgndToCntxtDomEle[m] && ctx.explicitMembers[m].DimensionId != InstanceContext.RestatedDimensionId)
+                                    if (!isLinkDomEleAssgndToCntxtDomEle[m] && ctx.explicitMembers[m].DimensionId != CommonData._APPCONFIG.RestatedDimDom.Split(':')[1])
                                     {
                                         isValidDomOrder = false;
                                         break;

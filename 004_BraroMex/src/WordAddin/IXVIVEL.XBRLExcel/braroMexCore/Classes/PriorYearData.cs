@@ -44,7 +44,7 @@ namespace braroMex.braroMexCore.Classes
             foreach (InstanceElement insEle in mtchEles)
             {
                 // To get corresponding instance context
-                InstanceContext insCntx = insData.insCtxs.Find(x => x.id == insEle.contextRef);
+                InstanceContext insCntx = insData.insCtxs.Find(x => x.Id == insEle.contextRef);
                 // To check whether explict members is null or not
                 if (insCntx.explicitMembers == null)
                 {
@@ -104,7 +104,7 @@ namespace braroMex.braroMexCore.Classes
             // To keep existing domains
             Dictionary<string, List<string>> exDomains = new Dictionary<string, List<string>>();
             // To get primary placeholder
-            Placeholder primPH = lyt.Placeholders.Find(x => x.PlaceholderName == "#PRIM#");
+            Placeholder primPH = lyt.Placeholders.Find(x => x.PlaceholderId == "#PRIM#");
             // To check primary placeholder is not null
             if (primPH != null)
             {
@@ -266,7 +266,7 @@ namespace braroMex.braroMexCore.Classes
                             GenerateSheet genSht1 = new GenerateSheet();
                             Dictionary<string, List<string>> newDomCombWithLabel = new Dictionary<string, List<string>>();
 
-                            genSht1.CreateDomainCombinations(lyt.LayoutHycHref, dimDom, domainAndLabels, dimDom.Keys.ToList(), ref stillNewDom, ref newDomCombWithLabel, false, false, false);
+                            genSht1.CreateDomainCombinations(lyt.LayoutHycHref, dimDom, domainAndLabels, dimDom.Keys.ToList(), ref stillNewDom, ref newDomCombWithLabel, false, false);
                             if (stillNewDom != null && stillNewDom.Count > 0)
                             {
                                 foreach (var pde in stillNewDom)
@@ -542,7 +542,7 @@ namespace braroMex.braroMexCore.Classes
             bool result = false;
             List<string> userDefAxisIds = new List<string>();
             // To add matched elements
-            mtchEles.AddRange(insData.insEls.FindAll(x => x.elementId == eleId));
+            mtchEles.AddRange(insData.insEls.FindAll(x => x.ElementId == eleId));
             // To get user define axis id's
             foreach (string axisId in axisIds)
             {
@@ -555,7 +555,7 @@ namespace braroMex.braroMexCore.Classes
             // To validate user defined axis
             for (int i = 0; i < mtchEles.Count; i++)
             {
-                InstanceContext insCntx = insData.insCtxs.Find(x => x.id == mtchEles[i].contextRef);
+                InstanceContext insCntx = insData.insCtxs.Find(x => x.Id == mtchEles[i].contextRef);
                 bool isRemoved = false;
                 for (int j = 0; j < insCntx.explicitMembers.Count; j++)
                 {
@@ -626,8 +626,8 @@ namespace braroMex.braroMexCore.Classes
         private bool isValidAxis(string dimensionId)
         {
             bool result = false;
-            if (!(dimensionId == InstanceContext.ConsolidatedDimensionId ||
-                dimensionId == InstanceContext.RestatedDimensionId))
+            if (!(dimensionId == CommonData._APPCONFIG.NatureOfReportConsolidated.Split(':')[1] ||
+                dimensionId == CommonData._APPCONFIG.RestatedDimDom.Split(':')[1]))
             {
                 result = true;
             }
@@ -644,7 +644,7 @@ namespace braroMex.braroMexCore.Classes
         private List<string> GetAxis(Excel.Worksheet ws, LayoutDetails lyt, bool withHyp)
         {
             List<string> axis = new List<string>();
-            List<Placeholder> domPlaceholders = lyt.Placeholders.FindAll(x => x.Type == "Domain");
+            List<Placeholder> domPlaceholders = lyt.Placeholders.FindAll(x => x.PlaceholderId == PlaceholderIdentifier.Domain);
             Placeholder primPlaceholder = lyt.GetPrecedencePlaceholder("#PRIM#");
             // To check whether domain placeholders is not null or empty
             if (domPlaceholders != null && domPlaceholders.Count > 0)
@@ -700,10 +700,10 @@ namespace braroMex.braroMexCore.Classes
         private List<InstanceElement> GetUnMatchedEles()
         {
             List<InstanceElement> unMatchedEles = new List<InstanceElement>();
-            unMatchedEles.AddRange(insData.insEls.FindAll(x => x.TupleId == null));
+            unMatchedEles.AddRange(insData.insEls);
             unMatchedEles.AddRange(GetTupleUnMatchedEles());
             // Excluding any elements from filing information
-            List<string> deiEles = txm.GetElementsForElrPart("FilingInformation");
+            List<string> deiEles = txm.GetElementsForElrPart("FilingInformation") ?? new List<string>();
             List<string> eleIds = new List<string>();
             foreach (string deiEle in deiEles)
             {

@@ -130,7 +130,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 /******************* Verify the file version matches the current taxonomy being loaded or not***********/
                 //If already in MINTAG folder, then no need to verify
-                if (Path.GetDirectoryName(instancePath) == TempFolderPath.GetTempMinTagInstanceFolderPath().Trim('\\'))
+                if (Path.GetDirectoryName(instancePath) == TempFolderPath.GetTempMinTagInstanceFolderPath().TrimEnd(Path.DirectorySeparatorChar))
                 {
                     //No verification required
                 }

@@ -8,7 +8,7 @@ using braroMex.braroMexCore.UI.Forms;
 
 namespace braroMex.braroMexCore.Classes
 {
-    class UserLabelsBL
+    partial class UserLabelsBL
     {
         public bool SetUserLabel(ref Microsoft.Office.Interop.Excel.Worksheet ws, ref LayoutDetails lytDet, string DomHref, string UserLabel, ref Placeholder usrLblPlc)
         {

@@ -13,7 +13,7 @@ namespace braroMex.braroMexCore.Classes
     /// The facts of a sheet: every filled data cell of its layouts (read by LayoutData.GetLayoutData) becomes an instance element
     /// with its context (entity, period, dimension members) and, for numbers, its unit and decimals (from the cell's scale).
     /// </summary>
-    class GenDataInstance
+    partial class GenDataInstance
     {
         #region Data members
 
