@@ -48,7 +48,8 @@ namespace braroMex.Tests
                 Assert.Equal("01/01/2024", domain.GetData("CurrentStartDate"));
 
                 Assert.Equal(Path.Combine(folder, "Taxonomy", "tiny.xsd"), Path.GetFullPath((string)domain.GetData("EntryPath")));
-                Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Revenue" }, (string[])domain.GetData("Roles"));
+                Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Branches", "http://example.com/tiny/role/Directors",
+                    "http://example.com/tiny/role/Revenue" }, (string[])domain.GetData("Roles"));
 
                 List<string> expected = new List<string>();
                 foreach (XElement main in menuXml.Root.Elements("Main"))

@@ -9,6 +9,7 @@ using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.Forms;
 using braroMex.braroMexCore.UI.UserControls;
 using braroMex.IXVIVEL.UI.UserControls;
+using TaxonomyLoader;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -55,6 +56,26 @@ namespace braroMex.Tests
             Assert.Equal(new[] { "Retail", "" }, (string[])got["labels"]);
             Assert.Equal(new[] { "2024|SGD|01/01/2024|31/12/2024|", "2024|SGD|01/01/2024|31/12/2024|500" }, (string[])got["columns"]);
             Assert.Equal(new[] { "0", "" }, (string[])got["after delete"]);
+        }
+
+        [Fact]
+        public void TypedMemberRowsAreAddedBelowEachOtherAndDeleted()
+        {
+            Dictionary<string, object> got = InAddIn(nameof(AddAndDeleteTypedMembers));
+
+            Assert.Equal("tiny.xsd#tiny_BranchAxis", got["typed dimension"]);
+            Assert.Equal(new[] { "|North|0|", "|South|0|", "#TABLE#|||" }, (string[])got["rows"]);
+            Assert.Equal(new[] { "|North|0|250", "#TABLE#|||" }, (string[])got["after delete"]);
+        }
+
+        [Fact]
+        public void TupleRowIsAddedOpenForInputAndDeleted()
+        {
+            Dictionary<string, object> got = InAddIn(nameof(AddAndDeleteTupleRow));
+
+            Assert.Equal(new[] { "Director" }, (string[])got["offered"]);
+            Assert.Equal("D23:E24|False|False", got["added"]);
+            Assert.Equal("D23:E23|Ann Lee", got["deleted"]);
         }
 
         [Fact]
@@ -160,6 +181,62 @@ namespace braroMex.Tests
 
             Press(ws, "E13", "btnDelCurrDom");
             got["after delete"] = new[] { "E7", "F7" }.Select(a => Text(ws, a)).ToArray();
+        }
+
+        private static void AddAndDeleteTypedMembers(Excel.Worksheet unused, Dictionary<string, object> got)
+        {
+            Excel.Worksheet ws = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Branches"];
+            Func<int, string> row = r => Text(ws, "C" + r) + "|" + Text(ws, "D" + r) + "|" + Text(ws, "B" + r) + "|" + Text(ws, "E" + r);
+            LayoutEditorBL editor = new LayoutEditorBL();
+            List<XsdElement> typed = new List<XsdElement>();
+            foreach (string member in new[] { "North", "South" })
+            {
+                Select(ws, "D15");
+                LayoutDetails lyt = editor.GetLayoutDetailsFromSheet(ws.Name, true).Single();
+                typed.Clear();
+                TypedMembers.IsTypedMemberPresentInLayout(ws, lyt, ref typed);
+                Startup.UnlockAllSheets(ws.Name);
+                using (AddTypedDomain form = new AddTypedDomain(lyt, ref ws, typed))
+                {
+                    form.Show();
+                    ((DataGridView)form.Controls.Find("dgDimDom", true)[0]).Rows[0].Cells[0].Value = member;
+                    ((Button)form.Controls.Find("btnApply", true)[0]).PerformClick();
+                }
+                Startup.LockAllSheets(ws.Name);
+            }
+            got["typed dimension"] = new TaxonomyManaging().GetHrefById(typed.Single().Id);
+            got["rows"] = new[] { 15, 16, 17 }.Select(row).ToArray();
+
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("E15", Type.Missing).Value2 = 250.0;
+            LayoutDetails layout = editor.GetLayoutDetailsFromSheet(ws.Name, true).Single();
+            TypedMembers.DeleteTypedDomainFromLayout(ws, 16, "D", ref layout, typed);
+            got["after delete"] = new[] { 15, 16 }.Select(row).ToArray();
+        }
+
+        private static void AddAndDeleteTupleRow(Excel.Worksheet unused, Dictionary<string, object> got)
+        {
+            Excel.Worksheet ws = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Directors"];
+            LayoutEditorBL editor = new LayoutEditorBL();
+            Func<LayoutDetails> tuple = () => editor.GetLayoutDetailsFromSheet(ws.Name, true).Single(l => l.isTupleLayout());
+            Func<string> table = () => tuple().TablePlaceholder.StartCol + tuple().TablePlaceholder.StartRow + ":" + tuple().TablePlaceholder.EndCol + tuple().TablePlaceholder.EndRow;
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("D23", Type.Missing).Value2 = "Ann Lee";
+
+            Select(ws, "D23");
+            string[] relation = Text(ws, "D" + tuple().GetTupleRelationRow()).Split(':').Reverse().ToArray();
+            using (AddTupleChild form = new AddTupleChild(relation.ToList(), ws))
+            {
+                form.Show();
+                ComboBox tuples = (ComboBox)form.Controls.Find("cmbxTuple", true)[0];
+                got["offered"] = tuples.Items.Cast<object>().Select(Convert.ToString).ToArray();
+                ((Button)form.Controls.Find("btnAdd", true)[0]).PerformClick();
+            }
+            got["added"] = table() + "|" + ws.get_Range("D24", Type.Missing).Locked + "|" + ws.get_Range("E24", Type.Missing).Locked;
+
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("D24", Type.Missing).EntireRow.Delete(Excel.XlDeleteShiftDirection.xlShiftUp);
+            got["deleted"] = table() + "|" + Text(ws, "D23");
         }
 
         private static void CustomDates(Excel.Worksheet ws, Dictionary<string, object> got)

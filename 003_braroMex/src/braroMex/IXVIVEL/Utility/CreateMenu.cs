@@ -163,6 +163,8 @@ namespace braroMex.IXVIVEL.Utility
                     #region "Right Click_Popup"
                     case "RightClick_Popup":
                         //show the actions pane
+                        braroMex.braroMexCore.UI.UserControls.RightClickPopup.DeleteFromActionPane();
+                        braroMex.braroMexCore.UI.UserControls.RightClickPopup.AddToActionPane();
                         CommandBar myCBS = (CommonData._WORKBOOK.Application.CommandBars["Task Pane"]);
                         myCBS.Visible = true;
                         CommonData._WORKBOOK.ActionsPane.Visible = true;

@@ -167,6 +167,7 @@ namespace braroMex.braroMexCore.Classes
 
 
                         layoutGen.GenerateIdsForLayout(_currentLayout);
+                        _generateFormat.WhiteLayoutMetaInfo(_wrksht, _currentLayout);
                         _currentLayout.WriteLayoutInformation(ref _wrksht);
 
 

@@ -24,7 +24,7 @@ namespace braroMex.braroMexCore.Classes
             LayoutEditorBL layoutEditor = new LayoutEditorBL();
 
             shDetails = editor.GetSheetDetails(sh.Name, true, true);
-            return layoutEditor.GetLayoutForCell(((char)curCol).ToString(), curRow, ref shDetails.Layouts);
+            return layoutEditor.GetLayoutForCell(curCol.Chr(), curRow, ref shDetails.Layouts);
         }
 
         public string[] GetTupleRangeFromStart(string tupleRel, Excel.Worksheet sh, int curCol, LayoutDetails lyt)
