@@ -237,6 +237,15 @@ namespace braroMex.IXVIVEL.Utility
 
                     #endregion
 
+                    #region "Prior Year Data"
+                    case "PriorYearData":
+                        OpenFileDialog priorYearZip = new OpenFileDialog { Title = LngLbl.Get("Select the prior year's instance zip"), Filter = "Instance zip (*.zip)|*.zip" };
+                        if (priorYearZip.ShowDialog() == DialogResult.OK)
+                            new PriorYearData().ImportDataFromZip(PriorYearData._NewSheets, priorYearZip.FileName, true, false, null, null, false);
+                        break;
+
+                    #endregion
+
                     #region "About"
                     case "About_braroMex":
                         braroMexCore.UI.Forms.AboutiFile abtFile = new braroMexCore.UI.Forms.AboutiFile();
