@@ -7,6 +7,8 @@ namespace braroMex.IXVIVEL.Classes
     {
         private string eLRField;
 
+        private string enumItemNameField;
+
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string ELR
@@ -18,6 +20,22 @@ namespace braroMex.IXVIVEL.Classes
             set
             {
                 this.eLRField = value;
+            }
+        }
+
+        /// <summary>
+        /// The first item of a list answer that stands for no answer chosen
+        /// </summary>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string EnumItemName
+        {
+            get
+            {
+                return this.enumItemNameField;
+            }
+            set
+            {
+                this.enumItemNameField = value;
             }
         }
     }

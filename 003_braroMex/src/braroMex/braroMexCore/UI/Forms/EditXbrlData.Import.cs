@@ -30,6 +30,21 @@ namespace braroMex.braroMexCore.UI.Forms
         /// </summary>
         internal static bool FromToolboxPriorYear = false;
 
+        /// <summary>
+        /// The filing information switched the taxonomy (EditDataTxChange) or dropped statements (EditDataStChange) of the
+        /// workbook being edited; the screen was opened to edit the data (ScopingOpenedOnEdit)
+        /// </summary>
+        internal static bool EditDataTxChange = false;
+
+        internal static bool EditDataStChange = false;
+
+        internal static bool ScopingOpenedOnEdit = false;
+
+        /// <summary>
+        /// The errors the last switch instance found in the data (null: none)
+        /// </summary>
+        internal static System.Collections.Generic.List<ErrorsToDisplay> _GenerateInstanceSwitchErrors = null;
+
         #endregion
     }
 }

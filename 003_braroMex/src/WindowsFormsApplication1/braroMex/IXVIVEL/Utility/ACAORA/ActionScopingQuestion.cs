@@ -134,7 +134,10 @@ namespace braroMex.IXVIVEL.Utility
                     selected = taxonomy;
             }
             if (selected != null)
+            {
+                TaxonomySelected = selected.name;
                 DataStructure.TaxonomyTableXMLPathObject = selected.TaxonomyTableXMLPath;
+            }
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ using TaxonomyLoader;
 
 namespace braroMex.braroMexCore.Classes
 {
-    class GenerateInstance
+    partial class GenerateInstance
     {
         private static List<DefinitionArc> _defaultDefArcs = null;
         private static List<DefinitionLink> _DfLinks = null;
@@ -553,6 +553,11 @@ namespace braroMex.braroMexCore.Classes
                 String instanceIdentifier = GetPlaceholderValue.GetIdentifier();
                 DateTime currenty = GetPlaceholderValue.GlobalCurrentEndDate();
 
+                if (_ForRetain)
+                {
+                    CommonData.PackageZipFiles(folder.FullName, TempFolderPath.GetTempRetainFolderPath() + RetainZipName);
+                    return;
+                }
                 System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
                 sfd.Filter = "Zip folder(*.zip)|*.zip";
                 sfd.FileName = CommonData._PROJECTCONFIG.PackageName + "_" + instanceIdentifier + "_" + currenty.ToString("dd-MMM-yyyy") + "_" + DateTime.Now.ToString("ddMMyyyy");
