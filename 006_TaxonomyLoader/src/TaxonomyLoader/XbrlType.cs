@@ -123,6 +123,24 @@ namespace TaxonomyLoader
         }
 
         /// <summary>
+        /// As GetSimpleRestrictionForType, for a type whose taxonomy is named by its namespace or by its schema's prefix
+        /// </summary>
+        public static SimpleRestriction GetSimpleRestrictionForType2(string typeName, string taxRef, ref string type)
+        {
+            if (TaxonomyManaging._DTS == null || TaxonomyManaging._DTS.XsdSchemas == null)
+                return null;
+            string ns = taxRef;
+            foreach (XsdSchema xsd in TaxonomyManaging._DTS.XsdSchemas)
+            {
+                if (xsd.TargetNamespace == taxRef)
+                    return GetSimpleRestrictionForType(typeName, taxRef, ref type);
+                if (!string.IsNullOrEmpty(xsd.Prefix) && xsd.Prefix == taxRef)
+                    ns = xsd.TargetNamespace;
+            }
+            return GetSimpleRestrictionForType(typeName, ns, ref type);
+        }
+
+        /// <summary>
         /// Whether a text is a valid value of the taxonomy type typeName (namespace ns): one of its enumerations, its pattern,
         /// its lengths; a type without a restriction takes any text
         /// </summary>

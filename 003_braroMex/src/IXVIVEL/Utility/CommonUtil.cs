@@ -16,7 +16,7 @@ using System.IO;
 
 namespace braroMex.IXVIVEL.Utility
 {
-    public static class CommonUtil
+    public static partial class CommonUtil
     {
         public static void SetClipboardData(string format,object dataValue)
         {

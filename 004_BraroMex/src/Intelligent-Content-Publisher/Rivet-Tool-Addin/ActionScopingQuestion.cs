@@ -17,6 +17,7 @@ namespace braroMex.IXVIVEL.Utility
     using System.Collections.Generic;
     using ICSharpCode.SharpZipLib.Zip;
     using TaxonomyLoader;
+    using braroMex.braroMexCore.Classes;
     #endregion
 
     public partial class ActionScopingQuestion
@@ -340,9 +341,9 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             PresentationArc childPresArc = presentationLinkWithTags
                                                            .PresArcs[0].Children.Find(
-                                                              item => (item.ToElementId.ToLower().Equals(tempFinalElement.ToLower()))
+                                                              item => (item.ToHref.ElementId().ToLower().Equals(tempFinalElement.ToLower()))
                                                                  ||
-                                                                 (item.ToXlinkLabel.ToLower().Equals(tempFinalElement.ToLower())));
+                                                                 (item.ToLabel.ToLower().Equals(tempFinalElement.ToLower())));
                             if (childPresArc != null)
                             {
                                 label = childPresArc.PreferredLabel;
@@ -419,9 +420,9 @@ namespace braroMex.IXVIVEL.Utility
 
             listOfArcs.Find(item =>
             {
-                if (!(string.IsNullOrEmpty(item.ToElementId)))
+                if (!(string.IsNullOrEmpty(item.ToHref.ElementId())))
                 {
-                    tagsHref.Add(item.ToElementId);
+                    tagsHref.Add(item.ToHref.ElementId());
                 }
 
                 return false;

@@ -383,7 +383,7 @@ namespace braroMex.IXVIVEL.Utility
                     foreach (TaxonomyName taxonomyName in DataStructure.CustomConfigureAppObject.MappingTaxonomy
                         .TaxonomyNames)
                     {
-                        foreach (var taxonomyNameXMLPath in taxonomyName.TaxonomyTableXMLPath)
+                        foreach (var taxonomyNameXMLPath in new[] { taxonomyName.TaxonomyTableXMLPath })
                         {
                             if (taxonomyNameXMLPath != null &&
                                 taxonomyNameXMLPath.Version.Equals(taxonomyNameVersion))
@@ -517,7 +517,7 @@ namespace braroMex.IXVIVEL.Utility
                 foreach (TaxonomyName taxonomyName in DataStructure.CustomConfigureAppObject.MappingTaxonomy
                     .TaxonomyNames)
                 {
-                    foreach (var taxonomyNameXMLPath in taxonomyName.TaxonomyTableXMLPath)
+                    foreach (var taxonomyNameXMLPath in new[] { taxonomyName.TaxonomyTableXMLPath })
                     {
                         if (taxonomyNameXMLPath != null && taxonomyName.name != null &&
                             taxonomyNameXMLPath.Version != null &&
@@ -542,7 +542,7 @@ namespace braroMex.IXVIVEL.Utility
                     foreach (TaxonomyName taxonomyName in DataStructure.CustomConfigureAppObject.MappingTaxonomy
                         .TaxonomyNames)
                     {
-                        foreach (var taxonomyNameXMLPath in taxonomyName.TaxonomyTableXMLPath)
+                        foreach (var taxonomyNameXMLPath in new[] { taxonomyName.TaxonomyTableXMLPath })
                         {
                             if (taxonomyName.name.Equals(TaxonomySelected) && taxonomyNameXMLPath.IsLatest)
                             {

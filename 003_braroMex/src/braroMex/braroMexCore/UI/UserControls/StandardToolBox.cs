@@ -31,9 +31,9 @@ namespace braroMex.braroMexCore.UI.UserControls
         }
 
         /// <summary>
-        /// Runs a toolbox command: "XbrlToolBox" shows the toolbox in the actions pane; the others are its buttons
+        /// Runs a toolbox command: "XbrlToolBox" shows the toolbox in the actions pane; the others are its buttons; false for a command it does not know
         /// </summary>
-        public void ExecuteCommand(string command)
+        public bool ExecuteCommand(string command)
         {
             switch (command)
             {
@@ -59,7 +59,10 @@ namespace braroMex.braroMexCore.UI.UserControls
                 case "Legend":
                     new FrmLegend().Show();
                     break;
+                default:
+                    return false;
             }
+            return true;
         }
 
         private void ToolButton_Click(object sender, EventArgs e)

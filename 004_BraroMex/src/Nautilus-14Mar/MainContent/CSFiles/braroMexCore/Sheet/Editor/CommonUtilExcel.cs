@@ -20,5 +20,26 @@ namespace braroMex.braroMexCore.Utility
             }
             return null;
         }
+
+        /// <summary>
+        /// Deletes the worksheet of that name, without Excel's confirmation, when the workbook has it
+        /// </summary>
+        public static void DeleteSheet(string sheetName)
+        {
+            Worksheet ws = WorkbookSheet(sheetName);
+            if (ws == null)
+                return;
+            Application app = braroMex.braroMexCore.Classes.CommonData._WORKBOOK.Application;
+            bool alerts = app.DisplayAlerts;
+            app.DisplayAlerts = false;
+            try
+            {
+                ws.Delete();
+            }
+            finally
+            {
+                app.DisplayAlerts = alerts;
+            }
+        }
     }
 }

@@ -478,7 +478,7 @@ namespace braroMex.IXVIVEL.Utility
                         FilingInfoExtendedLink = string.Empty;
                         if (((objLM.PresArcs != null) && ((objLM.PresArcs.Count >= 1) && (objLM.PresArcs[0].Children != null))) && (objLM.PresArcs[0].Children.Count >= 1))
                         {
-                            PresentationArc objPreArc = objLM.PresArcs[0].Children.Find(preArc => preArc.ToElement.Name.Equals(tag));
+                            PresentationArc objPreArc = objLM.PresArcs[0].Children.Find(preArc => preArc.ToHref.ElementId().Equals(tag));
                             if (objPreArc != null)
                             {
                                 FilingInfoExtendedLink = objPreArc.PreferredLabel;
