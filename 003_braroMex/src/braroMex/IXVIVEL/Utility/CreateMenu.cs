@@ -7,6 +7,7 @@ using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 using braroMex.IXVIVEL;
 using braroMex.IXVIVEL.UI.UserControls;
+using braroMex.IXVIVEL.UI.Forms;
 using braroMex.IXVIVEL.Classes;
 using System.Configuration;
 using braroMex.braroMexCore.Classes;
@@ -146,14 +147,14 @@ namespace braroMex.IXVIVEL.Utility
 
                     #region"Start Up Wizard"
                     case "EditStartup":
-                        frmScopingQuest objScopingQuestion = frmScopingQuest.GetInstance();
+                        FrmScopingQuestion objScopingQuestion = FrmScopingQuestion.GetInstance();
                         if (!string.IsNullOrEmpty(ActionScopingQuestion.GetInstance().CompanyRegisterationNo))
                         {
-                            objScopingQuestion.FormLoad(true);
+                            objScopingQuestion.LoadData();
                         }
                         else
                         {
-                            objScopingQuestion.FormLoad(false);
+                            objScopingQuestion.LoadData();
                         }
                         objScopingQuestion.ShowDialog();
                         break;

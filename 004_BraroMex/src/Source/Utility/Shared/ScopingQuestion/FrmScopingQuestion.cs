@@ -864,7 +864,7 @@ namespace braroMex.IXVIVEL.UI.Forms
                 catch
                 {
                 }
-                if (ActionScopingQuestion.GetInstance().ValidateFillingInfoExtendedLink(this.dgMainQuestion, this.dgSubQuestion) && !ActionScopingQuestion.GetInstance().ValidateOnProceedClick(this.dgMainQuestion, this.dgSubQuestion, false))
+                if (ActionScopingQuestion.GetInstance().ValidateFillingInfoExtendedLink(this.dgMainQuestion, this.dgSubQuestion) && ActionScopingQuestion.GetInstance().ValidateOnProceedClick(this.dgMainQuestion, this.dgSubQuestion, false))
                 {
                     StandardToolBox toolBoxObj = StandardToolBox.GetStandardToolbox();
 

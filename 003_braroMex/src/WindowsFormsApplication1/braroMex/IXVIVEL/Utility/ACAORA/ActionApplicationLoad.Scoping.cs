@@ -1,4 +1,4 @@
-using braroMex.IXVIVEL.UI.UserControls;
+using braroMex.IXVIVEL.UI.Forms;
 
 namespace braroMex.IXVIVEL.Utility
 {
@@ -14,8 +14,8 @@ namespace braroMex.IXVIVEL.Utility
             bool hasAnswers = ActionScopingQuestion.GetInstance().IsScopingSavedDataExist();
             if (onStartup && hasAnswers)
                 return;
-            frmScopingQuest screen = frmScopingQuest.GetInstance();
-            screen.FormLoad(hasAnswers);
+            FrmScopingQuestion screen = FrmScopingQuestion.GetInstance();
+            screen.LoadData();
             screen.ShowDialog();
         }
     }

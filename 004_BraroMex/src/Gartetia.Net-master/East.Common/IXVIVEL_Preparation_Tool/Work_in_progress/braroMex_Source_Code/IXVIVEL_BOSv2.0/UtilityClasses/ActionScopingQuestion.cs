@@ -372,7 +372,8 @@ namespace braroMex.IXVIVEL.Utility
             string taxonomyFileName = string.Empty;
             if ((DataStructure.CustomConfigureAppObject != null) && ((DataStructure.CustomConfigureAppObject.MappingTaxonomy != null) && (DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Count > 0)))
             {
-                DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Exists(tn => tn.TaxonomyNameID.Equals(TaxonomyNameVersion));
+                TaxonomyName found = DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Find(tn => tn.TaxonomyNameID.Equals(TaxonomyNameVersion));
+                taxonomyFileName = found == null ? string.Empty : found.TaxonomyTableXMLPath.TaxonomyPath;
             }
             return taxonomyFileName;
         }

@@ -81,7 +81,7 @@ namespace braroMex.IXVIVEL.Utility
             {
                 if (DataStructure.CustomConfigureAppObject.MappingTaxonomy != null && DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames != null && DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Count > 0)
                 {
-                    DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(x => x.SubTaxonomyYear == taxonomyVersion);
+                    DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(x => x.SubTaxonomyYear == taxonomyVersion).ForEach(x => { GetInstance().TaxonomySelected = x.name; DataStructure.TaxonomyTableXMLPathObject = x.TaxonomyTableXMLPath; ActionLoadTaxonomy.LoadTaxonomyAndTableXMLObject(); });
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace braroMex.IXVIVEL.Utility
             {
                 if (DataStructure.CustomConfigureAppObject.MappingTaxonomy != null && DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames != null && DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Count > 0)
                 {
-                    DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(x=>x.SubTaxonomyYear==taxonomyVersion);
+                    DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(x=>x.SubTaxonomyYear==taxonomyVersion).ForEach(x => { GetInstance().TaxonomySelected = x.name; DataStructure.TaxonomyTableXMLPathObject = x.TaxonomyTableXMLPath; ActionLoadTaxonomy.LoadTaxonomyAndTableXMLObject(); });
                 }
             }
         }

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using braroMex.IXVIVEL.Classes;
+using braroMex.IXVIVEL.Utility;
+using Xunit;
+
+namespace braroMex.Tests
+{
+    /// <summary>
+    /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the answers
+    /// entered are kept in the workbook and read back; a badly formed UEN is refused with its message
+    /// </summary>
+    [Collection("AddIn")]
+    public class ScopingScreenTests
+    {
+        [Fact]
+        public void AnswersEnteredAreKeptInTheWorkbookAndABadUenIsRefused()
+        {
+            StandInWorkbook.Get();
+            StandInWorkbook.NewSheet("Scoping2");
+            string folder = Path.GetDirectoryName(new Uri(typeof(ActionScopingQuestion).Assembly.CodeBase).LocalPath);
+            CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
+            config.Scoping.SheetName = "Scoping2";
+            DataStructure.CustomConfigureAppObject = config;
+            using (Form screen = new Form())
+            {
+                DataGridView dgMain = Grid(screen);
+                DataGridView dgSub = Grid(screen);
+                screen.Show();
+                ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
+                scoping.LoadMainPanelScopingQuestion(dgMain, dgSub, false);
+                SetAnswer(dgMain, "sg-dei_UniqueEntityNumber", "201812345K");
+                SetAnswer(dgMain, "sg-dei_LevelOfRoundingUsedInFinancialStatements", "3");
+
+                Assert.True(scoping.MainPanelValidation(dgMain));
+                scoping.SaveScopingQuestionToSheet(dgMain, dgSub);
+
+                ActionScopingQuestion saved = scoping.GetScopingQuestionFromSheet();
+                Question rounding = saved.ScopingQuestion.Single(q => q.ElementID == "sg-dei_LevelOfRoundingUsedInFinancialStatements");
+                Assert.Equal("3", rounding.DefaultValue);
+                Assert.Equal(config.Scoping.Question.Count, saved.ScopingQuestion.Count);
+                scoping.GetScopingFromSheet();
+                Assert.Equal("201812345K", scoping.CompanyRegisterationNo);
+                Assert.Equal("3", scoping.LevelOfRoundingValue);
+
+                SetAnswer(dgMain, "sg-dei_UniqueEntityNumber", "20181234K");
+                List<string> messages = new List<string>();
+                Timer answer = new Timer { Interval = 300 };
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                answer.Start();
+                try
+                {
+                    Assert.False(scoping.MainPanelValidation(dgMain));
+                }
+                finally
+                {
+                    answer.Stop();
+                }
+                Assert.Single(messages);
+                Assert.Contains("Unique Entity Number", messages[0]);
+            }
+        }
+
+        private static DataGridView Grid(Form screen)
+        {
+            DataGridView dg = new DataGridView { AllowUserToAddRows = false };
+            dg.Columns.Add("FilingInformation", "FilingInformation");
+            dg.Columns.Add("Values", "Values");
+            screen.Controls.Add(dg);
+            return dg;
+        }
+
+        private static void SetAnswer(DataGridView dg, string elementId, object value)
+        {
+            dg.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Values"].Tag) == elementId).Cells["Values"].Value = value;
+        }
+    }
+}
