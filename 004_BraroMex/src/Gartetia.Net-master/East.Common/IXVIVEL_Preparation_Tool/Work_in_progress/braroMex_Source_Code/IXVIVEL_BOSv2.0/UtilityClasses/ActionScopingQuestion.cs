@@ -265,7 +265,8 @@ namespace braroMex.IXVIVEL.Utility
                     objCBCell.FlatStyle = FlatStyle.Flat;
                     if (((objCBCell != null) && (objCBCell.Items != null)) && ((objCBCell.Items.Count > 0) && (objCBCell.DataSource as List<Item> != null)))
                     {
-                        ((List<Item>)objCBCell.DataSource).Find(item => item.value.Equals(cellTextValue));
+                        Item found = ((List<Item>)objCBCell.DataSource).Find(item => item.value.Equals(cellTextValue) || item.Name.Equals(cellTextValue));
+                        cellVal = found == null ? cellVal : found.value;
                     }
                 }
             }
