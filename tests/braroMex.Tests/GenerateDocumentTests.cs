@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Office.Core;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.UserControls;
 using braroMex.IXVIVEL.Utility;
@@ -30,7 +29,7 @@ namespace braroMex.Tests
         [Fact]
         public void TheSavedZipHoldsTheInstanceWithTheTypedFactsTheirContextsAndUnitsAndTheExtension()
         {
-            Dictionary<string, object> got = RunInAddInDomain(GenerateWithValues);
+            Dictionary<string, object> got = AddInDomain.Run(GenerateWithValues);
 
             Assert.Equal(new[] { "Do you want to generate instance document?", "Instance file generated successfully" }, (string[])got["messages"]);
             string[] files = (string[])got["files"];
@@ -64,7 +63,7 @@ namespace braroMex.Tests
         [Fact]
         public void ATextInANumericCellIsListedAndNoInstanceIsSaved()
         {
-            Dictionary<string, object> got = RunInAddInDomain(GenerateWithATextForANumber);
+            Dictionary<string, object> got = AddInDomain.Run(GenerateWithATextForANumber);
 
             Assert.Equal(new[] { "Do you want to generate instance document?" }, (string[])got["messages"]);
             // the text, and the total over it that Excel cannot compute
@@ -81,7 +80,7 @@ namespace braroMex.Tests
         [Fact]
         public void ACompanyLabelTypedBesideALineItemIsKeptForTheCompany()
         {
-            Dictionary<string, object> got = RunInAddInDomain(GenerateWithACompanyLabel);
+            Dictionary<string, object> got = AddInDomain.Run(GenerateWithACompanyLabel);
 
             XElement rules = XDocument.Parse((string)got["rules"]).Root;
             Assert.Equal(new[] { "201912345A:tiny_Cash=Cash in hand" }, rules.Elements("CompanyMaster")
@@ -89,24 +88,6 @@ namespace braroMex.Tests
         }
 
         #region The add-in's domain
-
-        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
-        {
-            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
-            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
-            try
-            {
-                domain.SetData("folder", folder);
-                domain.SetData("zip", Path.Combine(Path.GetTempPath(), "braroMex-document-" + Guid.NewGuid().ToString("N") + ".zip"));
-                domain.DoCallBack(job);
-                return (Dictionary<string, object>)domain.GetData("got");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
 
         /// <summary>
         /// The start on the template with the default answers but the rounding, then the sheet selector's job for BalanceSheet
@@ -123,13 +104,7 @@ namespace braroMex.Tests
             level.SetAttributeValue("TextValue", rounding);
             level.SetAttributeValue("DefaultValue", rounding == "Thousands" ? "3" : "0");
             saved.Value2 = answers.ToString();
-            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
-                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
-                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
-                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
-            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
-            items.ForEach(i => i.InitializeDataBindings());
-            items.ForEach(i => i.FinishInitialization());
+            AddInDomain.Start(wb);
 
             Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
             CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];

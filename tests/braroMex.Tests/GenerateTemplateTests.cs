@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using braroMex.braroMexCore.Classes;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -22,7 +20,7 @@ namespace braroMex.Tests
         [Fact]
         public void GeneratingTheBalanceSheetGivesLabelsPlaceholdersPeriodsFormatsAndALinkOnTheContentPage()
         {
-            Dictionary<string, object> got = RunInAddInDomain(GenerateAndRead);
+            Dictionary<string, object> got = AddInDomain.Run(GenerateAndRead);
 
             Assert.Equal(new[] { "BalanceSheet=True", "Revenue=False", "Directors=False", "Branches=False" }, (string[])got["pane"]);
             Assert.Equal("10 - Balance sheet", got["D1"]);
@@ -56,7 +54,7 @@ namespace braroMex.Tests
         [Fact]
         public void ATotalThatDoesNotFollowTheCalculationArcsIsReported()
         {
-            Dictionary<string, object> got = RunInAddInDomain(GenerateAndBreakTheTotal);
+            Dictionary<string, object> got = AddInDomain.Run(GenerateAndBreakTheTotal);
 
             // a formula leaving out a child: reported, and the total follows the arcs again
             Assert.Equal(new[] { "BalanceSheet:E18" }, (string[])got["wrongFormula"]);
@@ -69,23 +67,6 @@ namespace braroMex.Tests
 
         #region The add-in's domain
 
-        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
-        {
-            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
-            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
-            try
-            {
-                domain.SetData("folder", folder);
-                domain.DoCallBack(job);
-                return (Dictionary<string, object>)domain.GetData("got");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
         /// <summary>
         /// The start on the template with the default answers, then the pane's job for BalanceSheet
         /// </summary>
@@ -94,13 +75,7 @@ namespace braroMex.Tests
             string folder = (string)AppDomain.CurrentDomain.GetData("folder");
             Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
             AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
-                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
-                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
-                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
-            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
-            items.ForEach(i => i.InitializeDataBindings());
-            items.ForEach(i => i.FinishInitialization());
+            AddInDomain.Start(wb);
 
             Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
             CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];

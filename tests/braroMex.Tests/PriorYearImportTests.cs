@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Office.Core;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using braroMex.braroMexCore.Classes;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -24,7 +23,7 @@ namespace braroMex.Tests
         [Fact]
         public void TheFilingsCurrentYearFillsThePriorColumnAndWhatNoCellShowsIsListed()
         {
-            Dictionary<string, object> got = RunInAddInDomain(ImportPriorYear);
+            Dictionary<string, object> got = AddInDomain.Run(ImportPriorYear);
 
             // the instance's 2023 facts in the prior column (F), the current column (E) as typed, the total left to its formula
             Assert.Equal(new object[] { 1500.0, 900.0, 250.0, 100.0 }, (object[])got["cells"]);
@@ -40,24 +39,6 @@ namespace braroMex.Tests
 
         #region The add-in's domain
 
-        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
-        {
-            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
-            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
-            try
-            {
-                domain.SetData("folder", folder);
-                domain.SetData("zip", Path.Combine(Path.GetTempPath(), "braroMex-prior-" + Guid.NewGuid().ToString("N") + ".zip"));
-                domain.DoCallBack(job);
-                return (Dictionary<string, object>)domain.GetData("got");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
         private static void ImportPriorYear()
         {
             Dictionary<string, object> got = new Dictionary<string, object>();
@@ -65,13 +46,7 @@ namespace braroMex.Tests
             string zip = (string)AppDomain.CurrentDomain.GetData("zip");
             Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
             AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
-                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
-                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
-                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
-            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
-            items.ForEach(i => i.InitializeDataBindings());
-            items.ForEach(i => i.FinishInitialization());
+            AddInDomain.Start(wb);
             Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
             CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
             sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using braroMex.braroMexCore.Classes;
 using braroMex.IXVIVEL.UI.UserControls;
 using Xunit;
@@ -52,7 +50,7 @@ namespace braroMex.Tests
         [Fact]
         public void AutoTagFindsElementsByCompanyRuleAndSynonymAndAutoMapWritesTheirValues()
         {
-            Dictionary<string, object> got = RunInAddInDomain(() => ImportIntoSheet("BalanceSheet",
+            Dictionary<string, object> got = AddInDomain.Run(() => ImportIntoSheet("BalanceSheet",
                 new[] { "Cash at bank|1,500", "Trade and other receivables|500", "Goodwill|9" }));
 
             // company rule of the scoping answer's registration number, synonym of the sheet's role; no match left out
@@ -63,7 +61,7 @@ namespace braroMex.Tests
         [Fact]
         public void AutoMapFillsTheLastLineItemOfALayout()
         {
-            Dictionary<string, object> got = RunInAddInDomain(() => ImportIntoSheet("Revenue", new[] { "Sales|100" }));
+            Dictionary<string, object> got = AddInDomain.Run(() => ImportIntoSheet("Revenue", new[] { "Sales|100" }));
 
             Assert.Equal(new[] { "Sales=tiny_Revenue=100" }, (string[])got["tags"]);
             Assert.Equal(100.0, ((object[])got["E16:E18"])[0]);
@@ -76,24 +74,7 @@ namespace braroMex.Tests
         /// <summary>View Report and View AGM on one generated sheet, run once for the tests that read them</summary>
         private static Dictionary<string, object> Reports
         {
-            get { return reports ?? (reports = RunInAddInDomain(ViewReport)); }
-        }
-
-        private static Dictionary<string, object> RunInAddInDomain(CrossAppDomainDelegate job)
-        {
-            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
-            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
-            try
-            {
-                domain.SetData("folder", folder);
-                domain.DoCallBack(job);
-                return (Dictionary<string, object>)domain.GetData("got");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            get { return reports ?? (reports = AddInDomain.Run(ViewReport)); }
         }
 
         /// <summary>
@@ -104,13 +85,7 @@ namespace braroMex.Tests
             string folder = (string)AppDomain.CurrentDomain.GetData("folder");
             Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
             AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
-                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
-                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
-                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
-            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
-            items.ForEach(i => i.InitializeDataBindings());
-            items.ForEach(i => i.FinishInitialization());
+            AddInDomain.Start(wb);
 
             Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
             CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];

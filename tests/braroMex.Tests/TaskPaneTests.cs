@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.Forms;
 using braroMex.braroMexCore.UI.UserControls;
@@ -26,7 +25,7 @@ namespace braroMex.Tests
         [Fact]
         public void ValueCellFootnoteAndTextBlockAreKeptInTheFootnoteSheetAndCleared()
         {
-            Dictionary<string, object> got = InAddIn(nameof(FootnoteAndTextBlock));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(FootnoteAndTextBlock));
 
             Assert.Equal("True|<p>Cash held at banks</p>", got["footnote"]);
             Assert.Equal("False|", got["footnote cleared"]);
@@ -37,7 +36,7 @@ namespace braroMex.Tests
         [Fact]
         public void LineItemMovedUpTakesItsRowAlongAndTheTotalFollowsIt()
         {
-            Dictionary<string, object> got = InAddIn(nameof(MoveLineItem));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(MoveLineItem));
 
             Assert.Equal(new[] { "tiny_BalanceSheetAbstract", "tiny_Cash", "tiny_CompanyName", "tiny_Receivables", "tiny_Assets" }, (string[])got["up"]);
             Assert.Equal("=E15+E17|40", got["total up"]);
@@ -50,7 +49,7 @@ namespace braroMex.Tests
         [Fact]
         public void DomainMemberColumnGetsItsMemberAndPeriodAndIsDeletedAgain()
         {
-            Dictionary<string, object> got = InAddIn(nameof(AddAndDeleteMember));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(AddAndDeleteMember));
 
             Assert.Equal(new[] { "tiny.xsd#tiny_RevenueTable::tiny.xsd#tiny_SegmentsAxis::tiny.xsd#tiny_RetailMember", "0" }, (string[])got["domains"]);
             Assert.Equal(new[] { "Retail", "" }, (string[])got["labels"]);
@@ -61,7 +60,7 @@ namespace braroMex.Tests
         [Fact]
         public void TypedMemberRowsAreAddedBelowEachOtherAndDeleted()
         {
-            Dictionary<string, object> got = InAddIn(nameof(AddAndDeleteTypedMembers));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(AddAndDeleteTypedMembers));
 
             Assert.Equal("tiny.xsd#tiny_BranchAxis", got["typed dimension"]);
             Assert.Equal(new[] { "|North|0|", "|South|0|", "#TABLE#|||" }, (string[])got["rows"]);
@@ -71,7 +70,7 @@ namespace braroMex.Tests
         [Fact]
         public void TupleRowIsAddedOpenForInputAndDeleted()
         {
-            Dictionary<string, object> got = InAddIn(nameof(AddAndDeleteTupleRow));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(AddAndDeleteTupleRow));
 
             Assert.Equal(new[] { "Director" }, (string[])got["offered"]);
             Assert.Equal("D23:E24|False|False", got["added"]);
@@ -81,7 +80,7 @@ namespace braroMex.Tests
         [Fact]
         public void CustomDateColumnIsAddedEditedAndDeleted()
         {
-            Dictionary<string, object> got = InAddIn(nameof(CustomDates));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(CustomDates));
 
             Assert.Equal("01/07/2024 - 31/12/2024|01/07/2024|31/12/2024|SGD", got["added"]);
             Assert.Equal("01/04/2024 - 31/12/2024|01/04/2024|31/12/2024|SGD", got["edited"]);
@@ -91,7 +90,7 @@ namespace braroMex.Tests
         [Fact]
         public void RestatedAndCompanyColumnsCarryTheirMembersBesideThePeriods()
         {
-            Dictionary<string, object> got = InAddIn(nameof(RestatedAndConsolidated));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(RestatedAndConsolidated));
 
             Assert.Equal("0|tiny.xsd#tiny_ReportingTable::tiny.xsd#tiny_RestatementAxis::tiny.xsd#tiny_RestatedMember|Restated", got["restated"]);
             Assert.Equal("||01/01/2023", got["restated cleared"]);
@@ -103,7 +102,7 @@ namespace braroMex.Tests
         [Fact]
         public void UserLabelIsKeptWhileTheLabelsAreHiddenAndSerialColumnComesAndGoes()
         {
-            Dictionary<string, object> got = InAddIn(nameof(UserLabelsAndSerials));
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(UserLabelsAndSerials));
 
             Assert.Equal("#PRMUSRLBL#|", got["shown"]);
             Assert.Equal("Trade receivables|", got["hidden"]);
@@ -365,24 +364,6 @@ namespace braroMex.Tests
 
         #region The add-in's domain
 
-        private static Dictionary<string, object> InAddIn(string job)
-        {
-            string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
-            AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
-            try
-            {
-                domain.SetData("folder", folder);
-                domain.SetData("job", job);
-                domain.DoCallBack(RunJob);
-                return (Dictionary<string, object>)domain.GetData("got");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
         /// <summary>
         /// The start on the template with the default answers, BalanceSheet and Revenue generated from the sheet selector,
         /// then the job on BalanceSheet
@@ -392,13 +373,7 @@ namespace braroMex.Tests
             string folder = (string)AppDomain.CurrentDomain.GetData("folder");
             Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
             AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            List<IStartup> items = typeof(ThisWorkbook).Assembly.GetTypes()
-                .Where(t => t.GetCustomAttribute<StartupObjectAttribute>(false) != null)
-                .OrderBy(t => t.GetCustomAttribute<StartupObjectAttribute>(false).Index)
-                .Select(t => (IStartup)Activator.CreateInstance(t, true)).ToList();
-            items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
-            items.ForEach(i => i.InitializeDataBindings());
-            items.ForEach(i => i.FinishInitialization());
+            AddInDomain.Start(wb);
 
             Control selector = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
             CheckedListBox sheets = (CheckedListBox)selector.Controls.Find("chkSheets", true)[0];
