@@ -126,7 +126,7 @@ namespace braroMex.Tests
         }
 
         /// <summary>
-        /// Keeps each scoping question's default answer in the workbook, as the scoping screen keeps the answers it is given
+        /// Keeps each scoping question's default answer (a list question's first item) in the workbook, as the scoping screen keeps the answers it is given
         /// </summary>
         internal static void SaveDefaultAnswers(Excel.Workbook wb, string folder)
         {
@@ -134,14 +134,14 @@ namespace braroMex.Tests
             List<Question> answers = new List<Question>();
             foreach (Question question in config.Scoping.Question)
             {
-                Item chosen = question.Item == null ? null : question.Item.Find(p => p.Name == question.DefaultValue);
+                Item chosen = question.Item == null ? null : question.Item.Find(p => p.Name == question.DefaultValue) ?? question.Item.FirstOrDefault();
                 answers.Add(new Question
                 {
                     ElementID = question.ElementID,
                     type = question.type,
                     Label = question.Label,
                     Scope = question.Scope,
-                    TextValue = question.DefaultValue,
+                    TextValue = chosen != null ? chosen.Name : question.DefaultValue,
                     DefaultValue = chosen != null ? chosen.value : question.DefaultValue
                 });
             }

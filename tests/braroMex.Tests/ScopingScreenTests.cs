@@ -11,8 +11,9 @@ using Xunit;
 namespace braroMex.Tests
 {
     /// <summary>
-    /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the answers
-    /// entered are kept in the workbook and read back; a badly formed UEN is refused with its message
+    /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the accounting
+    /// standard picks the taxonomy version; the answers entered are kept in the workbook, read back and shown again on reopening;
+    /// a badly formed UEN is refused with its message
     /// </summary>
     [Collection("AddIn")]
     public class ScopingScreenTests
@@ -23,9 +24,7 @@ namespace braroMex.Tests
             StandInWorkbook.Get();
             StandInWorkbook.NewSheet("Scoping2");
             string folder = Path.GetDirectoryName(new Uri(typeof(ActionScopingQuestion).Assembly.CodeBase).LocalPath);
-            CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
-            config.Scoping.SheetName = "Scoping2";
-            DataStructure.CustomConfigureAppObject = config;
+            CustomConfigureApp config = LoadQuestions(folder);
             using (Form screen = new Form())
             {
                 DataGridView dgMain = Grid(screen);
@@ -33,8 +32,13 @@ namespace braroMex.Tests
                 screen.Show();
                 ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
                 scoping.LoadMainPanelScopingQuestion(dgMain, dgSub, false);
+                foreach (DataGridViewRow row in dgMain.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Values"].Value == null))
+                    row.Cells["Values"].Value = ((Question)row.Tag).Item[0].value;
                 SetAnswer(dgMain, "sg-dei_UniqueEntityNumber", "201812345K");
                 SetAnswer(dgMain, "sg-dei_LevelOfRoundingUsedInFinancialStatements", "3");
+                scoping.SetDatagridTextCellValue("sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", dgMain, "SFRS for Small entities");
+                scoping.ComputeAndSetSelectedTaxonomy(dgMain, null, scoping.GetDatagridRow("sg-dei_TaxonomyVersion", dgMain, true).Tag, false);
+                Assert.Equal("SFRS for SE 2024", scoping.GetDatagridRowCellText("sg-dei_TaxonomyVersion", dgMain));
 
                 Assert.True(scoping.MainPanelValidation(dgMain));
                 scoping.SaveScopingQuestionToSheet(dgMain, dgSub);
@@ -46,6 +50,14 @@ namespace braroMex.Tests
                 scoping.GetScopingFromSheet();
                 Assert.Equal("201812345K", scoping.CompanyRegisterationNo);
                 Assert.Equal("3", scoping.LevelOfRoundingValue);
+                Assert.Equal("SFRS for SE 2024", scoping.TaxonomySelectedWithVersion);
+
+                config = LoadQuestions(folder);
+                DataGridView reopened = Grid(screen);
+                scoping.LoadMainPanelScopingQuestion(reopened, dgSub, false);
+                scoping.SetMainDatagridScopingQuestionValues(reopened, saved);
+                Assert.Equal("2", scoping.GetDatagridRowCellValue("sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", reopened));
+                Assert.Equal("3", scoping.GetDatagridRowCellValue("sg-dei_LevelOfRoundingUsedInFinancialStatements", reopened));
 
                 SetAnswer(dgMain, "sg-dei_UniqueEntityNumber", "20181234K");
                 List<string> messages = new List<string>();
@@ -70,6 +82,14 @@ namespace braroMex.Tests
                 Assert.Single(messages);
                 Assert.Contains("Unique Entity Number", messages[0]);
             }
+        }
+
+        private static CustomConfigureApp LoadQuestions(string folder)
+        {
+            CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
+            config.Scoping.SheetName = "Scoping2";
+            DataStructure.CustomConfigureAppObject = config;
+            return config;
         }
 
         private static DataGridView Grid(Form screen)

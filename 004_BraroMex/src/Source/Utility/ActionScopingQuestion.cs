@@ -511,26 +511,26 @@ namespace braroMex.IXVIVEL.Utility
                         if (DataStructure.CustomConfigureAppObject.MappingTaxonomy != null && DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames != null &&
                             DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.Count > 0)
                         {
-                            DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
+                            questTaxonomy.Item = DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
                             {
                                 return tx.Year.Equals(year) && tx.TaxonomyType.ToLower().Trim().Equals(taxonomyName.ToLower().Trim());
-                            });
+                            }).ConvertAll(tx => new Item { Name = tx.TaxonomyNameID, value = tx.TaxonomyNameID });
 
                             if (questTaxonomy.Item.Count <= 0)
                             {
-                                DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
+                                questTaxonomy.Item = DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
                                 {
                                     return tx.TaxonomyType.ToLower().Trim().Equals(taxonomyName.ToLower().Trim());
-                                });
+                                }).ConvertAll(tx => new Item { Name = tx.TaxonomyNameID, value = tx.TaxonomyNameID });
                             }
                             
 
                             if (questTaxonomy.Item != null && questTaxonomy.Item.Count == 0)
                             {
-                                DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
+                                questTaxonomy.Item = DataStructure.CustomConfigureAppObject.MappingTaxonomy.TaxonomyNames.FindAll(delegate(TaxonomyName tx)
                                                                    {
                                                                        return tx.Year.Equals(year);
-                                                                   });
+                                                                   }).ConvertAll(tx => new Item { Name = tx.TaxonomyNameID, value = tx.TaxonomyNameID });
                             }
 
                             questTaxonomy.ElementID = "sg-dei_TaxonomyVersion";

@@ -94,7 +94,7 @@ namespace braroMex.braroMexCore.Classes
                 ws = (Worksheet)_WORKBOOK.Worksheets.Add(Type.Missing, _WORKBOOK.Worksheets[_WORKBOOK.Worksheets.Count], Type.Missing, Type.Missing);
                 ws.Name = "FilingInformation";
             }
-            ws.Unprotect(Type.Missing);
+            ws.Unprotect(SecureStringToString(_PROJECTCONFIG.SecurityCode));
             ws.Cells.ClearContents();
             ws.get_Range("A1", Type.Missing).Value2 = "Filing information";
             int row = 3;
@@ -107,8 +107,7 @@ namespace braroMex.braroMexCore.Classes
             ws.get_Range("A:B", Type.Missing).EntireColumn.AutoFit();
             if (!_LOCKEDSHEETNAMES.Contains(ws.Name.ToUpper()))
                 _LOCKEDSHEETNAMES.Add(ws.Name.ToUpper());
-            ws.Protect(Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            ws.Protect(SecureStringToString(_PROJECTCONFIG.SecurityCode), true, true, true, Type.Missing, Type.Missing, true, true);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace braroMex.IXVIVEL.Utility
             firstColumnKey = string.Empty;
             if ((DataStructure.CustomConfigureAppObject != null) && ((DataStructure.CustomConfigureAppObject.Scoping != null) && (DataStructure.CustomConfigureAppObject.Scoping.Question.Count > 0)))
             {
-                DataStructure.CustomConfigureAppObject.Scoping.Question.Find(qe => qe.ElementID.Equals(questionID));
+                firstColumnKey = DataStructure.CustomConfigureAppObject.Scoping.Question.Find(qe => qe.ElementID.Equals(questionID)).Label;
             }
             DataGridViewRow rowComboCell = this.GetDatagridRow(firstColumnKey, dgMainQuestion, false);
             if (((rowComboCell != null) && (rowComboCell.Cells.Count > 0)) && (itemsCellValue != null))
