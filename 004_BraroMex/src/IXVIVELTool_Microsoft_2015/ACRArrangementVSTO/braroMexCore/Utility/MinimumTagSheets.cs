@@ -5,7 +5,6 @@ namespace braroMex.braroMexCore.Classes {
     // The MinimumTagging file (FolderSettings key "MinimumTagging"), read by MinimumTaggingBL:
     // <MinimumTagSheets>
     //   <MinimumTagSheet ExtLink="role uri">
-    //     <Element Id="element id" LabelRole="label role"/>
     //     <DimensionDefault HyperCube="hypercube id"><Dimension Id="dimension id"><Domain Id="member id"/></Dimension></DimensionDefault>
     //   </MinimumTagSheet>
     // </MinimumTagSheets>

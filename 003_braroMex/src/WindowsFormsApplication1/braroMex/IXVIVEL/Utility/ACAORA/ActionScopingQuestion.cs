@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using braroMex.IXVIVEL.Classes;
 using braroMex.braroMexCore.Classes;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -104,7 +103,7 @@ namespace braroMex.IXVIVEL.Utility
             foreach (Question question in ScopingQuestion)
             {
                 if (question != null && !string.IsNullOrEmpty(question.TextValue))
-                    ApplyAnswer(question.ElementID, question.DefaultValue, question.TextValue);
+                    SetTagValues(question.ElementID, question.DefaultValue, question.TextValue);
             }
         }
 
@@ -166,52 +165,6 @@ namespace braroMex.IXVIVEL.Utility
             {
                 ApplicationLog.WriteLog(ex);
                 return null;
-            }
-        }
-
-        /// <summary>
-        /// Sets the answer property of one question (value: the id of a list answer, text: the answer as shown)
-        /// </summary>
-        private void ApplyAnswer(string elementId, string value, string text)
-        {
-            switch (elementId)
-            {
-                case "sg-dei_UniqueEntityNumber":
-                    CompanyRegisterationNoText = text;
-                    DataStructure.CompanyRegistrationNo = text.GetLastCharUpper();
-                    break;
-                case "sg-dei_CurrentPeriodStartDate":
-                    CurrentStartDate = text;
-                    break;
-                case "sg-dei_CurrentPeriodEndDate":
-                    CurrentEndDate = text;
-                    break;
-                case "sg-dei_PriorPeriodStartDate":
-                    PreviousStartDate = DateTime.Parse(text).ToString(ConfigurationManager.AppSettings["dateFormat"]);
-                    break;
-                case "sg-dei_PriorPeriodEndDate":
-                    PreviousEndDate = DateTime.Parse(text).ToString(ConfigurationManager.AppSettings["dateFormat"]);
-                    break;
-                case "sg-dei_DescriptionOfPresentationCurrency":
-                    DescriptionOfPresentationCurrencyText = text;
-                    DescriptionOfPresentationCurrencyValue = value;
-                    break;
-                case "sg-dei_LevelOfRoundingUsedInFinancialStatements":
-                    LevelOfRoundingText = text;
-                    LevelOfRoundingValue = value;
-                    break;
-                case "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated":
-                    NatureOfFinancialStatementsCompanyLevelOrConsolidatedText = text;
-                    break;
-                case "sg-dei_WhetherThereAreRestatementsToComparativeAmounts":
-                    WhetherThereAreRestatementsToComparativeAmountsText = text;
-                    break;
-                case "sg-dei_TaxonomyVersion":
-                    TaxonomySelectedWithVersion = text;
-                    break;
-                case "sg-dei_WhetherCompanyIsPreparingFinancialStatementsForFirstTimeSinceIncorporation":
-                    IsFirstYearIncorporation = !text.ToLower().Equals("no");
-                    break;
             }
         }
 
