@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Core;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -48,6 +50,54 @@ namespace braroMex.Tests
             items.ForEach(i => i.Initialize(new WorkbookHostItemProvider(wb)));
             items.ForEach(i => i.InitializeDataBindings());
             items.ForEach(i => i.FinishInitialization());
+        }
+
+        /// <summary>
+        /// A new workbook on the add-in's template with the default answers to the scoping questions (in the add-in's domain)
+        /// </summary>
+        public static Excel.Workbook NewWorkbook()
+        {
+            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
+            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            return wb;
+        }
+
+        /// <summary>
+        /// The start on a new workbook with the default answers, then the sheet selector's job for the named sheets
+        /// </summary>
+        public static Excel.Workbook StartAndGenerate(params string[] names)
+        {
+            Excel.Workbook wb = NewWorkbook();
+            Start(wb);
+            GenerateSheets(names);
+            return wb;
+        }
+
+        /// <summary>
+        /// The sheet selector's job for the named sheets (all its sheets when none is named); returns its list
+        /// </summary>
+        public static CheckedListBox GenerateSheets(params string[] names)
+        {
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
+            for (int i = 0; i < sheets.Items.Count; i++)
+            {
+                if (names.Length == 0 || names.Contains((string)sheets.Items[i]))
+                    sheets.SetItemChecked(i, true);
+            }
+            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            return sheets;
+        }
+
+        /// <summary>
+        /// Clicks the add-in's menu command with the key
+        /// </summary>
+        public static void RunCommand(Excel.Application app, string key)
+        {
+            Func<CommandBarControls, IEnumerable<CommandBarControl>> all = null;
+            all = controls => controls.Cast<CommandBarControl>().SelectMany(c => c is CommandBarPopup ? all(((CommandBarPopup)c).Controls) : new[] { c });
+            all(app.CommandBars["Worksheet Menu Bar"].Controls).Single(c => c.Parameter == key).Execute();
         }
     }
 }

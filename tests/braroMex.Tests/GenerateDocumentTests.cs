@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
-using Microsoft.Office.Core;
 using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.UserControls;
 using braroMex.IXVIVEL.Utility;
@@ -95,9 +94,7 @@ namespace braroMex.Tests
         /// </summary>
         private static Excel.Workbook StartAndGenerate(string rounding)
         {
-            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
-            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
-            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            Excel.Workbook wb = AddInDomain.NewWorkbook();
             Excel.Range saved = ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B25", Type.Missing);
             XDocument answers = XDocument.Parse((string)saved.Value2);
             XElement level = answers.Descendants().Single(q => (string)q.Attribute("ElementID") == "sg-dei_LevelOfRoundingUsedInFinancialStatements");
@@ -105,12 +102,7 @@ namespace braroMex.Tests
             level.SetAttributeValue("DefaultValue", rounding == "Thousands" ? "3" : "0");
             saved.Value2 = answers.ToString();
             AddInDomain.Start(wb);
-
-            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
-            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
-            sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);
-            sheets.SetItemChecked(sheets.Items.IndexOf("Revenue"), true);
-            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            AddInDomain.GenerateSheets("BalanceSheet", "Revenue");
             ((Excel.Worksheet)wb.Sheets["BalanceSheet"]).Activate();
             return wb;
         }
@@ -153,29 +145,13 @@ namespace braroMex.Tests
             answer.Start();
             try
             {
-                CommandBar menuBar = ((Excel.Application)CommonData._WORKBOOK.Application).CommandBars["Worksheet Menu Bar"];
-                Commands(menuBar.Controls).Single(b => b.Parameter == "GenerateDocument").Execute();
+                AddInDomain.RunCommand((Excel.Application)CommonData._WORKBOOK.Application, "GenerateDocument");
             }
             finally
             {
                 answer.Stop();
             }
             return messages;
-        }
-
-        private static IEnumerable<CommandBarButton> Commands(CommandBarControls controls)
-        {
-            foreach (CommandBarControl control in controls)
-            {
-                CommandBarPopup popup = control as CommandBarPopup;
-                if (popup != null)
-                {
-                    foreach (CommandBarButton button in Commands(popup.Controls))
-                        yield return button;
-                }
-                else if (control is CommandBarButton)
-                    yield return (CommandBarButton)control;
-            }
         }
 
         private static void GenerateWithValues()

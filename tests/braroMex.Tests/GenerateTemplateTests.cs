@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using braroMex.braroMexCore.Classes;
@@ -72,15 +71,9 @@ namespace braroMex.Tests
         /// </summary>
         private static Excel.Worksheet StartAndGenerate(Dictionary<string, object> got)
         {
-            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
-            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
-            AddInStartupTests.SaveDefaultAnswers(wb, folder);
+            Excel.Workbook wb = AddInDomain.NewWorkbook();
             AddInDomain.Start(wb);
-
-            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
-            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
-            sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);
-            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            CheckedListBox sheets = AddInDomain.GenerateSheets("BalanceSheet");
             got["pane"] = Enumerable.Range(0, sheets.Items.Count).Select(i => sheets.Items[i] + "=" + sheets.GetItemChecked(i)).ToArray();
             return (Excel.Worksheet)wb.Sheets["BalanceSheet"];
         }

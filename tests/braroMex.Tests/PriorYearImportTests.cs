@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
-using Microsoft.Office.Core;
 using braroMex.braroMexCore.Classes;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -42,15 +41,8 @@ namespace braroMex.Tests
         private static void ImportPriorYear()
         {
             Dictionary<string, object> got = new Dictionary<string, object>();
-            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
             string zip = (string)AppDomain.CurrentDomain.GetData("zip");
-            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
-            AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            AddInDomain.Start(wb);
-            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
-            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
-            sheets.SetItemChecked(sheets.Items.IndexOf("BalanceSheet"), true);
-            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet");
             Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
             ws.get_Range("E16", Type.Missing).Value2 = 1500.0;
             ws.get_Range("E17", Type.Missing).Value2 = 250.0;
@@ -80,8 +72,7 @@ namespace braroMex.Tests
             answer.Start();
             try
             {
-                CommandBar menuBar = ((Excel.Application)wb.Application).CommandBars["Worksheet Menu Bar"];
-                Commands(menuBar.Controls).Single(b => b.Parameter == "PriorYearData").Execute();
+                AddInDomain.RunCommand(wb.Application, "PriorYearData");
             }
             finally
             {
@@ -126,21 +117,6 @@ namespace braroMex.Tests
                     byte[] bytes = System.Text.Encoding.UTF8.GetBytes(file.Value);
                     output.Write(bytes, 0, bytes.Length);
                 }
-            }
-        }
-
-        private static IEnumerable<CommandBarButton> Commands(CommandBarControls controls)
-        {
-            foreach (CommandBarControl control in controls)
-            {
-                CommandBarPopup popup = control as CommandBarPopup;
-                if (popup != null)
-                {
-                    foreach (CommandBarButton button in Commands(popup.Controls))
-                        yield return button;
-                }
-                else if (control is CommandBarButton)
-                    yield return (CommandBarButton)control;
             }
         }
 

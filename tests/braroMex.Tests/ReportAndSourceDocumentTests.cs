@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Office.Core;
 using braroMex.braroMexCore.Classes;
 using braroMex.IXVIVEL.UI.UserControls;
 using Xunit;
@@ -78,34 +77,6 @@ namespace braroMex.Tests
         }
 
         /// <summary>
-        /// The start on the template with the default answers, then the sheet selector's job for the named sheets
-        /// </summary>
-        private static Excel.Workbook StartAndGenerate(params string[] names)
-        {
-            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
-            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
-            AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            AddInDomain.Start(wb);
-
-            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
-            CheckedListBox sheets = (CheckedListBox)pane.Controls.Find("chkSheets", true)[0];
-            foreach (string name in names)
-                sheets.SetItemChecked(sheets.Items.IndexOf(name), true);
-            ((Button)pane.Controls.Find("btnGenerate", true)[0]).PerformClick();
-            return wb;
-        }
-
-        /// <summary>
-        /// Clicks the add-in's menu command with the key
-        /// </summary>
-        private static void RunCommand(Excel.Workbook wb, string key)
-        {
-            Func<CommandBarControls, IEnumerable<CommandBarControl>> all = null;
-            all = controls => controls.Cast<CommandBarControl>().SelectMany(c => c is CommandBarPopup ? all(((CommandBarPopup)c).Controls) : new[] { c });
-            all(wb.Application.CommandBars["Worksheet Menu Bar"].Controls).Single(c => c.Parameter == key).Execute();
-        }
-
-        /// <summary>
         /// The text of the editor the command opened (closed afterwards)
         /// </summary>
         private static string[] EditorText(string caption)
@@ -118,16 +89,16 @@ namespace braroMex.Tests
 
         private static void ViewReport()
         {
-            Excel.Workbook wb = StartAndGenerate("BalanceSheet");
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet");
             Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
             ws.get_Range("E16", Type.Missing).Value2 = "1500";
             ws.get_Range("F16", Type.Missing).Value2 = "1200";
             ws.get_Range("E17", Type.Missing).Value2 = "500";
             Dictionary<string, object> got = new Dictionary<string, object>();
-            RunCommand(wb, "ViewReport");
+            AddInDomain.RunCommand(wb.Application, "ViewReport");
             got["ViewReport"] = EditorText("Text Editor");
             ws.get_Range("E15", Type.Missing).Value2 = "Acme Pte Ltd";
-            RunCommand(wb, "ViewAGM");
+            AddInDomain.RunCommand(wb.Application, "ViewAGM");
             got["ViewAGM"] = EditorText("Text Editor");
             AppDomain.CurrentDomain.SetData("got", got);
         }
@@ -137,7 +108,7 @@ namespace braroMex.Tests
         /// </summary>
         private static void ImportIntoSheet(string sheet, string[] rows)
         {
-            Excel.Workbook wb = StartAndGenerate(sheet);
+            Excel.Workbook wb = AddInDomain.StartAndGenerate(sheet);
             Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets[sheet];
             ws.Select();
             string document = Path.Combine(Path.GetTempPath(), "braroMex source " + Guid.NewGuid().ToString("N") + ".rtf");
@@ -161,7 +132,7 @@ namespace braroMex.Tests
             answer.Start();
             try
             {
-                RunCommand(wb, "SourceDocument");
+                AddInDomain.RunCommand(wb.Application, "SourceDocument");
                 FrmHtmlEditor editor = Application.OpenForms.OfType<FrmHtmlEditor>().Single(f => f.Text == "Import source documents");
                 editor.AutoMap += (isNotes, table) => got["tags"] = table.Rows.Cast<DataRow>()
                     .Select(r => r["LineItems"] + "=" + r["Tags"] + "=" + r["FigureValue1"]).ToArray();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -370,16 +369,7 @@ namespace braroMex.Tests
         /// </summary>
         private static void RunJob()
         {
-            string folder = (string)AppDomain.CurrentDomain.GetData("folder");
-            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Add(Path.Combine(folder, "MiriNia Preparation Tool.xltx"));
-            AddInStartupTests.SaveDefaultAnswers(wb, folder);
-            AddInDomain.Start(wb);
-
-            Control selector = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
-            CheckedListBox sheets = (CheckedListBox)selector.Controls.Find("chkSheets", true)[0];
-            for (int i = 0; i < sheets.Items.Count; i++)
-                sheets.SetItemChecked(i, true);
-            ((Button)selector.Controls.Find("btnGenerate", true)[0]).PerformClick();
+            Excel.Workbook wb = AddInDomain.StartAndGenerate();
 
             Dictionary<string, object> got = new Dictionary<string, object>();
             MethodInfo job = typeof(TaskPaneTests).GetMethod((string)AppDomain.CurrentDomain.GetData("job"), BindingFlags.NonPublic | BindingFlags.Static);
