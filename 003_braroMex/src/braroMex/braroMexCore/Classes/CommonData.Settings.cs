@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Security;
 using System.Xml.Linq;
 using braroMex.IXVIVEL.Utility;
@@ -345,28 +344,17 @@ namespace braroMex.braroMexCore.Classes
             GC.WaitForPendingFinalizers();
         }
 
+        /// <summary>
+        /// The project's security code as a SecureString (TaxonomyLoader's ProxySettings converts it)
+        /// </summary>
         public static SecureString ConvertToSecureString(string text)
         {
-            SecureString secure = new SecureString();
-            foreach (char c in text ?? string.Empty)
-                secure.AppendChar(c);
-            secure.MakeReadOnly();
-            return secure;
+            return ProxySettings.ConvertToSecureString(text ?? string.Empty);
         }
 
         public static string SecureStringToString(SecureString secure)
         {
-            if (secure == null)
-                return string.Empty;
-            IntPtr ptr = Marshal.SecureStringToGlobalAllocUnicode(secure);
-            try
-            {
-                return Marshal.PtrToStringUni(ptr);
-            }
-            finally
-            {
-                Marshal.ZeroFreeGlobalAllocUnicode(ptr);
-            }
+            return secure == null ? string.Empty : ProxySettings.SecureStringToString(secure);
         }
 
         #endregion

@@ -48,6 +48,10 @@ namespace braroMex.IXVIVEL.Utility
             return false;
         }
 
+        /// <summary>
+        /// The answers as the grid holds them now, with their labels (MapTagAndValues keeps the first answer it maps of each
+        /// question and sets the answer properties, which a check before closing must not do)
+        /// </summary>
         private static void AddGridAnswers(DataGridView dg, List<Question> questions)
         {
             if (dg == null)
