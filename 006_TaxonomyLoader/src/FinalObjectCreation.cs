@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using TaxonomyLoader;
 using System.Windows.Forms;
 using System.IO;
@@ -264,7 +265,7 @@ namespace TaxonomyLoader.Render
                 if (dtTempText.Rows.Count > 0)
                 {
                     dtTempText = RenderingFunctions.RemoveBlannkColumn(dtTempText);
-                    if (dtTempText.Columns.Count > 1)
+                    if (dtTempText.Columns.Count > 1 || ds.Tables.Cast<DataTable>().Any(t => t.Rows.Count > 0)) // a role whose facts are all in tuples keeps its tuple rows
                     {
                         dtTempText.TableName = item.Title;
                         pobj[index].Dict = itemdt;

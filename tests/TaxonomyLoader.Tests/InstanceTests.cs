@@ -53,7 +53,7 @@ namespace TaxonomyLoader.Tests
             InstanceData instance = TaxonomyManaging._Instances.Single();
             TaxonomyManaging tm = new TaxonomyManaging();
             Assert.Equal(new[] { "tiny.xsd" }, tm.GetSchemaFileNames(true)); // its schemaRef, found beside the instance
-            Assert.Equal(2, tm.GetExtendedLinks("http://www.xbrl.org/2003/role/presentationLinkbaseRef").Count); // with the entry's linkbases
+            Assert.Equal(3, tm.GetExtendedLinks("http://www.xbrl.org/2003/role/presentationLinkbaseRef").Count); // with the entry's linkbases
             Assert.Equal("tiny.xsd#tiny_Cash", instance.insEls.Single(e => e.value == "1500").ElementHref);
             Assert.Equal("tiny.xsd#tiny_RetailMember", instance.insCtxs.Single(c => c.Id == "D2024_Retail").explicitMembers.Single().DomainHref);
         }

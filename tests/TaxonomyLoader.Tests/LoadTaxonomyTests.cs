@@ -28,7 +28,7 @@ namespace TaxonomyLoader.Tests
         public void ExtendedLinksListTheRolesWithTheirTitles()
         {
             List<TaxonomyManaging.ExtendedLink> links = tm.GetExtendedLinks("http://www.xbrl.org/2003/role/presentationLinkbaseRef");
-            Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Revenue" }, links.Select(l => l.RoleUri).OrderBy(r => r));
+            Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Directors", "http://example.com/tiny/role/Revenue" }, links.Select(l => l.RoleUri).OrderBy(r => r));
             Assert.Contains(links, l => l.Title == "10 - Balance sheet");
         }
 

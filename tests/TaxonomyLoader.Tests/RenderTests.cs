@@ -40,6 +40,9 @@ namespace TaxonomyLoader.Tests
             rows = Table(rendered, "http://example.com/tiny/role/Revenue");
             Assert.Equal("Retail|tiny.xsd#tiny_RetailMember", rows["Segments|tiny.xsd#tiny_SegmentsAxis"]);
             Assert.Equal("7300|SGD|", rows["Revenue|tiny.xsd#tiny_Revenue"]);
+            // a role of tuples only keeps them: a row per tuple, its facts under their hrefs
+            DataTable directors = rendered.Pobj.Single(p => p.RoleUri == "http://example.com/tiny/role/Directors").DsTuple.Tables["tiny.xsd#tiny_DirectorsTuple"];
+            Assert.Equal("Tan Ah Kow|", directors.Rows.Cast<DataRow>().Single()["tiny.xsd#tiny_DirectorName"]);
             // the unit legend takes the colours of the SHARES/PERSHARE/PURE settings (App.config), black for the first other unit
             Assert.Equal(new[] { "Unit Color", "SGD #000000", "SHARES #0000FF" }, rendered.DtUnit.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
         }

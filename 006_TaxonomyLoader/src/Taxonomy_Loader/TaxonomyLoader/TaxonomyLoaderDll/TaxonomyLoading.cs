@@ -290,6 +290,7 @@ namespace TaxonomyLoader
                     {
                         TupleChildData tlCDt = new TupleChildData();
                         tlCDt.ParentElement = item;
+                        tlCDt.Href = item1.FileName + "#" + item.Id; // the form GetHrefByPrefixName gives the instance's tuples
                         tlCDt.TupleChild = new List<TupleChildData>();
 
                         foreach (var itm in item.TupleChildren)
@@ -313,6 +314,7 @@ namespace TaxonomyLoader
                                     innrTlCDt.MaxOccurs = itm.MaxOccurs;
                                     innrTlCDt.MinOccurs = itm.MinOccurs;
                                 }
+                                innrTlCDt.Href = txm.GetHrefByPrefixName(fileName, prefix);
                                 tlCDt.TupleChild.Add(innrTlCDt);
                             }
                         }
@@ -708,6 +710,7 @@ namespace TaxonomyLoader
                             innrTlCDt.MaxOccurs = itm.MaxOccurs;
                             innrTlCDt.MinOccurs = itm.MinOccurs;
                         }
+                        innrTlCDt.Href = txm.GetHrefByPrefixName(prefix, name);
                     }
                     tlCDt.TupleChild.Add(innrTlCDt);
                    
