@@ -20,7 +20,7 @@ namespace TaxonomyLoader
                 {
                     System.IO.Directory.CreateDirectory(System.IO.Path.Combine(downloadPath, "Fnv"));
                 }
-                _EntriesPath = System.IO.Path.Combine(downloadPath, @"Fnv\Entries.txt");
+                _EntriesPath = System.IO.Path.Combine(downloadPath, "Fnv", "Entries.txt");
                 _FnvGuidFolder = System.IO.Path.Combine(downloadPath, "Fnv");
             }
         }

@@ -104,6 +104,8 @@ namespace TaxonomyLoader.Tests
                 long hash = 0;
                 Assert.Null(ManageFnv.GetFileFromFnvCache(path, path, ref hash));
                 ManageFnv.AddFileToFnvCache(path, hash, new LabelClasses().ReadLabelLinkbase(path));
+                new ManageFnv(folder).WriteFNVEntiresToFile();
+                Assert.StartsWith(path + "|", File.ReadAllText(Path.Combine(folder, "Fnv", "Entries.txt"))); // in the cache's Fnv folder
 
                 LabelLinkbase cached = (LabelLinkbase)ManageFnv.GetFileFromFnvCache(path, path, ref hash);
                 Assert.Equal("Cash and cash equivalents", cached.LabelLinks.Single().LabArcs.Single(a => a.FromHref == "tiny.xsd#tiny_Cash").LabelValue);
