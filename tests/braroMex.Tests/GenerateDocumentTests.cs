@@ -8,6 +8,7 @@ using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using braroMex.braroMexCore.Classes;
 using braroMex.braroMexCore.UI.UserControls;
+using braroMex.IXVIVEL.UI.UserControls;
 using braroMex.IXVIVEL.Utility;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -86,13 +87,30 @@ namespace braroMex.Tests
                 .SelectMany(c => c.Elements("CompanyRules").Select(r => (string)c.Attribute("CompanyRegNo") + ":" + (string)r.Attribute("ElementName") + "=" + (string)r.Attribute("Label"))).ToArray());
         }
 
+        [Fact]
+        public void TupleRowsATextBlocksTextAndAFootnoteTiedToItsFactReachTheInstance()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(GenerateWithTuplesATextBlockAndAFootnote);
+
+            XDocument instance = XDocument.Parse((string)got["cmp_2024-12-31.xml"]);
+            XNamespace tiny = "http://example.com/tiny", link = "http://www.xbrl.org/2003/linkbase", xlink = "http://www.w3.org/1999/xlink";
+            Assert.Equal(new[] { "Ann Lee|120000|SGD", "Bob Tan|80000|SGD" }, instance.Root.Elements(tiny + "DirectorsTuple")
+                .Select(t => t.Element(tiny + "DirectorName").Value + "|" + t.Element(tiny + "DirectorRemuneration").Value + "|" + (string)t.Element(tiny + "DirectorRemuneration").Attribute("unitRef")).ToArray());
+            Assert.Equal("<p>Acme Pte Ltd</p>", instance.Root.Element(tiny + "CompanyName").Value.Replace("\n", "").Trim());
+            XElement footnotes = instance.Root.Element(link + "footnoteLink");
+            XElement arc = footnotes.Element(link + "footnoteArc");
+            string fact = ((string)footnotes.Elements(link + "loc").Single(l => (string)l.Attribute(xlink + "label") == (string)arc.Attribute(xlink + "from")).Attribute(xlink + "href")).TrimStart('#');
+            Assert.Equal("Cash=1500", instance.Root.Elements().Where(e => (string)e.Attribute("id") == fact).Select(e => e.Name.LocalName + "=" + e.Value).Single());
+            Assert.Equal("<p>Cash held at banks</p>", footnotes.Elements(link + "footnote").Single(f => (string)f.Attribute(xlink + "label") == (string)arc.Attribute(xlink + "to")).Value.Replace("\n", "").Trim());
+        }
+
         #region The add-in's domain
 
         /// <summary>
         /// The start on the template with the default answers but the rounding, then the sheet selector's job for BalanceSheet
         /// and Revenue
         /// </summary>
-        private static Excel.Workbook StartAndGenerate(string rounding)
+        private static Excel.Workbook StartAndGenerate(string rounding, params string[] more)
         {
             Excel.Workbook wb = AddInDomain.NewWorkbook();
             Excel.Range saved = ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B25", Type.Missing);
@@ -102,7 +120,7 @@ namespace braroMex.Tests
             level.SetAttributeValue("DefaultValue", rounding == "Thousands" ? "3" : "0");
             saved.Value2 = answers.ToString();
             AddInDomain.Start(wb);
-            AddInDomain.GenerateSheets("BalanceSheet", "Revenue");
+            AddInDomain.GenerateSheets(new[] { "BalanceSheet", "Revenue" }.Concat(more).ToArray());
             ((Excel.Worksheet)wb.Sheets["BalanceSheet"]).Activate();
             return wb;
         }
@@ -167,7 +185,14 @@ namespace braroMex.Tests
             TypeInto(revenue, "E" + table.GetTopDomainRow(), DomainElement.GetDomainString(new List<DomainElement> { retail }), "E16", 700.0);
             Startup.LockAllSheets(revenue.Name);
             got["messages"] = RunGenerateDocument(zip).ToArray();
+            ReadZip(zip, got);
+        }
 
+        /// <summary>
+        /// The saved zip's files ("files") and each file's text under its name
+        /// </summary>
+        private static void ReadZip(string zip, Dictionary<string, object> got)
+        {
             List<string> files = new List<string>();
             using (ZipFile archive = new ZipFile(zip))
             {
@@ -181,6 +206,29 @@ namespace braroMex.Tests
             File.Delete(zip);
             got["files"] = files.ToArray();
             AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        /// <summary>
+        /// Directors generated too: two tuple rows (the second added as the task pane adds it), a text block on the company's
+        /// name and a footnote on Cash saved in the editor as the pane opens it
+        /// </summary>
+        private static void GenerateWithTuplesATextBlockAndAFootnote()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            string zip = (string)AppDomain.CurrentDomain.GetData("zip");
+            Excel.Workbook wb = StartAndGenerate("Units", "Directors");
+            Excel.Worksheet directors = (Excel.Worksheet)wb.Sheets["Directors"];
+            TaskPaneTests.AddTupleRow(directors, "D23", new LayoutEditorBL().GetLayoutDetailsFromSheet(directors.Name, true).Single(l => l.isTupleLayout()));
+            Startup.UnlockAllSheets(directors.Name);
+            TypeInto(directors, "D23", "Ann Lee", "E23", 120000.0, "D24", "Bob Tan", "E24", 80000.0);
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            TypeInto(ws, "E16", 1500.0);
+            TaskPaneTests.Select(ws, "E16");
+            TaskPaneTests.SaveInEditor(new FrmHtmlEditor(true, 16, "E", ""), "Cash held at banks");
+            TaskPaneTests.Select(ws, "E15");
+            TaskPaneTests.SaveInEditor(new FrmHtmlEditor(false, 15, "E", ""), "Acme Pte Ltd");
+            RunGenerateDocument(zip);
+            ReadZip(zip, got);
         }
 
         private static void GenerateWithATextForANumber()

@@ -221,15 +221,7 @@ namespace braroMex.Tests
             Startup.UnlockAllSheets(ws.Name);
             ws.get_Range("D23", Type.Missing).Value2 = "Ann Lee";
 
-            Select(ws, "D23");
-            string[] relation = Text(ws, "D" + tuple().GetTupleRelationRow()).Split(':').Reverse().ToArray();
-            using (AddTupleChild form = new AddTupleChild(relation.ToList(), ws))
-            {
-                form.Show();
-                ComboBox tuples = (ComboBox)form.Controls.Find("cmbxTuple", true)[0];
-                got["offered"] = tuples.Items.Cast<object>().Select(Convert.ToString).ToArray();
-                ((Button)form.Controls.Find("btnAdd", true)[0]).PerformClick();
-            }
+            got["offered"] = AddTupleRow(ws, "D23", tuple());
             got["added"] = table() + "|" + ws.get_Range("D24", Type.Missing).Locked + "|" + ws.get_Range("E24", Type.Missing).Locked;
 
             Startup.UnlockAllSheets(ws.Name);
@@ -316,7 +308,7 @@ namespace braroMex.Tests
             return Enumerable.Range(firstRow, 5).Select(r => Text(ws, "A" + r).Split('#', '@')[1]).ToArray();
         }
 
-        private static void Select(Excel.Worksheet ws, string address)
+        internal static void Select(Excel.Worksheet ws, string address)
         {
             ws.Activate();
             ws.get_Range(address, Type.Missing).Select();
@@ -335,9 +327,27 @@ namespace braroMex.Tests
         }
 
         /// <summary>
+        /// The pane's Add Tuple Row on the cell of the tuple layout: AddTupleChild on the column's relation, its first tuple
+        /// added; returns the tuples it offered
+        /// </summary>
+        internal static string[] AddTupleRow(Excel.Worksheet ws, string address, LayoutDetails tuple)
+        {
+            Select(ws, address);
+            string[] relation = Text(ws, address.Substring(0, 1) + tuple.GetTupleRelationRow()).Split(':').Reverse().ToArray();
+            using (AddTupleChild form = new AddTupleChild(relation.ToList(), ws))
+            {
+                form.Show();
+                ComboBox tuples = (ComboBox)form.Controls.Find("cmbxTuple", true)[0];
+                string[] offered = tuples.Items.Cast<object>().Select(Convert.ToString).ToArray();
+                ((Button)form.Controls.Find("btnAdd", true)[0]).PerformClick();
+                return offered;
+            }
+        }
+
+        /// <summary>
         /// The editor as the pane opens it, its text typed and File > Save chosen (saving closes it)
         /// </summary>
-        private static void SaveInEditor(FrmHtmlEditor editor, string text)
+        internal static void SaveInEditor(FrmHtmlEditor editor, string text)
         {
             editor.Show();
             editor.Controls.Find("EditorControl", true)[0].Text = text;

@@ -13,7 +13,7 @@ namespace braroMex.braroMexCore.Classes
     // This class contains the methods for Getting the all the Data Cells on the Layout Sheet
     public class LayoutData
     {
-        private static string GetUnitForCell(string datatype, string globalUnit)
+        internal static string GetUnitForCell(string datatype, string globalUnit)
         {
             if (datatype == "http://www.xbrl.org/2003/instance:monetaryItemType")
             {
@@ -32,7 +32,7 @@ namespace braroMex.braroMexCore.Classes
                 return "PURE";
             }
         }
-        private static string GetScaleForCell(string datatype, string globalScale)
+        internal static string GetScaleForCell(string datatype, string globalScale)
         {
             if (datatype != "http://www.xbrl.org/2003/instance:monetaryItemType")
             {
