@@ -47,6 +47,16 @@ namespace braroMex.Tests
         }
 
         [Fact]
+        public void TheNotesReportNamesEachSheetOnceAndShowsATextBlockAddedFromTheTaskPane()
+        {
+            string[] lines = (string[])Reports["ViewNotes"];
+
+            // the text block's cell (row 14) on the Policies sheet, added on its freshly generated "Add Text Block"
+            Assert.Equal(new[] { "BalanceSheet", "Policies", "14", "Revenue is recognised when control passes to the customer." },
+                lines.Where(l => l != "").ToArray());
+        }
+
+        [Fact]
         public void AutoTagFindsElementsByCompanyRuleAndSynonymAndAutoMapWritesTheirValues()
         {
             Dictionary<string, object> got = AddInDomain.Run(() => ImportIntoSheet("BalanceSheet",
@@ -70,7 +80,10 @@ namespace braroMex.Tests
 
         private static Dictionary<string, object> reports;
 
-        /// <summary>View Report and View AGM on one generated sheet, run once for the tests that read them</summary>
+        /// <summary>
+        /// View Report and View AGM on a generated balance sheet, then View Notes after a text block is added on the Policies
+        /// sheet from the task pane; run once for the tests that read them
+        /// </summary>
         private static Dictionary<string, object> Reports
         {
             get { return reports ?? (reports = AddInDomain.Run(ViewReport)); }
@@ -89,7 +102,7 @@ namespace braroMex.Tests
 
         private static void ViewReport()
         {
-            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet");
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet", "Policies");
             Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
             ws.get_Range("E16", Type.Missing).Value2 = "1500";
             ws.get_Range("F16", Type.Missing).Value2 = "1200";
@@ -100,6 +113,20 @@ namespace braroMex.Tests
             ws.get_Range("E15", Type.Missing).Value2 = "Acme Pte Ltd";
             AddInDomain.RunCommand(wb.Application, "ViewAGM");
             got["ViewAGM"] = EditorText("Text Editor");
+            Timer save = new Timer { Interval = 100 };
+            save.Tick += (s, e) =>
+            {
+                FrmHtmlEditor editor = Application.OpenForms.OfType<FrmHtmlEditor>().LastOrDefault(f => f.Modal);
+                if (editor == null)
+                    return;
+                save.Stop();
+                TaskPaneTests.SaveInEditor(editor, "Revenue is recognised when control passes to the customer.");
+            };
+            save.Start();
+            TaskPaneTests.Press((Excel.Worksheet)wb.Sheets["Policies"], "E14", "btnRtx");
+            save.Stop();
+            AddInDomain.RunCommand(wb.Application, "ViewNotes");
+            got["ViewNotes"] = EditorText("Text Editor");
             AppDomain.CurrentDomain.SetData("got", got);
         }
 

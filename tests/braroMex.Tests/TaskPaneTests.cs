@@ -325,7 +325,7 @@ namespace braroMex.Tests
         /// <summary>
         /// A right click on the cell puts a new pane in the actions pane (ThisWorkbook's handler); the button is pressed
         /// </summary>
-        private static void Press(Excel.Worksheet ws, string address, string button)
+        internal static void Press(Excel.Worksheet ws, string address, string button)
         {
             Select(ws, address);
             RightClickPopup.DeleteFromActionPane();
@@ -337,7 +337,7 @@ namespace braroMex.Tests
         /// <summary>
         /// The editor as the pane opens it, its text typed and File > Save chosen (saving closes it)
         /// </summary>
-        private static void SaveInEditor(FrmHtmlEditor editor, string text)
+        internal static void SaveInEditor(FrmHtmlEditor editor, string text)
         {
             editor.Show();
             editor.Controls.Find("EditorControl", true)[0].Text = text;

@@ -728,6 +728,7 @@ namespace braroMex.braroMexCore.Classes
                         oRng.Interior.ColorIndex = 2;
                         oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
                         oRng.Interior.PatternColorIndex = 15;
+                        oRng.Value2 = "Add Text Block";
                         oRng.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                         oRng.VerticalAlignment = XlVAlign.xlVAlignCenter;
                         oRng.Locked = true;

@@ -152,7 +152,7 @@ namespace braroMex.IXVIVEL.Utility
                                     continue;
 
 
-                                if (tmpObj.ToString().Trim() == "Text Block")
+                                if (tmpObj.ToString().Trim() == TextData.RichTextKey)
                                 {
                                     objFootNotesBL = new FootNotesBL(false);
                                     objFootNotes = objFootNotesBL.GetFootNote(j, k.Chr(), ref _WS);
@@ -276,7 +276,7 @@ namespace braroMex.IXVIVEL.Utility
 
                                 _actualCellVal = ((object)rng.Value2).ToString();
 
-                                if (_actualCellVal == "Text Block")
+                                if (_actualCellVal == TextData.RichTextKey)
                                 {
                                     objFootNotesBL = new FootNotesBL(false);
                                     FootNotes objFootNotes = objFootNotesBL.GetFootNote(j, k.Chr(), ref ws);
@@ -410,7 +410,7 @@ namespace braroMex.IXVIVEL.Utility
 
                                 _actualCellVal = ((object)rng.Value2).ToString();
 
-                                if (_actualCellVal == "Text Block")
+                                if (_actualCellVal == TextData.RichTextKey)
                                 {
                                     objFootNotesBL = new FootNotesBL(false);
                                     FootNotes objFootNotes = objFootNotesBL.GetFootNote(j, k.Chr(), ref _WS);
@@ -497,7 +497,7 @@ namespace braroMex.IXVIVEL.Utility
             {
                 foreach (DataTable dt in item.Tables)
                 {
-                    if (dt.Rows.Count == 0 || dt.Rows.Count == 2)
+                    if (dt.Rows.Count == 0 || (dt.Rows.Count == 2 && dt.TableName != "Notes"))
                         continue;
 
                     if (dt.TableName == "Notes")
@@ -511,7 +511,7 @@ namespace braroMex.IXVIVEL.Utility
                             TextualNotes.Append(dr[1].ToString());
                         }
                     }
-                    if (dt.TableName == "FootNotes")
+                    else if (dt.TableName == "FootNotes")
                     {
                         HtmlFootNotes = new StringBuilder();
                         foreach (System.Data.DataRow dr in dt.Rows)
@@ -538,7 +538,7 @@ namespace braroMex.IXVIVEL.Utility
                             foreach (DataColumn dc in dt.Columns)
                             {
                                 FinStatements.Append("<td style=\"border-top: 1pt solid #000000; border-right: 1pt solid #000000;border-bottom: 1pt solid #000000; border-left: 1pt solid #000000;\">");
-                                if (dr[dc].ToString() == "Text Block")
+                                if (dr[dc].ToString() == TextData.RichTextKey)
                                     FinStatements.Append("Text Note");
                                 else if (dr[dc].ToString() == "Company Label")
                                     FinStatements.Append("");
