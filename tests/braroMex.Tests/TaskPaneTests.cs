@@ -317,7 +317,7 @@ namespace braroMex.Tests
         /// <summary>
         /// A right click on the cell puts a new pane in the actions pane (ThisWorkbook's handler); the button is pressed
         /// </summary>
-        private static void Press(Excel.Worksheet ws, string address, string button)
+        internal static void Press(Excel.Worksheet ws, string address, string button)
         {
             Select(ws, address);
             RightClickPopup.DeleteFromActionPane();
