@@ -1,5 +1,5 @@
-// Stand-in for Excel's drawing and link objects (Microsoft.Office.Interop.Excel): Shapes/Shape (pictures and
-// rectangles placed over the sheet, with TextFrame, Fill, Line and z-order) and Hyperlinks/Hyperlink (anchored
+// Stand-in for Excel's drawing and link objects (Microsoft.Office.Interop.Excel): Shapes/Shape (pictures, rectangles
+// and controls placed over the sheet, with TextFrame, Fill, Line and z-order) and Hyperlinks/Hyperlink (anchored
 // to a cell, which they move with, or to a shape; following one inside the workbook selects its target).
 using System;
 using System.Collections;
@@ -46,6 +46,16 @@ namespace Microsoft.Office.Interop.Excel
             return s;
         }
 
+        /// <summary>A control placed at Left/Top (points), "Object n": here ClassType is the control object itself (as the VSTO
+        /// stand-in places its Windows Forms controls), which OLEFormat.Object gives; a host draws it there. The object is not saved.</summary>
+        public Shape AddOLEObject(object ClassType = null, object Filename = null, object Link = null, object DisplayAsIcon = null, object IconFileName = null,
+            object IconIndex = null, object IconLabel = null, object Left = null, object Top = null, object Width = null, object Height = null)
+        {
+            Shape s = Add("Object", 12, Convert.ToSingle(Left), Convert.ToSingle(Top), Convert.ToSingle(Width), Convert.ToSingle(Height));
+            s.oleObject = ClassType;
+            return s;
+        }
+
         private Shape Add(string kind, int type, float left, float top, float width, float height)
         {
             Shape s = new Shape(ws, null, null);
@@ -67,6 +77,7 @@ namespace Microsoft.Office.Interop.Excel
         private readonly Func<string, object, object> get;
         private readonly Action<string, object> set;
         internal Hyperlink link;
+        internal object oleObject;
 
         internal Shape(Worksheet ws, Func<string, object, object> get, Action<string, object> set)
         {
@@ -89,6 +100,7 @@ namespace Microsoft.Office.Interop.Excel
         public FillFormat Fill { get { return new FillFormat(this, "Fill."); } }
         public LineFormat Line { get { return new LineFormat(this); } }
         public Hyperlink Hyperlink { get { return link; } }
+        public OLEFormat OLEFormat { get { return new OLEFormat(oleObject); } }
 
         internal object Prop(string key, object dflt) { return get(key, dflt); }
         internal void SetProp(string key, object value) { set(key, value); }
@@ -136,6 +148,13 @@ namespace Microsoft.Office.Interop.Excel
         public XlHAlign HorizontalAlignment { get { return (XlHAlign)(int)shape.Prop("TextHAlign", (int)XlHAlign.xlHAlignLeft); } set { shape.SetProp("TextHAlign", (int)value); } }
         public XlVAlign VerticalAlignment { get { return (XlVAlign)(int)shape.Prop("TextVAlign", (int)XlVAlign.xlVAlignTop); } set { shape.SetProp("TextVAlign", (int)value); } }
         public bool AutoSize { get { return (bool)shape.Prop("TextAutoSize", false); } set { shape.SetProp("TextAutoSize", value); } }
+    }
+
+    /// <summary>The object of a control shape (Shapes.AddOLEObject).</summary>
+    public class OLEFormat
+    {
+        internal OLEFormat(object obj) { Object = obj; }
+        public object Object { get; private set; }
     }
 
     public class FillFormat

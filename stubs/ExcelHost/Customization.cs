@@ -31,8 +31,6 @@ namespace ExcelHost
         /// <summary>The workbook host item (ThisWorkbook), once initialized; null when the add-in has none.</summary>
         public Tools.Workbook WorkbookItem { get { return items.OfType<Tools.Workbook>().FirstOrDefault(); } }
 
-        public IEnumerable<Tools.Worksheet> SheetItems { get { return items.OfType<Tools.Worksheet>(); } }
-
         /// <summary>The host item classes in StartupObject Index order.</summary>
         public IEnumerable<Type> HostItemTypes()
         {

@@ -132,8 +132,6 @@ namespace ExcelHost
             SyncTabs();
             foreach (SheetView view in views.Values)
             {
-                if (view.HostItem == null && customization != null)
-                    view.HostItem = customization.SheetItems.FirstOrDefault(i => i.InnerObject == view.Sheet);
                 if (view == tabs.SelectedTab) view.RefreshView();
             }
             ShowActionsPane();

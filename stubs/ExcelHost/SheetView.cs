@@ -3,13 +3,12 @@
 // the user's actions reach the sheet as in Excel: typing writes the cell (Change), selecting selects the range
 // (SelectionChange), double-click and right-click raise BeforeDoubleClick/BeforeRightClick, and when not cancelled
 // edit the cell or show the "Cell" command bar; a click on a hyperlink follows it; text dropped on a cell lands there.
-// Controls the add-in places on the sheet (Controls.AddPictureBox) are shown over the cells.
+// Controls the add-in places on the sheet (control shapes, Controls.AddPictureBox) are shown over the cells and take clicks.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Tools = Microsoft.Office.Tools.Excel;
 using XL = Microsoft.Office.Interop.Excel;
 
 namespace ExcelHost
@@ -21,7 +20,7 @@ namespace ExcelHost
 
         private readonly DataGridView grid = new DataGridView();
         private readonly Action changed;
-        private readonly Dictionary<Control, Rectangle> overlays = new Dictionary<Control, Rectangle>();
+        private readonly Dictionary<Control, XL.Shape> overlays = new Dictionary<Control, XL.Shape>();
         private readonly List<int> rowPx = new List<int>(), colPx = new List<int>();
         private readonly Font boldFont;
         private int[] shownSelection = new int[4];
@@ -67,9 +66,6 @@ namespace ExcelHost
         }
 
         public XL.Worksheet Sheet { get; private set; }
-
-        /// <summary>The add-in's host item for this sheet, if it has one: its Controls are shown over the cells.</summary>
-        public Tools.Worksheet HostItem { get; set; }
 
         public ContextMenuStrip CellMenu { get; private set; }
 
@@ -218,18 +214,19 @@ namespace ExcelHost
 
         #region Controls over the sheet
 
+        /// <summary>The controls on the sheet's control shapes, shown as Excel shows them: at the shape's place and size, gone with it.</summary>
         private void SyncOverlays()
         {
-            List<Control> current = HostItem == null ? new List<Control>() : HostItem.Controls.ToList();
-            foreach (Control gone in overlays.Keys.Where(c => !current.Contains(c)).ToList())
+            Dictionary<Control, XL.Shape> current = Sheet.Shapes.Cast<XL.Shape>().Where(s => s.OLEFormat.Object is Control).ToDictionary(s => (Control)s.OLEFormat.Object);
+            foreach (Control gone in overlays.Keys.Where(c => !current.ContainsKey(c)).ToList())
             {
                 overlays.Remove(gone);
                 if (!gone.IsDisposed) grid.Controls.Remove(gone);
             }
-            foreach (Control added in current.Where(c => !overlays.ContainsKey(c)))
+            foreach (KeyValuePair<Control, XL.Shape> added in current.Where(c => !overlays.ContainsKey(c.Key)))
             {
-                overlays[added] = added.Bounds;   // the control's place on the sheet, in pixels from A1
-                grid.Controls.Add(added);
+                overlays[added.Key] = added.Value;
+                grid.Controls.Add(added.Key);
             }
             PlaceOverlays();
         }
@@ -238,8 +235,10 @@ namespace ExcelHost
         {
             int first = grid.FirstDisplayedScrollingRowIndex, above = 0;
             for (int r = 0; r < first && r < rowPx.Count; r++) above += rowPx[r];
-            foreach (KeyValuePair<Control, Rectangle> o in overlays)
-                o.Key.Location = new Point(grid.RowHeadersWidth + o.Value.X - grid.HorizontalScrollingOffset, grid.ColumnHeadersHeight + o.Value.Y - above);
+            Func<float, int> px = points => (int)(points * 4 / 3);
+            foreach (KeyValuePair<Control, XL.Shape> o in overlays)
+                o.Key.Bounds = new Rectangle(grid.RowHeadersWidth + px(o.Value.Left) - grid.HorizontalScrollingOffset,
+                    grid.ColumnHeadersHeight + px(o.Value.Top) - above, px(o.Value.Width), px(o.Value.Height));
         }
 
         #endregion

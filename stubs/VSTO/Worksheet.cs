@@ -1,11 +1,13 @@
 // Stand-in for VSTO's worksheet host item (Microsoft.Office.Tools.XL.Worksheet), the base of the generated
 // SheetN classes: it wraps the Excel worksheet with the same code name, passes on its members and events, and
-// holds the Windows Forms controls placed over the sheet (Controls.AddPictureBox).
+// holds the Windows Forms controls placed over the sheet (Controls.AddPictureBox), each on a control shape of the
+// sheet named as the control. GetVstoObject gives a sheet added at run time its host item, as VSTO 3.0 SP1 does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using XL = Microsoft.Office.Interop.Excel;
 
@@ -13,16 +15,30 @@ namespace Microsoft.Office.Tools.Excel
 {
     public class Worksheet : HostItem
     {
+        private static readonly ConditionalWeakTable<XL.Worksheet, Worksheet> hostItems = new ConditionalWeakTable<XL.Worksheet, Worksheet>();
         private XL.Worksheet inner;
         private ControlCollection controls;
 
         public Worksheet(string primaryCookie, string identifier) : base(primaryCookie, identifier) { }
+
+        /// <summary>The worksheet's host item: the customization's own (SheetN) if it has one, else one made for it on the first call.</summary>
+        public static Worksheet GetVstoObject(XL._Worksheet worksheet)
+        {
+            XL.Worksheet sheet = (XL.Worksheet)worksheet;
+            Worksheet item;
+            if (hostItems.TryGetValue(sheet, out item)) return item;
+            item = new Worksheet(sheet.CodeName, sheet.CodeName);
+            item.Bind(sheet);
+            return item;
+        }
 
         protected override Type PrimaryType { get { return typeof(XL.Worksheet); } }
 
         protected override void Bind(object primaryObject)
         {
             inner = (XL.Worksheet)primaryObject;
+            hostItems.Remove(inner);
+            hostItems.Add(inner, this);
             inner.Change += t => { if (!IsInitializing && Change != null) Change(t); };
             inner.SelectionChange += t => { if (!IsInitializing && SelectionChange != null) SelectionChange(t); };
             inner.BeforeDoubleClick += (XL.Range t, ref bool c) => { if (!IsInitializing && BeforeDoubleClick != null) BeforeDoubleClick(t, ref c); };
@@ -127,11 +143,13 @@ namespace Microsoft.Office.Tools.Excel
             return AddPictureBox(Convert.ToDouble(range.Left), Convert.ToDouble(range.Top), Convert.ToDouble(range.Width), Convert.ToDouble(range.Height), name);
         }
 
-        /// <summary>A picture box at a position and size given in points, as Excel measures the sheet.</summary>
+        /// <summary>A picture box at a position and size given in points, as Excel measures the sheet, on a control shape of the sheet.</summary>
         public Controls.PictureBox AddPictureBox(double left, double top, double width, double height, string name)
         {
             if (this[name] != null) throw new ArgumentException("A control named " + name + " already exists on " + Owner.Identifier + ".");
-            Controls.PictureBox box = new Controls.PictureBox(Owner, left, top, width, height) { Name = name };
+            Controls.PictureBox box = new Controls.PictureBox(Owner) { Name = name };
+            box.Shape = Owner.InnerObject.Shapes.AddOLEObject(box, Left: left, Top: top, Width: width, Height: height);
+            box.Shape.Name = name;
             items.Add(box);
             if (ControlAdded != null) ControlAdded(this, new ControlEventArgs(box));
             return box;
@@ -145,6 +163,7 @@ namespace Microsoft.Office.Tools.Excel
         {
             Control c = control as Control;
             if (c == null || !items.Remove(c)) return;
+            if (c is Controls.PictureBox) ((Controls.PictureBox)c).Shape.Delete();
             if (ControlRemoved != null) ControlRemoved(this, new ControlEventArgs(c));
             c.Dispose();
         }
@@ -156,22 +175,16 @@ namespace Microsoft.Office.Tools.Excel
 
 namespace Microsoft.Office.Tools.Excel.Controls
 {
-    /// <summary>A Windows Forms picture box hosted on a worksheet; Left/Top/Width/Height in points place it on the sheet.</summary>
+    /// <summary>A Windows Forms picture box hosted on a worksheet; its control shape places it on the sheet.</summary>
     public class PictureBox : System.Windows.Forms.PictureBox
     {
-        internal PictureBox(Worksheet owner, double left, double top, double width, double height)
+        internal PictureBox(Worksheet owner)
         {
             Owner = owner;
-            SheetLeft = left; SheetTop = top; SheetWidth = width; SheetHeight = height;
-            Bounds = new System.Drawing.Rectangle((int)(left * 4 / 3), (int)(top * 4 / 3), (int)(width * 4 / 3), (int)(height * 4 / 3));
             SizeMode = PictureBoxSizeMode.StretchImage;
         }
 
         public Worksheet Owner { get; private set; }
-        public double SheetLeft { get; private set; }
-        public double SheetTop { get; private set; }
-        public double SheetWidth { get; private set; }
-        public double SheetHeight { get; private set; }
-        public Microsoft.Office.Interop.Excel.XlPlacement Placement { get; set; } = Microsoft.Office.Interop.Excel.XlPlacement.xlMoveAndSize;
+        public Microsoft.Office.Interop.Excel.Shape Shape { get; internal set; }
     }
 }

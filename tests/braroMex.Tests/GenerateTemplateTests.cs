@@ -17,7 +17,7 @@ namespace braroMex.Tests
     public class GenerateTemplateTests
     {
         [Fact]
-        public void GeneratingTheBalanceSheetGivesLabelsPlaceholdersPeriodsFormatsAndALinkOnTheContentPage()
+        public void GeneratingTheBalanceSheetGivesLabelsPlaceholdersPeriodsFormatsAndALinkAndButtonsOnTheContentPage()
         {
             Dictionary<string, object> got = AddInDomain.Run(GenerateAndRead);
 
@@ -48,6 +48,7 @@ namespace braroMex.Tests
             Assert.Equal("=E16+E17|True|37", got["E18"]);
 
             Assert.Equal(new[] { "'BalanceSheet'!A2= Balance sheet" }, (string[])got["contentPage"]);
+            Assert.Equal(new[] { "HomeBtn", "ToolboxBtn", "HelpBtn" }, (string[])got["buttons"]);
         }
 
         [Fact]
@@ -110,6 +111,7 @@ namespace braroMex.Tests
             got["E18"] = at("E18").Formula + "|" + at("E18").Locked + "|" + at("E18").Interior.ColorIndex;
 
             Excel.Worksheet contents = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Content Page"];
+            got["buttons"] = contents.Shapes.Cast<Excel.Shape>().Where(s => s.OLEFormat.Object is PictureBox).Select(s => s.Name).ToArray();
             got["contentPage"] = contents.Hyperlinks.Cast<Excel.Hyperlink>().Where(h => h.SubAddress != "").Select(h => h.SubAddress + "=" + h.TextToDisplay).ToArray();
             AppDomain.CurrentDomain.SetData("got", got);
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using braroMex.braroMexCore.UI.Forms;
 using Microsoft.Office.Interop.Excel;
@@ -14,33 +13,20 @@ namespace braroMex.braroMexCore.Classes
         #region Picture buttons
 
         /// <summary>
-        /// Places a picture button on the sheet (a picture box of the sheet's host item) that runs onClick when clicked.
-        /// A button of that name already on the sheet is replaced. Sheets without a host item (added at run time) get no button.
+        /// Places a picture button on the sheet (a picture box of the sheet's host item, made for a sheet added at run time) that runs onClick when clicked.
+        /// A button of that name already on the sheet is replaced.
         /// </summary>
         private void AddControlImageButton(string imagePath, string name, double left, double top, double width, double height, Worksheet ws, ProgressForm.VoidDelegate onClick)
         {
-            Microsoft.Office.Tools.Excel.Worksheet host = GetHostItem(ws);
-            if (host == null)
-            {
-                IXVIVEL.Utility.ApplicationLog.WriteEvent("No host item for sheet " + ws.Name + ": button " + name + " not added");
-                return;
-            }
+            Microsoft.Office.Tools.Excel.Worksheet host = Microsoft.Office.Tools.Excel.Worksheet.GetVstoObject(ws);
             if (host.Controls.Contains(name))
                 host.Controls.Remove(name);
             Microsoft.Office.Tools.Excel.Controls.PictureBox button = host.Controls.AddPictureBox(left, top, width, height, name);
+            imagePath = imagePath.Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(imagePath))
                 button.Image = System.Drawing.Image.FromFile(imagePath);
             button.Cursor = System.Windows.Forms.Cursors.Hand;
             button.Click += (sender, e) => onClick();
-        }
-
-        private static Microsoft.Office.Tools.Excel.Worksheet GetHostItem(Worksheet ws)
-        {
-            List<Microsoft.Office.Tools.Excel.Worksheet> hosts = new List<Microsoft.Office.Tools.Excel.Worksheet>
-            {
-                Globals.Sheet2, Globals.Sheet3, Globals.Sheet4, Globals.Sheet5, Globals.Sheet6, Globals.Sheet7
-            };
-            return hosts.Find(h => h != null && h.Name == ws.Name);
         }
 
         #endregion
