@@ -17,12 +17,12 @@ namespace braroMex.Tests
     {
         /// <summary>
         /// Runs the job in the add-in's domain ("folder": the add-in's folder; "zip": a fresh file name for a saved zip;
-        /// "job": the name given); the job leaves what it found as "got"
+        /// "job": the name given), with the add-in's settings or those of the configuration file given; the job leaves what it found as "got"
         /// </summary>
-        public static Dictionary<string, object> Run(CrossAppDomainDelegate job, string name = null)
+        public static Dictionary<string, object> Run(CrossAppDomainDelegate job, string name = null, string configuration = null)
         {
             string folder = Path.GetDirectoryName(new Uri(typeof(ThisWorkbook).Assembly.CodeBase).LocalPath);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "braroMex.dll.config") };
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = configuration ?? Path.Combine(folder, "braroMex.dll.config") };
             AppDomain domain = AppDomain.CreateDomain("braroMex", null, setup);
             try
             {

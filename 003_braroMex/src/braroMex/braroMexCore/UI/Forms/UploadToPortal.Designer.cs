@@ -73,13 +73,13 @@ namespace braroMex.braroMexCore.UI.Forms
             // 
             this.btnUpload.Location = new System.Drawing.Point(110, 100);
             this.btnUpload.Name = "btnUpload";
-            this.btnUpload.Size = new System.Drawing.Size(220, 20);
+            this.btnUpload.Size = new System.Drawing.Size(220, 25);
             this.btnUpload.Text = "Generate and upload";
             this.btnUpload.Click += new System.EventHandler(this.btnUpload_Click);
             // 
             // UploadToPortal
             // 
-            this.ClientSize = new System.Drawing.Size(350, 135);
+            this.ClientSize = new System.Drawing.Size(350, 140);
             this.Controls.Add(this.lblUsername);
             this.Controls.Add(this.txtUsername);
             this.Controls.Add(this.lblEmail);
