@@ -57,7 +57,7 @@ namespace TXTextControl
         {
             if (m_target == null)
                 return;
-            Font font = m_target.Box.SelectionFont ?? m_target.Box.Font;
+            Font font = SelectionFont() ?? m_target.Box.Font;
             m_showing = true;
             m_font.Text = font.Name;
             m_size.Text = font.SizeInPoints.ToString("0.#");
@@ -69,12 +69,26 @@ namespace TXTextControl
             }
         }
 
+        /// <summary>The selection's font; null where it mixes fonts. Where back colours were set over parts of lines (table cell
+        /// colours, Tables.ApplyColors) Mono's RichTextBox throws NullReferenceException instead: that is read as mixed too.</summary>
+        private Font SelectionFont()
+        {
+            try
+            {
+                return m_target.Box.SelectionFont;
+            }
+            catch (NullReferenceException)
+            {
+                return null;
+            }
+        }
+
         /// <summary>Sets the selection's font name or size (when given) or switches a style (when not Regular).</summary>
         private void ChangeFont(string name, float size, FontStyle toggle)
         {
             if (m_target == null || m_showing || (string.IsNullOrEmpty(name) && size <= 0 && toggle == FontStyle.Regular))
                 return;
-            Font font = m_target.Box.SelectionFont ?? m_target.Box.Font;
+            Font font = SelectionFont() ?? m_target.Box.Font;
             m_target.Box.SelectionFont = new Font(string.IsNullOrEmpty(name) ? font.Name : name, size > 0 ? size : font.SizeInPoints, font.Style ^ toggle);
             ShowSelection();
         }
