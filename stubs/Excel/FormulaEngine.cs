@@ -70,9 +70,12 @@ namespace Microsoft.Office.Interop.Excel
                     });
         }
 
-        /// <summary>Cut cells of area (r1, c1, r2, c2) moved dr rows and dc columns on ws: references to them follow them.</summary>
+        /// <summary>Cut cells of area (r1, c1, r2, c2) moved dr rows and dc columns on ws: references to them, and names of
+        /// cells among them, follow them.</summary>
         internal static void FollowMove(Worksheet ws, int[] area, int dr, int dc)
         {
+            foreach (NameDef nd in ws.wb.names.Where(n => n.Sheet == ws && n.Area != null && n.Area[0] >= area[0] && n.Area[2] <= area[2] && n.Area[1] >= area[1] && n.Area[3] <= area[3]))
+                nd.Area = new[] { nd.Area[0] + dr, nd.Area[1] + dc, nd.Area[2] + dr, nd.Area[3] + dc };
             foreach (Worksheet s in ws.wb.sheets)
                 foreach (Cell cell in s.cells.Values.Where(c => c.Formula != null))
                     cell.Formula = Rewrite(cell.Formula, (st, ca, c, ra, r) =>

@@ -46,6 +46,15 @@ namespace braroMex.Tests
         }
 
         [Fact]
+        public void FootnotedLineItemMovedUpAndDownStillOpensItsFootnote()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(MoveFootnotedLineItem));
+
+            Assert.Equal("<p>Cash held at banks</p>", got["up"]);
+            Assert.Equal("<p>Cash held at banks</p>", got["down"]);
+        }
+
+        [Fact]
         public void DomainMemberColumnGetsItsMemberAndPeriodAndIsDeletedAgain()
         {
             Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(AddAndDeleteMember));
@@ -156,6 +165,19 @@ namespace braroMex.Tests
                 DataGridView grid = (DataGridView)details.Controls.Find("dgDetails", true)[0];
                 got["details"] = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
             }
+        }
+
+        private static void MoveFootnotedLineItem(Excel.Worksheet ws, Dictionary<string, object> got)
+        {
+            Startup.UnlockAllSheets(ws.Name);
+            ws.get_Range("E16", Type.Missing).Value2 = 100.0;
+            Select(ws, "E16");
+            SaveInEditor(new FrmHtmlEditor(true, 16, "E", ""), "Cash held at banks");
+
+            Press(ws, "D16", "btnMoveup");
+            got["up"] = Html(new FootNotesBL(true).GetFootNote(15, "E", ref ws));
+            Press(ws, "D15", "btnMovedown");
+            got["down"] = Html(new FootNotesBL(true).GetFootNote(16, "E", ref ws));
         }
 
         private static void AddAndDeleteMember(Excel.Worksheet unused, Dictionary<string, object> got)
