@@ -26,7 +26,8 @@ namespace ExcelHost
         private readonly ContextMenuStrip cellMenu = new ContextMenuStrip();
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, Alignment = TabAlignment.Bottom };
         private readonly Panel taskPane = new Panel { Dock = DockStyle.Right, Width = 250, Visible = false };
-        private readonly Splitter taskPaneSplitter = new Splitter { Dock = DockStyle.Right, Visible = false };
+        // the pane's edge, dragged to widen the pane as in Excel
+        private readonly Splitter taskPaneSplitter = new Splitter { Dock = DockStyle.Right, Width = 6, BorderStyle = BorderStyle.Fixed3D, Visible = false };
         private readonly ToolStripStatusLabel status = new ToolStripStatusLabel("Ready");
         private readonly Timer timer = new Timer { Interval = 1000 };
         private readonly Dictionary<XL.Worksheet, SheetView> views = new Dictionary<XL.Worksheet, SheetView>();

@@ -26,7 +26,7 @@ namespace ExcelHost
         private readonly Font boldFont;
         private int[] shownSelection = new int[4];
         private Point editing = new Point(-1, -1);
-        private bool syncing, selectionPending;
+        private bool syncing, selectionPending, editAsked;
 
         /// <param name="changed">called after each user action, so the window shows what the add-in did</param>
         public SheetView(XL.Worksheet sheet, ContextMenuStrip cellMenu, Action changed)
@@ -271,7 +271,11 @@ namespace ExcelHost
         /// <summary>Edits the current cell: typing replaces what it holds, F2 and double-click edit it as it is.</summary>
         private void StartEdit(string typed)
         {
-            if (grid.CurrentCell == null || !grid.BeginEdit(false)) return;
+            if (grid.CurrentCell == null) return;
+            editAsked = true;
+            bool began = grid.BeginEdit(false);
+            editAsked = false;
+            if (!began) return;
             TextBox box = grid.EditingControl as TextBox;
             if (box == null) return;
             if (typed != null) box.Text = typed;
@@ -286,8 +290,14 @@ namespace ExcelHost
                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
+        /// <summary>Only StartEdit edits: Mono's grid also begins an edit when the current cell is clicked again.</summary>
         private void CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
+            if (!editAsked)
+            {
+                e.Cancel = true;
+                return;
+            }
             if (ProtectedFromUser(Cell(e.RowIndex, e.ColumnIndex)))
             {
                 e.Cancel = true;
@@ -373,10 +383,12 @@ namespace ExcelHost
             changed();
         }
 
+        /// <summary>A click on the grid takes the focus (after a dialog closes Mono leaves it elsewhere, and SelectRange would
+        /// take the click for the grid moving by itself).</summary>
         private void CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Right || e.RowIndex < 0 || e.ColumnIndex < 0) return;
             grid.Focus();
+            if (e.Button != MouseButtons.Right || e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (!grid[e.ColumnIndex, e.RowIndex].Selected)
             {
                 grid.CurrentCell = grid[e.ColumnIndex, e.RowIndex];
