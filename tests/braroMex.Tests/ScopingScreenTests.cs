@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using braroMex.IXVIVEL.Classes;
+using braroMex.IXVIVEL.UI.Forms;
 using braroMex.IXVIVEL.Utility;
 using Xunit;
 
@@ -13,7 +14,7 @@ namespace braroMex.Tests
     /// <summary>
     /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the accounting
     /// standard picks the taxonomy version; the answers entered are kept in the workbook, read back and shown again on reopening;
-    /// a badly formed UEN is refused with its message
+    /// a badly formed UEN is refused with its message; list answers picked in the screen itself run its handlers
     /// </summary>
     [Collection("AddIn")]
     public class ScopingScreenTests
@@ -24,7 +25,7 @@ namespace braroMex.Tests
             StandInWorkbook.Get();
             StandInWorkbook.NewSheet("Scoping2");
             string folder = Path.GetDirectoryName(new Uri(typeof(ActionScopingQuestion).Assembly.CodeBase).LocalPath);
-            CustomConfigureApp config = LoadQuestions(folder);
+            CustomConfigureApp config = LoadQuestions(folder, "Scoping2");
             using (Form screen = new Form())
             {
                 DataGridView dgMain = Grid(screen);
@@ -52,7 +53,7 @@ namespace braroMex.Tests
                 Assert.Equal("3", scoping.LevelOfRoundingValue);
                 Assert.Equal("SFRS for SE 2024", scoping.TaxonomySelectedWithVersion);
 
-                config = LoadQuestions(folder);
+                config = LoadQuestions(folder, "Scoping2");
                 DataGridView reopened = Grid(screen);
                 scoping.LoadMainPanelScopingQuestion(reopened, dgSub, false);
                 scoping.SetMainDatagridScopingQuestionValues(reopened, saved);
@@ -84,10 +85,48 @@ namespace braroMex.Tests
             }
         }
 
-        private static CustomConfigureApp LoadQuestions(string folder)
+        [Fact]
+        public void ListAnswersPickedInTheScreenPickTheTaxonomyVersion()
+        {
+            StandInWorkbook.Get();
+            StandInWorkbook.NewSheet("Scoping3");
+            LoadQuestions(Path.GetDirectoryName(new Uri(typeof(ActionScopingQuestion).Assembly.CodeBase).LocalPath), "Scoping3");
+            FrmScopingQuestion screen = FrmScopingQuestion.GetInstance();
+            screen.LoadData();
+            screen.Show();
+            try
+            {
+                Assert.NotNull(screen.BindingContext); // Mono binds the grids, current cell to the first, when the form's context is first asked for
+                Pick(screen.dgMainQuestion, "sg-dei_TypeOfXBRLInstanceDocumentPrepared", "Full set of financial statements");
+                Pick(screen.dgMainQuestion, "sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", "SFRS for Small entities");
+                ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
+                Assert.Equal("1", scoping.GetDatagridRowCellValue("sg-dei_TypeOfXBRLInstanceDocumentPrepared", screen.dgMainQuestion));
+                Assert.Equal("SFRS for Small entities", scoping.GetDatagridRowCellText("sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", screen.dgMainQuestion));
+                Assert.Equal("SFRS for SE 2024", scoping.GetDatagridRowCellText("sg-dei_TaxonomyVersion", screen.dgMainQuestion));
+            }
+            finally
+            {
+                screen.Hide();
+            }
+        }
+
+        /// <summary>
+        /// Picks the item in the question's list as the mouse does: the cell edited, the item chosen and committed, the cell left
+        /// </summary>
+        private static void Pick(DataGridView dg, string elementId, string itemName)
+        {
+            dg.CurrentCell = dg.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Values"].Tag) == elementId).Cells["Values"];
+            dg.BeginEdit(true);
+            ComboBox list = (ComboBox)dg.EditingControl;
+            list.SelectedIndex = list.FindStringExact(itemName);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            dg.EndEdit();
+        }
+
+        private static CustomConfigureApp LoadQuestions(string folder, string sheet)
         {
             CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
-            config.Scoping.SheetName = "Scoping2";
+            config.Scoping.SheetName = sheet;
             DataStructure.CustomConfigureAppObject = config;
             return config;
         }

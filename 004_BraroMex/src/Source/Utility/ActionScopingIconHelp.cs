@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using braroMex.IXVIVEL.Classes;
 
@@ -39,17 +40,36 @@ namespace braroMex.IXVIVEL.Utility
         }
 
         /// <summary>
-        /// Each question's help becomes the tooltip of its label cell
+        /// Puts the help-icon column in front of the grid's columns (once, before the grid has rows: Mono misplaces replaced cells
+        /// when a column is inserted later; the screen's handlers count it: label 1, answer 2, a click on the icon shows the
+        /// question's help; each row added shows the icon) and makes each question's help the tooltip of its icon and label
         /// </summary>
         public void LoadScopingIconHelp(DataGridView dg)
         {
+            if (!dg.Columns.Contains("HelpIcon"))
+            {
+                DataGridViewImageColumn icon = new DataGridViewImageColumn();
+                icon.Name = "HelpIcon";
+                icon.HeaderText = string.Empty;
+                icon.Image = SystemIcons.Information.ToBitmap();
+                icon.ImageLayout = DataGridViewImageCellLayout.Zoom;
+                icon.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                icon.Width = 26;
+                icon.ReadOnly = true;
+                dg.Columns.Insert(0, icon);
+                dg.RowsAdded += (sender, e) =>
+                {
+                    for (int index = e.RowIndex; index < e.RowIndex + e.RowCount; index++)
+                        dg.Rows[index].Cells["HelpIcon"].Value = icon.Image;
+                };
+            }
             foreach (DataGridViewRow row in dg.Rows)
             {
                 if (row.Cells.Count == 0 || row.Cells["Values"].Tag == null)
                     continue;
                 TagHelp help = GetInfoForTags(Convert.ToString(row.Cells["Values"].Tag), dg);
                 if (help != null && !string.IsNullOrEmpty(help.Info))
-                    row.Cells["FilingInformation"].ToolTipText = help.Info;
+                    row.Cells["HelpIcon"].ToolTipText = row.Cells["FilingInformation"].ToolTipText = help.Info;
             }
         }
 

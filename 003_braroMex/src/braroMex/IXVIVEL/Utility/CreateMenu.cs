@@ -150,6 +150,8 @@ namespace braroMex.IXVIVEL.Utility
                         FrmScopingQuestion objScopingQuestion = FrmScopingQuestion.GetInstance();
                         if (!string.IsNullOrEmpty(ActionScopingQuestion.GetInstance().CompanyRegisterationNo))
                         {
+                            objScopingQuestion.dgMainQuestion.Rows.Clear();
+                            objScopingQuestion.dgSubQuestion.Rows.Clear();
                             objScopingQuestion.LoadData();
                         }
                         else

@@ -72,6 +72,8 @@ namespace braroMex.IXVIVEL.UI.Forms
             this.dgSubQuestion.Columns[0].Name = "FilingInformation";
             this.dgSubQuestion.Columns[1].Name = "Values";
             this.lblImageLoader.Text = "Taxonomy loading... Please wait.";
+            ActionScopingIconHelp.GetInstance().LoadScopingIconHelp(this.dgMainQuestion);
+            ActionScopingIconHelp.GetInstance().LoadScopingIconHelp(this.dgSubQuestion);
         }
 
         /// <summary>
@@ -82,6 +84,10 @@ namespace braroMex.IXVIVEL.UI.Forms
             this.dgMainQuestion.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.dgMainQuestion_EditingControlShowing);
             this.dgMainQuestion.DataError += new DataGridViewDataErrorEventHandler(this.dg_DataError);
             this.dgSubQuestion.DataError += new DataGridViewDataErrorEventHandler(this.dg_DataError);
+            this.dgMainQuestion.CellFormatting += new DataGridViewCellFormattingEventHandler(this.dgQuestion_CellFormatting);
+            this.dgSubQuestion.CellFormatting += new DataGridViewCellFormattingEventHandler(this.dgQuestion_CellFormatting);
+            this.dgMainQuestion.CellEndEdit += new DataGridViewCellEventHandler(this.dgQuestion_CellEndEdit);
+            this.dgSubQuestion.CellEndEdit += new DataGridViewCellEventHandler(this.dgQuestion_CellEndEdit);
         }
 
         private void dg_DataError(object sender, DataGridViewDataErrorEventArgs e)
@@ -399,11 +405,11 @@ namespace braroMex.IXVIVEL.UI.Forms
         {
             try
             {
-                if (e.ColumnIndex == 1)
+                if (e.ColumnIndex == 2)
                 {
                     Question question = (sender as DataGridView).Rows[e.RowIndex].Tag as Question;
 
-                    if ((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag != null && (Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag).ToLower().Equals(@"sg-dei_CurrentPeriodStartDate".ToLower()) || Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag).ToLower().Equals(@"sg-dei_PriorPeriodStartDate".ToLower())) && !string.IsNullOrEmpty(Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Value)) && (sender as DataGridView).CurrentCell.ColumnIndex == 1)
+                    if ((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag != null && (Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag).ToLower().Equals(@"sg-dei_CurrentPeriodStartDate".ToLower()) || Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Tag).ToLower().Equals(@"sg-dei_PriorPeriodStartDate".ToLower())) && !string.IsNullOrEmpty(Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Value)) && (sender as DataGridView).CurrentCell.ColumnIndex == 2)
                     {
                         DateTime DT = DateTime.Parse(Convert.ToString((sender as DataGridView).Rows[e.RowIndex].Cells["Values"].Value));
                         DT = DT.AddYears(1);
