@@ -49,7 +49,8 @@ namespace braroMex.Tests
 
                 Assert.Equal(Path.Combine(folder, "Taxonomy", "tiny.xsd"), Path.GetFullPath((string)domain.GetData("EntryPath")));
                 Assert.Equal(new[] { "http://example.com/tiny/role/BalanceSheet", "http://example.com/tiny/role/Branches", "http://example.com/tiny/role/Directors",
-                    "http://example.com/tiny/role/Revenue" }, (string[])domain.GetData("Roles"));
+                    "http://example.com/tiny/role/FilingInformation", "http://example.com/tiny/role/LiquidityBalanceSheet", "http://example.com/tiny/role/Revenue" },
+                    (string[])domain.GetData("Roles"));
 
                 List<string> expected = new List<string>();
                 foreach (XElement main in menuXml.Root.Elements("Main"))

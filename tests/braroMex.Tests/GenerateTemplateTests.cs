@@ -21,7 +21,7 @@ namespace braroMex.Tests
         {
             Dictionary<string, object> got = AddInDomain.Run(GenerateAndRead);
 
-            Assert.Equal(new[] { "BalanceSheet=True", "Revenue=False", "Directors=False", "Branches=False" }, (string[])got["pane"]);
+            Assert.Equal(new[] { "BalanceSheet=True", "LiquidityBalanceSheet=False", "Revenue=False", "Directors=False", "Branches=False" }, (string[])got["pane"]);
             Assert.Equal("10 - Balance sheet", got["D1"]);
 
             // labels and tags of the role's line items in presentation order, the children indented

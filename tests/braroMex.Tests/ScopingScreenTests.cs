@@ -8,13 +8,15 @@ using braroMex.IXVIVEL.Classes;
 using braroMex.IXVIVEL.UI.Forms;
 using braroMex.IXVIVEL.Utility;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace braroMex.Tests
 {
     /// <summary>
     /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the accounting
     /// standard picks the taxonomy version; the answers entered are kept in the workbook, read back and shown again on reopening;
-    /// a badly formed UEN is refused with its message; list answers picked in the screen itself run its handlers
+    /// a badly formed UEN is refused with its message; list answers picked in the screen itself run its handlers; a nature of the
+    /// statements changed on Edit Startup switches a workbook with data
     /// </summary>
     [Collection("AddIn")]
     public class ScopingScreenTests
@@ -96,7 +98,6 @@ namespace braroMex.Tests
             screen.Show();
             try
             {
-                Assert.NotNull(screen.BindingContext); // Mono binds the grids, current cell to the first, when the form's context is first asked for
                 Pick(screen.dgMainQuestion, "sg-dei_TypeOfXBRLInstanceDocumentPrepared", "Full set of financial statements");
                 Pick(screen.dgMainQuestion, "sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", "SFRS for Small entities");
                 ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
@@ -108,6 +109,74 @@ namespace braroMex.Tests
             {
                 screen.Hide();
             }
+        }
+
+        [Fact]
+        public void ANatureChangedOnEditStartupRegeneratesTheSheetsAndLaysTheDataBack()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(SwitchNature);
+
+            Assert.StartsWith("BP02_01_EM27", ((string[])got["messages"])[0]);
+            // BalanceSheet made again with group and company columns (a header row more), the typed values in the group columns
+            Assert.Equal(new[] { "Group", "Group", "Company", "Company" }, (string[])got["headers"]);
+            Assert.Equal(new object[] { 1500.0, 1200.0, 2500.0, null }, (object[])got["cells"]);
+            Assert.Equal("Consolidated", got["nature"]);
+        }
+
+        /// <summary>
+        /// In the add-in's domain: BalanceSheet generated on a new workbook, typed in, its answers (company level, a classified balance
+        /// sheet) kept as the screen keeps them; then braroMex > Edit Startup:
+        /// the nature set to consolidated, Proceed, the switch confirmed, the workbook not saved
+        /// </summary>
+        private static void SwitchNature()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet");
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            ws.get_Range("E16", Type.Missing).Value2 = 1500.0;
+            ws.get_Range("F16", Type.Missing).Value2 = 1200.0;
+            ws.get_Range("E17", Type.Missing).Value2 = 2500.0;
+            List<Question> answers = ActionScopingQuestion.GetInstance().GetScopingQuestionFromSheet().ScopingQuestion;
+            answers.Add(new Question { ElementID = "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", TextValue = "Company level", DefaultValue = "1" });
+            answers.Add(new Question { ElementID = "sg-dei_TypeOfStatementOfFinancialPosition", TextValue = "Classified", DefaultValue = "1" });
+            ActionScopingQuestion.GetInstance().SaveScopingToSheet(answers);
+            List<string> messages = new List<string>();
+            Timer answer = new Timer { Interval = 300 }, screen = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    messages.Add(text);
+                    form.DialogResult = text.Contains("Save it now?") ? DialogResult.No : DialogResult.Yes;
+                }
+            };
+            screen.Tick += (s, e) =>
+            {
+                FrmScopingQuestion form = FrmScopingQuestion.frmScopingQuestionObject;
+                if (form == null || !form.Visible || !ActionScopingQuestion.GetInstance().IsTaxonomyLoadingProcessActive() || form.dgSubQuestion.RowCount == 0)
+                    return;
+                screen.Stop();
+                Pick(form.dgSubQuestion, "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", "Consolidated");
+                form.btnSubMainSubmit.PerformClick();
+            };
+            answer.Start();
+            screen.Start();
+            try
+            {
+                AddInDomain.RunCommand(wb.Application, "EditStartup");
+            }
+            finally
+            {
+                answer.Stop();
+                screen.Stop();
+            }
+            ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            got["messages"] = messages.ToArray();
+            got["headers"] = new[] { "E9", "F9", "G9", "H9" }.Select(c => Convert.ToString(ws.get_Range(c, Type.Missing).Value2)).ToArray();
+            got["cells"] = new[] { "E17", "F17", "E18", "G17" }.Select(c => ws.get_Range(c, Type.Missing).Value2).ToArray();
+            got["nature"] = braroMex.braroMexCore.Classes.GetPlaceholderValue.GetNatureofReport();
+            AppDomain.CurrentDomain.SetData("got", got);
         }
 
         /// <summary>

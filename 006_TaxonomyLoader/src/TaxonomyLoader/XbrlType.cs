@@ -97,14 +97,15 @@ namespace TaxonomyLoader
         }
 
         /// <summary>
-        /// The restriction of the taxonomy type named typeName in the schema of namespace ns, or null.
-        /// type is set to the type it is derived from (followed up to a known type).
+        /// The restriction of the taxonomy type named typeName in the schema of namespace ns, or null (the workbook's
+        /// taxonomy, else the one the filing-information screen loaded, _DTS2). type is set to the type it is derived from
+        /// (followed up to a known type).
         /// </summary>
         public static SimpleRestriction GetSimpleRestrictionForType(string typeName, string ns, ref string type)
         {
-            if (TaxonomyManaging._DTS == null || TaxonomyManaging._DTS.XsdSchemas == null)
+            if ((TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2) == null || (TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2).XsdSchemas == null)
                 return null;
-            foreach (XsdSchema xsd in TaxonomyManaging._DTS.XsdSchemas)
+            foreach (XsdSchema xsd in (TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2).XsdSchemas)
             {
                 if (xsd.TargetNamespace != ns)
                     continue;
@@ -127,10 +128,10 @@ namespace TaxonomyLoader
         /// </summary>
         public static SimpleRestriction GetSimpleRestrictionForType2(string typeName, string taxRef, ref string type)
         {
-            if (TaxonomyManaging._DTS == null || TaxonomyManaging._DTS.XsdSchemas == null)
+            if ((TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2) == null || (TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2).XsdSchemas == null)
                 return null;
             string ns = taxRef;
-            foreach (XsdSchema xsd in TaxonomyManaging._DTS.XsdSchemas)
+            foreach (XsdSchema xsd in (TaxonomyManaging._DTS ?? TaxonomyManaging._DTS2).XsdSchemas)
             {
                 if (xsd.TargetNamespace == taxRef)
                     return GetSimpleRestrictionForType(typeName, taxRef, ref type);

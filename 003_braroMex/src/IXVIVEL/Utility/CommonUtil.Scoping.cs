@@ -4,7 +4,8 @@ using TaxonomyLoader;
 namespace braroMex.IXVIVEL.Utility
 {
     /// <summary>
-    /// What the filing-information screen asks of the loaded taxonomy (an element and its label by element id) and of an answer
+    /// What the filing-information screen asks of the taxonomy it loaded (an element and its label by element id: the taxonomy
+    /// its Next loads is kept in TaxonomyManaging._DTS2, the workbook's stays in _DTS) and of an answer
     /// </summary>
     public static partial class CommonUtil
     {
@@ -28,7 +29,7 @@ namespace braroMex.IXVIVEL.Utility
         public static XsdElement GetElementDetails(string elementId)
         {
             string href = GetElementHref(elementId);
-            return href == null ? null : new TaxonomyManaging().GetElementDetailByHref(href);
+            return href == null ? null : TaxonomyManaging._DTS2 != null ? new TaxonomyManaging().GetElementDetailByHref2(href) : new TaxonomyManaging().GetElementDetailByHref(href);
         }
 
         /// <summary>
@@ -37,7 +38,18 @@ namespace braroMex.IXVIVEL.Utility
         public static string GetLabel(string elementId, string labelRole)
         {
             string href = GetElementHref(elementId);
-            return href == null ? null : new TaxonomyManaging().GetLabelValue(href, labelRole);
+            if (href == null)
+                return null;
+            DTS workbookTaxonomy = TaxonomyManaging._DTS;
+            TaxonomyManaging._DTS = TaxonomyManaging._DTS2 ?? workbookTaxonomy;
+            try
+            {
+                return new TaxonomyManaging().GetLabelValue(href, labelRole);
+            }
+            finally
+            {
+                TaxonomyManaging._DTS = workbookTaxonomy;
+            }
         }
 
         /// <summary>
@@ -61,9 +73,10 @@ namespace braroMex.IXVIVEL.Utility
 
         private static string GetElementHref(string elementId)
         {
-            if (string.IsNullOrEmpty(elementId) || TaxonomyManaging._DTS == null || TaxonomyManaging._DTS.XsdSchemas == null)
+            DTS loaded = TaxonomyManaging._DTS2 ?? TaxonomyManaging._DTS;
+            if (string.IsNullOrEmpty(elementId) || loaded == null || loaded.XsdSchemas == null)
                 return null;
-            foreach (XsdSchema xsd in TaxonomyManaging._DTS.XsdSchemas)
+            foreach (XsdSchema xsd in loaded.XsdSchemas)
             {
                 foreach (XsdElement element in xsd.Elements)
                 {

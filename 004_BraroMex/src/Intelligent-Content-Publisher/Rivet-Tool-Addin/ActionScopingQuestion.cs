@@ -341,7 +341,7 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             PresentationArc childPresArc = presentationLinkWithTags
                                                            .PresArcs[0].Children.Find(
-                                                              item => (item.ToHref.ElementId().ToLower().Equals(tempFinalElement.ToLower()))
+                                                              item => (item.ToHref.ToLower().Equals(tempFinalElement.ToLower()))
                                                                  ||
                                                                  (item.ToLabel.ToLower().Equals(tempFinalElement.ToLower())));
                             if (childPresArc != null)
@@ -420,10 +420,12 @@ namespace braroMex.IXVIVEL.Utility
 
             listOfArcs.Find(item =>
             {
-                if (!(string.IsNullOrEmpty(item.ToHref.ElementId())))
+                if (!(string.IsNullOrEmpty(item.ToHref)))
                 {
-                    tagsHref.Add(item.ToHref.ElementId());
+                    tagsHref.Add(item.ToHref);
                 }
+                if (item.Children != null && item.Children.Count > 0)
+                    tagsHref.AddRange(GetAllTagsInPresentationLink(item.Children));
 
                 return false;
             }

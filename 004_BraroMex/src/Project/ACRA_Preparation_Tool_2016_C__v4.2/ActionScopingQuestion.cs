@@ -63,7 +63,7 @@ namespace braroMex.IXVIVEL.Utility
                                     if (question.IsDisabled)
                                         GetInstance().DisableCell(question.ElementID, dg);
 
-                                    if (!(question.ElementID.ToLower().Equals("sg-dei_VersionOfSoftwareUsedToGenerateInstanceDocument".ToLower()) || question.ElementID.ToLower().Equals("sg-dei_NameOfSoftwareUsedToGenerateInstanceDocument".ToLower())))
+                                    if ((question.ElementID.ToLower().Equals("sg-dei_VersionOfSoftwareUsedToGenerateInstanceDocument".ToLower()) || question.ElementID.ToLower().Equals("sg-dei_NameOfSoftwareUsedToGenerateInstanceDocument".ToLower())))
                                     {
 
                                         gvr.Visible = false;

@@ -152,6 +152,12 @@ namespace braroMex.IXVIVEL.Utility
                         {
                             objScopingQuestion.dgMainQuestion.Rows.Clear();
                             objScopingQuestion.dgSubQuestion.Rows.Clear();
+                            CommonData._PrevNatureofReport = GetPlaceholderValue.GetNatureofReport();
+                            CommonData._PrevRestated = GetPlaceholderValue.GetRestatedStatus();
+                            CommonData._CurrentYear = GetPlaceholderValue.GetCurrentYearDatePrevStatus();
+                            CommonData._PreviousYear = GetPlaceholderValue.GetPreviousYearDatePrevStatus();
+                            CommonData._IsPrevIPOState = GetPlaceholderValue.GetIPOStatus();
+                            CommonData._PrevTaxonomyVersion = GetPlaceholderValue.GetTaxonomyVersion();
                             objScopingQuestion.LoadData();
                         }
                         else

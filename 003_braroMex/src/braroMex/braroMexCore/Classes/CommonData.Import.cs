@@ -75,7 +75,8 @@ namespace braroMex.braroMexCore.Classes
         }
 
         /// <summary>
-        /// The FilingInformation sheet: the scoping questions and the answers kept in the workbook, one a row, locked
+        /// The FilingInformation sheet: the scoping questions and the answers kept in the workbook, one a row, locked and hidden
+        /// as the start hides the locked sheets
         /// </summary>
         public static void SetFillingInfoSheet()
         {
@@ -107,6 +108,7 @@ namespace braroMex.braroMexCore.Classes
             ws.get_Range("A:B", Type.Missing).EntireColumn.AutoFit();
             if (!_LOCKEDSHEETNAMES.Contains(ws.Name.ToUpper()))
                 _LOCKEDSHEETNAMES.Add(ws.Name.ToUpper());
+            ws.Visible = XlSheetVisibility.xlSheetVeryHidden;
             ws.Protect(SecureStringToString(_PROJECTCONFIG.SecurityCode), true, true, true, Type.Missing, Type.Missing, true, true);
         }
 

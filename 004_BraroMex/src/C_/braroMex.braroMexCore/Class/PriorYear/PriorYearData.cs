@@ -247,6 +247,9 @@ namespace braroMex.braroMexCore.Classes
                                     //Need this line since Restated Context is not used while creating workbook, but used in Taxonomy
                                     if (link_DomEle.DimHref == CommonData._APPCONFIG.RestatedDimDom.Split(':')[1])
                                         continue;
+                                    //The group columns' member takes the figures reported without a member of the consolidation axis
+                                    if (GroupCompanyEditor.GetGroupDomainString().EndsWith("#" + link_DomEle.DomHref) && !ctx.explicitMembers.Exists(x => x.DimensionId == link_DomEle.DimHref))
+                                        continue;
                                     //Now check for match
                                     bool thisLinkDomEleIsTypedByDom = AxisHrfForTyped.Contains(link_DomEle.DimHref);
 

@@ -74,6 +74,7 @@ namespace braroMex.IXVIVEL.UI.Forms
             this.lblImageLoader.Text = "Taxonomy loading... Please wait.";
             ActionScopingIconHelp.GetInstance().LoadScopingIconHelp(this.dgMainQuestion);
             ActionScopingIconHelp.GetInstance().LoadScopingIconHelp(this.dgSubQuestion);
+            this.BindingContext = new BindingContext(); // Mono binds the grids when this is first asked for (a grid's first edit), moving the current cell to the first
         }
 
         /// <summary>
@@ -883,7 +884,6 @@ namespace braroMex.IXVIVEL.UI.Forms
                     {
                         if (this.Visible)
                         {
-                            this.DialogResult = DialogResult.OK;
                             this.Hide();
                         }
 
@@ -963,6 +963,7 @@ namespace braroMex.IXVIVEL.UI.Forms
                         }
                         ActionScopingQuestion.GetInstance().MapTagAndValues(this.dgSubQuestion);
                         ActionScopingQuestion.GetInstance().SaveScopingQuestionToSheet(this.dgMainQuestion, this.dgSubQuestion);
+                        this.DialogResult = DialogResult.OK;
 
                         if (!this.IsDisposed)
                         {

@@ -102,13 +102,13 @@ namespace braroMex.braroMexCore.Classes
         #region Checks
 
         /// <summary>
-        /// The file must be an instance of the filing (its schema beside it or on the web), not a file of the schema or
-        /// linkbases alone
+        /// The file must be an instance of the filing (its schema beside it, on the web or the loaded taxonomy's), not a file of
+        /// the schema or linkbases alone
         /// </summary>
         private bool CheckNotFSMFile(string instancePath, string taxUrl)
         {
             bool isOK = !string.IsNullOrEmpty(instancePath) && File.Exists(instancePath) && !string.IsNullOrEmpty(taxUrl)
-                && (taxUrl.StartsWith("http", StringComparison.OrdinalIgnoreCase) || File.Exists(Path.Combine(Path.GetDirectoryName(instancePath), taxUrl)));
+                && (taxUrl.StartsWith("http", StringComparison.OrdinalIgnoreCase) || File.Exists(pydh.GetSchemaPath(instancePath, taxUrl)));
             if (!isOK)
                 MsgBox.Show(MessageResource.BP02_05_EM03, MessageBoxIcon.Error);
             return isOK;

@@ -208,7 +208,7 @@ namespace braroMex.braroMexCore.Classes
             taskArgs.flagImportAll = false;
             if (!forPriorYear && !ImportAll)
             {
-                taskArgs.sheetsForData.Add(sheetName);
+                taskArgs.sheetsForData.AddRange(sheetName == null ? _NewSheets : new List<string> { sheetName });
             }
             else
             {

@@ -66,9 +66,22 @@ namespace braroMex.braroMexCore.Classes
                     if (fact != null && !string.IsNullOrEmpty(fact.Value))
                         return fact.Value.Trim();
                 }
-                return GetSchemaNamespace(Path.Combine(Path.GetDirectoryName(path), taxUrl));
+                return GetSchemaNamespace(GetSchemaPath(path, taxUrl));
             }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// The schema an instance refers to: beside it, else the loaded taxonomy's entry schema of that name (an instance retained
+        /// without extension refers to the taxonomy itself)
+        /// </summary>
+        public string GetSchemaPath(string instancePath, string taxUrl)
+        {
+            string beside = Path.Combine(Path.GetDirectoryName(instancePath), taxUrl);
+            if (File.Exists(beside) || TaxonomyManaging._DTS == null || string.IsNullOrEmpty(TaxonomyManaging._DTS.EntryPath)
+                || Path.GetFileName(TaxonomyManaging._DTS.EntryPath) != taxUrl)
+                return beside;
+            return TaxonomyManaging._DTS.EntryPath;
         }
 
         private string GetSchemaNamespace(string schemaPath)

@@ -4,9 +4,10 @@ using System.IO;
 namespace braroMex.braroMexCore.Classes
 {
     /// <summary>
-    /// The add-in's working folders under the user's braroMex2Temp folder, each given with a trailing separator:
-    /// MinTag (an instance zip unpacked for import: the instance with its own schema and linkbases) and Retain (the data of the
-    /// workbook kept while the filing information changes, braroMex_Retain.zip)
+    /// The add-in's working folders in the user's application-data folder, each given with a trailing separator:
+    /// braroMex2Temp/MinTag (an instance zip unpacked for import: the instance with its own schema and linkbases) and
+    /// braroMex2Retain (the data of the workbook kept while the filing information changes, braroMex_Retain.zip; beside
+    /// braroMex2Temp, which the instance generation empties)
     /// </summary>
     internal static class TempFolderPath
     {
@@ -14,7 +15,7 @@ namespace braroMex.braroMexCore.Classes
 
         private static string GetFolder(string name)
         {
-            string path = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "braroMex2Temp"), name);
+            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), name);
             Directory.CreateDirectory(path);
             return path + Path.DirectorySeparatorChar;
         }
@@ -28,22 +29,22 @@ namespace braroMex.braroMexCore.Classes
 
         public static string GetTempMinTagInstanceFolderPath()
         {
-            return GetFolder("MinTag");
+            return GetFolder(Path.Combine("braroMex2Temp", "MinTag"));
         }
 
         public static void ResetTempMinTagInstanceFolderPath()
         {
-            ResetFolder("MinTag");
+            ResetFolder(Path.Combine("braroMex2Temp", "MinTag"));
         }
 
         public static string GetTempRetainFolderPath()
         {
-            return GetFolder("Retain");
+            return GetFolder("braroMex2Retain");
         }
 
         public static void ResetTempRetainFolderPath()
         {
-            ResetFolder("Retain");
+            ResetFolder("braroMex2Retain");
         }
 
         #endregion

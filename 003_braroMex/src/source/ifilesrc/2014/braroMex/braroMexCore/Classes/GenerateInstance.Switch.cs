@@ -27,7 +27,10 @@ namespace braroMex.braroMexCore.Classes
 
         #endregion
 
-        public GenerateInstance(Boolean withExtension, Boolean forRetain)
+        /// <summary>
+        /// An instance to retain the data (forRetain; FrmScopingQuestion's switches call it (true, false): no extension)
+        /// </summary>
+        public GenerateInstance(Boolean forRetain, Boolean withExtension)
             : this(withExtension)
         {
             _ForRetain = forRetain;
@@ -40,7 +43,7 @@ namespace braroMex.braroMexCore.Classes
         /// </summary>
         public void GenerateInstanceForTaxonomySwitch()
         {
-            GenerateRetainInstance(new List<string>());
+            GenerateRetainInstance(new List<string>(), false);
         }
 
         /// <summary>
@@ -49,18 +52,22 @@ namespace braroMex.braroMexCore.Classes
         /// </summary>
         public void GenerateInstanceForGroupCompany(object sheetsToDelete)
         {
-            GenerateRetainInstance(sheetsToDelete as List<string> ?? new List<string>());
+            GenerateRetainInstance(sheetsToDelete as List<string> ?? new List<string>(), false);
         }
 
         /// <summary>
-        /// Statements are dropped by the answers: the data sheets but those deleted are retained
+        /// Statements are dropped by the answers: the data of the sheets deleted is retained, for the statements the answers
+        /// now ask for
         /// </summary>
         public void GenerateInstanceForStatementSwitch(List<string> sheetsToDelete)
         {
-            GenerateRetainInstance(sheetsToDelete ?? new List<string>());
+            GenerateRetainInstance(sheetsToDelete ?? new List<string>(), true);
         }
 
-        private void GenerateRetainInstance(List<string> sheetsToSkip)
+        /// <summary>
+        /// The instance of the data sheets, those named skipped (or, onlyNamed, only those named)
+        /// </summary>
+        private void GenerateRetainInstance(List<string> sheetsNamed, bool onlyNamed)
         {
             externalException = string.Empty;
             EditXbrlData._GenerateInstanceSwitchErrors = null;
@@ -92,7 +99,7 @@ namespace braroMex.braroMexCore.Classes
                 foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in CommonData._WORKBOOK.Sheets)
                 {
                     if (CommonData._LOCKEDSHEETNAMES.Contains(sheet.Name.ToUpper()) || !SheetEditorBL.IsiFileSheet(sheet.Name)
-                        || sheet.Visible != Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible || sheetsToSkip.Contains(sheet.Name))
+                        || sheet.Visible != Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible || sheetsNamed.Contains(sheet.Name) != onlyNamed)
                     {
                         continue;
                     }
