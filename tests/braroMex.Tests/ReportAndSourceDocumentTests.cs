@@ -51,8 +51,9 @@ namespace braroMex.Tests
         {
             string[] lines = (string[])Reports["ViewNotes"];
 
-            // the text block's cell (row 14) on the Policies sheet, added on its freshly generated "Add Text Block"
-            Assert.Equal(new[] { "BalanceSheet", "Policies", "14", "Revenue is recognised when control passes to the customer." },
+            // the text block's cell (row 14) on the Policies sheet, added on its freshly generated "Add Text Block"; the
+            // Directors sheet's two layouts (its text table and its tuple table) named once
+            Assert.Equal(new[] { "BalanceSheet", "Directors", "Policies", "14", "Revenue is recognised when control passes to the customer." },
                 lines.Where(l => l != "").ToArray());
         }
 
@@ -81,8 +82,8 @@ namespace braroMex.Tests
         private static Dictionary<string, object> reports;
 
         /// <summary>
-        /// View Report and View AGM on a generated balance sheet, then View Notes after a text block is added on the Policies
-        /// sheet from the task pane; run once for the tests that read them
+        /// View Report and View AGM on a generated balance sheet, then View Notes (Directors generated too) after a text block
+        /// is added on the Policies sheet from the task pane; run once for the tests that read them
         /// </summary>
         private static Dictionary<string, object> Reports
         {
@@ -102,7 +103,7 @@ namespace braroMex.Tests
 
         private static void ViewReport()
         {
-            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet", "Policies");
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet", "Directors", "Policies");
             Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
             ws.get_Range("E16", Type.Missing).Value2 = "1500";
             ws.get_Range("F16", Type.Missing).Value2 = "1200";

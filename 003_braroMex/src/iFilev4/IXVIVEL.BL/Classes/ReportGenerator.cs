@@ -248,9 +248,13 @@ namespace braroMex.IXVIVEL.Utility
                 for (int i = 0; i < sd.Layouts.Count; i++)
                 {
                     braroMex.braroMexCore.Classes.LayoutDetails ld = sd.Layouts[i];
-                    dr = dt.NewRow();
-                    dr[0] = sd.SheetName;
-                    dt.Rows.Add(dr);
+                    if (i == 0)
+                    {
+                        dr = dt.NewRow();
+                        dr[0] = sd.SheetName;
+                        dt.Rows.Add(dr);
+                        ds.Tables.Add(dt);
+                    }
                     Placeholder p = ld.TablePlaceholder;
 
                     for (int j = p.StartRow; j <= p.EndRow; j++)
@@ -304,8 +308,6 @@ namespace braroMex.IXVIVEL.Utility
 
                         }
                     }
-
-                    ds.Tables.Add(dt);
                 }
 
                 #endregion
