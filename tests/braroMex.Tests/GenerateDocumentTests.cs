@@ -104,6 +104,25 @@ namespace braroMex.Tests
             Assert.Equal("<p>Cash held at banks</p>", footnotes.Elements(link + "footnote").Single(f => (string)f.Attribute(xlink + "label") == (string)arc.Attribute(xlink + "to")).Value.Replace("\n", "").Trim());
         }
 
+        [Fact]
+        public void TypedBranchesAndACompanyColumnReachTheInstanceWithTheirMembers()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(GenerateWithBranchesAndCompanyColumns);
+
+            Assert.Equal(new[] { "Do you want to generate instance document?", "Instance file generated successfully" }, (string[])got["messages"]);
+            XDocument instance = XDocument.Parse((string)got["cmp_2024-12-31.xml"]);
+            Dictionary<string, XElement> contexts = instance.Root.Elements(Xbrli + "context").ToDictionary(c => (string)c.Attribute("id"));
+            Func<XElement, string> members = f => string.Join(",", contexts[(string)f.Attribute("contextRef")].Descendants().Where(m => m.Name.NamespaceName == "http://xbrl.org/2006/xbrldi")
+                .Select(m => m.Name.LocalName + " " + (string)m.Attribute("dimension") + "=" + string.Concat(m.Elements().Select(t => t.Name.LocalName + ":")) + m.Value));
+            // the group column's figure without a consolidation member, the company column's with the company member
+            Assert.Equal(new[]
+            {
+                "BranchRevenue=100@typedMember tiny:BranchAxis=BranchName:North", "BranchRevenue=200@typedMember tiny:BranchAxis=BranchName:South",
+                "Cash=1000@explicitMember tiny:ConsolidationAxis=tiny:CompanyMember", "Cash=1500@"
+            }, instance.Root.Elements().Where(e => e.Name.LocalName == "Cash" || e.Name.LocalName == "BranchRevenue").Select(f => f.Name.LocalName + "=" + f.Value + "@" + members(f)).OrderBy(f => f).ToArray());
+            XDocument.Parse((string)got["def_cmp_2024-12-31.xml"]);
+        }
+
         #region The add-in's domain
 
         /// <summary>
@@ -184,6 +203,30 @@ namespace braroMex.Tests
             Startup.UnlockAllSheets(revenue.Name);
             TypeInto(revenue, "E" + table.GetTopDomainRow(), DomainElement.GetDomainString(new List<DomainElement> { retail }), "E16", 700.0);
             Startup.LockAllSheets(revenue.Name);
+            got["messages"] = RunGenerateDocument(zip).ToArray();
+            ReadZip(zip, got);
+        }
+
+        /// <summary>
+        /// Branches generated too: two typed members added as the task pane adds them and their revenue typed; BalanceSheet
+        /// given the company columns (the pane's Consolidated section) and figures in a group and a company column
+        /// </summary>
+        private static void GenerateWithBranchesAndCompanyColumns()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            string zip = (string)AppDomain.CurrentDomain.GetData("zip");
+            Excel.Workbook wb = StartAndGenerate("Units", "Branches");
+            Excel.Worksheet branches = (Excel.Worksheet)wb.Sheets["Branches"];
+            TaskPaneTests.AddTypedMember(branches, "North");
+            TaskPaneTests.AddTypedMember(branches, "South");
+            Startup.UnlockAllSheets(branches.Name);
+            TypeInto(branches, "E15", 100.0, "E16", 200.0);
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            Startup.UnlockAllSheets(ws.Name);
+            List<LayoutDetails> layouts = new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true);
+            GenerateTemplate.AddNatureOfReportDimension(layouts.Single(), ref ws, ref layouts, "Consolidated");
+            TypeInto(ws, "E18", 1500.0, "G18", 1000.0);
+            Startup.LockAllSheets(ws.Name);
             got["messages"] = RunGenerateDocument(zip).ToArray();
             ReadZip(zip, got);
         }

@@ -208,22 +208,8 @@ namespace braroMex.Tests
             Excel.Worksheet ws = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Branches"];
             Func<int, string> row = r => Text(ws, "C" + r) + "|" + Text(ws, "D" + r) + "|" + Text(ws, "B" + r) + "|" + Text(ws, "E" + r);
             LayoutEditorBL editor = new LayoutEditorBL();
-            List<XsdElement> typed = new List<XsdElement>();
-            foreach (string member in new[] { "North", "South" })
-            {
-                Select(ws, "D15");
-                LayoutDetails lyt = editor.GetLayoutDetailsFromSheet(ws.Name, true).Single();
-                typed.Clear();
-                TypedMembers.IsTypedMemberPresentInLayout(ws, lyt, ref typed);
-                Startup.UnlockAllSheets(ws.Name);
-                using (AddTypedDomain form = new AddTypedDomain(lyt, ref ws, typed))
-                {
-                    form.Show();
-                    ((DataGridView)form.Controls.Find("dgDimDom", true)[0]).Rows[0].Cells[0].Value = member;
-                    ((Button)form.Controls.Find("btnApply", true)[0]).PerformClick();
-                }
-                Startup.LockAllSheets(ws.Name);
-            }
+            AddTypedMember(ws, "North");
+            List<XsdElement> typed = AddTypedMember(ws, "South");
             got["typed dimension"] = new TaxonomyManaging().GetHrefById(typed.Single().Id);
             got["rows"] = new[] { 15, 16, 17 }.Select(row).ToArray();
 
@@ -346,6 +332,26 @@ namespace braroMex.Tests
             RightClickPopup.AddToActionPane();
             Control pane = CommonData._WORKBOOK.ActionsPane.Controls.OfType<RightClickPopup>().Single();
             ((Button)pane.Controls.Find(button, true)[0]).PerformClick();
+        }
+
+        /// <summary>
+        /// The pane's Add Typed Member on the typed layout's first cell: AddTypedDomain given the member; returns the typed dimensions
+        /// </summary>
+        internal static List<XsdElement> AddTypedMember(Excel.Worksheet ws, string member)
+        {
+            Select(ws, "D15");
+            LayoutDetails lyt = new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true).Single();
+            List<XsdElement> typed = new List<XsdElement>();
+            TypedMembers.IsTypedMemberPresentInLayout(ws, lyt, ref typed);
+            Startup.UnlockAllSheets(ws.Name);
+            using (AddTypedDomain form = new AddTypedDomain(lyt, ref ws, typed))
+            {
+                form.Show();
+                ((DataGridView)form.Controls.Find("dgDimDom", true)[0]).Rows[0].Cells[0].Value = member;
+                ((Button)form.Controls.Find("btnApply", true)[0]).PerformClick();
+            }
+            Startup.LockAllSheets(ws.Name);
+            return typed;
         }
 
         /// <summary>
