@@ -128,11 +128,14 @@ namespace braroMex.Tests
         }
 
         /// <summary>
-        /// Keeps each scoping question's default answer (a list question's first item) in the workbook, as the scoping screen keeps the answers it is given
+        /// Keeps each scoping question's default answer (a list question's first item; the prior period, which has none, the year
+        /// 2023) in the workbook, as the scoping screen keeps the answers it is given
         /// </summary>
         internal static void SaveDefaultAnswers(Excel.Workbook wb, string folder)
         {
             CustomConfigureApp config = ActionXMLSerializer<CustomConfigureApp>.Load(Path.Combine(folder, "Conf", "CustomConfigureApp.xml"), null);
+            config.Scoping.Question.Find(q => q.ElementID == "sg-dei_PriorPeriodStartDate").DefaultValue = "2023-01-01";
+            config.Scoping.Question.Find(q => q.ElementID == "sg-dei_PriorPeriodEndDate").DefaultValue = "2023-12-31";
             List<Question> answers = new List<Question>();
             foreach (Question question in config.Scoping.Question)
             {

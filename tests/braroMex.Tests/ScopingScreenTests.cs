@@ -16,7 +16,7 @@ namespace braroMex.Tests
     /// The filing-information screen's logic (ActionScopingQuestion) over its two grids, with the shipped questions: the accounting
     /// standard picks the taxonomy version; the answers entered are kept in the workbook, read back and shown again on reopening;
     /// a badly formed UEN is refused with its message; list answers picked in the screen itself run its handlers; a nature of the
-    /// statements changed on Edit Startup switches a workbook with data
+    /// statements changed on Edit Startup switches a workbook with data; a reopened workbook keeps its prior period and statements
     /// </summary>
     [Collection("AddIn")]
     public class ScopingScreenTests
@@ -35,8 +35,10 @@ namespace braroMex.Tests
                 screen.Show();
                 ActionScopingQuestion scoping = ActionScopingQuestion.GetInstance();
                 scoping.LoadMainPanelScopingQuestion(dgMain, dgSub, false);
-                foreach (DataGridViewRow row in dgMain.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Values"].Value == null))
+                foreach (DataGridViewRow row in dgMain.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Values"].Value == null && ((Question)r.Tag).type == "Combo"))
                     row.Cells["Values"].Value = ((Question)row.Tag).Item[0].value;
+                SetAnswer(dgMain, "sg-dei_PriorPeriodStartDate", "2023-01-01");
+                SetAnswer(dgMain, "sg-dei_PriorPeriodEndDate", "2023-12-31");
                 SetAnswer(dgMain, "sg-dei_UniqueEntityNumber", "201812345K");
                 SetAnswer(dgMain, "sg-dei_LevelOfRoundingUsedInFinancialStatements", "3");
                 scoping.SetDatagridTextCellValue("sg-dei_TypeOfAccountingStandardUsedToPrepareFinancialStatements", dgMain, "SFRS for Small entities");
@@ -140,6 +142,84 @@ namespace braroMex.Tests
             answers.Add(new Question { ElementID = "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", TextValue = "Company level", DefaultValue = "1" });
             answers.Add(new Question { ElementID = "sg-dei_TypeOfStatementOfFinancialPosition", TextValue = "Classified", DefaultValue = "1" });
             ActionScopingQuestion.GetInstance().SaveScopingToSheet(answers);
+            List<string> messages = EditStartup(wb, form =>
+            {
+                Pick(form.dgSubQuestion, "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", "Consolidated");
+                form.btnSubMainSubmit.PerformClick();
+            });
+            ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            got["messages"] = messages.ToArray();
+            got["headers"] = new[] { "E9", "F9", "G9", "H9" }.Select(c => Convert.ToString(ws.get_Range(c, Type.Missing).Value2)).ToArray();
+            got["cells"] = new[] { "E17", "F17", "E18", "G17" }.Select(c => ws.get_Range(c, Type.Missing).Value2).ToArray();
+            got["nature"] = braroMex.braroMexCore.Classes.GetPlaceholderValue.GetNatureofReport();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        [Fact]
+        public void AReopenedWorkbookShowsItsPriorPeriodAndOffersTheStatementsItsAnswersChose()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "braroMex-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                AddInDomain.Run(SaveClassified, file);
+                Dictionary<string, object> got = AddInDomain.Run(Reopen, file);
+
+                Assert.Equal(new[] { "01/04/2023", "31/03/2024" }, (string[])got["prior"]);
+                Assert.Equal(new[] { "BalanceSheet", "Revenue", "Directors", "Branches", "Policies" }, (string[])got["sheets"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// In the add-in's domain: a new workbook's answers given a prior period of 01/04/2023 - 31/03/2024 and a classified balance
+        /// sheet, kept through Edit Startup's Proceed, the workbook saved as the file named
+        /// </summary>
+        private static void SaveClassified()
+        {
+            Excel.Workbook wb = AddInDomain.NewWorkbook();
+            AddInDomain.Start(wb);
+            List<Question> answers = ActionScopingQuestion.GetInstance().GetScopingQuestionFromSheet().ScopingQuestion;
+            Action<string, string> answer = (id, date) => { Question q = answers.Single(a => a.ElementID == "sg-dei_" + id); q.TextValue = q.DefaultValue = date; };
+            answer("CurrentPeriodStartDate", "2024-04-01");
+            answer("CurrentPeriodEndDate", "2025-03-31");
+            answer("PriorPeriodStartDate", "2023-04-01");
+            answer("PriorPeriodEndDate", "2024-03-31");
+            answers.Add(new Question { ElementID = "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", TextValue = "Company level", DefaultValue = "1" });
+            answers.Add(new Question { ElementID = "sg-dei_TypeOfStatementOfFinancialPosition", TextValue = "Classified", DefaultValue = "1" });
+            ActionScopingQuestion.GetInstance().SaveScopingToSheet(answers);
+            EditStartup(wb, form => form.btnSubMainSubmit.PerformClick());
+            wb.SaveAs((string)AppDomain.CurrentDomain.GetData("job"));
+        }
+
+        /// <summary>
+        /// In the add-in's domain: the saved workbook opened and the add-in started on it; the sheet selector's sheets and the prior
+        /// period Edit Startup shows
+        /// </summary>
+        private static void Reopen()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Open((string)AppDomain.CurrentDomain.GetData("job"));
+            AddInDomain.Start(wb);
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            got["sheets"] = ((CheckedListBox)pane.Controls.Find("chkSheets", true)[0]).Items.Cast<string>().ToArray();
+            EditStartup(wb, form =>
+            {
+                got["prior"] = new[] { "PriorPeriodStartDate", "PriorPeriodEndDate" }
+                    .Select(id => ActionScopingQuestion.GetInstance().GetDatagridRowCellText("sg-dei_" + id, form.dgMainQuestion)).ToArray();
+                form.Close();
+            });
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        /// <summary>
+        /// braroMex > Edit Startup: the job done on the screen once it shows its sub-questions; each message answered yes, the one
+        /// offering to save no; returns the messages
+        /// </summary>
+        private static List<string> EditStartup(Excel.Workbook wb, Action<FrmScopingQuestion> job)
+        {
             List<string> messages = new List<string>();
             Timer answer = new Timer { Interval = 300 }, screen = new Timer { Interval = 300 };
             answer.Tick += (s, e) =>
@@ -157,8 +237,7 @@ namespace braroMex.Tests
                 if (form == null || !form.Visible || !ActionScopingQuestion.GetInstance().IsTaxonomyLoadingProcessActive() || form.dgSubQuestion.RowCount == 0)
                     return;
                 screen.Stop();
-                Pick(form.dgSubQuestion, "sg-dei_NatureOfFinancialStatementsCompanyLevelOrConsolidated", "Consolidated");
-                form.btnSubMainSubmit.PerformClick();
+                job(form);
             };
             answer.Start();
             screen.Start();
@@ -171,12 +250,7 @@ namespace braroMex.Tests
                 answer.Stop();
                 screen.Stop();
             }
-            ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
-            got["messages"] = messages.ToArray();
-            got["headers"] = new[] { "E9", "F9", "G9", "H9" }.Select(c => Convert.ToString(ws.get_Range(c, Type.Missing).Value2)).ToArray();
-            got["cells"] = new[] { "E17", "F17", "E18", "G17" }.Select(c => ws.get_Range(c, Type.Missing).Value2).ToArray();
-            got["nature"] = braroMex.braroMexCore.Classes.GetPlaceholderValue.GetNatureofReport();
-            AppDomain.CurrentDomain.SetData("got", got);
+            return messages;
         }
 
         /// <summary>

@@ -10,12 +10,14 @@ namespace braroMex.braroMexCore.Classes
 
         /// <summary>
         /// The last step of the workbook's start-up: applies the scoping answers (the locked sheets hidden; period, unit,
-        /// scale, restated and consolidated status into the MainSheet) and loads the taxonomy they select
+        /// scale, restated and consolidated status into the MainSheet), or on a workbook that holds them applied (its
+        /// taxonomy version cell filled: a reopened one) reads them and the statements they chose back; then loads the
+        /// taxonomy they select
         /// </summary>
         public void ActionAfterStartup()
         {
             if (ActionScopingQuestion.GetInstance().IsScopingSavedDataExist())
-                LookupActionForStartup(true);
+                LookupActionForStartup(GetPlaceholderValue.GetTaxonomyVersion() == null);
 
             string txPath = DataStructure.TaxonomySelectedFilePath;
 
