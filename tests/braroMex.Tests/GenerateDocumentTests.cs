@@ -113,12 +113,13 @@ namespace braroMex.Tests
             XDocument instance = XDocument.Parse((string)got["cmp_2024-12-31.xml"]);
             Dictionary<string, XElement> contexts = instance.Root.Elements(Xbrli + "context").ToDictionary(c => (string)c.Attribute("id"));
             Func<XElement, string> members = f => string.Join(",", contexts[(string)f.Attribute("contextRef")].Descendants().Where(m => m.Name.NamespaceName == "http://xbrl.org/2006/xbrldi")
-                .Select(m => m.Name.LocalName + " " + (string)m.Attribute("dimension") + "=" + string.Concat(m.Elements().Select(t => t.Name.LocalName + ":")) + m.Value));
-            // the group column's figure without a consolidation member, the company column's with the company member
+                .Select(m => m.Parent.Name.LocalName + " " + m.Name.LocalName + " " + (string)m.Attribute("dimension") + "=" + string.Concat(m.Elements().Select(t => t.Name.LocalName + ":")) + m.Value));
+            // the group column's figure without a consolidation member, the company column's with the company member in scenario (the
+            // extension's new hypercube for BalanceSheet), the typed members in segment, where the Branches hypercube puts them
             Assert.Equal(new[]
             {
-                "BranchRevenue=100@typedMember tiny:BranchAxis=BranchName:North", "BranchRevenue=200@typedMember tiny:BranchAxis=BranchName:South",
-                "Cash=1000@explicitMember tiny:ConsolidationAxis=tiny:CompanyMember", "Cash=1500@"
+                "BranchRevenue=100@segment typedMember tiny:BranchAxis=BranchName:North", "BranchRevenue=200@segment typedMember tiny:BranchAxis=BranchName:South",
+                "Cash=1000@scenario explicitMember tiny:ConsolidationAxis=tiny:CompanyMember", "Cash=1500@"
             }, instance.Root.Elements().Where(e => e.Name.LocalName == "Cash" || e.Name.LocalName == "BranchRevenue").Select(f => f.Name.LocalName + "=" + f.Value + "@" + members(f)).OrderBy(f => f).ToArray());
             XDocument.Parse((string)got["def_cmp_2024-12-31.xml"]);
         }

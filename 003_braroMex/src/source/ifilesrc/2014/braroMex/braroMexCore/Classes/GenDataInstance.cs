@@ -60,8 +60,8 @@ namespace braroMex.braroMexCore.Classes
                     AddTuples(sheet, lyt, tupleInstancedata, ref allDataSheetsEmpty, ref currentCumulate);
                     continue;
                 }
-                // the members go where the hypercube's 'all' arc puts them (GenExtension writes the same context element)
-                bool inScenario = !string.IsNullOrEmpty(lyt.LayoutHycHref) && (txm.GetContextElementForHypercubeByHref(lyt.LayoutHycHref) ?? "scenario") == "scenario";
+                // the members go where the hypercube's 'all' arc puts them; a layout without one gets GenExtension's new hypercube, in scenario
+                bool inScenario = string.IsNullOrEmpty(lyt.LayoutHycHref) || (txm.GetContextElementForHypercubeByHref(lyt.LayoutHycHref) ?? "scenario") == "scenario";
                 List<ErrorsToDisplay> errors = null;
                 List<LayoutCellProperties> cells = LayoutData.GetLayoutData(sheet, lyt, GetPlaceholderValue.GlobalCurrentStartDate(),
                     GetPlaceholderValue.GlobalCurrentEndDate(), GetPlaceholderValue.GlobalUnit(), GetPlaceholderValue.GlobalScale(),
