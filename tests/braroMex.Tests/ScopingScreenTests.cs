@@ -17,6 +17,7 @@ namespace braroMex.Tests
     /// standard picks the taxonomy version; the answers entered are kept in the workbook, read back and shown again on reopening;
     /// a badly formed UEN is refused with its message; list answers picked in the screen itself run its handlers; a nature of the
     /// statements changed on Edit Startup switches a workbook with data; a reopened workbook keeps its prior period and statements
+    /// and shows its Content Page's buttons again
     /// </summary>
     [Collection("AddIn")]
     public class ScopingScreenTests
@@ -211,6 +212,50 @@ namespace braroMex.Tests
                     .Select(id => ActionScopingQuestion.GetInstance().GetDatagridRowCellText("sg-dei_" + id, form.dgMainQuestion)).ToArray();
                 form.Close();
             });
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        [Fact]
+        public void AReopenedWorkbookShowsHomeToolboxAndHelpOnItsContentPageAndKeepsItsActiveSheet()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "braroMex-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                AddInDomain.Run(SaveGenerated, file);
+                Dictionary<string, object> got = AddInDomain.Run(ReopenContentPage, file);
+
+                Assert.Equal(new[] { "HomeBtn", "ToolboxBtn", "HelpBtn" }, (string[])got["buttons"]);
+                Assert.Equal("BalanceSheet", got["active"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// In the add-in's domain: the classified workbook of SaveClassified, then BalanceSheet and Revenue generated, BalanceSheet
+        /// active, saved again as the file named
+        /// </summary>
+        private static void SaveGenerated()
+        {
+            SaveClassified();
+            AddInDomain.GenerateSheets("BalanceSheet", "Revenue");
+            ((Excel.Worksheet)Globals.ThisWorkbook.Sheets["BalanceSheet"]).Activate();
+            Globals.ThisWorkbook.SaveAs((string)AppDomain.CurrentDomain.GetData("job"));
+        }
+
+        /// <summary>
+        /// In the add-in's domain: the saved workbook opened and the add-in started on it; the picture buttons on its Content Page
+        /// and the active sheet
+        /// </summary>
+        private static void ReopenContentPage()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Open((string)AppDomain.CurrentDomain.GetData("job"));
+            AddInDomain.Start(wb);
+            got["buttons"] = ((Excel.Worksheet)wb.Sheets["Content Page"]).Shapes.Cast<Excel.Shape>().Where(s => s.OLEFormat.Object is PictureBox).Select(s => s.Name).ToArray();
+            got["active"] = ((Excel.Worksheet)wb.ActiveSheet).Name;
             AppDomain.CurrentDomain.SetData("got", got);
         }
 

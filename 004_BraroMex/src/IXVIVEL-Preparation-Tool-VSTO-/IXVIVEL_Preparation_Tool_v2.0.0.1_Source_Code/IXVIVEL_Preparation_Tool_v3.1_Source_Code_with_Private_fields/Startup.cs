@@ -895,6 +895,15 @@ namespace braroMex.braroMexCore.Classes
 
                 CommonData._IsPrevIPOState = GetPlaceholderValue.GetIPOStatus();
                 CommonData._PrevTaxonomyVersion = GetPlaceholderValue.GetTaxonomyVersion(); ;
+                Worksheet active = CommonData._WORKBOOK.ActiveSheet as Worksheet;
+                foreach (Worksheet ws in CommonData._WORKBOOK.Worksheets)
+                    if (ws.Name == "Content Page")
+                    {
+                        UnlockAllSheets(ws.Name);
+                        new GenerateFormat().CreateTopMenuButtons(ws);
+                        LockAllSheets(ws.Name);
+                    }
+                active.Activate();
 
 
             }
