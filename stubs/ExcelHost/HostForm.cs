@@ -107,7 +107,8 @@ namespace ExcelHost
             timer.Start();
         }
 
-        /// <summary>Docks the workbook's actions pane once ThisWorkbook is bound; it shows when controls are added, as in VSTO.</summary>
+        /// <summary>Docks the workbook's actions pane once ThisWorkbook is bound; it shows when controls are added, as in VSTO,
+        /// scrolled to the control added.</summary>
         private void HostItemInitialized(IStartup item)
         {
             Microsoft.Office.Tools.Excel.Workbook workbookItem = item as Microsoft.Office.Tools.Excel.Workbook;
@@ -119,6 +120,7 @@ namespace ExcelHost
                 actionsPane.Visible = true;
                 app.DisplayDocumentActionTaskPane = true;
                 ShowActionsPane();
+                actionsPane.ScrollControlIntoView(e.Control);
             };
             actionsPane.ControlRemoved += (s, e) => ShowActionsPane();
         }

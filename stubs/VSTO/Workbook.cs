@@ -7,7 +7,9 @@ using XL = Microsoft.Office.Interop.Excel;
 
 namespace Microsoft.Office.Tools
 {
-    /// <summary>The document actions pane: a container of Windows Forms controls; a host docks it and follows Visible.</summary>
+    /// <summary>The document actions pane: a container of Windows Forms controls; a host docks it and follows Visible.
+    /// As VSTO's default stack order (FromTop), it stacks its controls from the top in the order they are added, each at
+    /// its own height (their Dock is not kept), and scrolls when they pass its height.</summary>
     public class ActionsPane : UserControl
     {
         public ActionsPane()
@@ -15,6 +17,15 @@ namespace Microsoft.Office.Tools
             Visible = false;
             Width = 250;
             Dock = DockStyle.Fill;
+            AutoScroll = true;
+        }
+
+        /// <summary>Docked to the top and brought to the front, a control added docks after (below) those there.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            e.Control.Dock = DockStyle.Top;
+            e.Control.BringToFront();
+            base.OnControlAdded(e);
         }
     }
 }

@@ -119,6 +119,15 @@ namespace braroMex.Tests
             Assert.Equal("#PRMUSRLBL#|", got["serial hidden"]);
         }
 
+        [Fact]
+        public void RightClickOverTheSelectorAndToolboxLeavesOnlyTheTaskPane()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(RightClickOverTwoControls));
+
+            Assert.Equal(new[] { "SelectSheetCntrl", "StandardToolBox" }, (string[])got["before"]);
+            Assert.Equal(new[] { "RightClickPopup" }, (string[])got["after"]);
+        }
+
         #region Jobs
 
         private static void FootnoteAndTextBlock(Excel.Worksheet ws, Dictionary<string, object> got)
@@ -297,6 +306,15 @@ namespace braroMex.Tests
             got["serial hidden"] = Text(ws, "E8") + "|" + Text(ws, "F8");
         }
 
+        private static void RightClickOverTwoControls(Excel.Worksheet ws, Dictionary<string, object> got)
+        {
+            StandardToolBox.GetStandardToolbox().ExecuteCommand("XbrlToolBox");
+            got["before"] = PaneControls();
+            Select(ws, "E16");
+            ws.RaiseBeforeRightClick(ws.get_Range("E16", Type.Missing));
+            got["after"] = PaneControls();
+        }
+
         #endregion
 
         #region Helpers
@@ -314,6 +332,11 @@ namespace braroMex.Tests
         private static string[] LineItems(Excel.Worksheet ws, int firstRow)
         {
             return Enumerable.Range(firstRow, 5).Select(r => Text(ws, "A" + r).Split('#', '@')[1]).ToArray();
+        }
+
+        private static string[] PaneControls()
+        {
+            return CommonData._WORKBOOK.ActionsPane.Controls.Cast<Control>().Select(c => c.GetType().Name).OrderBy(n => n).ToArray();
         }
 
         internal static void Select(Excel.Worksheet ws, string address)

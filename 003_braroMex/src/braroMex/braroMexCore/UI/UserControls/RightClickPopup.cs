@@ -545,7 +545,7 @@ namespace braroMex.braroMexCore.UI.UserControls
         {
             CommonData._WORKBOOK.Application.CommandBars["Task Pane"].Visible = false;
             //Remove any existing.
-            foreach (Control c in CommonData._WORKBOOK.ActionsPane.Controls)
+            foreach (Control c in CommonData._WORKBOOK.ActionsPane.Controls.Cast<Control>().ToList())
             {
                 CommonData._WORKBOOK.ActionsPane.Controls.Remove(c);
             }
