@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using braroMex.braroMexCore.Classes;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -65,6 +66,16 @@ namespace braroMex.Tests
             Assert.Equal("|False|30", got["E18 open"]);
         }
 
+        [Fact]
+        public void TheSheetsGeneratedForAConsolidatedDocumentTakeTheirGroupAndCompanyColumns()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(GenerateConsolidated);
+
+            // BalanceSheet, named in Conf/GroupDefault.xml, takes company columns beside the group's; Revenue only the group header
+            Assert.Equal(new[] { "Group", "Group", "Company", "Company" }, (string[])got["BalanceSheet"]);
+            Assert.Equal(new[] { "Group", "", "", "" }, (string[])got["Revenue"]);
+        }
+
         #region The add-in's domain
 
         /// <summary>
@@ -113,6 +124,31 @@ namespace braroMex.Tests
             Excel.Worksheet contents = (Excel.Worksheet)CommonData._WORKBOOK.Sheets["Content Page"];
             got["buttons"] = contents.Shapes.Cast<Excel.Shape>().Where(s => s.OLEFormat.Object is PictureBox).Select(s => s.Name).ToArray();
             got["contentPage"] = contents.Hyperlinks.Cast<Excel.Hyperlink>().Where(h => h.SubAddress != "").Select(h => h.SubAddress + "=" + h.TextToDisplay).ToArray();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        /// <summary>
+        /// The start on the template with the default answers and the screen's next ones, consolidated statements and a classified
+        /// balance sheet, then the pane's job for BalanceSheet and Revenue; the header row over each sheet's period columns
+        /// </summary>
+        private static void GenerateConsolidated()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Workbook wb = AddInDomain.NewWorkbook();
+            Excel.Range saved = ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B25", Type.Missing);
+            XDocument answers = XDocument.Parse((string)saved.Value2);
+            XElement first = answers.Descendants().First(q => q.Attribute("ElementID") != null);
+            Func<string, string, string, XElement> answer = (id, text, value) =>
+                new XElement(first.Name, new XAttribute("ElementID", "sg-dei_" + id), new XAttribute("TextValue", text), new XAttribute("DefaultValue", value));
+            first.AddAfterSelf(answer("NatureOfFinancialStatementsCompanyLevelOrConsolidated", "Consolidated", "2"), answer("TypeOfStatementOfFinancialPosition", "Classified", "1"));
+            saved.Value2 = answers.ToString();
+            AddInDomain.Start(wb);
+            AddInDomain.GenerateSheets("BalanceSheet", "Revenue");
+            foreach (string name in new[] { "BalanceSheet", "Revenue" })
+            {
+                Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets[name];
+                got[name] = new[] { "E9", "F9", "G9", "H9" }.Select(c => Convert.ToString(ws.get_Range(c, Type.Missing).Value2)).ToArray();
+            }
             AppDomain.CurrentDomain.SetData("got", got);
         }
 

@@ -114,6 +114,11 @@ namespace braroMex.braroMexCore.UI.UserControls
             if (toAdd.Count == 0)
                 return;
             GenerateTemplate.GenerateSelectedTemplate(toAdd);
+            // a consolidated document's new sheets take company or group columns (Conf/GroupDefault.xml), as the switch's remake gives them
+            Startup.UnlockAllSheets(string.Empty);
+            foreach (string name in toAdd)
+                new GroupCompanyEditor().AddRemoveCompanyInDefaultExtLink(name);
+            Startup.LockAllSheets(string.Empty);
             // the content page links the sheets of the workbook, the new ones too
             new Startup().ReloadNavigatorSheet();
             FillSheets();
