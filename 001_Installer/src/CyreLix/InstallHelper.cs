@@ -394,9 +394,19 @@ namespace CyreLix
                 // Using this instead of the "Everyone" string means we work on non-English systems.
                 SecurityIdentifier everyone
                                 = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
-                FileSystemAccessRule accessRule = new FileSystemAccessRule(everyone, FileSystemRights.FullControl, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
+                FileSystemAccessRule accessRule = new FileSystemAccessRule(everyone, FileSystemRights.ReadAndExecute, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow);
                 sec.AddAccessRule(accessRule);
                 Directory.SetAccessControl(applicationFolderPath, sec);
+
+                // The add-in writes its rules, log and downloaded taxonomies here
+                foreach (string dataFolder in new string[] { "braroMex\\Conf", "braroMex\\Taxonomy" })
+                {
+                    string dataFolderPath = Path.Combine(applicationFolderPath, dataFolder);
+                    Directory.CreateDirectory(dataFolderPath);
+                    DirectorySecurity dataSec = Directory.GetAccessControl(dataFolderPath);
+                    dataSec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.Modify, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow));
+                    Directory.SetAccessControl(dataFolderPath, dataSec);
+                }
             }
             catch { }
         }
