@@ -423,7 +423,7 @@ namespace TaldaRo
         {
             try
             {
-                m_totalPercentage = m_totalPercentage + percentageProgress;
+                m_totalPercentage = percentageProgress;
                 int percentChange = Convert.ToInt16(m_totalPercentage);
                 System.ComponentModel.ProgressChangedEventArgs e = new System.ComponentModel.ProgressChangedEventArgs(percentChange, null);
                 base.ReportProgress(percentChange);
