@@ -350,12 +350,24 @@ namespace TaldaRo
             {
                 DirectorySecurity sec = Directory.GetAccessControl(applicationFolderPath);
                 SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
-                FileSystemAccessRule rule1 = new FileSystemAccessRule(everyone, FileSystemRights.FullControl,
+                FileSystemAccessRule rule1 = new FileSystemAccessRule(everyone, FileSystemRights.ReadAndExecute,
                 InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,
                 PropagationFlags.InheritOnly, AccessControlType.Allow);
 
                 sec.AddAccessRule(rule1);
                 Directory.SetAccessControl(applicationFolderPath, sec);
+
+                // The add-in writes its rules, log and downloaded taxonomies here
+                foreach (string dataFolder in new string[] { @"braroMex\Conf", @"braroMex\Taxonomy" })
+                {
+                    string dataFolderPath = Path.Combine(applicationFolderPath, dataFolder);
+                    Directory.CreateDirectory(dataFolderPath);
+                    DirectorySecurity dataSec = Directory.GetAccessControl(dataFolderPath);
+                    dataSec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.Modify,
+                    InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,
+                    PropagationFlags.None, AccessControlType.Allow));
+                    Directory.SetAccessControl(dataFolderPath, dataSec);
+                }
             }
             catch
             {
@@ -414,6 +426,9 @@ namespace TaldaRo
                 }
                 catch (Exception ex)
                 {
+                    str.Close();
+                    fs.Close();
+                    throw;
                 }
 
             } while (null != theEntry);
@@ -689,7 +704,7 @@ namespace TaldaRo
                         foreach (string file in files)
                         {
                             string filename = System.IO.Path.GetFileName(file);
-                            System.IO.File.Copy(file, @applicationFolder + '\\' + filename, true);
+                            new DirectoryInfo(file).CopyDirectoryTo(@applicationFolder + '\\' + filename, true);
                         }
                     }
                     if (System.IO.Directory.Exists(sourceFolder))
