@@ -17,9 +17,11 @@ namespace braroMex.braroMexCore.Classes
                 string strStartDate = objStartDate.ToString();
                 DateTime _startDate = DateTime.MinValue;
                 DateTime.TryParse(strStartDate, out _startDate);
+                if (objStartDate is double)
+                    _startDate = DateTime.FromOADate((double)objStartDate);
                 if (_startDate.Year<1900)               
                    return System.DateTime.MinValue;
-                if (strStartDate.Length < 10)
+                if (strStartDate.Length < 10 && !(objStartDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
