@@ -34,6 +34,8 @@ namespace braroMex.braroMexCore.Classes
                             if (sheetVal != null && sheetVal != "")
                             {
                                 lblArr = sheetVal.Split(AddUserLabel.s_Lbl);
+                                if (lblArr.Length < cnt)
+                                    Array.Resize(ref lblArr, cnt);
                             }
                             sheetVal = "";
                             for (int k = 0; k < cnt; k++)
@@ -105,6 +107,8 @@ namespace braroMex.braroMexCore.Classes
                             if (sheetVal != null && sheetVal != "")
                             {
                                 lblArr = sheetVal.Split(AddUserLabel.s_Lbl);
+                                if (lblArr.Length < cnt)
+                                    Array.Resize(ref lblArr, cnt);
                             }
                             sheetVal = "";
                             for (int k = 0; k < cnt; k++)
