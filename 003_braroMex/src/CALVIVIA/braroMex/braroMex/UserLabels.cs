@@ -103,6 +103,8 @@ namespace braroMex.braroMexCore.Classes
                 for (int row = sr; row <= endRow; row++)
                 {
                     List<DomainElement> domEles = GetPlaceholderValue.GetLftDimenstionDomainForCell(lytDet.TablePlaceholder.StartCol, row, ref ws, ref lytDet);
+                    if (domEles == null)
+                        continue;
                     string usrLblVal = null;
                     usrLblVal =
                       (ws as Business._Worksheet).get_Range((lytDet.TablePlaceholder.StartCol.Asc() - 1).Chr() + row)
@@ -159,6 +161,8 @@ namespace braroMex.braroMexCore.Classes
                 {
                     var domEles = GetPlaceholderValue.GetTopDimenstionDomainForCell((lytDet.TablePlaceholder.StartCol.Asc() + (row - sr)).Chr(),
                         lytDet.TablePlaceholder.StartRow, ref ws, ref lytDet);
+                    if (domEles == null)
+                        continue;
                     string usrLblVal = null;
                     usrLblVal =
                         (ws as Business._Worksheet).get_Range((lytDet.TablePlaceholder.StartCol.Asc() + (row - sr)).Chr()
