@@ -66,6 +66,11 @@ namespace braroMex.IXVIVEL.UI.UserControls
         /// </summary>
         private string initialEditorText = string.Empty;
 
+        /// <summary>
+        /// Set when the last Save File As dialog saved a file
+        /// </summary>
+        private bool fileSavedAs = false;
+
         public int dragDropTableColumnCount = 0;
 
         public int dragDropTableRowCount = 0;
@@ -1360,6 +1365,7 @@ namespace braroMex.IXVIVEL.UI.UserControls
             {
 
                 string fileName = saveFileDialog1.FileName;
+                fileSavedAs = true;
 
                 switch (Path.GetExtension(saveFileDialog1.FileName).ToLower())
                 {
@@ -1894,20 +1900,20 @@ namespace braroMex.IXVIVEL.UI.UserControls
 
                 case "TextColor":
                     colorDialog1 = new ColorDialog();
-                    colorDialog1.ShowDialog();
-                    this.EditorControl.Selection.ForeColor = colorDialog1.Color;
+                    if (colorDialog1.ShowDialog() == DialogResult.OK)
+                        this.EditorControl.Selection.ForeColor = colorDialog1.Color;
                     break;
 
                 case "TextBgColor":
                     colorDialog1 = new ColorDialog();
-                    colorDialog1.ShowDialog();
-                    this.EditorControl.Selection.TextBackColor = colorDialog1.Color;
+                    if (colorDialog1.ShowDialog() == DialogResult.OK)
+                        this.EditorControl.Selection.TextBackColor = colorDialog1.Color;
                     break;
 
                 case "DocumentBg":
                     colorDialog1 = new ColorDialog();
-                    colorDialog1.ShowDialog();
-                    this.EditorControl.BackColor = colorDialog1.Color;
+                    if (colorDialog1.ShowDialog() == DialogResult.OK)
+                        this.EditorControl.BackColor = colorDialog1.Color;
                     break;
 
                 case "IncIndent":
@@ -2573,12 +2579,15 @@ namespace braroMex.IXVIVEL.UI.UserControls
 
                     if (result == DialogResult.OK)
                     {
+                        fileSavedAs = false;
                         if (isImportDocuments)
                             FileDocuments("SaveFileAs");
                         else if (isFinalReport)
                             FileDocuments("SaveFileAs");
                         else
                             FileDocuments("SaveText");
+                        if ((isImportDocuments || isFinalReport) && !fileSavedAs)
+                            e.Cancel = true;
                     }
                 }
             }
