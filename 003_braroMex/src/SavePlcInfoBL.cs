@@ -55,6 +55,7 @@ namespace braroMex.braroMexCore.Classes
 
                         if (val != null)
                         {
+                            if (lbl != null) plcRow++;
                             tScreen.get_Range("D" + plcRow).Value2 = ws.get_Range(lytDet.GetLeftDomainCol() + plcQR).Value2;
                             tScreen.get_Range("E" + plcRow).Value2 = strValue;
                         }
@@ -138,6 +139,8 @@ namespace braroMex.braroMexCore.Classes
                     }
                 }
 
+                lnk = lytDet.TopPlaceholders().Find(p => p.PlaceholderId == "#SERIAL#");
+
                 for (int plcSC = lytDet.TablePlaceholder.StartCol.Asc(); plcSC <= lytDet.TablePlaceholder.EndCol.Asc(); plcSC++)
                 {
                     string strText;
@@ -145,14 +148,14 @@ namespace braroMex.braroMexCore.Classes
 
                     if (lnk != null)
                     {
-                        strText = ws.get_Range(plcSC.Chr() + lytDet.GetTopPrimaryRow()).Value2.ToNullString();
+                        strText = ws.get_Range(plcSC.Chr() + lnk.StartRow).Value2.ToNullString();
                     }
 
                     if (strText != null)
                     {
                         if (lnk != null)
                         {
-                            tScreen.get_Range("F" + plcRow).Value2 = ws.get_Range(lytDet.GetLeftPrimaryCol() + plcSC).Value2;
+                            tScreen.get_Range("F" + plcRow).Value2 = ws.get_Range(plcSC.Chr() + lytDet.GetTopPrimaryRow()).Value2;
                             tScreen.get_Range("G" + plcRow).Value2 = strText;
                         }
 
