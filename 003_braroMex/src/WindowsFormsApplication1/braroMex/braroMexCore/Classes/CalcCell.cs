@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
 using vsto = Microsoft.VisualStudio.Tools.Applications.Runtime;
@@ -118,14 +119,23 @@ namespace braroMex.braroMexCore.Classes
                             ((Excel._Worksheet)rng.Worksheet).Name + ":" +
                             ExtensionMethods.Chr(rng.Column) + rng.Row + "] Formula:"+calculationFormula);
                     }
-                    int neg = 0;
+                    double neg = 0;
                     if (formulaFixed.Contains("*"))
                     {
                         string p = formulaFixed;
                         #pragma warning disable CC0025
                         var multiplierArray = p.Split("*".ToCharArray());
                         #pragma warning restore CC0025
-                        neg = Convert.ToInt32(multiplierArray[0].Replace("=", ""));
+                        string left = multiplierArray[0].Replace("=", "");
+                        double factor;
+                        if (double.TryParse(left, NumberStyles.Float, CultureInfo.InvariantCulture, out factor))
+                            neg = factor;
+                        else
+                        {
+                            neg = Convert.ToDouble(multiplierArray[1], CultureInfo.InvariantCulture);
+                            if (left.StartsWith("-"))
+                                neg = -neg;
+                        }
 
                     }
                     else
