@@ -521,6 +521,7 @@ namespace braroMex.braroMexCore.Classes
 						chPel.Children.Add(curPrimaryEl);
 						eCount++;
 						GetTupleElementRecursive(ref curPrimaryEl, rel, eCount);
+						break;
 					}
 				}
 			}
