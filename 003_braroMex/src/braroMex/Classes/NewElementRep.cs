@@ -186,7 +186,7 @@ namespace braroMex.braroMexCore.Classes
 
             elementListWs.Name = "+Elements";
             elementListWs.Visible = XlSheetVisibility.xlSheetVeryHidden;
-            if (NewElements == null || NewElements.Count == 0) return;
+            if (NewElements != null)
             for (int i = 0; i < NewElements.Count; i++)
             {
                 int row = i + 1;
@@ -290,7 +290,7 @@ namespace braroMex.braroMexCore.Classes
                     catch (Exception ex)
                     {
                         MessageBox.Show("GetNewElements :" + row + Environment.NewLine + ex.Message);
-                        break;
+                        continue;
                     }
                 }
                 else
@@ -316,7 +316,7 @@ namespace braroMex.braroMexCore.Classes
             for (int i = 0; i < label.Length; i++)
             {
                 int iAsciiValue = (int)label[i];
-                if (i == 0)
+                if (strB.Length == 0)
                 {
                     if ((iAsciiValue >= 65 && iAsciiValue <= 90) ||
                         (iAsciiValue >= 97 && iAsciiValue <= 122))
@@ -324,6 +324,7 @@ namespace braroMex.braroMexCore.Classes
                         strB.Append(label[i]);
                         continue;
                     }
+                    continue;
                 }
                 if ((iAsciiValue >= 65 && iAsciiValue <= 90) ||
                     (iAsciiValue >= 97 && iAsciiValue <= 122) ||
