@@ -11,7 +11,7 @@ namespace braroMex.IXVIVEL.Utility
         {
             try
             {
-                using (FileStream stream = new FileStream(path, FileMode.CreateNew))
+                using (Stream stream = isolatedStorageFolder == null ? (Stream)new FileStream(path, FileMode.Create) : new IsolatedStorageFileStream(path, FileMode.Create, isolatedStorageFolder))
                 {
                     XmlSerializer xSer = new XmlSerializer(objectToSerialize.GetType());
                     xSer.Serialize(stream, objectToSerialize);
