@@ -1002,7 +1002,7 @@ namespace braroMex.braroMexCore.Classes
             string stCol =ExtensionMethods.Chr(ExtensionMethods.Asc(lytDet.StartCol) - 3);
             string endCol = ExtensionMethods.Chr(ExtensionMethods.Asc(lytDet.EndCol) + 1);
 
-            Range rng = curWs.get_Range(stCol + stRow, stCol + endRow).EntireRow;
+            Range rng = curWs.get_Range(stCol + stRow, endCol + endRow);
             rng.Clear();//grid or cell names cleared
             rng.Borders.LineStyle = XlLineStyle.xlLineStyleNone;//the layout borders should be removed
             rng.Interior.ColorIndex = ExcelColor2003.White;//The layout colors should be removed
@@ -1179,7 +1179,11 @@ namespace braroMex.braroMexCore.Classes
             
             List<LayoutDetails> lytDetails = GetLayoutDetailsFromSheet(curWs.Name,true);
             LayoutDetails lytDetail = GetLayoutForCell(ExtensionMethods.Chr(actCell.Column), actCell.Row, ref lytDetails);
+            if (lytDetail == null)
+                return "The active cell is not in a layout";
             Placeholder plc = GetPlaceholderForCell(ExtensionMethods.Chr(actCell.Column), actCell.Row, ref lytDetail);
+            if (plc == null)
+                return "The active cell is not in a placeholder";
             plc.Precedence = high;
             if (lytDetail.IsPlaceholderGlobal(plc))
                 return "The precedence of global-placeholder is lowest and cannot be set";
@@ -1296,7 +1300,7 @@ namespace braroMex.braroMexCore.Classes
                 //only one row left in the table, so clear it instead of deleting it
                 int stCol = ExtensionMethods.Asc(lyt.StartCol);
                 int endCol = ExtensionMethods.Asc(lyt.TablePlaceholder.EndCol);
-                for (int col = stCol; col < endCol; col++)
+                for (int col = stCol; col <= endCol; col++)
                 {
                     Range cell = ws.get_Range(ExtensionMethods.Chr(col) + rowNo, Type.Missing);
                     if (!(bool)cell.Locked || col < ExtensionMethods.Asc(lyt.TablePlaceholder.StartCol))
