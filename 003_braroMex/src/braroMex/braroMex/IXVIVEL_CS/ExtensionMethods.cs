@@ -92,7 +92,7 @@ namespace braroMex.braroMexCore.Classes
                 }
                 if (IsCustomDate)
                 {
-                    cmt = CustomDate + "\n";
+                    cmt = cmt + CustomDate + "\n";
                 }
                 return cmt;
             }
@@ -135,8 +135,8 @@ namespace braroMex.braroMexCore.Classes
         public static void AddCustomDateFormatComment(ref Microsoft.Office.Interop.Excel.Range rng)
         {
             string cmtStr = GetCommentString(ref rng);
-            CommentObject cmtObj = new CommentObject(CustomDate);
-            if (cmtObj.IsCustomDate == true)
+            CommentObject cmtObj = new CommentObject(cmtStr);
+            if (cmtObj.IsCustomDate == false)
             {
                 cmtObj.IsCustomDate = true;
                 rng.ClearComments();
@@ -156,7 +156,7 @@ namespace braroMex.braroMexCore.Classes
         public static void DeleteCustomDateFormatComment(ref Microsoft.Office.Interop.Excel.Range rng)
         {
             string cmtStr = GetCommentString(ref rng);
-            CommentObject cmtObj = new CommentObject(CustomDate);
+            CommentObject cmtObj = new CommentObject(cmtStr);
             if (cmtObj.IsCustomDate == true)
             {
                 cmtObj.IsCustomDate = false;
