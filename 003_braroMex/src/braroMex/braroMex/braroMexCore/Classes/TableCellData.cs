@@ -115,7 +115,7 @@ namespace braroMex.braroMexCore.Classes
                         }
                         if (d1_endt != null)
                         {
-                            cd.EndDate = ws.get_Range((d1_stdt.StartCol.Asc() + j).Chr().ToString() + d1_endt.StartRow).Value2.ToNullString();
+                            cd.EndDate = ws.get_Range((d1_endt.StartCol.Asc() + j).Chr().ToString() + d1_endt.StartRow).Value2.ToNullString();
                         }
                         allValues.Add(cd);
                     }
