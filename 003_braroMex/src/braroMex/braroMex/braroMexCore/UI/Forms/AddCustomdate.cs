@@ -179,14 +179,14 @@ namespace braroMex.braroMexCore.UI.Forms
         }
         private void btnSubmit_Click(object sender, EventArgs e)
         {
-            if (Convert.ToDateTime(dtEnddt.Text) <= Convert.ToDateTime(dtStdt.Text))
+            if (dtEnddt.Value.Date <= dtStdt.Value.Date)
                 MessageBox.Show(LngLbl.Get("End date can not be less than or equal to start date."));
             else
             {
                 string sc_Start = GetPlaceholderValue.GlobalCurrentStartDate().ToString("dd/MM/yyyy");
                 string sc_End = GetPlaceholderValue.GlobalCurrentEndDate().ToString("dd/MM/yyyy");
-                if (sc_End == Convert.ToDateTime(dtEnddt.Text).ToString("dd/MM/yyyy")
-                    && sc_Start == Convert.ToDateTime(dtStdt.Text).ToString("dd/MM/yyyy"))
+                if (sc_End == dtEnddt.Value.Date.ToString("dd/MM/yyyy")
+                    && sc_Start == dtStdt.Value.Date.ToString("dd/MM/yyyy"))
                     MessageBox.Show(LngLbl.Get("Can not add new custom date placeholder with current date"));
                 else
                 {
@@ -268,14 +268,14 @@ namespace braroMex.braroMexCore.UI.Forms
         }
         private void btnRestated_Click(object sender, EventArgs e)
         {
-            if (Convert.ToDateTime(dtEnddt.Text) <= Convert.ToDateTime(dtStdt.Text))
+            if (dtEnddt.Value.Date <= dtStdt.Value.Date)
                 MessageBox.Show(LngLbl.Get("End date can not be less than or equal to start date."));
             else
             {
                 string sc_Start = GetPlaceholderValue.GlobalCurrentStartDate().ToString("dd/MM/yyyy");
                 string sc_End = GetPlaceholderValue.GlobalCurrentEndDate().ToString("dd/MM/yyyy");
-                if (sc_End == Convert.ToDateTime(dtEnddt.Text).ToString("dd/MM/yyyy")
-                    && sc_Start == Convert.ToDateTime(dtStdt.Text).ToString("dd/MM/yyyy"))
+                if (sc_End == dtEnddt.Value.Date.ToString("dd/MM/yyyy")
+                    && sc_Start == dtStdt.Value.Date.ToString("dd/MM/yyyy"))
                     MessageBox.Show(LngLbl.Get("Can not add new restated domain date with current date"));
                 else
                 {
