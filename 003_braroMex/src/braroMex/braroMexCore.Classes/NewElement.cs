@@ -286,7 +286,7 @@ namespace braroMex.braroMexCore.Classes
                     minLen++;
                 }
             }
-            return -1;
+            return str1.Length.CompareTo(str2.Length);
         }
     }
 }
