@@ -329,7 +329,7 @@ namespace braroMex.braroMexCore.Classes
                     return;
                 }
             }            
-            foreach (TreeNode trn in treeNode.Nodes)
+            foreach (TreeNode trn in treeNode.Nodes.Cast<TreeNode>().ToList())
             {
                 TreeNode trn1 = trn;
                 GetPrimaryTreeFromTreeNode(ref trn1);
