@@ -117,7 +117,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         if (Convert.ToBoolean(element.Attribute("IsFile").Value))
                         {
-                            writeDoc.Save(FolderSettingsPath + element.Attribute("value").Value);
+                            writeDoc.Save(GetPath(key));
                             return true;
                         }
                         else
