@@ -51,6 +51,8 @@ namespace braroMex.braroMexCore.Classes
                     //no break becz for one presentation role we can have serveral layouts.
                 }
 
+                if (_presLink == null) continue;//means role not in taxonomy
+
 
                 foreach (SheetTablesSheet shtxmltable in shtXml)
                 {
