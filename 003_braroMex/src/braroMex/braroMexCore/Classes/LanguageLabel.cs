@@ -75,6 +75,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 if (halign == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignRight) return Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft;
                 if (halign == Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft) return Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignRight;
+                return halign;
             }
             else if (TaxonomyLoader.TaxonomyManaging.language == "en")
             {
