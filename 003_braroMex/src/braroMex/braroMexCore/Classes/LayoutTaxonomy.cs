@@ -464,7 +464,7 @@ namespace braroMex.braroMexCore.Classes
                                     break;
                                 }
                             }
-                            if (!toGetAll)
+                            if (fhdr == null || !toGetAll)
                             {
                                 if (fhdr == null)
                                     continue;
@@ -513,7 +513,7 @@ namespace braroMex.braroMexCore.Classes
                                     break;
                                 }
                             }
-                            if (!toGetAll)
+                            if (fhdr == null || !toGetAll)
                             {
                                 if (fhdr == null)
                                     continue;
