@@ -85,6 +85,8 @@ namespace braroMex.braroMexCore.UI.Forms
                                 MessageBox.Show(LngLbl.Get("Domain value can not be empty for typed dimension:" + dim.strLabel));
                                 return;
                             }
+                            if (dim.IsNumeric)
+                                _IsNumeric = true;
                             if (!dim.IsNumeric)
                             {
                                 if (TypedMembers.ValidateDuplicateTyepedDomainLabel(ref currWs, ref lyt, dim.strHref, domValue))
