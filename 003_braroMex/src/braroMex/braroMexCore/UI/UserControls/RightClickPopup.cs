@@ -625,7 +625,7 @@ namespace braroMex.braroMexCore.UI.UserControls
             Startup.UnlockAllSheets(ws.Name);
             PrimaryElement prel = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo, ref ws, ref lyt, plc);
             PrimaryElement prelUp = GetPlaceholderValue.GetPrimaryElementForCell(colName, rowNo - 1, ref ws, ref lyt, plc);
-            if (prel.IndentLevel != 0 || prelUp != null)
+            if (prelUp != null)
             {
                 {
                     if (isverti)
@@ -672,13 +672,12 @@ namespace braroMex.braroMexCore.UI.UserControls
                                 r1.Insert(Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftDown, r.Cut());
                             }
                         }
-
-                        Startup.LockAllSheets(ws.Name);
-                        st.Protect();
                     }
                 }
 
             }
+            Startup.LockAllSheets(ws.Name);
+            st.Protect();
         }
 
         private void btnMovedown_Click(object sender, EventArgs e)
@@ -746,7 +745,7 @@ namespace braroMex.braroMexCore.UI.UserControls
 
             if (isverti)
             {
-                if (prelUp.IndentLevel >= prel.IndentLevel)
+                if (prelUp != null && prelUp.IndentLevel >= prel.IndentLevel)
                 {
                     List<PrimaryElement> prelLm = new List<PrimaryElement>();
                     PrimaryElement prelstr = new PrimaryElement();
@@ -790,9 +789,9 @@ namespace braroMex.braroMexCore.UI.UserControls
                     }
                 }
 
-                Startup.LockAllSheets(ws.Name);
-                st.Protect();
             }
+            Startup.LockAllSheets(ws.Name);
+            st.Protect();
         }
         private void btnDateAdd_Click(object sender, EventArgs e)
         {
