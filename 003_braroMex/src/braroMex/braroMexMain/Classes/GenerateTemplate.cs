@@ -498,7 +498,8 @@ namespace braroMex.braroMexCore.Classes
 
                 
 
-                    if (CommonData._NatureofReport == "Consolidated")
+                    bool blnTwoColumnsPresent = false;
+                    if (CommonData._NatureofReport == "Consolidated" && !SheetEditorBL.IsDefaultSheet(columnSheet.Name, ref blnTwoColumnsPresent))
                         continue;
                 
 
