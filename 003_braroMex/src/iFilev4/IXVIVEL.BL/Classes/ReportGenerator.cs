@@ -130,7 +130,7 @@ namespace braroMex.IXVIVEL.Utility
                                 tmpObj = rng.Value2;
                                 if (tmpObj != null)
                                 {
-                                    if (Convert.ToBoolean((rng.HasFormula)) && Convert.ToDouble(tmpObj) == 0)
+                                    if (Convert.ToBoolean((rng.HasFormula)) && tmpObj is double && (double)tmpObj == 0)
                                         continue;
                                     CheckIsEmpty = true;
                                     break;
@@ -381,14 +381,16 @@ namespace braroMex.IXVIVEL.Utility
                                 tmpObj = rng.Value2;
                                 if (tmpObj != null)
                                 {
-                                    if (Convert.ToBoolean((rng.HasFormula)) && Convert.ToDouble(tmpObj) > 0)
+                                    if (Convert.ToBoolean((rng.HasFormula)) && tmpObj is double && (double)tmpObj > 0)
                                     {
                                         CheckIsEmpty = true;
                                         break;
                                     }
                                     if (tmpObj is double && (double)tmpObj > 0)
+                                    {
                                         CheckIsEmpty = true;
-                                    break;
+                                        break;
+                                    }
                                 }
                             }
                             if (!CheckIsEmpty)
@@ -420,7 +422,7 @@ namespace braroMex.IXVIVEL.Utility
                                     {
                                         if (objFootNotes.HtmlText != "")
                                         {
-                                            thisParent.Add(_level.ToUpper() + j.ToString(), objFootNotes.HtmlText);
+                                            thisParent.Add(k.Chr() + j.ToString(), objFootNotes.HtmlText);
                                         }
                                     }
                                 }
@@ -431,8 +433,8 @@ namespace braroMex.IXVIVEL.Utility
                                 {
                                     if (objFootNotes2.HtmlText != "" && objFootNotes2.HtmlText != null)
                                     {
-                                        thisFN.Add(_level.ToUpper() + j.ToString(), objFootNotes2.HtmlText);
-                                        _actualCellVal += "_FN_" + _level.ToUpper() + j.ToString();
+                                        thisFN.Add(k.Chr() + j.ToString(), objFootNotes2.HtmlText);
+                                        _actualCellVal += "_FN_" + k.Chr() + j.ToString();
                                     }
                                 }
 
@@ -499,13 +501,12 @@ namespace braroMex.IXVIVEL.Utility
             {
                 foreach (DataTable dt in item.Tables)
                 {
-                    if (dt.Rows.Count == 0 || (dt.Rows.Count == 2 && dt.TableName != "Notes"))
+                    if (dt.Rows.Count == 0 || (dt.Rows.Count == 2 && dt.TableName != "Notes" && dt.TableName != "FootNotes"))
                         continue;
 
                     if (dt.TableName == "Notes")
                     {
 
-                        TextualNotes = new StringBuilder();
                         foreach (System.Data.DataRow dr in dt.Rows)
                         {
                             TextualNotes.Append(dr[0].ToString());
@@ -515,7 +516,6 @@ namespace braroMex.IXVIVEL.Utility
                     }
                     else if (dt.TableName == "FootNotes")
                     {
-                        HtmlFootNotes = new StringBuilder();
                         foreach (System.Data.DataRow dr in dt.Rows)
                         {
                             HtmlFootNotes.Append(dr["Text"].ToString());
