@@ -387,7 +387,7 @@ namespace braroMex.braroMexCore.Classes
             }
 
             SimpleRestriction sr = null;
-            if (!TaxonomyLoader.XbrlType.IsKnownXbrlType(type))
+            if (type != null && !TaxonomyLoader.XbrlType.IsKnownXbrlType(type))
             {
                 string[] arrType = type.Split(':');
                 string sType = arrType[arrType.Length - 1];
@@ -806,16 +806,16 @@ namespace braroMex.braroMexCore.Classes
 
             if (forStartDate)
             {
-                if (range.Value2.ToString() == "Current Year")
+                if (System.Convert.ToString(range.Value2) == "Current Year")
                     range.Value2 = "=" + CommonData._APPCONFIG.CurrentStartDate;
-                else if (range.Value2.ToString() == "Previous Year")
+                else if (System.Convert.ToString(range.Value2) == "Previous Year")
                     range.Value2 = "=" + CommonData._APPCONFIG.PreviousStartDate;
             }
             else
             {
-                if (range.Value2.ToString() == "Current Year")
+                if (System.Convert.ToString(range.Value2) == "Current Year")
                     range.Value2 = "=" + CommonData._APPCONFIG.CurrentEndDate;
-                else if (range.Value2.ToString() == "Previous Year")
+                else if (System.Convert.ToString(range.Value2) == "Previous Year")
                     range.Value2 = "=" + CommonData._APPCONFIG.PreviousEndDate;
             }
             range.Locked = true;
@@ -861,7 +861,7 @@ namespace braroMex.braroMexCore.Classes
                         string stDateHref = currPlc.StartCol + j;
                         string endDateHref = ExtensionMethods.Chr(ExtensionMethods.Asc(currPlc.StartCol) + 1) + j; 
 
-                        sFormula = "=" + currPlc.StartCol + j + "&" + '"' + " - " + '"' + "&" + ExtensionMethods.Chr(ExtensionMethods.Asc(currPlc.StartCol) + 1) + j;
+                        sFormula = "=" + combineDatePlc.StartCol + j + "&" + '"' + " - " + '"' + "&" + ExtensionMethods.Chr(ExtensionMethods.Asc(combineDatePlc.StartCol) + 1) + j;
 
                         aRange.Value2 = sFormula;
                         aRange.Locked = true;
@@ -902,7 +902,7 @@ namespace braroMex.braroMexCore.Classes
                                 //Get the element name
                                 object ocellValue = ws.get_Range(ExtensionMethods.Chr(j) + pcHoldr.StartRow, Type.Missing).Value2;
 
-                                if (ocellValue.ToString() == "Unit - Scale")
+                                if (System.Convert.ToString(ocellValue) == "Unit - Scale")
                                 {
                                     unitScaleFormula = "=" + CommonData._APPCONFIG.ViewGlobalUnit + "&" + '"' + "'" + '"' + "&" + CommonData._APPCONFIG.ViewGlobalScale;
                                     ws.get_Range(ExtensionMethods.Chr(j) + pcHoldr.StartRow, Type.Missing).Value2 = unitScaleFormula;
@@ -916,7 +916,7 @@ namespace braroMex.braroMexCore.Classes
                                 //Get the element name
                                 object ocellValue = ws.get_Range(pcHoldr.StartCol + j, Type.Missing).Value2;
 
-                                if (ocellValue.ToString() == "Unit - Scale")
+                                if (System.Convert.ToString(ocellValue) == "Unit - Scale")
                                 {
                                     unitScaleFormula = "=" + CommonData._APPCONFIG.ViewGlobalUnit + "&" + '"' + "'" + '"' + "&" + CommonData._APPCONFIG.ViewGlobalScale;
                                     ws.get_Range(pcHoldr.StartCol + j, Type.Missing).Value2 = unitScaleFormula;
