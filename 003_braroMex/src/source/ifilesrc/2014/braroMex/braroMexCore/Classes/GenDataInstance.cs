@@ -313,6 +313,8 @@ namespace braroMex.braroMexCore.Classes
             ExplicitMember member = new ExplicitMember();
             string ns = string.Empty, name = string.Empty;
             txm.GetNamespaceNameForHref(dimensionHref, ref ns, ref name);
+            if (!namespacesUsed.Contains(ns))
+                namespacesUsed.Add(ns);
             member.DimensionHref = dimensionHref;
             member.DimensionNs = ns;
             member.Dimension = name;
