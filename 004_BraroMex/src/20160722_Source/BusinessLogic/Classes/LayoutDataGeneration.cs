@@ -118,15 +118,17 @@ namespace braroMex.braroMexCore.Classes
                     Placeholder endPlaceholder = lyt.GetPrecedencePlaceholder("#ENDT#");
                     Dictionary<string, string> colsStDt = new Dictionary<string, string>();
                     Dictionary<string, string> colsEndDt = new Dictionary<string, string>();
-                    if ((stPlaceholder != null) && (endPlaceholder != null))
+                    if ((stPlaceholder != null) || (endPlaceholder != null))
                     {
                         int strtcolno = lyt.TablePlaceholder.StartCol.Asc();
 
                         for (int colno = strtcolno; colno <= lyt.TablePlaceholder.EndCol.Asc(); colno++)
                         {
                             string transcol = colno.Chr();
-                            colsStDt.Add(transcol, ((object)ws.get_Range(colno.Chr() + stPlaceholder.StartRow).Value2).ToNullString());
-                            colsEndDt.Add(transcol, ((object)ws.get_Range(colno.Chr() + endPlaceholder.StartRow).Value2).ToNullString());
+                            if (stPlaceholder != null)
+                                colsStDt.Add(transcol, ((object)ws.get_Range(colno.Chr() + stPlaceholder.StartRow).Value2).ToNullString());
+                            if (endPlaceholder != null)
+                                colsEndDt.Add(transcol, ((object)ws.get_Range(colno.Chr() + endPlaceholder.StartRow).Value2).ToNullString());
                         }
                     }
 
@@ -343,7 +345,7 @@ namespace braroMex.braroMexCore.Classes
 
                             if (primElem.LabelRole.ToLower().Contains(CalculationSheetHelper.PeriodStartWord))
                             {
-                                en = st.AddDays(-1);
+                                en = st == DateTime.MinValue ? st : st.AddDays(-1);
                                 st = DateTime.MinValue;
                             }
 
