@@ -200,7 +200,7 @@ namespace braroMex.braroMexCore.Classes
                                     {
                                         if (strHref.Contains(":"))
                                         {
-                                            strHref = s + strHref.Replace(':', '!');
+                                            strHref = strHref.Replace(':', '!');
                                             rg.Select();
                                             newWS.Hyperlinks.Add(CommonData._WORKBOOK.Application.Selection, "", strHref, "", s + strHref);
                                         }
@@ -265,7 +265,7 @@ namespace braroMex.braroMexCore.Classes
                                     {
                                         if (strHref.Contains(":"))
                                         {
-                                            strHref = s + strHref.Replace(':', '!');
+                                            strHref = strHref.Replace(':', '!');
                                             rg.Select();
                                             newWS.Hyperlinks.Add(CommonData._WORKBOOK.Application.Selection, "", strHref, "", s + strHref);
                                         }
