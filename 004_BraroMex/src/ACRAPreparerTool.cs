@@ -149,7 +149,7 @@ namespace braroMex.braroMexCore.Classes
                                                 }
                                                 if (!String.IsNullOrEmpty(serverNote))
                                                 {
-                                                    if (serialWithNotes.Find(x => x.SerialNote != null) == null)
+                                                    if (serialWithNotes.Find(x => x.ElHref == prmEle.ElHref && x.SerialNote != null) == null)
                                                     {
                                                         if (serialLblPlaceholder != null)
                                                         {
@@ -216,7 +216,7 @@ namespace braroMex.braroMexCore.Classes
                                             }
                                             if (!String.IsNullOrEmpty(serverNote))
                                             {
-                                                if (serialWithNotes.Find(x => x.SerialNote != null) == null)
+                                                if (serialWithNotes.Find(x => x.ElHref == prmEle.ElHref && x.SerialNote != null) == null)
                                                 {
                                                     if (serialLblPlaceholder != null)
                                                     {
