@@ -451,7 +451,7 @@ namespace braroMex.braroMexCore.Classes
 
                                                 string cellFormula = ZeroFormulaCalculation.GetFormulaForCell(ref destinationCell);
 
-                                                if (string.IsNullOrEmpty(cellFormula) || !string.IsNullOrEmpty(formula.SourcePrimary))
+                                                if ((string.IsNullOrEmpty(cellFormula) || !string.IsNullOrEmpty(formula.SourcePrimary)) && !string.IsNullOrEmpty(colContent))
                                                 {
                                                     string formulaText = colContent.Replace("+", "+1*");
 
