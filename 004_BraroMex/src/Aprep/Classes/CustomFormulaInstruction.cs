@@ -310,7 +310,7 @@ namespace braroMex.braroMexCore.Classes
                                         if (pe.LabelRole.ToLower().Contains(CalculationSheetHelper.PeriodStartWord))
                                             continue;
 
-                                        if (pe.ElHref == item.SrcCell.LineItem)
+                                        if (pe.ElHref == item.DestCell.LineItem)
                                         {
                                             uehOrefRowNo = layOut.TablePlaceholder.StartRow + i;
                                             break;
@@ -457,11 +457,12 @@ namespace braroMex.braroMexCore.Classes
                                         else
                                         {
                                             string formulaValue = string.Empty;
-                                            if (dic_dommText.ContainsKey(key))
+                                            string srcKey = dic_srcAddressCell[key];
+                                            if (dic_dommText.ContainsKey(srcKey))
                                             {
                                                 formulaValue = item.TextValue
-                                                    .Replace("[Dest-Cell]", "\"&MID(ADDRESS(" + rowOccur + ",COLUMN(" + key.Replace(":", "") + ")),2,1)&\"")
-                                                     .Replace("[Src-Val]", "\"&" + dic_dommText[key]);
+                                                    .Replace("[Dest-Cell]", "\"&MID(ADDRESS(" + rowOccur + ",COLUMN(" + srcKey.Replace(":", "") + ")),2,1)&\"")
+                                                     .Replace("[Src-Val]", "\"&" + dic_dommText[srcKey]);
 
                                                 formulaValue = "=\"" + formulaValue + "\"";
                                             }
