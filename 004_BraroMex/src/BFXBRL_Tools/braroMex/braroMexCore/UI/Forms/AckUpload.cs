@@ -28,7 +28,7 @@ public class AckUpload : Form
 
     private void chkackupload_CheckedChanged(object sender, EventArgs e)
     {
-        if (!this.chkackupload.Checked)
+        if (this.chkackupload.Checked)
         {
             this.btnack.Enabled = true;
             return;
