@@ -200,6 +200,10 @@ namespace braroMex.IXVIVEL.UI.Forms
                             var existVal = Convert.ToString(Target.Value2);
                             decimal eVal;
                             decimal.TryParse(existVal, out eVal);
+                            if (isPercentage && Convert.ToString(Target.NumberFormat).Contains("%"))
+                            {
+                                eVal *= 100;
+                            }
                             amt += eVal;
 
                             if (!isPercentage)
@@ -217,11 +221,14 @@ namespace braroMex.IXVIVEL.UI.Forms
                                 var fnBL = new braroMexCore.Classes.FootNotesBL(true);
                                 Startup.UnlockAllSheets(ws.Name);
                                 fnBL.DeleteFootNote(Target.Row, Target.Column.Chr(), ref ws);
-                                Startup.LockAllSheets(ws.Name);
                             }
                             catch
                             {
                                 //Catch error if any Footnote not Found
+                            }
+                            finally
+                            {
+                                Startup.LockAllSheets(ws.Name);
                             }
                         }
                         else
