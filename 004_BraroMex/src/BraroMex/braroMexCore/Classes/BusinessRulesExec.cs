@@ -214,6 +214,7 @@ namespace braroMex.braroMexCore.Classes
                     else
                     {
                         preconditioncheck = false;
+                        break;
                     }
                 }
             }
