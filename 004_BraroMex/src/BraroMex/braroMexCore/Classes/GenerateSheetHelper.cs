@@ -34,7 +34,7 @@ namespace braroMex.braroMexCore.Classes
                     return;
                 }
             }
-            foreach (TreeNode trn in treeNode.Nodes)
+            foreach (TreeNode trn in treeNode.Nodes.Cast<TreeNode>().ToList())
             {
                 var trn1 = trn;
                 GetPrimaryTreeFromTreeNode(ref trn1);
