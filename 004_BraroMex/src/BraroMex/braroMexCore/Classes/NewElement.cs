@@ -288,7 +288,7 @@ namespace braroMex.braroMexCore.Classes
                     catch (Exception ex)
                     {
                         MessageBox.Show("GetNewElements :" + i + Environment.NewLine + ex.Message);
-                        break;
+                        continue;
                     }
                 }
                 else
