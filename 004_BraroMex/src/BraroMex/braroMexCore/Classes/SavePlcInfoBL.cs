@@ -27,7 +27,7 @@ namespace braroMex.braroMexCore.Classes
                 int firstRow;
 
                 row = 1;
-                rng = tws.Cells.Find(lytDet.LayoutID, tws.Cells[1, 4],
+                rng = ((Range)tws.Columns[4]).Find(lytDet.LayoutID, tws.Cells[1, 4],
                     XlFindLookIn.xlFormulas, XlLookAt.xlWhole,
                     XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
                 if (rng != null && rng.Column == 4)
@@ -77,6 +77,10 @@ namespace braroMex.braroMexCore.Classes
                                 ws.get_Range(lytDet.GetLeftPrimaryCol() +
                                 r).Value2;
                             tws.get_Range("E" + row).Value2 = usrTag;
+                            if (!String.IsNullOrEmpty(value))
+                            {
+                                row++;
+                            }
                         }
                         if (!String.IsNullOrEmpty(value))
                         {
@@ -112,14 +116,18 @@ namespace braroMex.braroMexCore.Classes
 
                     if (!(usrTag == null && value == null))
                     {
-                        if (pl != null)
+                        if (usrTag != null)
                         {
                             tws.get_Range("D" + row).Value2 =
                                 ws.get_Range(ExtensionMethods.Chr(c) +
                                 lytDet.GetTopPrimaryRow()).Value2;
                             tws.get_Range("E" + row).Value2 = usrTag;
+                            if (value != null)
+                            {
+                                row++;
+                            }
                         }
-                        if (pl1 != null)
+                        if (value != null)
                         {
                             tws.get_Range("D" + row).Value2 =
                                 ws.get_Range(ExtensionMethods.Chr(c) +
@@ -140,7 +148,7 @@ namespace braroMex.braroMexCore.Classes
                 string tag;
 
                 row = 1;
-                rng = tws.Cells.Find(lytDet.LayoutID, tws.Cells[1, 6],
+                rng = ((Range)tws.Columns[6]).Find(lytDet.LayoutID, tws.Cells[1, 6],
                     XlFindLookIn.xlFormulas, XlLookAt.xlWhole,
                     XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
                 if (rng != null && rng.Column == 6)
@@ -279,7 +287,7 @@ namespace braroMex.braroMexCore.Classes
                         int lastRow;
                         int row;
 
-                        rng = tws.Cells.Find(lytDet.LayoutID, tws.Cells[1, 4],
+                        rng = ((Range)tws.Columns[4]).Find(lytDet.LayoutID, tws.Cells[1, 4],
                                 XlFindLookIn.xlFormulas, XlLookAt.xlWhole,
                                 XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
                         if (rng != null && rng.Column == 4)
@@ -331,7 +339,7 @@ namespace braroMex.braroMexCore.Classes
                 Range rng;
                 List<PlcData> data = new List<PlcData>();
 
-                rng = tws.Cells.Find(lytDet.LayoutID, tws.Cells[1, 4],
+                rng = ((Range)tws.Columns[4]).Find(lytDet.LayoutID, tws.Cells[1, 4],
                                 XlFindLookIn.xlFormulas, XlLookAt.xlWhole,
                                 XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
                 if (rng != null && rng.Column == 4)
@@ -452,7 +460,7 @@ namespace braroMex.braroMexCore.Classes
                 Range rng;
                 List<PlcData> data = new List<PlcData>();
 
-                rng = tws.Cells.Find(lytDet.LayoutID, tws.Cells[1, 6],
+                rng = ((Range)tws.Columns[6]).Find(lytDet.LayoutID, tws.Cells[1, 6],
                                 XlFindLookIn.xlFormulas, XlLookAt.xlWhole,
                                 XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
                 if (rng != null && rng.Column == 6)
