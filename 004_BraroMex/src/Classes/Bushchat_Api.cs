@@ -120,7 +120,7 @@ namespace braroMex.braroMexCore.Classes
 
                 string zipSavePath = Path.Combine(instanceFolder, "temp_out.zip");
 
-                var fileStream = new FileStream(zipSavePath, FileMode.OpenOrCreate, FileAccess.Write);
+                var fileStream = new FileStream(zipSavePath, FileMode.Create, FileAccess.Write);
                 using (var response = httpWebRequest.GetResponse())
                 using (var intermediateStream = response.GetResponseStream())
                 {
@@ -145,7 +145,12 @@ namespace braroMex.braroMexCore.Classes
                     for (int fileCount = 0; fileCount < generatedResults.Length; fileCount++)
                     {
                         FileInfo subfile = generatedResults[fileCount];
-                        File.Move(subfile.FullName, Path.Combine(instanceFolder, subfile.Name));
+                        string resultPath = Path.Combine(instanceFolder, subfile.Name);
+                        if (File.Exists(resultPath))
+                        {
+                            File.Delete(resultPath);
+                        }
+                        File.Move(subfile.FullName, resultPath);
                     }
                     validationresultDir.Delete();
                 }
