@@ -312,8 +312,8 @@ namespace braroMex.braroMexCore.Classes
                                                 if (isMatchCtx)
                                                 {
                                                     decimal tmpDecSUm = 0;
-                                                    decimal.TryParse(insEl_Ch.value, out tmpDecSUm);
-                                                    OldElement oldCMul = singleMapping.OldElementList.Find(p => p.OldID == insEl_Ch.Element);
+                                                    decimal.TryParse(insEl_Ch.value, NumberStyles.Number, CultureInfo.InvariantCulture, out tmpDecSUm);
+                                                    OldElement oldCMul = singleMapping.OldElementList.Find(p => p.OldID == insEl_Ch.Element) ?? singleMapping.OldElementList.Find(p => p.OldID == "*");
                                                     multPagesCnts += Convert.ToDecimal(oldCMul.Multiplier) * tmpDecSUm;
                                                     someDataForMulti = true;
                                                 }
@@ -546,7 +546,7 @@ namespace braroMex.braroMexCore.Classes
                     if (thisExplMems[indT].prefixDimension.ElId() != TaxonomyLoader.InstanceContext.ConsolidatedDimensionId)
                     {
                         thisExplMems.RemoveAt(indT);
-                        break;
+                        indT--;
                     }
                 }
                 for (int indT = 0; indT < othExplMems.Count; indT++)
@@ -554,7 +554,7 @@ namespace braroMex.braroMexCore.Classes
                     if (othExplMems[indT].prefixDimension.ElId() != TaxonomyLoader.InstanceContext.ConsolidatedDimensionId)
                     {
                         othExplMems.RemoveAt(indT);
-                        break;
+                        indT--;
                     }
                 }
             }
