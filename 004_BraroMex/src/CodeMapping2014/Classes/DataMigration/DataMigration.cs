@@ -236,6 +236,10 @@ namespace braroMex.braroMexCore.Classes
 
                 _isCompatibilityMode = false;
             }
+            catch (HigherVersionException)
+            {
+                throw;
+            }
             catch
             {
                 throw new InvalidTemplateException();
@@ -827,7 +831,8 @@ namespace braroMex.braroMexCore.Classes
                                 {
                                     if (xe.Type == "http://www.xbrl.org/2003/instance:dateItemType" || xe.Type == "http://www.xbrl.org/2003/instance:datetimeItemType")
                                     {
-                                        DateTime dt = Convert.ToDateTime(currCellValue);
+                                        double oaDate;
+                                        DateTime dt = double.TryParse(currCellValue, out oaDate) ? DateTime.FromOADate(oaDate) : Convert.ToDateTime(currCellValue);
                                         currCellValue = dt.ToString("yyyy-MM-dd");
                                     }
                                 }
