@@ -364,7 +364,8 @@ namespace braroMex.braroMexCore.Classes
                 {
                     List<PrimaryElement> listPriEle = serNote.ReadSerialToNote(serialXmlDoc, strLinkName);
                     List<string> lineitems = LoadExtensionTaxonomy.GetLineItemsFromPresentationArcs(strLinkName.ElrPart(),false);
-                    lineitems = lineitems.Distinct().ToList<string>();
+                    if (lineitems != null)
+                        lineitems = lineitems.Distinct().ToList<string>();
                     if (lineitems != null && lineitems.Count > 0)
                     {
                         foreach (string lineItem1 in lineitems)
@@ -378,7 +379,7 @@ namespace braroMex.braroMexCore.Classes
                             {
                                 if (listPriEle != null && listPriEle.Count > 0)
                                 {
-                                    PrimaryElement chkPri = listPriEle.Find(x => x.ElHref == lineItem1);
+                                    PrimaryElement chkPri = listPriEle.Find(x => x.ElHref.ElementId() == lineItem1);
                                     if (chkPri == null)
                                     {
                                         BusinessRuleResult brResult = new BusinessRuleResult();
