@@ -199,9 +199,9 @@ namespace braroMex.braroMexCore.Classes
 
                 DateTime PrvStartDate = _gpOldDate.PreviousStartDate;
 
-                DateTime Prv2EndDate = PrvStartDate.AddYears(-1).AddDays(1);
+                DateTime Prv2EndDate = PrvStartDate.AddYears(-1);
 
-                _OldPrvToPrvStEnDate = Prv2EndDate.ToString("dd/MM/yyyy") + '@' + PrvStartDate.ToString("dd/MM/yyyy");
+                _OldPrvToPrvStEnDate = Prv2EndDate.ToString("dd/MM/yyyy") + '@' + PrvStartDate.AddDays(-1).ToString("dd/MM/yyyy");
             }
 
             if (_StEnDateStr == _OldPrvStEnDateStr)
