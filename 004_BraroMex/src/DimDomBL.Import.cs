@@ -23,11 +23,13 @@ namespace braroMex.braroMexCore.Classes
         {
             bool left = primariesHorizontal;
             List<Placeholder> domains = lyt.GetPlaceholderInRegion(PlaceholderIdentifier.Domain, left ? PlaceholderType.Left : PlaceholderType.Top);
+            List<List<string>> domainLists = new List<List<string>>();
             foreach (Placeholder domain in domains)
             {
                 string header = ExtensionMethods.ToNullString(ws.get_Range(left ? domain.StartCol + lyt.GetTopDomainRow() : lyt.GetLeftDomainCol() + domain.StartRow, Type.Missing).Value2) ?? string.Empty;
                 if (!exDomains.ContainsKey(header))
                     exDomains.Add(header, new List<string>());
+                domainLists.Add(domainLists.Contains(exDomains[header]) ? new List<string>() : exDomains[header]);
             }
             int first = left ? lyt.TablePlaceholder.StartRow : lyt.TablePlaceholder.StartCol.Asc();
             int last = left ? lyt.TablePlaceholder.EndRow : lyt.TablePlaceholder.EndCol.Asc();
@@ -41,7 +43,7 @@ namespace braroMex.braroMexCore.Classes
                 for (int d = 0; d < domains.Count; d++)
                 {
                     string label = left ? domains[d].StartCol + i : i.Chr() + domains[d].StartRow;
-                    exDomains.ElementAt(d).Value.Add(ExtensionMethods.ToNullString(ws.get_Range(label, Type.Missing).Value2) ?? string.Empty);
+                    domainLists[d].Add(ExtensionMethods.ToNullString(ws.get_Range(label, Type.Missing).Value2) ?? string.Empty);
                 }
             }
         }
