@@ -63,7 +63,7 @@ namespace braroMex.braroMexCore.Classes
             List<GuidanceNotesMapping> gnotelist = gnotes.getMappingDetails();
             foreach (GuidanceNotesMapping gnote in gnotelist)
             {
-                if (gnote.ElementId.Contains(ElementId) &&
+                if (string.Equals(gnote.ElementId, ElementId) &&
                     gnote.ELRCode.Contains(ELRCode) &&
                     gnote.LabelRole.Contains(LabelRole))
                 {
