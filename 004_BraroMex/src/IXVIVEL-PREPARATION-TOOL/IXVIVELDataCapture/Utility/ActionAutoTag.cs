@@ -45,6 +45,7 @@ namespace braroMex.IXVIVEL.Utility
                                                 if (!(beAggregation.overWriteData ?? true))
                                                 {
                                                     HighlightTagCells(column => column >= 1, Color.Orange);
+                                                    Startup.LockAllSheets(ws.Name);
                                                     return false;
                                                 }
 
@@ -58,6 +59,7 @@ namespace braroMex.IXVIVEL.Utility
                                                         if (!ConfirmOverwrite())
                                                         {
                                                             HighlightTagCells(column => column >= 1, Color.Orange);
+                                                            Startup.LockAllSheets(ws.Name);
                                                             return false;
                                                         }
                                                     }
@@ -77,6 +79,7 @@ namespace braroMex.IXVIVEL.Utility
                                                         if (!ConfirmOverwrite())
                                                         {
                                                             HighlightTagCells(column => column >= 2, Color.Orange);
+                                                            Startup.LockAllSheets(ws.Name);
                                                             return false;
                                                         }
                                                     }
@@ -101,6 +104,7 @@ namespace braroMex.IXVIVEL.Utility
                                                         if (!ConfirmOverwrite())
                                                         {
                                                             HighlightTagCells(column => column >= noteKey, Color.Orange);
+                                                            Startup.LockAllSheets(ws.Name);
                                                             return false;
                                                         }
                                                     }
