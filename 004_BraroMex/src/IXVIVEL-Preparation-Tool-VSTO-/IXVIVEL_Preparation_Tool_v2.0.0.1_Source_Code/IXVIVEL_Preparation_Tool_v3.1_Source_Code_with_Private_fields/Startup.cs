@@ -585,6 +585,7 @@ namespace braroMex.braroMexCore.Classes
 
                     if (DateTime.TryParse(ctrl.PreviousStartDate, out date))
                     {
+                        date = date.AddDays(-1);
                         r.NumberFormat = "@";
                         r.Value2 = date.ToString("dd/MM/yyyy");
                     }
@@ -843,8 +844,8 @@ namespace braroMex.braroMexCore.Classes
                 {
                     Range r = (CommonData._WORKBOOK.Sheets[dets[0]] as Worksheet).get_Range(dets[1], Type.Missing);
                     r.NumberFormat = "@";
-                    string MandatoryExtendedlinkAsPerScopingQuestion = r.Value2.ToString();
-                    braroMex.IXVIVEL.Utility.ActionScopingQuestion.MandatoryExtendedlinkAsPerScopingQuestion = MandatoryExtendedlinkAsPerScopingQuestion.Split(',').ToList();
+                    string MandatoryExtendedlinkAsPerScopingQuestion = Convert.ToString(r.Value2);
+                    braroMex.IXVIVEL.Utility.ActionScopingQuestion.MandatoryExtendedlinkAsPerScopingQuestion = MandatoryExtendedlinkAsPerScopingQuestion == string.Empty ? new List<string>() : MandatoryExtendedlinkAsPerScopingQuestion.Split(',').ToList();
 
                 }
                 dets = null;
@@ -855,8 +856,8 @@ namespace braroMex.braroMexCore.Classes
                 {
                     Range r = (CommonData._WORKBOOK.Sheets[dets[0]] as Worksheet).get_Range(dets[1], Type.Missing);
                     r.NumberFormat = "@";
-                    string MandatoryExtendedlinkAsPerScopingQuestionRemove = r.Value2.ToString();
-                    braroMex.IXVIVEL.Utility.ActionScopingQuestion.MandatoryExtendedlinkAsPerScopingQuestionRemove = MandatoryExtendedlinkAsPerScopingQuestionRemove.Split(',').ToList();
+                    string MandatoryExtendedlinkAsPerScopingQuestionRemove = Convert.ToString(r.Value2);
+                    braroMex.IXVIVEL.Utility.ActionScopingQuestion.MandatoryExtendedlinkAsPerScopingQuestionRemove = MandatoryExtendedlinkAsPerScopingQuestionRemove == string.Empty ? new List<string>() : MandatoryExtendedlinkAsPerScopingQuestionRemove.Split(',').ToList();
 
 
                 }
