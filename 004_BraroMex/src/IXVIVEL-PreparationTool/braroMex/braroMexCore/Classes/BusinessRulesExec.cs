@@ -295,7 +295,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         if (lstInstNonMtchEle != null && lstInstNonMtchEle.Count > 0)
                         {
-                            List<InstanceElement> instElementFound = lstInstNonMtchEle.FindAll(x => x.contextRef == instMtchEle.contextRef);
+                            List<InstanceElement> instElementFound = lstInstNonMtchEle.FindAll(x => IsSameContextIgnoringNature(insd, x.contextRef, instMtchEle.contextRef, natureOfReportNamespace, natureOfReportValue));
 
                             if (instElementFound == null || instElementFound.Count <= 0)
                             {
@@ -330,7 +330,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         if (lstInstMtchEle != null && lstInstMtchEle.Count > 0)
                         {
-                            List<InstanceElement> instElementFound = lstInstMtchEle.FindAll(x => x.contextRef == instMtchEle.contextRef);
+                            List<InstanceElement> instElementFound = lstInstMtchEle.FindAll(x => IsSameContextIgnoringNature(insd, x.contextRef, instMtchEle.contextRef, natureOfReportNamespace, natureOfReportValue));
                             if (instElementFound == null || instElementFound.Count <= 0)
                             {
                                 BusinessRuleResult BLRslt = new BusinessRuleResult();
@@ -359,6 +359,16 @@ namespace braroMex.braroMexCore.Classes
             }
 
             return rslt;
+        }
+
+        private bool IsSameContextIgnoringNature(InstanceData insd, string ctxRefA, string ctxRefB, string natureDim, string natureVal)
+        {
+            InstanceContext a = insd.insCtxs.Find(x => x.contextRefId == ctxRefA);
+            InstanceContext b = insd.insCtxs.Find(x => x.contextRefId == ctxRefB);
+            if (a == null || b == null || a.IsInstant != b.IsInstant) return false;
+            if (a.IsInstant == true ? a.InstanceDate != b.InstanceDate : (a.PeriodStartDate != b.PeriodStartDate || a.PeriodEndDate != b.PeriodEndDate)) return false;
+            Func<InstanceContext, List<string>> keys = c => c.explicitMembers.Cast<ExplicitMember>().Where(m => !(m.prefixDimension.ElementId() == natureDim && m.prefixDomain.ElementId() == natureVal)).Select(m => m.prefixDimension.ElementId() + "|" + m.prefixDomain.ElementId()).OrderBy(k => k).ToList();
+            return keys(a).SequenceEqual(keys(b));
         }
 
         private List<BusinessRuleResult> ElementRestatedMatching(string strTag, string elementId, InstanceData insd,  bool IsignoreDim)
