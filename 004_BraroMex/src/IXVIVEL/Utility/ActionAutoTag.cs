@@ -61,6 +61,7 @@ namespace braroMex.IXVIVEL.Utility
                 {
                     prim = null;
                     usrLbl = null;
+                    serial = null;
                     table = l.TablePlaceholder;
                     if (targetCell == null || (targetCell.Column >= l.StartCol.Asc() && targetCell.Column <= l.EndCol.Asc() && targetCell.Row >= l.StartRow && targetCell.Row <= l.EndRow))
                     {
@@ -298,7 +299,7 @@ namespace braroMex.IXVIVEL.Utility
                             {
                                 int i = prim.StartCol.Asc();
                                 int addNum = 0;
-                                while (i < prim.EndCol.Asc())
+                                while (i <= prim.EndCol.Asc())
                                 {
                                     text = Convert.ToString(ws.Range[i.Chr() + (l.StartRow - 3)].Value2);
                                     primValue = text;
@@ -384,7 +385,7 @@ namespace braroMex.IXVIVEL.Utility
                                             
                                             if (IsFigValueNull(primValue, dtResult, isNoteColumn,
                                                                                             mExcessRow) ==
-                                                                false && IsFigureValueCellForEdit(ws, table.StartCol + 
+                                                                false && IsFigureValueCellForEdit(ws, (table.StartCol.Asc() + addNum).Chr() + 
                                             (table.StartRow + mExcessRow),text)
                                                 &&
                                                 (!overWriteData.HasValue || overWriteData.Value ||
@@ -403,15 +404,15 @@ namespace braroMex.IXVIVEL.Utility
                                         {
                                             int pStartRow = table.StartRow;
                                             string pStartCol = (table.StartCol.Asc() + addNum).Chr();
-                                            int uStartRow = table.StartRow;
-                                            string uStartCol = (usrLbl.StartCol.Asc() + addNum).Chr();
-                                            int sStartRowExist = serial.StartRow;
-                                            string sStartColExist = (serial.StartCol.Asc() + addNum).Chr();
+                                            int uStartRow = usrLbl != null ? usrLbl.StartRow : 0;
+                                            string uStartCol = usrLbl != null ? (usrLbl.StartCol.Asc() + addNum).Chr() : null;
+                                            int sStartRowExist = serial != null ? serial.StartRow : 0;
+                                            string sStartColExist = serial != null ? (serial.StartCol.Asc() + addNum).Chr() : null;
 
                                             //Adding primary after note no. /serial if text is existing in future
                                             if (usrLbl != null && IsFigureValueCellForEdit(ws, pStartCol + pStartRow,text) && (!overWriteData.HasValue || overWriteData.Value || ws.Range[uStartCol + sStartRowExist].Value2 == null))
                                             {
-                                                string prevText = Convert.ToString(ws.Range[sStartColExist + uStartRow].Value2);
+                                                string prevText = Convert.ToString(ws.Range[uStartCol + uStartRow].Value2);
                                                 if (footnoteText != null && footnoteText.Count > 0 && isOverwriteDragDrop == false && !string.IsNullOrEmpty(prevText))
                                                 {
                                                     prevText = prevText + "|" + footnoteText[0].ParentLabelText;
