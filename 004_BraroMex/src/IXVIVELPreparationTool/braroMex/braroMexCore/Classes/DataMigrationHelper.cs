@@ -62,10 +62,11 @@ namespace braroMex.braroMexCore.Classes
         /// </example>
         internal TemplateData  LoadTemplateData(string path)
         {
+            XmlReader reader = null;
             try
             {
                 TemplateData data = new TemplateData();
-                XmlReader reader = XmlReader.Create(path);
+                reader = XmlReader.Create(path);
 
                 while (reader.Read())
                 {
@@ -82,7 +83,7 @@ namespace braroMex.braroMexCore.Classes
                                 if (reader.LocalName == "ExtendedLink")
                                 {
                                     TemplateData.ExtendedLink extendedlink = new TemplateData.ExtendedLink();
-                                    extendedlink.Name = reader.GetAttribute("Name");
+                                    extendedlink.Name = HttpUtility.HtmlDecode(reader.GetAttribute("Name"));
 
                                     while (reader.Read())
                                     {
@@ -100,10 +101,10 @@ namespace braroMex.braroMexCore.Classes
                                                 if (reader.LocalName == "Element")
                                                 {
                                                     TemplateData.Element element = new TemplateData.Element();
-                                                    element.Id = reader.GetAttribute("Id");
-                                                    element.PreferredLabel = reader.GetAttribute("PreferredLabel");
-                                                    element.CompanyLabel = reader.GetAttribute("CompanyLabel");
-                                                    element.SerialToNote = reader.GetAttribute("SerialToNote");
+                                                    element.Id = HttpUtility.HtmlDecode(reader.GetAttribute("Id"));
+                                                    element.PreferredLabel = HttpUtility.HtmlDecode(reader.GetAttribute("PreferredLabel"));
+                                                    element.CompanyLabel = HttpUtility.HtmlDecode(reader.GetAttribute("CompanyLabel"));
+                                                    element.SerialToNote = HttpUtility.HtmlDecode(reader.GetAttribute("SerialToNote"));
 
                                                     label.Elements.Add(element);
                                                 }
@@ -119,13 +120,13 @@ namespace braroMex.braroMexCore.Classes
                                         else if (reader.LocalName == "ElementInfo")
                                         {
                                             TemplateData.ElementInfo element = new TemplateData.ElementInfo();
-                                            element.Id = reader.GetAttribute("Id");
-                                            element.Unit = reader.GetAttribute("Unit");
-                                            element.Scale = reader.GetAttribute("Scale");
-                                            element.LabelRole = reader.GetAttribute("LabelRole");
-                                            element.SheetName = reader.GetAttribute("SheetName");
-                                            element.CellNo = reader.GetAttribute("CellNo");
-                                            element.Label = reader.GetAttribute("Label");
+                                            element.Id = HttpUtility.HtmlDecode(reader.GetAttribute("Id"));
+                                            element.Unit = HttpUtility.HtmlDecode(reader.GetAttribute("Unit"));
+                                            element.Scale = HttpUtility.HtmlDecode(reader.GetAttribute("Scale"));
+                                            element.LabelRole = HttpUtility.HtmlDecode(reader.GetAttribute("LabelRole"));
+                                            element.SheetName = HttpUtility.HtmlDecode(reader.GetAttribute("SheetName"));
+                                            element.CellNo = HttpUtility.HtmlDecode(reader.GetAttribute("CellNo"));
+                                            element.Label = HttpUtility.HtmlDecode(reader.GetAttribute("Label"));
 
                                             while (reader.Read())
                                             {
@@ -149,9 +150,9 @@ namespace braroMex.braroMexCore.Classes
                                                 else if (reader.LocalName == "ContextInfo")
                                                 {
                                                     TemplateData.ContextInfo contextInfo = new TemplateData.ContextInfo();
-                                                    contextInfo.StartDate = reader.GetAttribute("StartDate");
-                                                    contextInfo.EndDate = reader.GetAttribute("EndDate");
-                                                    contextInfo.HypercubeId = reader.GetAttribute("HypercubeId");
+                                                    contextInfo.StartDate = HttpUtility.HtmlDecode(reader.GetAttribute("StartDate"));
+                                                    contextInfo.EndDate = HttpUtility.HtmlDecode(reader.GetAttribute("EndDate"));
+                                                    contextInfo.HypercubeId = HttpUtility.HtmlDecode(reader.GetAttribute("HypercubeId"));
 
                                                     while (reader.Read())
                                                     {
@@ -160,8 +161,8 @@ namespace braroMex.braroMexCore.Classes
                                                         else if (reader.LocalName == "Dimension")
                                                         {
                                                             TemplateData.Dimension dimension  = new TemplateData.Dimension ();
-                                                            dimension.Id = reader.GetAttribute("Id");
-                                                            dimension.DomainId = reader.GetAttribute("DomainId");
+                                                            dimension.Id = HttpUtility.HtmlDecode(reader.GetAttribute("Id"));
+                                                            dimension.DomainId = HttpUtility.HtmlDecode(reader.GetAttribute("DomainId"));
                                                             bool val = false;
                                                             if (bool.TryParse(reader.GetAttribute("isTyped"),out val))
                                                             {
@@ -192,10 +193,13 @@ namespace braroMex.braroMexCore.Classes
                     }
                 }
 
+                reader.Close();
                 return data;
             }
             catch
             {
+                if (reader != null)
+                    reader.Close();
                 return null;
             }
         }
@@ -373,7 +377,8 @@ namespace braroMex.braroMexCore.Classes
                             {
                                 task.Name = HttpUtility.HtmlDecode(taskName);
                             }
-                            reader.Read();
+                            if (!reader.IsEmptyElement)
+                                reader.Read();
 
                             if (reader.LocalName == "Parameters")
                             {
@@ -515,10 +520,11 @@ namespace braroMex.braroMexCore.Classes
         /// <returns>Content-Page List according to entity.</returns>
         internal List<BackupInformation> LoadContentPageData(string path)
         {
+            XmlReader reader = null;
             try
             {
                 List<BackupInformation> CPartList = new List<BackupInformation>();
-                XmlReader reader = System.Xml.XmlReader.Create(path);
+                reader = System.Xml.XmlReader.Create(path);
                 while (reader.Read())
                 {
                     // Check to make sure this is an element node
@@ -528,6 +534,7 @@ namespace braroMex.braroMexCore.Classes
                         {
                             while (reader.Read())
                             {
+                                if (reader.NodeType != XmlNodeType.Element) continue;
                                 BackupInformation BackupInformation = new BackupInformation();
                                 //Get title attribute.
                                 var title = reader.GetAttribute("Title");
@@ -547,10 +554,13 @@ namespace braroMex.braroMexCore.Classes
                         }
                     }
                 }
+                reader.Close();
                 return CPartList;
             }
             catch
             {
+                if (reader != null)
+                    reader.Close();
                 return null;
             }
         }
