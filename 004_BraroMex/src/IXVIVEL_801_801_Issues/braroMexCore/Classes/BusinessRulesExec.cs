@@ -274,11 +274,11 @@ namespace braroMex.braroMexCore.Classes
 
                                             if (chkEle.ToCheckContext)
                                             {
-                                                thenEle = insd.insEls.FindAll(ele => ele.prefixElement == chkEle.ThenElement && ele.contextRef != inst.contextRef);
+                                                thenEle = insd.insEls.FindAll(ele => ele.prefixElement == lnk.TextBlockHref && ele.contextRef != inst.contextRef);
                                             }
                                             else
                                             {
-                                                thenEle = insd.insEls.FindAll(ele => ele.prefixElement == chkEle.ThenElement);
+                                                thenEle = insd.insEls.FindAll(ele => ele.prefixElement == lnk.TextBlockHref);
                                             }
                                             if(thenEle != null && thenEle.Count > 0)
                                             {
