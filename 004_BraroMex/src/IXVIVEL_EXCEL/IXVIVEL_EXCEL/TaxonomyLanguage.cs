@@ -29,6 +29,8 @@ namespace braroMex.braroMexCore.Classes
                     return XlHAlign.xlHAlignLeft;
                 else if (halign == XlHAlign.xlHAlignLeft)
                     return XlHAlign.xlHAlignRight;
+                else
+                    return halign;
             }
             else if (TaxonomyLoader.TaxonomyManaging.language == "en")
             {
