@@ -305,6 +305,10 @@ namespace braroMex.IXVIVEL.Utility
                         tags = tagsList[0];
                     }
                 }
+                if (!string.IsNullOrEmpty(tags))
+                {
+                    DataStructure.SuggestedAutoTagList.Add(tags);
+                }
                 tags = string.Empty;
             }
         }
@@ -341,7 +345,7 @@ namespace braroMex.IXVIVEL.Utility
             /* Find If the browsed text has any matching element tag in the rules of other companies */
             DataStructure.CompanyMasterList.Exists(delegate(CompanyMaster cmpMst)
             {
-                if (!cmpMst.CompanyRegNo.ToUpper().Equals(DataStructure.CompanyRegistrationNo.ToUpper()))
+                if (string.IsNullOrEmpty(tags) && !cmpMst.CompanyRegNo.ToUpper().Equals(DataStructure.CompanyRegistrationNo.ToUpper()))
                 {
                     cmpMst.CompanyRules.Exists(delegate(CompanyRule rule)
                     {
@@ -517,7 +521,7 @@ namespace braroMex.IXVIVEL.Utility
 
                         if (autotaggingSequence)
                         {
-                            if (CheckRulesByWordWithSequence(lbl, documentBrowsedLabel, percentToMatch) && CheckPrimaryItemExist(item.ElementTag))
+                            if (CheckRulesByWordWithSequence(lbl, documentBrowsedLabel, percentToMatch) && !tagsMatched.Contains(item.ElementTag) && CheckPrimaryItemExist(item.ElementTag))
                             {
                                 tagsMatched.Add(item.ElementTag);
                                 return false;
@@ -527,7 +531,7 @@ namespace braroMex.IXVIVEL.Utility
                             
                         if (!autotaggingSequence)
                         {
-                            if (CheckRulesByWordWithoutSequence(lbl, documentBrowsedLabel, percentToMatch) && CheckPrimaryItemExist(item.ElementTag))
+                            if (CheckRulesByWordWithoutSequence(lbl, documentBrowsedLabel, percentToMatch) && !tagsMatched.Contains(item.ElementTag) && CheckPrimaryItemExist(item.ElementTag))
                             {
                                 tagsMatched.Add(item.ElementTag);
                                 return false;
@@ -821,7 +825,17 @@ namespace braroMex.IXVIVEL.Utility
                 }
             }
 
-            if (wordWeight >= 100)
+            /* limit the word weight sum count */
+            if (wordWeight > rules.Length)
+            {
+                wordWeight = 100;
+            }
+            else
+            {
+                wordWeight = (wordWeight / rules.Length) * 100;
+            }
+
+            if (wordWeight >= percentToFind)
             {
                 return true;
             }
@@ -899,7 +913,7 @@ namespace braroMex.IXVIVEL.Utility
             string[] substring;
             if (saString.Contains(breakString))
             {
-                substring = saString.Split(breakString.ToCharArray());
+                substring = saString.Split(new string[] { breakString }, StringSplitOptions.None);
             }
             else
             {
