@@ -410,7 +410,12 @@ namespace braroMex.braroMexCore.Classes
                                             {
                                                 if (isTypeComplete)
                                                 {
-                                                    dicResult.Add(strHref, lstDimDomain);
+                                                    strDim = strHref;
+                                                    if (!dicResult.TryGetValue(strHref, out lstDimDomain))
+                                                    {
+                                                        lstDimDomain = new List<string>();
+                                                        dicResult.Add(strHref, lstDimDomain);
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -439,7 +444,7 @@ namespace braroMex.braroMexCore.Classes
 
         public void GetReoderedDomainList(ref Dictionary<string, List<string>> dimDomArcs, Dictionary<string, List<string>> ExtdimDomArcs, bool toRetainExtraDomains)
         {
-            if (dimDomArcs.Keys.Count != ExtdimDomArcs.Keys.Count)
+            if (dimDomArcs.Keys.Count != ExtdimDomArcs.Keys.Count || dimDomArcs.Keys.Any(k => !ExtdimDomArcs.ContainsKey(k)))
             {
                 return;
             }
