@@ -14,13 +14,24 @@ namespace braroMex.braroMexCore.Classes
             {
                 if (PlaceholderId == PlaceholderTypes.TablePlaceholder)
                 {
-                    _StCol = ((char)(((int)value[0]) - 1)).ToString();
+                    _StCol = PreviousColumn(value);
                 }
                 else
                 {
                     _StCol = value;
                 }
             }
+        }
+        private static string PreviousColumn(string col)
+        {
+            if (string.IsNullOrEmpty(col)) return col;
+            int n = 0;
+            foreach (char c in col.ToUpperInvariant()) n = n * 26 + (c - 'A' + 1);
+            n--;
+            if (n < 1) return col;
+            string result = "";
+            while (n > 0) { n--; result = (char)('A' + n % 26) + result; n /= 26; }
+            return result;
         }
         public string EndCol { get; set; }
         public int StartRow { get; set; }
