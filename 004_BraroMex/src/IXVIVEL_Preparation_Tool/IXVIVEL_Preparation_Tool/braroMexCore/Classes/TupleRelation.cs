@@ -35,7 +35,7 @@ namespace braroMex.braroMexCore.Classes
 
             while (col < Convert.ToInt32(lyt.EndCol[0]) - 1)
             {
-                if (sh.get_Range(((char)col).ToString() + row).Value2.ToString().Contains(tupleRel))
+                if (Convert.ToString(sh.get_Range(((char)col).ToString() + row).Value2).Contains(tupleRel))
                 {
                     break;
                 }
@@ -48,7 +48,7 @@ namespace braroMex.braroMexCore.Classes
             range[0] = ((char)col).ToString();
             while (col < Convert.ToInt32(lyt.EndCol[0]) - 1)
             {
-                if (sh.get_Range(((char)col).ToString() + row).Value2.ToString().Contains(tupleRel))
+                if (Convert.ToString(sh.get_Range(((char)col).ToString() + row).Value2).Contains(tupleRel))
                 {
                     col = col + 1;
                     continue;
