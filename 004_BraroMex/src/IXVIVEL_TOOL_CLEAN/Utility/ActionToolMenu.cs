@@ -36,7 +36,7 @@ namespace braroMex.IXVIVEL.Utility
             {
                 taggingSheet = true;
             }
-            else
+            else if (CommonData.SheetMinTag != null)
             {
                 foreach (MinimumTagSheetsMinimumTagSheet minTag in CommonData.SheetMinTag.Items)
                 {
