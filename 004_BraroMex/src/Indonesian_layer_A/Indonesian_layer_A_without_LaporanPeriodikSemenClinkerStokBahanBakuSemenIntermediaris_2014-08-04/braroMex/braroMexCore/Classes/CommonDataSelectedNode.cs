@@ -53,7 +53,7 @@ namespace braroMex.braroMexCore.Classes
                 {
                     TaxonomyLoader.PresentationArc prAr = trn.Tag as TaxonomyLoader.PresentationArc;
                     TaxonomyLoader.XsdElement xsdElem = txm.GetElementDetailByHref(prAr.ToHref);
-                    if (xsdElem.SubstitutionGroup != "http://www.xbrl.org/2003/instance:item")
+                    if (xsdElem != null && xsdElem.SubstitutionGroup != "http://www.xbrl.org/2003/instance:item")
                     {
                         trn.Remove();
                         i--;
