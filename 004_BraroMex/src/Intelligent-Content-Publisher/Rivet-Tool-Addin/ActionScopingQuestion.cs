@@ -287,7 +287,7 @@ namespace braroMex.IXVIVEL.Utility
             if (TaxonomyManaging._DTS2 != null)
             {
                 PresentationLink presentationLinkWithTags = null;
-                string FilingInfoExtendedLink = string.Empty;
+                string FilingInfoExtendedLink = this.GetScopingQuestionExtendedLinkName().ToLower();
 
 
                 foreach (PresentationLinkbase presentationLinkbase in TaxonomyManaging._DTS2.PresentationLinkbases)
