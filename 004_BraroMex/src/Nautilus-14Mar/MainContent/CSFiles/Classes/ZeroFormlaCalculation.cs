@@ -35,12 +35,12 @@ namespace braroMex.braroMexCore.Classes
                 Range tmpRng = null;
                 if (isPrPlcHor == true)
                 {
-                    columnName = strFormulaArr1[1].GetColumnFromCellAddress();
+                    columnName = strFormulaArr1[strFormulaArr1.Length - 1].GetColumnFromCellAddress();
                     tmpRng = ws.get_Range(columnName + fixedRowOrCol, Type.Missing);
                 }
                 else
                 {
-                    int rowNumber = strFormulaArr1[1].GetRowFromCellAddress();
+                    int rowNumber = strFormulaArr1[strFormulaArr1.Length - 1].GetRowFromCellAddress();
                     columnName = rowNumber.ToString();
                     tmpRng = ws.get_Range(fixedRowOrCol + columnName, Type.Missing);
                 }
