@@ -33,9 +33,13 @@ namespace braroMex.braroMexCore.Utility
                 string floatingPointDigits = floatingPointComponents[0] + floatingPointComponents[1];
 
                 string digits;
-                if (exponent > 0)
+                if (exponent > 0 && exponent >= floatingPointComponents[1].Length)
                 {
                     digits = floatingPointDigits + GetZeros(exponent - floatingPointComponents[1].Length);
+                }
+                else if (exponent + floatingPointComponents[0].Length > 0)
+                {
+                    digits = floatingPointDigits.Insert(floatingPointComponents[0].Length + exponent, symbol.ToString());
                 }
                 else
                 {
