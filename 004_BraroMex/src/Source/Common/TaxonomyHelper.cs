@@ -18,6 +18,7 @@ namespace braroMex.braroMexCore.Classes
         private DoTaxonomyWorkArgs weargs;
 
         private TaxonomyManaging txm = new TaxonomyManaging();
+        private List<string> importPath = new List<string>();
         public static System.Drawing.Font m_font;
         public void LoadTaxonomyViewer()
         {
@@ -55,6 +56,8 @@ namespace braroMex.braroMexCore.Classes
         public void LoadTaxonomy(string entryPath, string downloadTaxonomyFolder, ProxySettings prxSet, bool LoadAllLinkbases)
         {
             this.weargs = new DoTaxonomyWorkArgs { entryPath = entryPath, downloadTaxonomyFolder = downloadTaxonomyFolder, prx = prxSet, LoadAllLinkbases = LoadAllLinkbases };
+            BackgroundForm ldf = new BackgroundForm(new BackgroundForm.VoidDelegate(this.LocalLoadTaxonomy), "Loading Taxonomy, please wait");
+            ldf.RunBackgroundForm();
             this.DoWorkAfterComplete();
         }
 
@@ -295,6 +298,9 @@ namespace braroMex.braroMexCore.Classes
             TreeNode trn1 = new TreeNode();
             trn1.Text = txPath;
             trn1.NodeFont = ff;
+            if (importPath.Contains(txPath))
+                return trn1;
+            importPath.Add(txPath);
             
             foreach (XsdSchema xsd in TaxonomyLoader.TaxonomyManaging._DTS.XsdSchemas)
             {
@@ -321,6 +327,7 @@ namespace braroMex.braroMexCore.Classes
                     trn1.Nodes.Add(trimp);
                 }
             }
+            importPath.Remove(txPath);
             return trn1;
         }
     }
