@@ -36,6 +36,8 @@ namespace braroMex.IXVIVEL.Utility
                         continue;
                     for (int col = 0; col < dg.Columns.Count; col++)
                     {
+                        if (dg.Columns[col] is DataGridViewImageColumn)
+                            continue;
                         (sheet.Cells[row, col + 1] as Excel.Range).Value2 = Convert.ToString(gridRow.Cells[col].FormattedValue);
                     }
                     row++;
