@@ -49,10 +49,10 @@ namespace braroMex.braroMexCore.Classes
                     pel.SetElHrfLabRol(cellVal.ToString());
                     pel.Row = this.topPrItmRow;
                     pel.Column = i.Chr();
-                    pel.LabelValue = arr1.GetValue(1, l).ToString();
-                    l++;
+                    pel.LabelValue = Convert.ToString(arr1.GetValue(1, l));
                     pelList.Add(pel);
                 }
+                l++;
             }
             return pelList;
         }
@@ -170,7 +170,7 @@ namespace braroMex.braroMexCore.Classes
                             }
                         }
                     }
-                    indent += 2;
+                    indent = pelList.Where(p => p.IndentLevel > indent).Select(p => p.IndentLevel).DefaultIfEmpty(-1).Min();
                     pelElements = pelList.FindAll(p => p.IndentLevel == indent);
                 }
                 return tmpPelList;
@@ -534,7 +534,7 @@ namespace braroMex.braroMexCore.Classes
                                             break;
                                         }
                                     }
-                                    if (!toGetAll && (mtrCellVal == null || !isEmptyCol))
+                                    if (mtrCellVal == null || (!toGetAll && !isEmptyCol))
                                     {
                                         continue;
                                     }
@@ -586,7 +586,7 @@ namespace braroMex.braroMexCore.Classes
                                             break;
                                         }
                                     }
-                                    if (!toGetAll && (mtrCellVal == null || !isEmptyCol))
+                                    if (mtrCellVal == null || (!toGetAll && !isEmptyCol))
                                     {
                                         continue;
                                     }
