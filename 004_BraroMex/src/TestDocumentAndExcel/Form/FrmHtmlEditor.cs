@@ -96,7 +96,7 @@ namespace braroMex.IXVIVEL.UI.Forms
                 {
                     for (int columnNumber = 0; columnNumber < dtDrag.Columns.Count; columnNumber++)
                     {
-                        if (startColumn <= columnNumber)
+                        if (startColumn <= columnNumber && dimensionRange != null)
                         {
                             parentRange = null;
                             foreach (Microsoft.Office.Interop.Excel.Range range in dimensionRange)
@@ -248,7 +248,7 @@ namespace braroMex.IXVIVEL.UI.Forms
                         foreach (braroMex.IXVIVEL.Classes.FootnoteAggregateText tempText in tempColumnTextDictionary[colNumbers])
                         {
                             totalValue = totalValue + tempText.Value;
-                            if (!rfnotebl.ToString().EndsWith(" +") && !rfnotebl.ToString().EndsWith(" + ") && !rfnotebl.ToString().EndsWith(" = ") && !rfnotebl.ToString().EndsWith(" ="))
+                            if (rfnotebl.ToString().EndsWith(" +") || rfnotebl.ToString().EndsWith(" + ") || rfnotebl.ToString().EndsWith(" = ") || rfnotebl.ToString().EndsWith(" ="))
                             {
                                 rfnotebl.Append(tempText.FootnoteText);
                             }
