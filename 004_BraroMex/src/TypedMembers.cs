@@ -550,8 +550,8 @@ namespace braroMex.braroMexCore.Classes
                                         }
                                         else
                                         {
-                                            DateTime minDate = Convert.ToDateTime("01/01/1900");
-                                            DateTime maxdate = Convert.ToDateTime("31/12/2050");
+                                            DateTime minDate = new DateTime(1900, 1, 1);
+                                            DateTime maxdate = new DateTime(2050, 12, 31);
                                             if (dt >= minDate && dt <= maxdate)
                                             {
 
@@ -967,7 +967,7 @@ namespace braroMex.braroMexCore.Classes
                 List<string> Editlist = TypedDimDom[key];
                 foreach (string val in Editlist)
                 {
-                    string EncVal = xDoc.CreateTextNode(val).OuterXml;
+                    string EncVal = xDoc.CreateTextNode(val).OuterXml.Replace("\"", "&quot;");
                     List<XElement> newEle = new List<XElement>();
                     foreach (XElement xele in xmlElement.Root.Descendants("TypedDimension"))
                     {
@@ -1090,7 +1090,11 @@ namespace braroMex.braroMexCore.Classes
                     strdim = ExtensionMethods.ToNullString(ws.get_Range(plc.StartCol + lyt.GetTopDomainRow()).Value2);
                 }
 
-                if (!isValidDim(strdim))
+                if (string.IsNullOrEmpty(strdim))
+                {
+                    lstDomEle.Add(new DomainElement());
+                }
+                else if (!isValidDim(strdim))
                 {
                     DomainElement domEle = new DomainElement();
                     foreach (DomainElement oldDom in lstOldDom)
@@ -2281,7 +2285,7 @@ namespace braroMex.braroMexCore.Classes
 
                 int remove = 0;
 
-                if (!newrow)
+                if (!newrow && dtTemp1.Rows.Count > 0)
                 {
                     remove = 1;
                     for (int r = 0; r < dtTemp.Columns.Count; r++)
