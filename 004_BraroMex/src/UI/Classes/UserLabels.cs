@@ -78,7 +78,7 @@ namespace braroMex.braroMexCore.Classes
 
             if (prmEles != null || domEles != null)
             {
-                if (prmEles.Count > 0 || domEles.Count > 0)
+                if ((prmEles != null && prmEles.Count > 0) || (domEles != null && domEles.Count > 0))
                 {
                     Worksheet mainsheettemp = CommonData._WORKBOOK.Sheets["MAINSHEET"] as Worksheet;
                     int i = 1;
@@ -122,7 +122,7 @@ namespace braroMex.braroMexCore.Classes
                     // To Get User Defined Primary Labels
                     Placeholder primEle = lyt.Placeholders.Find(p => p.PlaceholderId == "#PRIM#");
 
-                    if (primEle != null && prmEles.Count > 0)
+                    if (primEle != null && prmEles != null && prmEles.Count > 0)
                     {
                         if (lyt.IsPlaceholderHorizontal(primEle))
                         {
@@ -178,7 +178,7 @@ namespace braroMex.braroMexCore.Classes
                     Placeholder domEle = lyt.Placeholders.Find(p => p.PlaceholderId == "#DOM#");
 
                     // To Get User Defined Dim Labels
-                    if (domEle != null && domEles.Count > 0)
+                    if (domEle != null && domEles != null && domEles.Count > 0)
                     {
                         if (lyt.IsPlaceholderHorizontal(domEle))
                         {
@@ -208,7 +208,7 @@ namespace braroMex.braroMexCore.Classes
                                             }
                                         }
 
-                                        userLbl = userLbl.Trim(':');
+                                        userLbl = userLbl.TrimEnd(':');
 
                                         if (!string.IsNullOrEmpty(userLbl))
                                         {
@@ -248,7 +248,7 @@ namespace braroMex.braroMexCore.Classes
                                             }
                                         }
 
-                                        userLbl = userLbl.Trim(':');
+                                        userLbl = userLbl.TrimEnd(':');
 
                                         if (!string.IsNullOrEmpty(userLbl))
                                         {
