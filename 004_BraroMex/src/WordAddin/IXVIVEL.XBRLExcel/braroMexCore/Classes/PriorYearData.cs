@@ -143,9 +143,10 @@ namespace braroMex.braroMexCore.Classes
                         List<string> dom = Regex.Split(newDomCom[i], DomainElement.S_DimCom).ToList();
 
                         // To iterate through each domain
-                        foreach (string domEle in dom)
+                        for (int d = 0; d < dom.Count; d++)
                         {
-                            var indexDom = dom.IndexOf(domEle);
+                            string domEle = dom[d];
+                            var indexDom = d;
                             string domHref = "Total";
                             // To check wheter domain element contains S_HycDimDom
                             if (domEle.Contains(DomainElement.S_HycDimDom))
@@ -285,8 +286,9 @@ namespace braroMex.braroMexCore.Classes
                                         domCombinations.Add(pde);
                                         var domHrefs = Regex.Split(pde, DomainElement.S_DimCom).ToList();
 
-                                        foreach (var dom in domHrefs)
+                                        for (int domIdx = 0; domIdx < domHrefs.Count; domIdx++)
                                         {
+                                            var dom = domHrefs[domIdx];
                                             string domHref = "Total";
                                             if (dom.Contains(DomainElement.S_HycDimDom))
                                             {
@@ -307,7 +309,7 @@ namespace braroMex.braroMexCore.Classes
                                                 domHref = dynrow;
 
                                             }
-                                            var kvp = domCombinationsWithLabel.ElementAt(domHrefs.IndexOf(dom));
+                                            var kvp = domCombinationsWithLabel.ElementAt(domIdx);
                                             kvp.Value.Add(domHref);
                                         }
                                     }
@@ -442,7 +444,7 @@ namespace braroMex.braroMexCore.Classes
                 axisName = Regex.Split(axisName, DomainElement.S_HycDimDom).ToArray()[1];
                 axisName = axisName.Split('#')[1];
                 // To get explicit member whose dimension id properry value equals to given axis name
-                ExplicitMember expMem = insCntx.explicitMembers.Find(x => x.DimensionId == axisName);
+                ExplicitMember expMem = insCntx.explicitMembers != null ? insCntx.explicitMembers.Find(x => x.DimensionId == axisName) : null;
                 // To check whether explicit member is null or not
                 if (expMem != null)
                 {
@@ -556,6 +558,10 @@ namespace braroMex.braroMexCore.Classes
             for (int i = 0; i < mtchEles.Count; i++)
             {
                 InstanceContext insCntx = insData.insCtxs.Find(x => x.Id == mtchEles[i].contextRef);
+                if (insCntx.explicitMembers == null)
+                {
+                    insCntx.explicitMembers = new List<ExplicitMember>();
+                }
                 bool isRemoved = false;
                 for (int j = 0; j < insCntx.explicitMembers.Count; j++)
                 {
@@ -671,7 +677,7 @@ namespace braroMex.braroMexCore.Classes
                     }
                     // To check whether axis is not a restated or group compainy axis.
                     if (!(CustomDateEditor.GetRestatedDomainString().StartsWith(axisName) ||
-                        GroupCompanyEditor.GetCompanyDomainString().StartsWith(axisName)))
+                        (GroupCompanyEditor.GetCompanyDomainString() != null && GroupCompanyEditor.GetCompanyDomainString().StartsWith(axisName))))
                     {
                         // To check whether domain has hypercube or not
                         if (withHyp)
