@@ -274,8 +274,8 @@ namespace braroMex.IXVIVEL.Utility
                 if (dgRow.Tag != null && (dgRow.Tag as Question).IsMandatory && !(dgRow.Tag as Question).IsDisabled &&
                     dgRow.Visible)
                 {
-                    if (string.IsNullOrEmpty(Convert.ToString(dgRow.Cells["Values"].Value))
-                            || CheckWhether1stEnumItem(dgRow.Cells["Values"].EditedFormattedValue))
+                    if (!(string.IsNullOrEmpty(Convert.ToString(dgRow.Cells["Values"].Value))
+                            || CheckWhether1stEnumItem(dgRow.Cells["Values"].EditedFormattedValue)))
                     {
                         dgRow.Cells["Values"].ErrorText = "";
                     }
@@ -434,7 +434,7 @@ namespace braroMex.IXVIVEL.Utility
                                         item.typeOfIncomeStatement.Equals(typeOfIncomeStatement) &&
                                         !String.IsNullOrEmpty(item.typeOfComprehensiveIncome) &&
                                         item.typeOfComprehensiveIncome.Equals(typeOfOtherComprehensiveIncome) &&
-                                        (!String.IsNullOrEmpty(item.whetherIncomeStatementCombined) && item.whetherIncomeStatementCombined.Equals(whetherIncomeStatementAndComprehensiveIncomeCombined) || item.whetherIncomeStatementCombined.ToLower().Equals("na")) &&
+                                        (!String.IsNullOrEmpty(item.whetherIncomeStatementCombined) && item.whetherIncomeStatementCombined.Equals(whetherIncomeStatementAndComprehensiveIncomeCombined) || item.whetherIncomeStatementCombined != null && item.whetherIncomeStatementCombined.ToLower().Equals("na")) &&
                                         (String.IsNullOrEmpty(item.whetherStatementRetainedEarnings) ||
                                          item.whetherStatementRetainedEarnings.Equals(
                                              whetherStatementOfIncomeAndRetainedEarningsUsed)))
