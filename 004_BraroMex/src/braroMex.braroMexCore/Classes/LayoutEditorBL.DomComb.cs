@@ -36,7 +36,7 @@ namespace braroMex.braroMexCore.Classes
             else
             {
                 int tableStartCol = lyt.TablePlaceholder.StartCol.Asc();
-                for (int col = lyt.StartCol.Asc(); col < lyt.TablePlaceholder.EndCol.Asc(); col++)
+                for (int col = lyt.StartCol.Asc(); col <= lyt.TablePlaceholder.EndCol.Asc(); col++)
                 {
                     Range cell = ws.get_Range(col.Chr() + rowNo, Type.Missing);
                     if (!Convert.ToBoolean(cell.Locked) || col < tableStartCol)
