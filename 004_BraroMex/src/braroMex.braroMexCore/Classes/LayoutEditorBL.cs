@@ -921,7 +921,11 @@ namespace braroMex.braroMexCore.Classes
             Range currActCell = CommonData._WORKBOOK.Application.ActiveCell;
             List<LayoutDetails> lyts = GetLayoutDetailsFromSheet(currWs.Name, true);
             LayoutDetails lytDetail = GetLayoutForCell(currActCell.Column.Chr(), currActCell.Row, ref lyts);
+            if (lytDetail == null)
+                return "Active cell is not inside a layout";
             Placeholder plc = GetPlaceholderForCell(currActCell.Column.Chr(), currActCell.Row, ref lytDetail);
+            if (plc == null)
+                return "Active cell is not inside a placeholder";
             string isValidatonSucess = lytDetail.ValidatePlaceholderToDelete(plc.PlaceholderId, lytDetail.GetPlaceholderRegion(plc));
             if (isValidatonSucess != string.Empty)
             {
@@ -1203,7 +1207,7 @@ namespace braroMex.braroMexCore.Classes
             int endRow = lytDet.EndRow + 1;
             string stCol = (lytDet.StartCol.Asc() - 3).Chr();
             string endCol = (lytDet.EndCol.Asc() + 1).Chr();
-            Range currRng = ws.get_Range(stCol + stRow, stCol + endRow).EntireRow;
+            Range currRng = ws.get_Range(stCol + stRow, endCol + endRow);
             currRng.Clear();
             currRng.Borders.LineStyle = XlLineStyle.xlLineStyleNone;
             currRng.Interior.ColorIndex = ExcelColor2003.White;
@@ -1398,7 +1402,11 @@ namespace braroMex.braroMexCore.Classes
             Worksheet currWs = currCell.Worksheet;
             List<LayoutDetails> lyts = new LayoutEditorBL().GetLayoutDetailsFromSheet(currWs.Name, true);
             LayoutDetails lytDetail = new LayoutEditorBL().GetLayoutForCell(currCell.Column.Chr(), currCell.Row, ref lyts);
+            if (lytDetail == null)
+                return "Active cell is not inside a layout";
             Placeholder plc = new LayoutEditorBL().GetPlaceholderForCell(currCell.Column.Chr(), currCell.Row, ref lytDetail);
+            if (plc == null)
+                return "Active cell is not inside a placeholder";
             plc.Precedence = high;
             if (lytDetail.IsPlaceholderGlobal(plc))
             {
