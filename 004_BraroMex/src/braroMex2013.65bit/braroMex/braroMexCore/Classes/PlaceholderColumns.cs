@@ -70,7 +70,7 @@ namespace braroMex.braroMexCore.Classes
         private static bool HasKeptTexts(LayoutDetails lytDet, int column)
         {
             Worksheet main = CommonData._WORKBOOK.Sheets["MAINSHEET"] as Worksheet;
-            Range cell = main.Cells.Find(lytDet.LayoutID, main.Cells[1, column], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
+            Range cell = ((Range)main.Columns[column]).Find(lytDet.LayoutID, main.Cells[1, column], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
             return cell != null && cell.Column == column;
         }
 
