@@ -121,7 +121,7 @@ namespace braroMex.braroMexCore.Classes
                                                 }
                                                 else
                                                 {
-                                                    if (item.elementId == mw.elementName && item.description == mw.description
+                                                    if (item.elementName == mw.elementName && item.description == mw.description
                                                         && item.type == mw.type && item.code == mw.code)
                                                     {
                                                         contains = true;
