@@ -1365,8 +1365,8 @@ namespace braroMex.braroMexCore.Classes
 
 
                         
-                        string startDatecell = currPlc.StartCol + row;
-                        string cellname = ((currPlc.StartCol.Asc()) + 1).Chr() + row;
+                        string startDatecell = startDate.StartCol + row;
+                        string cellname = endDate.StartCol + row;
                        
                         if (FiscalyearEE == true)
                         {
@@ -1451,17 +1451,17 @@ namespace braroMex.braroMexCore.Classes
                         {
                             for (int colAsc = lyt.TablePlaceholder.StartCol.Asc(); colAsc <= lyt.TablePlaceholder.EndCol.Asc(); colAsc++)
                             {
-                                if ((ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2).ToString() == "Unit - Scale")
+                                if ((ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2).ToNullString() == "Unit - Scale")
                                 {
                                     // If the primary element is monetary datatype set the Unit Scale
                                     braroMex.braroMexCore.Classes.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(colAsc.Chr(), lyt.TablePlaceholder.StartRow, ref ws, ref lyt, prim);
-                                    XsdElement priEle = txm.GetElementDetailByHref(priElement.ElHref);
-                                    if (priEle.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
+                                    XsdElement priEle = priElement == null ? null : txm.GetElementDetailByHref(priElement.ElHref);
+                                    if (priEle?.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
                                     {
                                         ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2 = "=" + CommonData._APPCONFIG.GlobalUnitScale;
                                         deleteUnitScale = false;
                                     }
-                                    else if (priEle.Type == "http://www.xbrl.org/dtr/type/numeric:percentItemType")
+                                    else if (priEle?.Type == "http://www.xbrl.org/dtr/type/numeric:percentItemType")
                                     {
                                         ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2 = "%";
                                         deleteUnitScale = false;
@@ -1489,8 +1489,8 @@ namespace braroMex.braroMexCore.Classes
                             for (int row = lyt.TablePlaceholder.StartRow; row <= lyt.TablePlaceholder.EndRow; row++)
                             {
                                 braroMex.braroMexCore.Classes.PrimaryElement priElement = GetPlaceholderValue.GetPrimaryElementForCell(lyt.TablePlaceholder.StartCol, row, ref ws, ref lyt, prim);
-                                XsdElement priEle = txm.GetElementDetailByHref(priElement.ElHref);
-                                if (priEle.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
+                                XsdElement priEle = priElement == null ? null : txm.GetElementDetailByHref(priElement.ElHref);
+                                if (priEle?.Type == "http://www.xbrl.org/2003/instance:monetaryItemType")
                                 {
                                     deleteUnitScale = false;
                                 }
@@ -1505,7 +1505,7 @@ namespace braroMex.braroMexCore.Classes
 
                             for (int colAsc = lyt.TablePlaceholder.StartCol.Asc(); colAsc <= lyt.TablePlaceholder.EndCol.Asc(); colAsc++)
                             {
-                                if ((ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2).ToString() == "Unit - Scale")
+                                if ((ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2).ToNullString() == "Unit - Scale")
                                 {
                                     string unitScale = "=" + CommonData._APPCONFIG.GlobalUnitScale;
                                     ws.Range[colAsc.Chr() + currPlaceholder.StartRow, null].Value2 = unitScale;
@@ -1519,7 +1519,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         for (int rowNo = lyt.TablePlaceholder.StartRow; rowNo <= lyt.TablePlaceholder.EndRow; rowNo++)
                         {
-                            if ((ws.Range[currPlaceholder.StartCol + rowNo, null].Value2).ToString() == "Unit - Scale")
+                            if ((ws.Range[currPlaceholder.StartCol + rowNo, null].Value2).ToNullString() == "Unit - Scale")
                             {
                                 string unitScale = "=" + CommonData._APPCONFIG.GlobalUnitScale;
                                 ws.Range[currPlaceholder.StartCol + rowNo, null].Value2 = unitScale;
@@ -1729,7 +1729,7 @@ namespace braroMex.braroMexCore.Classes
 
             int rowCt = selRange.Rows.Count + selRange.Row;
             int colCt = selRange.Columns.Count + selRange.Column;
-            if (rowCt > 10000 || colCt > 10000) { return; }
+            if (rowCt > 10000 || colCt > 10000) { Startup.LockAllSheets(currWS.Name); return; }
 
             for (int rowct = selRange.Row; rowct < rowCt; rowct++)
             {
@@ -1775,7 +1775,7 @@ namespace braroMex.braroMexCore.Classes
 
             int rowCt = selRange.Rows.Count + selRange.Row;
             int colCt = selRange.Columns.Count + selRange.Column;
-            if (rowCt > 10000 || colCt > 10000) { return; }
+            if (rowCt > 10000 || colCt > 10000) { Startup.LockAllSheets(currWS.Name); return; }
 
             for (int rowct = selRange.Row; rowct < rowCt; rowct++)
             {
@@ -1840,7 +1840,7 @@ namespace braroMex.braroMexCore.Classes
                                 for (int rowNo = lyt.TablePlaceholder.StartRow; rowNo <= lyt.TablePlaceholder.EndRow; rowNo++)
                                 {
 
-                                    if (LinkData.FilterAt(((object)ws.get_Range(primaryCol + rowNo, null).Value2).ToString()) == linkItem.ElementId)
+                                    if (((object)ws.get_Range(primaryCol + rowNo, null).Value2) != null && LinkData.FilterAt(((object)ws.get_Range(primaryCol + rowNo, null).Value2).ToString()) == linkItem.ElementId)
                                     {
                                         string detailStartRow = ((object)ws.get_Range(primaryCol + rowNo, null).Value2).ToString();
 
@@ -2004,7 +2004,7 @@ namespace braroMex.braroMexCore.Classes
             int rowwidth = 0;
             int RowWidth = margin + 3;
             int RowHeight = 15; 
-            AddControlImageButton(CommonData.braroMexFolder + "\\Images\\Legend.png", "LegendBtn", RowWidth, RowHeight, ToolboxImgWidth, ToolboxImgHeight, ws, new ProgressForm.VoidDelegate(CmdHelpBtn_Click));
+            AddControlImageButton(CommonData.braroMexFolder + "\\Images\\Legend.png", "LegendBtn", RowWidth, RowHeight, ToolboxImgWidth, ToolboxImgHeight, ws, new ProgressForm.VoidDelegate(CmdLegendBtn_Click));
             rowwidth = Convert.ToInt32(RowWidth + ToolboxImgWidth);
             return rowwidth;
         }
