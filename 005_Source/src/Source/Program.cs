@@ -192,7 +192,6 @@ namespace PrepToolPatch
                         if (process)
                         {
                             UnZipFiles(srcPath, destPath);
-                            errorMsg = string.Empty;
                             errorMsg += "Process completed successfully!!" + Environment.NewLine;
                         }
 
@@ -259,6 +258,7 @@ namespace PrepToolPatch
             {
                 try
                 {
+                    theEntry = null;
                     theEntry = stream.GetNextEntry();
                     if (theEntry == null)
                     {
