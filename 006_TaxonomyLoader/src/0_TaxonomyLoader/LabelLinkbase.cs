@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -34,7 +35,7 @@ namespace TaxonomyLoader
             string nextVal = other.LabelValue;
 
             if (firstVal == "")
-            { return 1; }
+            { return nextVal == "" ? 0 : 1; }
             if (nextVal == "")
             { return -1; }
             if (firstVal.Length <= nextVal.Length)
@@ -63,7 +64,7 @@ namespace TaxonomyLoader
                         return 1;
                 }
             }
-            return -1;
+            return firstVal.Length.CompareTo(nextVal.Length);
         }
     }
 
@@ -168,19 +169,19 @@ namespace TaxonomyLoader
 
             foreach (Locator lbLoc in lbLocs)
             {
-                sb.Append("<link:loc xlink:type=\"locator\" xlink:href=\"" + lbLoc.Href + "\" xlink:label=\"" + lbLoc.Label + "\" />");
+                sb.Append("<link:loc xlink:type=\"locator\" xlink:href=\"" + SecurityElement.Escape(lbLoc.Href) + "\" xlink:label=\"" + SecurityElement.Escape(lbLoc.Label) + "\" />");
                 sb.Append(Environment.NewLine);
             }
 
             foreach (LabelArc lbArc in lbArcs)
             {
-                sb.Append("<link:labelArc xlink:type=\"arc\" xlink:arcrole=\"http://www.xbrl.org/2003/arcrole/concept-label\" xlink:from=\"" + lbArc.FromLabel + "\" xlink:to=\"" + lbArc.To + "\" priority=\"1\" />");
+                sb.Append("<link:labelArc xlink:type=\"arc\" xlink:arcrole=\"http://www.xbrl.org/2003/arcrole/concept-label\" xlink:from=\"" + SecurityElement.Escape(lbArc.FromLabel) + "\" xlink:to=\"" + SecurityElement.Escape(lbArc.To) + "\" priority=\"1\" />");
                 sb.Append(Environment.NewLine);
             }
 
             foreach (LabelNode lbNode in lbNodes)
             {
-                sb.Append("<link:label xlink:type=\"resource\" xlink:label=\"" + lbNode.Label + "\" xlink:role=\"" + lbNode.Role + "\" xml:lang=\"" + lbNode.Language + "\" id=\"" + lbNode.Id + "\">" + lbNode.LabelValue + "</link:label>");
+                sb.Append("<link:label xlink:type=\"resource\" xlink:label=\"" + SecurityElement.Escape(lbNode.Label) + "\" xlink:role=\"" + SecurityElement.Escape(lbNode.Role) + "\" xml:lang=\"" + SecurityElement.Escape(lbNode.Language) + "\" id=\"" + SecurityElement.Escape(lbNode.Id) + "\">" + SecurityElement.Escape(lbNode.LabelValue) + "</link:label>");
                 sb.Append(Environment.NewLine);
             }
 
