@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace TaxonomyLoader
@@ -57,7 +58,9 @@ namespace TaxonomyLoader
                 return 0;
             if (calArc == null)
                 return -1;
-            if (this.Order <= calArc.Order)
+            if (this.Order == calArc.Order)
+                return 0;
+            if (this.Order < calArc.Order)
                 return -1;
             else
                 return 1;
@@ -75,7 +78,7 @@ namespace TaxonomyLoader
                     continue; 
                 sbCalc.Append("<link:calculationArc xlink:type=\"arc\" xlink:arcrole=\"");
                 sbCalc.Append(arc.ArcRole); sbCalc.Append("\" xlink:from=\""); sbCalc.Append(arc.FromLabel); sbCalc.Append("\" xlink:to=\""); sbCalc.Append(arc.ToLabel);
-                    sbCalc.Append("\" use=\"optional\" order=\""); sbCalc.Append(arc.Order); sbCalc.Append("\" weight=\""); sbCalc.Append(arc.Weight); sbCalc.Append("\" />");
+                    sbCalc.Append("\" use=\"optional\" order=\""); sbCalc.Append(arc.Order.ToString(CultureInfo.InvariantCulture)); sbCalc.Append("\" weight=\""); sbCalc.Append(arc.Weight.ToString(CultureInfo.InvariantCulture)); sbCalc.Append("\" />");
                 sbCalc.Append(Environment.NewLine);
             }
 
