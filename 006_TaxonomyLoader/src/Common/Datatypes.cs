@@ -567,15 +567,20 @@ namespace TaxonomyLoader
                     for (int i = 0; i < tup.ChildElements.Count; i++)
                     {
                         //Compare input object with tuple from tuple set by comparing Element and Value 
-                        if (compObj.ChildElements[i].Equals(tup.ChildElements[i]) && compObj.ChildElements[i].value == tup.ChildElements[i].value)
+                        if (i < compObj.ChildElements.Count && compObj.ChildElements[i].Equals(tup.ChildElements[i]) && compObj.ChildElements[i].value == tup.ChildElements[i].value)
                         {
                             bEqual = true;
                         }
                         else
                         {
                             //Once Object elements are unequal then no need of further comparisons
+                            bEqual = false;
                             break;
                         }
+                    }
+                    if (bEqual)
+                    {
+                        return true;
                     }
                 }
                 return bEqual;
