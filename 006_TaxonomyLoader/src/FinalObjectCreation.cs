@@ -283,6 +283,7 @@ namespace TaxonomyLoader.Render
             #endregion
             #endregion
             eobj.DtUnit = dtUnit;
+            Array.Resize(ref pobj, index);
             eobj.Pobj = pobj;
             eobj.Instancefilename = Path.GetFileName(instanceName);
             string sfname = IEntity.Settings.SobjectsPath + Path.GetFileName(instanceName) + ".dev";
