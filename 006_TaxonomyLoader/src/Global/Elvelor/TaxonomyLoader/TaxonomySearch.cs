@@ -159,15 +159,11 @@ namespace TaxonomyLoader
 
         private void funcrecurse2(CalculationArc retvalue)
         {
-           if (retvalue.Children.Count <= 0)
+            if (retvalue.ToHref == href)
             {
-                if (retvalue.ToHref == href)
-                {
-                    temp.Add(retvalue.ToHref.ToString());
-                    Roleval = true;
-                }
+                temp.Add(retvalue.ToHref.ToString());
+                Roleval = true;
             }
-            else
             {
                 for (int iterator = 0; iterator < retvalue.Children.Count; iterator++)
                 {
@@ -224,15 +220,11 @@ namespace TaxonomyLoader
 
         private void funcrecurse3(DefinitionArc retvalue)
         {
-            if (retvalue.Children.Count <= 0)
+            if (retvalue.ToHref == href)
             {
-                if (retvalue.ToHref == href)
-                {
-                    temp.Add(retvalue.ToHref.ToString());
-                    Roleval = true;
-                }
+                temp.Add(retvalue.ToHref.ToString());
+                Roleval = true;
             }
-            else
             {
                 for (int iterator = 0; iterator < retvalue.Children.Count; iterator++)
                 {
