@@ -47,7 +47,7 @@ namespace TaxonomyLoader
             FnvEntry fnvEntryRequested = fnvEntry.Find(delegate (FnvEntry p) { return p.FilePath == path && p.FnvHashCode == fnvHashCode && p.DLLFnvHashCode == _CurrentDLLFnvHashCode; });
             if (fnvEntryRequested != null)
             {
-                if (System.IO.File.Exists(fnvEntryRequested.FilePath))
+                if (System.IO.File.Exists(System.IO.Path.Combine(_FnvGuidFolder, fnvEntryRequested.BinaryFileGuid)))
                 {
                     byte[] resultantbyteArr = System.IO.File.ReadAllBytes(System.IO.Path.Combine(_FnvGuidFolder, fnvEntryRequested.BinaryFileGuid));
                     return resultantbyteArr;
@@ -90,6 +90,7 @@ namespace TaxonomyLoader
             if (NewFile == null || filePath == null) { return false; }
             lock (lockObj)
             {
+                this.ReadFnvEntries();
                 this.DeleteFnvEntry(filePath);
                 FnvEntry fnvEntry = new FnvEntry();
                 fnvEntry.FilePath = filePath;
