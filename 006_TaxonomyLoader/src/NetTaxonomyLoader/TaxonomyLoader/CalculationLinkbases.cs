@@ -44,7 +44,7 @@ namespace TaxonomyLoader
 
                         while (reader.Read())
                         {
-                            if (reader.LocalName == "calculationArc" && reader.NamespaceURI == "http://www.xbrl.org/2003/linkbase")
+                            if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "calculationArc" && reader.NamespaceURI == "http://www.xbrl.org/2003/linkbase")
                             {
                                 calcArc = new CalculationArc();
                                 calcArc.ArcRole = reader.GetAttribute("arcrole", "http://www.w3.org/1999/xlink");
@@ -143,14 +143,21 @@ namespace TaxonomyLoader
 
         private void GetCalculationTreeRecursive(ref CalculationArc caArc, ref List<CalculationArc> calArcs)
         {
+            GetCalculationTreeRecursive(ref caArc, ref calArcs, new HashSet<string>());
+        }
+
+        private void GetCalculationTreeRecursive(ref CalculationArc caArc, ref List<CalculationArc> calArcs, HashSet<string> ancestors)
+        {
+            if (!ancestors.Add(caArc.ToLabel)) return;
             List<CalculationArc> children = GetCalculationArcs(ref calArcs, caArc.ToLabel);
             
             for (int i = 0; i < children.Count; i++)
             {
                 CalculationArc arc = children[i];
-                GetCalculationTreeRecursive(ref arc, ref calArcs);
+                GetCalculationTreeRecursive(ref arc, ref calArcs, ancestors);
                 caArc.Children.Add(children[i]);
             }
+            ancestors.Remove(caArc.ToLabel);
         }
 
         private List<CalculationArc> GetCalculationArcs(ref List<CalculationArc> caArcs, string fromLabel)
