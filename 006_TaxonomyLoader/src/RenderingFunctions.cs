@@ -66,7 +66,7 @@ namespace TaxonomyLoader.Render
                 {
                     doc.Load(file.FullName);
                 }
-                catch { return ""; }
+                catch { continue; }
 
                 foreach (XmlNode node in doc.ChildNodes)
                 {
@@ -81,7 +81,8 @@ namespace TaxonomyLoader.Render
             foreach (DirectoryInfo directory in directoryInfo.GetDirectories())
             {
                 returnValue = FinInstanceFilePath(directory.FullName);
-                return returnValue;
+                if (returnValue != "")
+                    return returnValue;
             }
             return returnValue;
         }
@@ -322,11 +323,11 @@ namespace TaxonomyLoader.Render
                 else
                 {
                     particular = itemCycle.Name;
-                    DictXsd.Add(itemCycle.Name, AddXelementDetails(gn.XelementDetails));
+                    DictXsd.Add(itemCycle.Name, AddXelementDetails(itemCycle));
                 }
                 linerow["Particulars"] = particular;
 
-                string pLabel = gn.PreArc.PreferredLabel;
+                string pLabel = (gn != null) ? gn.PreArc.PreferredLabel : "";
                 foreach (DataColumn dclm in dt.Columns)
                 {
                     if (dclm.Caption == "Particulars" || dclm.Caption == "Value" || dclm.Caption == "Dimension") { continue; }
