@@ -118,6 +118,7 @@ namespace TaxonomyLoader
                         em.DimPref = spl[0];
                         em.Dimension = spl[1];
                         xreader.Read();    // <xbrldi:typedMember
+                        xreader.MoveToContent();
                         em.TypedDtName = xreader.LocalName;
                         em.TypedDtNs = xreader.NamespaceURI;
                         xreader.Read();  //tag value
@@ -171,6 +172,7 @@ namespace TaxonomyLoader
                     em.DimPref = spl[0];
                     em.Dimension = spl[1];
                     xreader.Read();    // <xbrldi:typedMember
+                    xreader.MoveToContent();
                     em.TypedDtName = xreader.LocalName;
                     em.TypedDtNs = xreader.NamespaceURI;
                     xreader.Read();  //tag value
@@ -344,7 +346,7 @@ namespace TaxonomyLoader
             iels.Add(iel);
           }
           if (!xreader.HasAttributes && xreader.NodeType == XmlNodeType.Element)
-            xreader.Skip();
+            MoveToEndOfElement(xreader);
           #endregion Process Elements
           if (xreader.LocalName == "schemaRef" && xreader.NamespaceURI == "http://www.xbrl.org/2003/linkbase")
           {
@@ -434,6 +436,18 @@ namespace TaxonomyLoader
 
     }
 
+    private static void MoveToEndOfElement(XmlReader reader)
+    {
+      if (reader.IsEmptyElement)
+        return;
+      int depth = reader.Depth;
+      while (reader.Read())
+      {
+        if (reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth)
+          break;
+      }
+    }
+
     private void SearchFootnote(ref InstanceElement ele, List<FootNoteArc> FnArcs, List<Locator> FnLocators, List<FootNote> FnNotes, ref List<ResolveFootNote> ResFootNote)
     {
       ResolveFootNote rfn;
@@ -518,7 +532,7 @@ namespace TaxonomyLoader
       tins.ElementHref = tm.GetHrefByPrefixName(tins.ElementNs, tins.Element);
       foreach (XElement xe in xele.Elements())
       {
-        if (xe.HasAttributes)
+        if (xe.Attribute("contextRef") != null)
         {
           InstanceElement iele = new InstanceElement();
           iele.Element = xe.Name.LocalName;
