@@ -60,7 +60,7 @@ namespace TaxonomyLoader
                                 DfArc.FromLabel = reader.GetAttribute("from", "http://www.w3.org/1999/xlink");
                                 DfArc.ToLabel = reader.GetAttribute("to", "http://www.w3.org/1999/xlink");
                                  if (reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt") != null)
-                                     DfArc.Closed = Convert.ToBoolean(reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt"));
+                                     DfArc.Closed = XmlConvert.ToBoolean(reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt").Trim().ToLowerInvariant());
                                  if(DfArc.ArcRole == "http://xbrl.org/int/dim/arcrole/all")
                                      DfArc.ContextElement = reader.GetAttribute("contextElement", "http://xbrl.org/2005/xbrldt");
                                  if (reader.GetAttribute("order") != null) DfArc.Order = Convert.ToDouble(reader.GetAttribute("order"), CultureInfo.InvariantCulture);
