@@ -323,7 +323,7 @@ namespace TaxonomyLoader
                 enity.Append("\">");
                 enity.Append(Environment.NewLine);
                 enity.Append("<link:definition>");
-                enity.Append(item.Definition);
+                enity.Append(System.Security.SecurityElement.Escape(item.Definition));
                 enity.Append("</link:definition>");
                 enity.Append(Environment.NewLine);
                 foreach (var item2 in item.UsedOn)
