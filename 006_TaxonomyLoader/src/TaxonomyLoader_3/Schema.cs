@@ -65,6 +65,7 @@ namespace TaxonomyLoader
                             ImpSchLoc = inc.SchemaLocation
 
                         };
+                        schema.Imports.Add(impo);
 
 
                     }
@@ -332,8 +333,8 @@ namespace TaxonomyLoader
                                                     var schse = item2 as XmlSchemaElement;
                                                     var tupleChild = new TupleChild();
                                                     tupleChild.ElementRef = schse.RefName.ToString();
-                                                    tupleChild.MinOccurs = schse.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MinOccursString);
-                                                    tupleChild.MaxOccurs = schse.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MaxOccursString);
+                                                    tupleChild.MinOccurs = schse.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MinOccurs);
+                                                    tupleChild.MaxOccurs = schse.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MaxOccurs);
                                                     xsdElement.TupleChildren.Add(tupleChild);
                                                 }
                                             }
