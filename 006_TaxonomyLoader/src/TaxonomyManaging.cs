@@ -1465,7 +1465,7 @@ namespace TaxonomyLoader
                     }
                     else
                     {
-                        SplitPresenatationLinkByHypercubeTupleRecursive(prac.Children, ref  m_ListPrsArcs, ref absPrEls, ref parentList, ref HyperCubeHrefs);
+                        SplitPresenatationLinkByHypercubeTupleRecursive(new List<PresentationArc>(prac.Children), ref  m_ListPrsArcs, ref absPrEls, ref parentList, ref HyperCubeHrefs);
                     }
                 }
                 int sepIndex = parentList.LastIndexOf("::");
