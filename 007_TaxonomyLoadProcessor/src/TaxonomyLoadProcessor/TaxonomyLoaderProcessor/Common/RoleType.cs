@@ -56,19 +56,19 @@ namespace TaxonomyLoaderProcessor
             foreach (RoleType roleTyp in roleTyps)
             {
                 appInfoString.Append("<link:roleType roleURI=\"");
-                appInfoString.Append(roleTyp.RoleUri);
+                appInfoString.Append(System.Security.SecurityElement.Escape(roleTyp.RoleUri));
                 appInfoString.Append("\" id=\"");
-                appInfoString.Append(roleTyp.Id);
+                appInfoString.Append(System.Security.SecurityElement.Escape(roleTyp.Id));
                 appInfoString.Append("\">");
                 appInfoString.Append(System.Environment.NewLine);
                 appInfoString.Append("<link:definition>");
-                appInfoString.Append(roleTyp.Definition);
+                appInfoString.Append(System.Security.SecurityElement.Escape(roleTyp.Definition));
                 appInfoString.Append("</link:definition>");
                 appInfoString.Append(System.Environment.NewLine);
                 foreach (string usedOn in roleTyp.UsedOn)
                 {
                     appInfoString.Append("<link:usedOn>");
-                    appInfoString.Append(usedOn);
+                    appInfoString.Append(System.Security.SecurityElement.Escape(usedOn));
                     appInfoString.Append("</link:usedOn>");
                     appInfoString.Append(System.Environment.NewLine);
                 }
