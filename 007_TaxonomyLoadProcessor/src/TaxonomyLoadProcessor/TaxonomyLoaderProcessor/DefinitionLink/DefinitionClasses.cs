@@ -56,7 +56,7 @@ namespace TaxonomyLoaderProcessor
                                 arc.ToLabel = reader.GetAttribute("to", "http://www.w3.org/1999/xlink");
                                 if (reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt") != null)
                                 {
-                                    arc.Closed = bool.Parse(reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt"));
+                                    arc.Closed = XmlConvert.ToBoolean(reader.GetAttribute("closed", "http://xbrl.org/2005/xbrldt"));
                                 }
                                 if (arc.ArcRole == "http://xbrl.org/int/dim/arcrole/all")
                                 {
