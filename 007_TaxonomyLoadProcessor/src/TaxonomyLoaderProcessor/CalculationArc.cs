@@ -74,9 +74,9 @@ namespace TaxonomyLoaderProcessor
                     builder.Append("\" xlink:to=\"");
                     builder.Append(item.ToLabel);
                     builder.Append("\" use=\"optional\" order=\"");
-                    builder.Append(item.Order);
+                    builder.Append(item.Order.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
                     builder.Append("\" weight=\"");
-                    builder.Append(item.Weight);
+                    builder.Append(item.Weight.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
                     builder.Append("\" />");
                     builder.Append(global::System.Environment.NewLine);
                 }
