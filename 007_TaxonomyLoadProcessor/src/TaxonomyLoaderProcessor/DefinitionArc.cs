@@ -50,10 +50,7 @@ namespace TaxonomyLoaderProcessor
                 return 0;
             if (defArc == null)
                 return -1;
-            if (this.Order <= defArc.Order)
-                return -1;
-            else
-                return 1;
+            return this.Order.CompareTo(defArc.Order);
         }
         public static string GetString(List<DefinitionArc> list)
         {
