@@ -68,7 +68,7 @@ namespace TaxonomyLoaderProcessor.Render
                 }
                 catch
                 {
-                    return "";
+                    continue;
                 }
 
                 foreach (XmlNode node in xdoc.ChildNodes)
@@ -85,7 +85,8 @@ namespace TaxonomyLoaderProcessor.Render
             foreach (DirectoryInfo dir in directories)
             {
                 path = FinInstanceFilePath(dir.FullName);
-                return path;
+                if (path != "")
+                    return path;
 
             }
             return path;
@@ -512,7 +513,7 @@ namespace TaxonomyLoaderProcessor.Render
                     PreArc = pre1,
                     PresentationLink = trn.Text,
                     Dept = trn.Level,
-                    ParentNode = trgen.Count > 0 ? trgen[trgen.Count - 1] : null
+                    ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1)
                 });
             }
             else
@@ -522,7 +523,7 @@ namespace TaxonomyLoaderProcessor.Render
                     PreArc = (PresentationArc)trn.Tag,
                     PresentationLink = trn.Text,
                     Dept = trn.Level,
-                    ParentNode = trgen.Count > 0 ? trgen[trgen.Count - 1] : null
+                    ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1)
                 });
 
             }
