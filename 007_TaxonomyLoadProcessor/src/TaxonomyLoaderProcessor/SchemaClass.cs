@@ -249,8 +249,8 @@ namespace TaxonomyLoaderProcessor
                                         TupleChild tupleChild = new TupleChild();
                                         tupleChild.ElementRef = xschEl.RefName.ToString();
                                         
-                                        tupleChild.MinOccurs = xschEl.MinOccursString == "unbounded" ? (int?)null : System.Convert.ToInt32(xschEl.MinOccursString);
-                                        tupleChild.MaxOccurs = xschEl.MaxOccursString == "unbounded" ? (int?)null : System.Convert.ToInt32(xschEl.MaxOccursString);
+                                        tupleChild.MinOccurs = xschEl.MinOccursString == "unbounded" ? (int?)null : (int)xschEl.MinOccurs;
+                                        tupleChild.MaxOccurs = xschEl.MaxOccursString == "unbounded" ? (int?)null : (int)xschEl.MaxOccurs;
                                         el.TupleChildren.Add(tupleChild);
                                     }
                                 }
