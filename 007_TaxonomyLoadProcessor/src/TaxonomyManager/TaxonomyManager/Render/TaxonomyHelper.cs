@@ -172,7 +172,7 @@ namespace TaxonomyLoaderProcessor.Render
 							
 						}
                         arcs.Sort();
-						return arcs;
+						continue;
 					}
 				}
 			}
@@ -306,7 +306,7 @@ namespace TaxonomyLoaderProcessor.Render
 									dfArcs.Add(dfArc);
 							}
 						}
-						return dfArcs;
+						continue;
 					}
 				}
 			}
