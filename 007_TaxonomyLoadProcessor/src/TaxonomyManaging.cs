@@ -243,7 +243,7 @@ namespace TaxonomyLoaderProcessor
                         if (extln.Title == null )
                         {
                             RoleRef rle = lbas.Roles.Find(p => p.RoleUri == extln.Role);
-                            string itmpt = "";
+                            string itmpt = null;
                             if (rle != null)
                             {
                                 itmpt = GetExtendedLinkDefinitionByHref(rle.Href);
@@ -280,7 +280,7 @@ namespace TaxonomyLoaderProcessor
                         if (extln.Title == null)
                         {
                             RoleRef rle = cbas.Roles.Find(p => p.RoleUri == extln.Role);
-                            string itmpt = "";
+                            string itmpt = null;
                             if (rle != null)
                             {
                                 itmpt = GetExtendedLinkDefinitionByHref(rle.Href);
@@ -317,7 +317,7 @@ namespace TaxonomyLoaderProcessor
                         if (extln.Title == null)
                         {
                             RoleRef rle = dbas.Roles.Find(p => p.RoleUri == extln.Role);
-                            string itmpt = "";
+                            string itmpt = null;
                             if (rle != null)
                             {
                                 itmpt = GetExtendedLinkDefinitionByHref(rle.Href);
