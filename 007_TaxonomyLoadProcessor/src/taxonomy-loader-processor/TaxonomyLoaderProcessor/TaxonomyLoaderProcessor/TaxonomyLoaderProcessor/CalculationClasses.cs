@@ -56,14 +56,14 @@ namespace TaxonomyLoaderProcessor
                                 CalArc.ArcRole = Reader.GetAttribute("arcrole", "http://www.w3.org/1999/xlink");
                                 CalArc.FromLabel = Reader.GetAttribute("from", "http://www.w3.org/1999/xlink");
                                 CalArc.ToLabel = Reader.GetAttribute("to", "http://www.w3.org/1999/xlink");
-                                CalArc.Weight = Double.Parse(Reader.GetAttribute("weight"));
+                                CalArc.Weight = Double.Parse(Reader.GetAttribute("weight"), System.Globalization.CultureInfo.InvariantCulture);
                                 if (Reader.GetAttribute("order") != null)
                                 {
-                                    CalArc.Order = Double.Parse(Reader.GetAttribute("order"));
+                                    CalArc.Order = Double.Parse(Reader.GetAttribute("order"), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 if (Reader.GetAttribute("priority") != null)
                                 {
-                                    CalArc.Priority = Double.Parse(Reader.GetAttribute("priority"));
+                                    CalArc.Priority = Double.Parse(Reader.GetAttribute("priority"), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 if (Reader.GetAttribute("show", "http://www.w3.org/1999/xlink") != null)
                                 {
