@@ -55,7 +55,7 @@ namespace TaxonomyLoaderProcessor
                                 PrArc.ToLabel = Reader.GetAttribute("to", "http://www.w3.org/1999/xlink");
                                 if (Reader.GetAttribute("order") != null)
                                 {
-                                    PrArc.Order = Double.Parse(Reader.GetAttribute("order"));
+                                    PrArc.Order = Double.Parse(Reader.GetAttribute("order"), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 if (Reader.GetAttribute("preferredLabel") != null)
                                 {
@@ -63,7 +63,7 @@ namespace TaxonomyLoaderProcessor
                                 }
                                 if (Reader.GetAttribute("priority") != null)
                                 {
-                                    PrArc.Priority = Double.Parse(Reader.GetAttribute("priority"));
+                                    PrArc.Priority = Double.Parse(Reader.GetAttribute("priority"), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 if (Reader.GetAttribute("show", "http://www.w3.org/1999/xlink") != null)
                                 {
