@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using System.IO;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
@@ -504,6 +505,7 @@ namespace WordDocXTool
                 FrmWordConversion.frmMainObject.Visible = false;
                 wordObject.Quit(ref doNotSaveOption, ref format, ref nullobject);
                 string msg = "Error occur while processing";
+                throw;
             }
         }
 
@@ -724,7 +726,7 @@ namespace WordDocXTool
                     xlWorkBook = excApp.Workbooks.Open(tempExcelLocation, m, m, m, m, m, m, m, m, m, m, m, m, m, m);
                     xlWorkBook.Application.Visible = false;
 
-                    Excel.Worksheet xlWorkSheet = (Excel.Worksheet)xlWorkBook.Sheets[count.ToString()];
+                    Excel.Worksheet xlWorkSheet = (Excel.Worksheet)xlWorkBook.Sheets[count];
                     int rngStart = rng.Start;
                     if (xlWorkSheet.UsedRange != null && xlWorkSheet.UsedRange.Count > 1)
                     {
