@@ -132,7 +132,8 @@ namespace TaxonomyLoader
         {
             if (this == defArc) return 0; //equal
             if (defArc == null) return -1; // null follows all objects
-            if (this.Order <= defArc.Order) return -1;
+            if (this.Order == defArc.Order) return 0;
+            if (this.Order < defArc.Order) return -1;
             return 1;
         }
 
