@@ -225,7 +225,8 @@ namespace TaxonomyLoader
         {
             if (this == prsArc) return 0;
             if (prsArc == null) return -1;
-            if (this.Order <= prsArc.Order)
+            if (this.Order == prsArc.Order) return 0;
+            if (this.Order < prsArc.Order)
             {
                 return -1;
             }
