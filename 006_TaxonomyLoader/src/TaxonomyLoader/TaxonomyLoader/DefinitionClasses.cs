@@ -162,13 +162,20 @@ namespace TaxonomyLoader
         /// <param name="arcs">list of all def arcs</param>
         private void GetDefinitionTreeRecursive(ref DefinitionArc ArcElement, ref List<DefinitionArc> arcs)
         {
+            GetDefinitionTreeRecursive(ref ArcElement, ref arcs, new HashSet<string>());
+        }
+
+        private void GetDefinitionTreeRecursive(ref DefinitionArc ArcElement, ref List<DefinitionArc> arcs, HashSet<string> ancestors)
+        {
+            if (!ancestors.Add(ArcElement.ToLabel)) return;
             var ch = GetDefinitionArcs(ref arcs, ArcElement.ToLabel);
             for (int i = 0; i < ch.Count; i++)
             {
                 DefinitionArc cH = ch[i];
-                GetDefinitionTreeRecursive(ref cH, ref arcs);
+                GetDefinitionTreeRecursive(ref cH, ref arcs, ancestors);
                 ArcElement.Children.Add(ch[i]);
             }
+            ancestors.Remove(ArcElement.ToLabel);
 
 
         }
