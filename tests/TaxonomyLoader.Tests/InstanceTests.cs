@@ -59,6 +59,35 @@ namespace TaxonomyLoader.Tests
         }
 
         [Fact]
+        public void AFactRightAfterATupleIsRead()
+        {
+            TinyTaxonomy.Load();
+            string path = Path.Combine(TinyTaxonomy.NewFolder(), "instance.xml");
+            File.WriteAllText(path, File.ReadAllText(Path.Combine(TinyTaxonomy.Folder, "tiny_instance.xml"))
+                .Replace("<tiny:Cash ", "<tiny:DirectorsTuple><tiny:DirectorName contextRef=\"I2024\">Lim</tiny:DirectorName></tiny:DirectorsTuple><tiny:Cash "));
+
+            InstanceData data = new InstanceClass().ReadInstance(path);
+
+            Assert.Equal("1500", data.insEls.Single(e => e.Element == "Cash").value);
+        }
+
+        [Fact]
+        public void AnIndentedTypedMemberKeepsItsElementName()
+        {
+            TinyTaxonomy.Load();
+            string path = Path.Combine(TinyTaxonomy.NewFolder(), "instance.xml");
+            File.WriteAllText(path, File.ReadAllText(Path.Combine(TinyTaxonomy.Folder, "tiny_instance.xml"))
+                .Replace("<xbrldi:explicitMember dimension=\"tiny:SegmentsAxis\">tiny:RetailMember</xbrldi:explicitMember>",
+                    "<xbrldi:typedMember dimension=\"tiny:BranchAxis\">\n        <tiny:BranchName>North</tiny:BranchName>\n      </xbrldi:typedMember>"));
+
+            InstanceData data = new InstanceClass().ReadInstance(path);
+
+            ExplicitMember branch = data.insCtxs.Single(c => c.Id == "D2024_Retail").explicitMembers.Single();
+            Assert.Equal("BranchName", branch.TypedDtName);
+            Assert.Equal("North", branch.TypedDomian);
+        }
+
+        [Fact]
         public void ContextsSortByMemberOrderThenLatestPeriodFirst()
         {
             ExplicitMember wholesale = new ExplicitMember() { Dimension = "SegmentsAxis", Domain = "WholesaleMember", DimensionHref = "d", DomainHref = "w" };
