@@ -44,6 +44,17 @@ namespace TaxonomyLoader.Tests
         }
 
         [Fact]
+        public void CalculationArcsWithEndTagsAreRead()
+        {
+            string path = Path.Combine(TinyTaxonomy.NewFolder(), "tiny_cal.xml");
+            File.WriteAllText(path, File.ReadAllText(Path.Combine(TinyTaxonomy.Folder, "tiny_cal.xml")).Replace("weight=\"1\"/>", "weight=\"1\"></link:calculationArc>"));
+
+            CalculationLinkbase linkbase = new CalculationClasses().ReadCalculationLinkbase(path);
+
+            Assert.Equal(2, linkbase.CalculationLinks.Single().CalcArcs.Single().Children.Count);
+        }
+
+        [Fact]
         public void DimensionsAndDomainsComeFromTheDefinitionLinkbase()
         {
             Assert.Equal(new[] { "tiny.xsd#tiny_SegmentsAxis" }, tm.GetAllDimensionElements());
