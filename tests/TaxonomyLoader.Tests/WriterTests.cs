@@ -46,6 +46,19 @@ namespace TaxonomyLoader.Tests
             Assert.Equal(new[] { "Revenue" }, TaxonomyManaging._DTS.PresentationLinkbases.Single().FilledDataElrs);
         }
 
+        [Fact]
+        public void ALabelWithAnAmpersandIsWrittenAndReadBack()
+        {
+            string path = Path.Combine(TinyTaxonomy.NewFolder(), "ext_lab.xml");
+            File.WriteAllText(path, LabelLinkbase.GetLabelLinkbaseString(
+                new List<Locator>() { new Locator() { Href = "ext.xsd#ext_Ppe", Label = "Ppe" } },
+                new List<LabelArc>() { new LabelArc() { FromLabel = "Ppe", To = "label_Ppe" } },
+                new List<LabelNode>() { new LabelNode() { Label = "label_Ppe", Role = "http://www.xbrl.org/2003/role/label", Language = "en", Id = "label_Ppe", LabelValue = "Property, plant & equipment" } },
+                null));
+
+            Assert.Equal("Property, plant & equipment", new LabelClasses().ReadLabelLinkbase(path).LabelLinks.Single().LabArcs.Single().LabelValue);
+        }
+
         /// <summary>What the loaded DTS says: roles, arcs of each kind and labels, one line each.</summary>
         private List<string> Relationships()
         {
