@@ -469,7 +469,7 @@ namespace CyreLix
                         }
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { zipFile.Close(); zipFileStream.Close(); throw; }
             } while (zipEntry != null);
 
             zipFile.Close();
