@@ -54,10 +54,7 @@ namespace TaxonomyLoaderProcessor
                 return 0;
             if (calArc == null)
                 return -1;
-            if (this.Order <= calArc.Order)
-                return -1;
-            else
-                return 1;
+            return this.Order.CompareTo(calArc.Order);
         }
         public static string GetString(List<CalculationArc> list)
         {
