@@ -67,7 +67,7 @@ namespace TaxonomyLoaderProcessor
                     builder.Append("\" xlink:to=\"");
                     builder.Append(item.ToLabel);
                     builder.Append("\" use=\"optional\" order=\"");
-                    builder.Append(item.Order);
+                    builder.Append(item.Order.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
                     if (item.ArcRole == "http://xbrl.org/int/dim/arcrole/all")
                     {
                         builder.Append("\" xbrldt:closed=\"true\" xbrldt:contextElement=\"");
