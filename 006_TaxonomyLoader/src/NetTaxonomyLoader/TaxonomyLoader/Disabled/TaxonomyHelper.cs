@@ -142,7 +142,7 @@ namespace TaxonomyLoader.Render
                             }
                         }
                         prsArcs.Sort();
-                        return prsArcs;
+                        continue;
                     }
                 }
             }
@@ -268,7 +268,7 @@ namespace TaxonomyLoader.Render
                                 dfArcs.Add(defArc);
                             }
                         }
-                        return dfArcs;
+                        continue;
                     }
                 }
             }
