@@ -58,6 +58,16 @@ namespace braroMex.Tests
         }
 
         [Fact]
+        public void TheAgmReportKeepsBothFootnotesOfARowAndItsValues()
+        {
+            string[] lines = (string[])AddInDomain.Run(ViewAgmWithFootnotes)["ViewAGM"];
+
+            Assert.Contains(lines, l => l.StartsWith("Cash and cash equivalents\t1500_FN_E16\t1200_FN_F16"));
+            Assert.Contains(lines, l => l.Contains("Cash held at banks"));
+            Assert.Contains(lines, l => l.Contains("Cash held last year"));
+        }
+
+        [Fact]
         public void AutoTagFindsElementsByCompanyRuleAndSynonymAndAutoMapWritesTheirValues()
         {
             Dictionary<string, object> got = AddInDomain.Run(() => ImportIntoSheet("BalanceSheet",
@@ -128,6 +138,22 @@ namespace braroMex.Tests
             save.Stop();
             AddInDomain.RunCommand(wb.Application, "ViewNotes");
             got["ViewNotes"] = EditorText("Text Editor");
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
+        private static void ViewAgmWithFootnotes()
+        {
+            Excel.Workbook wb = AddInDomain.StartAndGenerate("BalanceSheet");
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            ws.get_Range("E16", Type.Missing).Value2 = "1500";
+            ws.get_Range("F16", Type.Missing).Value2 = "1200";
+            TaskPaneTests.Select(ws, "E16");
+            TaskPaneTests.SaveInEditor(new FrmHtmlEditor(true, 16, "E", ""), "Cash held at banks");
+            TaskPaneTests.Select(ws, "F16");
+            TaskPaneTests.SaveInEditor(new FrmHtmlEditor(true, 16, "F", ""), "Cash held last year");
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            AddInDomain.RunCommand(wb.Application, "ViewAGM");
+            got["ViewAGM"] = EditorText("Text Editor");
             AppDomain.CurrentDomain.SetData("got", got);
         }
 
