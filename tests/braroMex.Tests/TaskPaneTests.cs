@@ -46,6 +46,15 @@ namespace braroMex.Tests
         }
 
         [Fact]
+        public void LastLineItemMovedDownStaysAndTheSheetIsProtectedAgain()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(MoveLastLineItemDown));
+
+            Assert.Equal(new[] { "tiny_BalanceSheetAbstract", "tiny_CompanyName", "tiny_Cash", "tiny_Receivables", "tiny_Assets" }, (string[])got["down"]);
+            Assert.Equal(true, got["protected"]);
+        }
+
+        [Fact]
         public void FootnotedLineItemMovedUpAndDownStillOpensItsFootnote()
         {
             Dictionary<string, object> got = AddInDomain.Run(RunJob, nameof(MoveFootnotedLineItem));
@@ -174,6 +183,13 @@ namespace braroMex.Tests
                 DataGridView grid = (DataGridView)details.Controls.Find("dgDetails", true)[0];
                 got["details"] = grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
             }
+        }
+
+        private static void MoveLastLineItemDown(Excel.Worksheet ws, Dictionary<string, object> got)
+        {
+            Press(ws, "D18", "btnMovedown");
+            got["down"] = LineItems(ws, 14);
+            got["protected"] = ws.ProtectContents;
         }
 
         private static void MoveFootnotedLineItem(Excel.Worksheet ws, Dictionary<string, object> got)
