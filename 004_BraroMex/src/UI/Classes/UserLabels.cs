@@ -458,6 +458,8 @@ namespace braroMex.braroMexCore.Classes
                         if (userLblDom != null)
                         {
                             string[] userLbls = userLblDom.Split(AddUserLabel.s_Lbl);
+                            if (userLbls.Length < domEles.Count)
+                                Array.Resize(ref userLbls, domEles.Count);
 
                             foreach (var eleIndx in Enumerable.Range(0, domEles.Count))
                             {
@@ -543,6 +545,8 @@ namespace braroMex.braroMexCore.Classes
                         if (userLblDom != null)
                         {
                             string[] userLbls = userLblDom.Split(AddUserLabel.s_Lbl);
+                            if (userLbls.Length < domEles.Count)
+                                Array.Resize(ref userLbls, domEles.Count);
 
                             foreach (var eleIndx in Enumerable.Range(0, domEles.Count))
                             {
