@@ -129,6 +129,8 @@ namespace braroMex.braroMexCore.Classes
                     if (usrLblVal != null)
                     {
                         usrLblArr = usrLblVal.Split(AddUserLabel.s_Lbl);
+                        if (usrLblArr.Length < domEles.Count)
+                            Array.Resize(ref usrLblArr, domEles.Count);
                         for (int eleIndx = 0; eleIndx < domEles.Count; eleIndx++)
                         {
                             if (usrLblArr[eleIndx] != null && usrLblArr[eleIndx] != "")
@@ -190,6 +192,8 @@ namespace braroMex.braroMexCore.Classes
                     if (usrLblVal != null)
                     {
                         usrLblArr = usrLblVal.Split(AddUserLabel.s_Lbl);
+                        if (usrLblArr.Length < domEles.Count)
+                            Array.Resize(ref usrLblArr, domEles.Count);
                         for (int eleIndx = 0; eleIndx < domEles.Count; eleIndx++)
                         {
                             if (usrLblArr[eleIndx] != null && usrLblArr[eleIndx] != "")
