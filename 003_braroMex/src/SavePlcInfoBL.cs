@@ -91,6 +91,7 @@ namespace braroMex.braroMexCore.Classes
 
                         if (val != null)
                         {
+                            if (lbl != null) plcRow++;
                             tScreen.get_Range("D" + plcRow).Value2 = ws.get_Range(plcSC.Chr() + lytDet.GetTopDomainRow()).Value2;
                             tScreen.get_Range("E" + plcRow).Value2 = strValue;
                         }
