@@ -155,7 +155,7 @@ namespace braroMex.braroMexCore.Classes
 
                         if(proEnd != null)
                         {
-                            tblData.EndDate = ws.get_Range((proStart.StartCol.Asc() + cc).Chr() + proEnd.StartRow, Type.Missing).Value2.ToNullString();
+                            tblData.EndDate = ws.get_Range((proEnd.StartCol.Asc() + cc).Chr() + proEnd.StartRow, Type.Missing).Value2.ToNullString();
                         }
 
                         Excel.Range r = ws.get_Range((lytDet.TablePlaceholder.StartCol.Asc() + cc).Chr() + lytDet.TablePlaceholder.StartRow, (lytDet.TablePlaceholder.StartCol.Asc() + cc).Chr() + lytDet.TablePlaceholder.EndRow);
