@@ -14,8 +14,8 @@ namespace braroMex.IXVIVEL.Utility
             try
             {
                 string dirName = Path.GetDirectoryName(path);
-                if (!Directory.Exists(dirName)) Directory.CreateDirectory(dirName);
-                using (FileStream fs = new FileStream(path, FileMode.Create))
+                if (isolatedStorageFolder == null && !Directory.Exists(dirName)) Directory.CreateDirectory(dirName);
+                using (Stream fs = isolatedStorageFolder == null ? (Stream)new FileStream(path, FileMode.Create) : new IsolatedStorageFileStream(path, FileMode.Create, isolatedStorageFolder))
                 {
                         XmlSerializer serializer = new XmlSerializer(objectToSerialize.GetType());
                         serializer.Serialize(fs, objectToSerialize);
