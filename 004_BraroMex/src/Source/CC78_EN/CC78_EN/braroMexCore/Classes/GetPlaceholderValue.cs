@@ -45,10 +45,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbCurStrtDtLoc = CommonData._APPCONFIG.CurrentStartDate;
             string[] _tmpGlbCurStrtDtLoc = _strGlbCurStrtDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbCurStrtDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbCurStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbCurStrtDtLoc[1]].Value2);
+            object _objGlbCurStrtDt = (CommonData._WORKBOOK.Sheets[_tmpGlbCurStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbCurStrtDtLoc[1]].Value2;
+            string _strGlbCurStrtDt = Convert.ToString(_objGlbCurStrtDt);
 
             DateTime _datGlblCurStrtDt = DateTime.MinValue;
-            if (_strGlbCurStrtDt != null)
+            if (_objGlbCurStrtDt is double)
+                _datGlblCurStrtDt = DateTime.FromOADate((double)_objGlbCurStrtDt);
+            else if (_strGlbCurStrtDt != null)
             {
                 for (int i = _strGlbCurStrtDt.Length; i >= 0; i--)
                 {
@@ -71,10 +74,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbCurEndDtLoc = CommonData._APPCONFIG.CurrentEndDate;
             string[] _tmpGlbCurEndDtLoc = _strGlbCurEndDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbCurEndDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbCurEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbCurEndDtLoc[1]].Value2);
+            object _objGlbCurEndDt = (CommonData._WORKBOOK.Sheets[_tmpGlbCurEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbCurEndDtLoc[1]].Value2;
+            string _strGlbCurEndDt = Convert.ToString(_objGlbCurEndDt);
 
             DateTime _datGlblCurEndDts = DateTime.MinValue;
-            if (_strGlbCurEndDt != null)
+            if (_objGlbCurEndDt is double)
+                _datGlblCurEndDts = DateTime.FromOADate((double)_objGlbCurEndDt);
+            else if (_strGlbCurEndDt != null)
             {
                 for (int i = _strGlbCurEndDt.Length; i >= 0; i--)
                 {
@@ -145,10 +151,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbPrevStrtDtLoc = CommonData._APPCONFIG.PreviousStartDate;
             string[] _tmpGlbPrevStrtDtLoc = _strGlbPrevStrtDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbPrevStrtDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbPrevStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrevStrtDtLoc[1]].Value2);
+            object _objGlbPrevStrtDt = (CommonData._WORKBOOK.Sheets[_tmpGlbPrevStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrevStrtDtLoc[1]].Value2;
+            string _strGlbPrevStrtDt = Convert.ToString(_objGlbPrevStrtDt);
 
             DateTime _datGlblPrevStrtDt = DateTime.MinValue;
-            if (_strGlbPrevStrtDt != null)
+            if (_objGlbPrevStrtDt is double)
+                _datGlblPrevStrtDt = DateTime.FromOADate((double)_objGlbPrevStrtDt);
+            else if (_strGlbPrevStrtDt != null)
             {
                 for (int i = _strGlbPrevStrtDt.Length; i >= 0; i--)
                 {
@@ -171,10 +180,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbPrevEndDtLoc = CommonData._APPCONFIG.PreviousEndDate;
             string[] _tmpGlbPrevEndDtLoc = _strGlbPrevEndDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbPrevEndDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbPrevEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrevEndDtLoc[1]].Value2);
+            object _objGlbPrevEndDt = (CommonData._WORKBOOK.Sheets[_tmpGlbPrevEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrevEndDtLoc[1]].Value2;
+            string _strGlbPrevEndDt = Convert.ToString(_objGlbPrevEndDt);
 
             DateTime _datGlblPrevEndDt = DateTime.MinValue;
-            if (_strGlbPrevEndDt != null)
+            if (_objGlbPrevEndDt is double)
+                _datGlblPrevEndDt = DateTime.FromOADate((double)_objGlbPrevEndDt);
+            else if (_strGlbPrevEndDt != null)
             {
                 for (int i = _strGlbPrevEndDt.Length; i >= 0; i--)
                 {
@@ -198,10 +210,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbPrev2PrevStrtDtLoc = CommonData._APPCONFIG.PrevToPrevStartDate;
             string[] _tmpGlbPrev2PrevStrtDtLoc = _strGlbPrev2PrevStrtDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbPrev2PrevStrtDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbPrev2PrevStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrev2PrevStrtDtLoc[1]].Value2);
+            object _objGlbPrev2PrevStrtDt = (CommonData._WORKBOOK.Sheets[_tmpGlbPrev2PrevStrtDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrev2PrevStrtDtLoc[1]].Value2;
+            string _strGlbPrev2PrevStrtDt = Convert.ToString(_objGlbPrev2PrevStrtDt);
 
             DateTime _datGlbPrev2PrevStrtDt = DateTime.MinValue;
-            if (_strGlbPrev2PrevStrtDt != null)
+            if (_objGlbPrev2PrevStrtDt is double)
+                _datGlbPrev2PrevStrtDt = DateTime.FromOADate((double)_objGlbPrev2PrevStrtDt);
+            else if (_strGlbPrev2PrevStrtDt != null)
             {
                 for (int i = _strGlbPrev2PrevStrtDt.Length; i >= 0; i--)
                 {
@@ -224,10 +239,13 @@ namespace braroMex.braroMexCore.Classes
         {
             string _strGlbPrev2PrevEndDtLoc = CommonData._APPCONFIG.PrevToPrevEndDate;
             string[] _tmpGlbPrev2PrevEndDtLoc = _strGlbPrev2PrevEndDtLoc.Split(GetPlaceholderValue.Exclamation);
-            string _strGlbPrev2PrevEndDt = Convert.ToString((CommonData._WORKBOOK.Sheets[_tmpGlbPrev2PrevEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrev2PrevEndDtLoc[1]].Value2);
+            object _objGlbPrev2PrevEndDt = (CommonData._WORKBOOK.Sheets[_tmpGlbPrev2PrevEndDtLoc[0]] as Microsoft.Office.Interop.Excel.Worksheet).Range[_tmpGlbPrev2PrevEndDtLoc[1]].Value2;
+            string _strGlbPrev2PrevEndDt = Convert.ToString(_objGlbPrev2PrevEndDt);
 
             DateTime _datGlbPrev2PrevEndDt = DateTime.MinValue;
-            if (_strGlbPrev2PrevEndDt != null)
+            if (_objGlbPrev2PrevEndDt is double)
+                _datGlbPrev2PrevEndDt = DateTime.FromOADate((double)_objGlbPrev2PrevEndDt);
+            else if (_strGlbPrev2PrevEndDt != null)
             {
                 for (int i = _strGlbPrev2PrevEndDt.Length; i >= 0; i--)
                 {
