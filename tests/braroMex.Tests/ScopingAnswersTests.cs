@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using braroMex.braroMexCore.Classes;
 using braroMex.IXVIVEL.Classes;
 using braroMex.IXVIVEL.Utility;
 using Xunit;
@@ -44,6 +46,22 @@ namespace braroMex.Tests
             Assert.Equal("3", scoping.LevelOfRoundingValue);
             Assert.False(scoping.IsFirstYearIncorporation);
             Assert.Equal("old.xsd", DataStructure.TaxonomyTableXMLPathObject.TaxonomyPath);
+        }
+
+        [Fact]
+        public void AStartDateCellHoldingADateGivesThatDate()
+        {
+            StandInWorkbook.NewSheet("Dates1").get_Range("B2").Value2 = new DateTime(2023, 12, 31);
+            ApplicationConfig appConfig = CommonData._APPCONFIG;
+            CommonData._APPCONFIG = new ApplicationConfig { CurrentStartDate = "Dates1!B2" };
+            try
+            {
+                Assert.Equal(new DateTime(2023, 12, 31), GetPlaceholderValue.GlobalCurrentStartDate());
+            }
+            finally
+            {
+                CommonData._APPCONFIG = appConfig;
+            }
         }
     }
 }
