@@ -45,9 +45,11 @@ namespace braroMex.braroMexCore.Classes
                 string strEndDate = objEndDate.ToString();
                 DateTime _endDate = DateTime.MinValue;
                 DateTime.TryParse(strEndDate, out _endDate);
+                if (objEndDate is double)
+                    _endDate = DateTime.FromOADate((double)objEndDate);
                 if( _endDate.Year < 1900)   
                     return System.DateTime.MinValue;
-                if (strEndDate.Length < 10)
+                if (strEndDate.Length < 10 && !(objEndDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
@@ -136,9 +138,11 @@ namespace braroMex.braroMexCore.Classes
                 string strStartDate = objStartDate.ToString();
                 DateTime _startDate = DateTime.MinValue;
                 DateTime.TryParse(strStartDate, out _startDate);
+                if (objStartDate is double)
+                    _startDate = DateTime.FromOADate((double)objStartDate);
                 if (_startDate.Year < 1900)
                     return System.DateTime.MinValue;
-                if (strStartDate.Length < 10)
+                if (strStartDate.Length < 10 && !(objStartDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
@@ -162,9 +166,11 @@ namespace braroMex.braroMexCore.Classes
                 string strEndDate = objEndDate.ToString();
                 DateTime _endDate = DateTime.MinValue;
                 DateTime.TryParse(strEndDate, out _endDate);
+                if (objEndDate is double)
+                    _endDate = DateTime.FromOADate((double)objEndDate);
                 if( _endDate.Year < 1900)   
                     return System.DateTime.MinValue;
-                if (strEndDate.Length < 10)
+                if (strEndDate.Length < 10 && !(objEndDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
@@ -188,9 +194,11 @@ namespace braroMex.braroMexCore.Classes
                 string strStartDate = objStartDate.ToString();
                 DateTime _startDate = DateTime.MinValue;
                 DateTime.TryParse(strStartDate, out _startDate);
+                if (objStartDate is double)
+                    _startDate = DateTime.FromOADate((double)objStartDate);
                 if (_startDate.Year < 1900)
                     return System.DateTime.MinValue;
-                if (strStartDate.Length < 10)
+                if (strStartDate.Length < 10 && !(objStartDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
@@ -215,9 +223,11 @@ namespace braroMex.braroMexCore.Classes
                 string strEndDate = objEndDate.ToString();
                 DateTime _endDate = DateTime.MinValue;
                 DateTime.TryParse(strEndDate, out _endDate);
+                if (objEndDate is double)
+                    _endDate = DateTime.FromOADate((double)objEndDate);
                 if (_endDate.Year < 1900)
                     return System.DateTime.MinValue;
-                if (strEndDate.Length < 10)
+                if (strEndDate.Length < 10 && !(objEndDate is double))
                 {
                     var formula = ((Worksheet)CommonData._WORKBOOK.Sheets[cellAdd[0]]).get_Range(cellAdd[1], System.Type.Missing).Formula;
                     string[] strFormula = formula.ToString().Split('!');
