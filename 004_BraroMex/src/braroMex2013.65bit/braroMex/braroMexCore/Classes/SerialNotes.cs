@@ -32,7 +32,7 @@ namespace braroMex.braroMexCore.Classes
                 return eles;
             }
             Worksheet main = CommonData._WORKBOOK.Sheets["MAINSHEET"] as Worksheet;
-            Range start = main.Cells.Find(lyt.LayoutID, main.Cells[1, 6], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
+            Range start = ((Range)main.Columns[6]).Find(lyt.LayoutID, main.Cells[1, 6], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
             if (start == null || start.Column != 6)
                 return eles;
             for (int row = start.Row + 1; main.get_Range("F" + row).Value2.ToNullString() != "#SEREND#" && main.get_Range("F" + row).Value2 != null; row++)
@@ -65,7 +65,7 @@ namespace braroMex.braroMexCore.Classes
                 all.RemoveAll(p => p.ElHref == pri.ElHref);
                 all.Add(pri);
             }
-            Range start = main.Cells.Find(lyt.LayoutID, main.Cells[1, 6], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
+            Range start = ((Range)main.Columns[6]).Find(lyt.LayoutID, main.Cells[1, 6], XlFindLookIn.xlFormulas, XlLookAt.xlWhole, XlSearchOrder.xlByRows, XlSearchDirection.xlNext, true);
             if (start != null && start.Column == 6)
             {
                 int row = start.Row;
