@@ -181,7 +181,7 @@ namespace braroMex.braroMexCore.UI.Forms
             int curCol = ((lyt.StartCol.ToString()).Asc());
 
             string strStCol = ""; string strEnCol = "";int rwTup = lyt.GetTupleRelationRow();
-            while (!_ws.get_Range(curCol.Chr() + "" + rwTup.ToString()).Value2.ToString().Contains(tupleRel))
+            while (!Convert.ToString(_ws.get_Range(curCol.Chr() + "" + rwTup.ToString()).Value2).Contains(tupleRel))
             {
 
                 curCol++;
@@ -193,7 +193,7 @@ namespace braroMex.braroMexCore.UI.Forms
             }
 
             strStCol = curCol.Chr();
-            while (_ws.get_Range(curCol.Chr() + "" + rwTup.ToString()).Value2.ToString().Contains(tupleRel))
+            while (Convert.ToString(_ws.get_Range(curCol.Chr() + "" + rwTup.ToString()).Value2).Contains(tupleRel))
             {
 
                 curCol++;
