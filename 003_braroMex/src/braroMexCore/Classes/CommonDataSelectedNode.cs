@@ -26,7 +26,7 @@ namespace braroMex.braroMexCore.Classes
                 {
                     PresentationArc prArc = trn.Tag as PresentationArc;
                     XsdElement xsEl = txm.GetElementDetailByHref(prArc.ToHref);
-                    if (xsEl.SubstitutionGroup != "http://www.xbrl.org/2003/instance:item")
+                    if (xsEl != null && xsEl.SubstitutionGroup != "http://www.xbrl.org/2003/instance:item")
                     {
                         trn.Remove();
                         i--;
