@@ -174,6 +174,38 @@ namespace braroMex.Tests
             }
         }
 
+        [Fact]
+        public void AReopenedWorkbookWhoseMandatoryStatementListsAreEmptyStarts()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "braroMex-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                AddInDomain.Run(SaveClassified, file);
+                Dictionary<string, object> got = AddInDomain.Run(ReopenWithEmptyLists, file);
+
+                Assert.Equal(new[] { "BalanceSheet", "Revenue", "Directors", "Branches", "Policies" }, (string[])got["sheets"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// In the add-in's domain: the saved workbook opened with its MainSheet's lists of mandatory and removed statements empty
+        /// (B19:B20, as an empty list is kept), the add-in started on it; the sheet selector's sheets
+        /// </summary>
+        private static void ReopenWithEmptyLists()
+        {
+            Dictionary<string, object> got = new Dictionary<string, object>();
+            Excel.Workbook wb = new Excel.ApplicationClass().Workbooks.Open((string)AppDomain.CurrentDomain.GetData("job"));
+            ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B19", "B20").Value2 = "";
+            AddInDomain.Start(wb);
+            Control pane = Globals.ThisWorkbook.ActionsPane.Controls.Cast<Control>().Single(c => c.GetType().Name == "SelectSheetCntrl");
+            got["sheets"] = ((CheckedListBox)pane.Controls.Find("chkSheets", true)[0]).Items.Cast<string>().ToArray();
+            AppDomain.CurrentDomain.SetData("got", got);
+        }
+
         /// <summary>
         /// In the add-in's domain: a new workbook's answers given a prior period of 01/04/2023 - 31/03/2024 and a classified balance
         /// sheet, kept through Edit Startup's Proceed, the workbook saved as the file named
