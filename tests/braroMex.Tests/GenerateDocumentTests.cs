@@ -124,7 +124,32 @@ namespace braroMex.Tests
             XDocument.Parse((string)got["def_cmp_2024-12-31.xml"]);
         }
 
+        [Fact]
+        public void ALayoutWithAStartDateRowButNoEndDateRowIsReadWithTheGlobalEndDate()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(ReadWithoutEndDateRow);
+
+            Assert.Equal("1500@01/01/2024-31/12/2024", got["cash"]);
+        }
+
         #region The add-in's domain
+
+        /// <summary>
+        /// BalanceSheet's end date row taken out of its layout (its tag cleared), a value typed; the cells its layout gives
+        /// </summary>
+        private static void ReadWithoutEndDateRow()
+        {
+            Excel.Workbook wb = StartAndGenerate("Units");
+            Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets["BalanceSheet"];
+            Startup.UnlockAllSheets(ws.Name);
+            ws.Cells.Find("#ENDT#").Value2 = "";
+            TypeInto(ws, "E16", 1500.0);
+            LayoutDetails lyt = new LayoutEditorBL().GetLayoutDetailsFromSheet(ws.Name, true).Single();
+            List<ErrorsToDisplay> errors = null;
+            LayoutCellProperties cash = LayoutData.GetLayoutData(ws, lyt, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), "SGD", "0", null, ref errors, "yyyy-MM-dd")
+                .Single(c => c.ColName + c.RowNo == "E16");
+            AppDomain.CurrentDomain.SetData("got", new Dictionary<string, object> { { "cash", cash.CellValue + "@" + cash.StartDate.ToString("dd/MM/yyyy") + "-" + cash.EndDate.ToString("dd/MM/yyyy") } });
+        }
 
         /// <summary>
         /// The start on the template with the default answers but the rounding, then the sheet selector's job for BalanceSheet
