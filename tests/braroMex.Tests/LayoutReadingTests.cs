@@ -102,6 +102,20 @@ namespace braroMex.Tests
         }
 
         [Fact]
+        public void AnAsteriskLineItemIndentedUnderAnotherIsKeptAsItsChild()
+        {
+            Excel.Worksheet ws = LayoutSheet("Layouts4");
+            LayoutDetails lyt = new LayoutEditorBL().GetLayoutDetailsFromSheet("Layouts4", true).Single();
+            ws.get_Range("E11").Value2 = "Revenue";
+            ws.get_Range("E12").Value2 = "* Costs";
+            ws.get_Range("E12").IndentLevel = 2;
+
+            List<PrimaryElement> tree = new LayoutTaxonomy(lyt).GetLeftPrimaryElements(ref ws, lyt.Placeholders.Single(p => p.PlaceholderId == "#PRIM#"));
+
+            Assert.Equal("* Costs", Assert.Single(Assert.Single(tree).Children).LabelValue);
+        }
+
+        [Fact]
         public void ASheetKeepsItsIdentityAndExtendedLinkInItsInformationCell()
         {
             StandInWorkbook.Get();
