@@ -14,6 +14,7 @@ namespace braroMex.braroMexCore.Classes
         #region Data members
         private ListProgress prgrs;
         private TaxonomyManaging txm = new TaxonomyManaging();
+        private List<string> importPath = new List<string>();
         
         private BackgroundWorker _bgw;
 
@@ -394,6 +395,9 @@ namespace braroMex.braroMexCore.Classes
 
             trnMain.NodeFont = treeFont;
 
+            if (importPath.Contains(txPath))
+                return trnMain;
+            importPath.Add(txPath);
 
             foreach (XsdSchema sch in TaxonomyManaging._DTS.XsdSchemas)
             {
@@ -426,6 +430,7 @@ namespace braroMex.braroMexCore.Classes
                     trnMain.Nodes.Add(trnImps);
                 }
             }
+            importPath.Remove(txPath);
             return trnMain;
         }
 
