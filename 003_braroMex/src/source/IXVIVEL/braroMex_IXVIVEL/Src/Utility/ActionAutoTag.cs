@@ -634,6 +634,7 @@ namespace braroMex.IXVIVEL.Utility
                 {
                     primary = null;
                     noteNumber = null;
+                    serialNumber = null;
                     tablePlaceholder = layoutDt.TablePlaceholder;
 
                     if (targetCell == null || ((targetCell.Column >= (int)layoutDt.StartCol.ToCharArray()[0]) && targetCell.Column <= (int)layoutDt.EndCol.ToCharArray()[0])
@@ -742,7 +743,7 @@ namespace braroMex.IXVIVEL.Utility
                                         {
                                             if (IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), labelCellVal))
                                             {
-                                                if (ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Value2 != null || ws.get_Range(primary.StartCol + "" + primary.StartRow, Type.Missing).Value2 != null || ws.get_Range(noteNumber.StartCol + "" + noteNumber.StartRow, Type.Missing).Value2 != null)
+                                                if (ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Value2 != null || ws.get_Range(primary.StartCol + "" + primary.StartRow, Type.Missing).Value2 != null || (noteNumber != null && ws.get_Range(noteNumber.StartCol + "" + noteNumber.StartRow, Type.Missing).Value2 != null))
                                                 {
                                                     if (!overWrite.HasValue)
                                                         if (MessageBox.Show("Auto tag will overwrite the label and reported values for the active sheet in excel template. Do you want to continue?", "Overwrite data", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -754,7 +755,7 @@ namespace braroMex.IXVIVEL.Utility
                                                                 overWrite = false;
                                                 }
                                             }
-                                            if (IsFigureValueCellForEdit(ws, tablePlaceholder.StartCol + "" + (tablePlaceholder.StartRow + j), labelCellVal))
+                                            if (IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), labelCellVal))
                                             {
                                                 if (!overWrite.HasValue || overWrite.Value || ws.get_Range(((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + (tablePlaceholder.StartRow + j), Type.Missing).Value2 == null)
                                                 {
@@ -771,14 +772,14 @@ namespace braroMex.IXVIVEL.Utility
                                                 }
                                             }
                                         }
-                                        if (IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + tablePlaceholder.StartRow, labelCellVal))
+                                        if (serialNumber != null && IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + tablePlaceholder.StartRow, labelCellVal))
                                             if (!overWrite.HasValue || overWrite.Value || ws.get_Range(((char)((Convert.ToByte(serialNumber.StartCol.ToCharArray()[0])) + k)) + "" + serialNumber.StartRow, Type.Missing).Value2 == null)
                                             {
                                                 ws.Unprotect("123");
                                                 ws.get_Range(((char)((Convert.ToByte(serialNumber.StartCol.ToCharArray()[0])) + k)) + "" + serialNumber.StartRow, Type.Missing).Value2 = SetCompanyLabels(primaryTagCellVal, dtResult, isNoteColumn);
                                                 ws.Protect("123");
                                             }
-                                        if (isNoteColumn && IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + tablePlaceholder.StartRow, labelCellVal))
+                                        if (noteNumber != null && isNoteColumn && IsFigureValueCellForEdit(ws, ((char)((Convert.ToByte(tablePlaceholder.StartCol.ToCharArray()[0])) + k)) + "" + tablePlaceholder.StartRow, labelCellVal))
                                             if (!overWrite.HasValue || overWrite.Value || ws.get_Range(((char)((Convert.ToByte(noteNumber.StartCol.ToCharArray()[0])) + k)) + "" + noteNumber.StartRow, Type.Missing).Value2 == null)
                                             {
                                                 ws.Unprotect("123");
