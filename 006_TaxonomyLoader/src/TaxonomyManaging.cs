@@ -390,7 +390,7 @@ namespace TaxonomyLoader
                         if (pl.Title == null)
                         {
                             RoleRef roleRef = prl.Roles.Find(p => p.RoleUri == pl.Role);
-                            string elTitle = "";
+                            string elTitle = null;
                             if (roleRef != null)
                             {
                                 elTitle = GetExtendedLinkDefinitionByHref(roleRef.Href);
@@ -420,7 +420,7 @@ namespace TaxonomyLoader
                         if (cl.Title == null)
                         {
                             RoleRef roleRef = cb.Roles.Find(p => p.RoleUri == cl.Role);
-                            string elTitle = "";
+                            string elTitle = null;
                             if (roleRef != null)
                             {
                                 elTitle = GetExtendedLinkDefinitionByHref(roleRef.Href);
@@ -450,7 +450,7 @@ namespace TaxonomyLoader
                         if (cl.Title == null)
                         {
                             RoleRef roleRef = dl.Roles.Find(p => p.RoleUri == cl.Role);
-                            string elTitle = "";
+                            string elTitle = null;
                             if (roleRef != null)
                             {
                                 elTitle = GetExtendedLinkDefinitionByHref(roleRef.Href);
