@@ -178,11 +178,11 @@ namespace TaxonomyLoader.Render
                 temppArc.PreferredLabel = pArc.PreferredLabel;
                 temppArc.ToHref = pArc.ToHref; // the level-1 node holds the root arc to the top concept
                 temppArc.FromHref = pArc.FromHref;
-                trgen.Add(new GenNode { PreArc = temppArc, PresentationLink = trn.Text, Dept = trn.Level, ParentNode = (trgen.Count > 0) ? trgen[trgen.Count - 1] : null });
+                trgen.Add(new GenNode { PreArc = temppArc, PresentationLink = trn.Text, Dept = trn.Level, ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1) });
             }
             else
             {
-                trgen.Add(new GenNode { PreArc = ((PresentationArc)trn.Tag), PresentationLink = trn.Text, Dept = trn.Level, ParentNode = (trgen.Count > 0) ? trgen[trgen.Count - 1] : null });
+                trgen.Add(new GenNode { PreArc = ((PresentationArc)trn.Tag), PresentationLink = trn.Text, Dept = trn.Level, ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1) });
             }
 
             if (trn.Nodes.Count > 0)
