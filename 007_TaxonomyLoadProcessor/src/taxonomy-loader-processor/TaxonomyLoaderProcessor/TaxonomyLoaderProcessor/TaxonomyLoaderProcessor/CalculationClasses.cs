@@ -50,7 +50,7 @@ namespace TaxonomyLoaderProcessor
                         List<CalculationArc> CalArcs = new List<CalculationArc>();
                         while (Reader.Read())
                         {
-                            if (Reader.LocalName == "calculationArc" && Reader.NamespaceURI == "http://www.xbrl.org/2003/linkbase")
+                            if (Reader.NodeType == XmlNodeType.Element && Reader.LocalName == "calculationArc" && Reader.NamespaceURI == "http://www.xbrl.org/2003/linkbase")
                             {
                                 CalculationArc CalArc = new CalculationArc();
                                 CalArc.ArcRole = Reader.GetAttribute("arcrole", "http://www.w3.org/1999/xlink");
@@ -154,13 +154,20 @@ namespace TaxonomyLoaderProcessor
         //
         private void GetCalculationTreeRecursive(ref CalculationArc caArc, ref List<CalculationArc> calArcs)
         {
+            GetCalculationTreeRecursive(ref caArc, ref calArcs, new HashSet<string>());
+        }
+
+        private void GetCalculationTreeRecursive(ref CalculationArc caArc, ref List<CalculationArc> calArcs, HashSet<string> ancestors)
+        {
+            if (!ancestors.Add(caArc.ToLabel)) return;
             List<CalculationArc> CArcs = GetCalculationArcs(ref calArcs, caArc.ToLabel);
             for (int i = 0; i < CArcs.Count; i++)
             {
                 CalculationArc CA = CArcs[i];
-                this.GetCalculationTreeRecursive(ref CA, ref calArcs);
+                this.GetCalculationTreeRecursive(ref CA, ref calArcs, ancestors);
                 caArc.Children.Add(CArcs[i]);
             }
+            ancestors.Remove(caArc.ToLabel);
         }
 
         //
