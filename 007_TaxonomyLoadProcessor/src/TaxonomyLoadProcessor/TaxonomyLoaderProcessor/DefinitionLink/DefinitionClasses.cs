@@ -145,13 +145,20 @@ namespace TaxonomyLoaderProcessor
         //To get Definition Tree Recursively
         private void GetDefinitionTreeRecursive(ref DefinitionArc dfArc,ref List<DefinitionArc> dfArcs)
         {
+            GetDefinitionTreeRecursive(ref dfArc, ref dfArcs, new HashSet<string>());
+        }
+
+        private void GetDefinitionTreeRecursive(ref DefinitionArc dfArc,ref List<DefinitionArc> dfArcs, HashSet<string> ancestors)
+        {
+            if (!ancestors.Add(dfArc.ToLabel)) return;
             List<DefinitionArc> defArcs = GetDefinitionArcs(ref dfArcs,dfArc.ToLabel); 
             for (int i = 0; i < defArcs.Count; i++)
             {
                 DefinitionArc dfArc2 = defArcs[i];
-                GetDefinitionTreeRecursive(ref dfArc2,ref dfArcs);
+                GetDefinitionTreeRecursive(ref dfArc2,ref dfArcs, ancestors);
                 dfArc.Children.Add(defArcs[i]);
             }
+            ancestors.Remove(dfArc.ToLabel);
         }
 
         //to get Definition Arcs
