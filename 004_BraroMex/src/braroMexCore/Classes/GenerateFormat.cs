@@ -505,7 +505,7 @@ namespace braroMex.braroMexCore.Classes
 
             SimpleRestriction sr = null;
 
-            if (!XbrlType.IsKnownXbrlType(dataType))
+            if (dataType != null && !XbrlType.IsKnownXbrlType(dataType))
             {
                 string[] arr = dataType.Split(':');
                 string typeName = arr[arr.Length - 1];
@@ -1171,22 +1171,22 @@ namespace braroMex.braroMexCore.Classes
         {
             if (forStartDate == true)
             {
-                if (range.Value2.ToString() == "Current Year")
+                if (Convert.ToString(range.Value2) == "Current Year")
                 {
                     range.Value2 = "="+CommonData._APPCONFIG.CurrentStartDate; 
                 }
-                else if (range.Value2.ToString() == "Previous Year")
+                else if (Convert.ToString(range.Value2) == "Previous Year")
                 {
                     range.Value2 = "="+CommonData._APPCONFIG.PreviousStartDate;  
                 }
             }
             else
             {
-                if (range.Value2.ToString() == "Current Year")
+                if (Convert.ToString(range.Value2) == "Current Year")
                 {
                     range.Value2 = "="+CommonData._APPCONFIG.CurrentEndDate; 
                 }
-                else if (range.Value2.ToString() == "Previous Year")
+                else if (Convert.ToString(range.Value2) == "Previous Year")
                 {
                     range.Value2 = "="+CommonData._APPCONFIG.PreviousEndDate;  
                 }
