@@ -403,9 +403,9 @@ namespace TaxonomyLoader
           SearchFootnote(ref iel, insd.FnArcs, insd.FnLocators, insd.FnNotes, ref resF);
         }
 
-        foreach (TupleInstance itpls in tpl.ChildTuples)
+        foreach (TupleInstance childTuple in tpl.ChildTuples)
         {
-          ResolveTupleChild(itpls, insd.FnArcs, insd.FnLocators, insd.FnNotes, ref resF);
+          ResolveTupleChild(childTuple, insd.FnArcs, insd.FnLocators, insd.FnNotes, ref resF);
         }
       }
       insd.ResFootNote = resF;
@@ -429,9 +429,9 @@ namespace TaxonomyLoader
         SearchFootnote(ref iel, FnArcs, FnLocators, FnNotes, ref ResolveFootnote);
       }
 
-      foreach (TupleInstance itpls in tins.ChildTuples)
+      foreach (TupleInstance childTuple in tins.ChildTuples)
       {
-        ResolveTupleChild(itpls, FnArcs, FnLocators, FnNotes, ref ResolveFootnote);
+        ResolveTupleChild(childTuple, FnArcs, FnLocators, FnNotes, ref ResolveFootnote);
       }
 
     }

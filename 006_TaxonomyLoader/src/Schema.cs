@@ -330,11 +330,11 @@ namespace TaxonomyLoader
                                                 var item2 = obj;
                                                 if (item2.GetType() == typeof(XmlSchemaElement))//schemaSequence
                                                 {
-                                                    var schse = item2 as XmlSchemaElement;
+                                                    var schemaElement = item2 as XmlSchemaElement;
                                                     var tupleChild = new TupleChild();
-                                                    tupleChild.ElementRef = schse.RefName.ToString();
-                                                    tupleChild.MinOccurs = schse.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MinOccurs);
-                                                    tupleChild.MaxOccurs = schse.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MaxOccurs);
+                                                    tupleChild.ElementRef = schemaElement.RefName.ToString();
+                                                    tupleChild.MinOccurs = schemaElement.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schemaElement.MinOccurs);
+                                                    tupleChild.MaxOccurs = schemaElement.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schemaElement.MaxOccurs);
                                                     xsdElement.TupleChildren.Add(tupleChild);
                                                 }
                                             }
@@ -356,11 +356,11 @@ namespace TaxonomyLoader
                                                     var item2 = obj;
                                                     if (item2.GetType() == typeof(XmlSchemaElement))//schemaSequence
                                                     {
-                                                        var schse = item2 as XmlSchemaElement;
+                                                        var schemaElement = item2 as XmlSchemaElement;
                                                         var tupleChild = new TupleChild();
-                                                        tupleChild.ElementRef = schse.RefName.ToString();
-                                                        tupleChild.MinOccurs = schse.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MinOccurs);
-                                                        tupleChild.MaxOccurs = schse.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schse.MaxOccurs);
+                                                        tupleChild.ElementRef = schemaElement.RefName.ToString();
+                                                        tupleChild.MinOccurs = schemaElement.MinOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schemaElement.MinOccurs);
+                                                        tupleChild.MaxOccurs = schemaElement.MaxOccursString == "unbounded" ? (int?)null : Convert.ToInt32(schemaElement.MaxOccurs);
                                                         xsdElement.TupleChildren.Add(tupleChild);
                                                     }
                                                 }

@@ -1049,10 +1049,10 @@ namespace TaxonomyLoader
 
         public List<Import> GetImportsForEntryPoint()
         {
-            string[] siplit = _DTS.EntryPath.Split(new char[] { '/' });
-            string schFile = siplit[siplit.Length - 1];
-            siplit = schFile.Split(new char[] { '\\' });
-            schFile = siplit[siplit.Length - 1];
+            string[] pathParts = _DTS.EntryPath.Split(new char[] { '/' });
+            string schFile = pathParts[pathParts.Length - 1];
+            pathParts = schFile.Split(new char[] { '\\' });
+            schFile = pathParts[pathParts.Length - 1];
             foreach (XsdSchema xsd in _DTS.XsdSchemas)
             {
                 if (schFile == xsd.FileName)
@@ -1065,10 +1065,10 @@ namespace TaxonomyLoader
 
         public List<LinkbaseRef> GetLinkBaseRefForEntryPoint()
         {
-            string[] siplit=_DTS.EntryPath.Split(new char[] {'/'});
-            string schFile=siplit[siplit.Length-1];
-            siplit = schFile.Split(new char[] { '\\' });
-            schFile = siplit[siplit.Length - 1];
+            string[] pathParts=_DTS.EntryPath.Split(new char[] {'/'});
+            string schFile=pathParts[pathParts.Length-1];
+            pathParts = schFile.Split(new char[] { '\\' });
+            schFile = pathParts[pathParts.Length - 1];
             string relpath = "";
             if (TaxonomyLoading.SchemaNameRelPaths.ContainsKey(schFile))
             { 
@@ -1106,10 +1106,10 @@ namespace TaxonomyLoader
 
         public List<Import> GetImportsForEntryPointWithoutRoles()
         {
-            string[] siplit = _DTS.EntryPath.Split(new char[] { '/' });
-            string schFile = siplit[siplit.Length - 1];
-            siplit = schFile.Split(new char[] { '\\' });
-            schFile = siplit[siplit.Length - 1];
+            string[] pathParts = _DTS.EntryPath.Split(new char[] { '/' });
+            string schFile = pathParts[pathParts.Length - 1];
+            pathParts = schFile.Split(new char[] { '\\' });
+            schFile = pathParts[pathParts.Length - 1];
             foreach (XsdSchema xsd in _DTS.XsdSchemas)
             {
                 if (schFile == xsd.FileName)
@@ -1121,10 +1121,10 @@ namespace TaxonomyLoader
                     for (int i = 0; i < imports.Count; i++)
                     {
                         string impSchla = imports[i].ImpSchLoc;
-                        siplit = impSchla.Split(new char[] { '/' });
-                        impSchla = siplit[siplit.Length - 1];
-                        siplit = impSchla.Split(new char[] { '\\' });
-                        impSchla = siplit[siplit.Length - 1];
+                        pathParts = impSchla.Split(new char[] { '/' });
+                        impSchla = pathParts[pathParts.Length - 1];
+                        pathParts = impSchla.Split(new char[] { '\\' });
+                        impSchla = pathParts[pathParts.Length - 1];
                         if (impSchla.Contains("roles"))
                         {
                             imports.RemoveAt(i);

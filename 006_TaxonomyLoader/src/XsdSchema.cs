@@ -270,39 +270,39 @@ namespace TaxonomyLoader
         /// <returns>string with app info</returns>
         public static string GetAppInfoString(List<RoleType> roleTyps, List<LinkbaseRef> lnkbaseref, string prsFilNam, string calFilNam, string defFilNam,string labFilNam)
         {
-            StringBuilder enity = new StringBuilder();
-            enity.Append("<xsd:annotation>");
-            enity.Append(Environment.NewLine);
-            enity.Append("<xsd:appinfo>");
-            enity.Append(Environment.NewLine);
+            StringBuilder annotation = new StringBuilder();
+            annotation.Append("<xsd:annotation>");
+            annotation.Append(Environment.NewLine);
+            annotation.Append("<xsd:appinfo>");
+            annotation.Append(Environment.NewLine);
             //LinkbaseRefs for Presentation,calculation,definition,label
             if (prsFilNam != "")
             {
-                enity.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
-                enity.Append(prsFilNam);
-                enity.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/presentationLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
+                annotation.Append(prsFilNam);
+                annotation.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/presentationLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
+                annotation.Append(Environment.NewLine);
             }
             if (calFilNam != "")
             {
-                enity.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
-                enity.Append(calFilNam);
-                enity.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/calculationLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
+                annotation.Append(calFilNam);
+                annotation.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/calculationLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
+                annotation.Append(Environment.NewLine);
             }
             if (defFilNam != "")
             {
-                enity.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
-                enity.Append(defFilNam);
-                enity.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/definitionLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
+                annotation.Append(defFilNam);
+                annotation.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/definitionLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
+                annotation.Append(Environment.NewLine);
             }
             if (labFilNam != "")
             {
-                enity.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
-                enity.Append(labFilNam);
-                enity.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/labelLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("<link:linkbaseRef xlink:type=\"simple\" xlink:href=\"");
+                annotation.Append(labFilNam);
+                annotation.Append("\" xlink:role=\"http://www.xbrl.org/2003/role/labelLinkbaseRef\" xlink:arcrole=\"http://www.w3.org/1999/xlink/properties/linkbase\"/>");
+                annotation.Append(Environment.NewLine);
             }
 
             if (lnkbaseref != null)
@@ -310,37 +310,37 @@ namespace TaxonomyLoader
                 if (lnkbaseref.Count > 0)
                 {
                     StringBuilder lnkRef = LinkbaseRef.GetLinkBaseString(lnkbaseref);
-                    enity.Append(lnkRef);
+                    annotation.Append(lnkRef);
                 }
             }
             
             foreach (var item in roleTyps)
             {
-                enity.Append("<link:roleType roleURI=\"");
-                enity.Append(item.RoleUri);
-                enity.Append("\" id=\"");
-                enity.Append(item.Id);
-                enity.Append("\">");
-                enity.Append(Environment.NewLine);
-                enity.Append("<link:definition>");
-                enity.Append(System.Security.SecurityElement.Escape(item.Definition));
-                enity.Append("</link:definition>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("<link:roleType roleURI=\"");
+                annotation.Append(item.RoleUri);
+                annotation.Append("\" id=\"");
+                annotation.Append(item.Id);
+                annotation.Append("\">");
+                annotation.Append(Environment.NewLine);
+                annotation.Append("<link:definition>");
+                annotation.Append(System.Security.SecurityElement.Escape(item.Definition));
+                annotation.Append("</link:definition>");
+                annotation.Append(Environment.NewLine);
                 foreach (var item2 in item.UsedOn)
                 {
-                    enity.Append("<link:usedOn>");
-                    enity.Append(item2);
-                    enity.Append("</link:usedOn>");
-                    enity.Append(Environment.NewLine);
+                    annotation.Append("<link:usedOn>");
+                    annotation.Append(item2);
+                    annotation.Append("</link:usedOn>");
+                    annotation.Append(Environment.NewLine);
                 }
-                enity.Append("</link:roleType>");
-                enity.Append(Environment.NewLine);
+                annotation.Append("</link:roleType>");
+                annotation.Append(Environment.NewLine);
             }
-            enity.Append("</xsd:appinfo>");
-            enity.Append(Environment.NewLine);
-            enity.Append("</xsd:annotation>");
-            enity.Append(Environment.NewLine);
-            return enity.ToString();
+            annotation.Append("</xsd:appinfo>");
+            annotation.Append(Environment.NewLine);
+            annotation.Append("</xsd:annotation>");
+            annotation.Append(Environment.NewLine);
+            return annotation.ToString();
         }
     }
 

@@ -168,7 +168,7 @@ namespace TaxonomyLoader.Render
             return lst;
         }
 
-        public static void TreeTraverse(TreeNode trn, ref List<GenNode> trgen)
+        public static void TreeTraverse(TreeNode trn, ref List<GenNode> genNodes)
         {
             if (trn.Level == 1)
             {
@@ -178,24 +178,24 @@ namespace TaxonomyLoader.Render
                 temppArc.PreferredLabel = pArc.PreferredLabel;
                 temppArc.ToHref = pArc.ToHref; // the level-1 node holds the root arc to the top concept
                 temppArc.FromHref = pArc.FromHref;
-                trgen.Add(new GenNode { PreArc = temppArc, PresentationLink = trn.Text, Dept = trn.Level, ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1) });
+                genNodes.Add(new GenNode { PreArc = temppArc, PresentationLink = trn.Text, Dept = trn.Level, ParentNode = genNodes.FindLast(g => g.Dept == trn.Level - 1) });
             }
             else
             {
-                trgen.Add(new GenNode { PreArc = ((PresentationArc)trn.Tag), PresentationLink = trn.Text, Dept = trn.Level, ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1) });
+                genNodes.Add(new GenNode { PreArc = ((PresentationArc)trn.Tag), PresentationLink = trn.Text, Dept = trn.Level, ParentNode = genNodes.FindLast(g => g.Dept == trn.Level - 1) });
             }
 
             if (trn.Nodes.Count > 0)
             {
                 foreach (TreeNode childNode in trn.Nodes)
                 {
-                    TreeTraverse(childNode, ref trgen);
+                    TreeTraverse(childNode, ref genNodes);
                 }
             }
 
         }
 
-        public static DataTable GetDatatable(List<XsdElement> lstItem, List<ExplicitMember> explMems, List<GenNode> trgen, ref Dictionary<String, DataTable> DictXsd, InstanceData idata, List<GenNode> lstgenItem, ref Dictionary<string, string> DictFoot)
+        public static DataTable GetDatatable(List<XsdElement> lstItem, List<ExplicitMember> explMems, List<GenNode> genNodes, ref Dictionary<String, DataTable> DictXsd, InstanceData idata, List<GenNode> lstgenItem, ref Dictionary<string, string> DictFoot)
         {
 
 
@@ -258,7 +258,7 @@ namespace TaxonomyLoader.Render
                     dr["Particulars"] = "";
                     try
                     {
-                        GenNode gn = trgen.Find(p1 => p1.PreArc != null && p1.PreArc.ToHref == dim);
+                        GenNode gn = genNodes.Find(p1 => p1.PreArc != null && p1.PreArc.ToHref == dim);
                         dr["Particulars"] = gn.PresentationLink + "|" + dim;
 
                         if (!DictXsd.Keys.Contains(gn.PreArc.ToHref))
@@ -282,7 +282,7 @@ namespace TaxonomyLoader.Render
                             {
                                 try
                                 {
-                                    GenNode gn = trgen.Find(p1 => p1.PreArc != null && p1.PreArc.ToHref == instc.explicitMembers[x].DomainHref);
+                                    GenNode gn = genNodes.Find(p1 => p1.PreArc != null && p1.PreArc.ToHref == instc.explicitMembers[x].DomainHref);
                                     dr[colName] = gn.PresentationLink + "|" + gn.PreArc.ToHref;
 
                                     if (!DictXsd.Keys.Contains(gn.PreArc.ToHref))

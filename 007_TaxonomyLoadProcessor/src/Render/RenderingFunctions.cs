@@ -174,7 +174,7 @@ namespace TaxonomyLoaderProcessor.Render
        
 
 
-        public static DataTable GetDatatable(List<XsdElement> lstItem, List<ExplicitMember> explMems,List<GenNode>trgen, ref Dictionary<string, DataTable> DictXsd,InstanceData idata,List<GenNode> lstgenItem,ref Dictionary<string,string>DictFoot)
+        public static DataTable GetDatatable(List<XsdElement> lstItem, List<ExplicitMember> explMems,List<GenNode>genNodes, ref Dictionary<string, DataTable> DictXsd,InstanceData idata,List<GenNode> lstgenItem,ref Dictionary<string,string>DictFoot)
         {
             DataTable dt = new DataTable("InstanseData");
             dt.Columns.Add("Particulars");
@@ -237,7 +237,7 @@ namespace TaxonomyLoaderProcessor.Render
                         drDim["Particulars"] = "";                        
                         try
                         {
-                            GenNode gn = trgen.Find(p1 => { return p1.PreArc != null && p1.PreArc.ToHref == dim; });
+                            GenNode gn = genNodes.Find(p1 => { return p1.PreArc != null && p1.PreArc.ToHref == dim; });
                             drDim["Particulars"] = gn.PresentationLink + "|" + dim;
                             if (!DictXsd.Keys.Contains(gn.PreArc.ToHref))
                             {
@@ -261,7 +261,7 @@ namespace TaxonomyLoaderProcessor.Render
                                 {
                                     try
                                     {
-                                        GenNode gn = trgen.Find(p1 =>
+                                        GenNode gn = genNodes.Find(p1 =>
                                         {
                                             return p1.PreArc != null && p1.PreArc.ToHref == insc.explicitMembers[x].DomainHref;
                                         });
@@ -498,7 +498,7 @@ namespace TaxonomyLoaderProcessor.Render
         }
 
        
-        public static void TreeTraverse(TreeNode trn, ref List<GenNode> trgen)
+        public static void TreeTraverse(TreeNode trn, ref List<GenNode> genNodes)
         {
             if (trn.Level == 1)
             {
@@ -508,22 +508,22 @@ namespace TaxonomyLoaderProcessor.Render
                 pre1.PreferredLabel = pre.PreferredLabel;
                 pre1.ToHref = pre.FromHref;
                 pre1.FromHref = pre.FromHref;
-                trgen.Add(new GenNode()
+                genNodes.Add(new GenNode()
                 {
                     PreArc = pre1,
                     PresentationLink = trn.Text,
                     Dept = trn.Level,
-                    ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1)
+                    ParentNode = genNodes.FindLast(g => g.Dept == trn.Level - 1)
                 });
             }
             else
             {
-                trgen.Add(new GenNode()
+                genNodes.Add(new GenNode()
                 {
                     PreArc = (PresentationArc)trn.Tag,
                     PresentationLink = trn.Text,
                     Dept = trn.Level,
-                    ParentNode = trgen.FindLast(g => g.Dept == trn.Level - 1)
+                    ParentNode = genNodes.FindLast(g => g.Dept == trn.Level - 1)
                 });
 
             }
@@ -531,7 +531,7 @@ namespace TaxonomyLoaderProcessor.Render
             {
                 foreach (TreeNode tr in trn.Nodes)
                 {
-                    TreeTraverse(tr, ref trgen);
+                    TreeTraverse(tr, ref genNodes);
                 }
             }
         }

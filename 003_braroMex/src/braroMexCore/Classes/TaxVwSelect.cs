@@ -64,12 +64,12 @@ namespace braroMex.braroMexCore.Classes
                     TrimNewTreeNodePrev(prevHyc, ref trn);
                     int lvl1 = 0;
                     TreeNode clon = (TreeNode)mainTree.Clone();
-                    TreeNode fndnd = FindTreeNode(ref clon, prevHyc);
-                    fndnd = fndnd.Parent.Parent;
-                    while (fndnd != null && fndnd.Tag as PresentationArc != null)
+                    TreeNode foundNode = FindTreeNode(ref clon, prevHyc);
+                    foundNode = foundNode.Parent.Parent;
+                    while (foundNode != null && foundNode.Tag as PresentationArc != null)
                     {
                         lvl1++;
-                        fndnd = fndnd.Parent;
+                        foundNode = foundNode.Parent;
                     }
                     string valStr = (mainTree.Nodes[0].Tag as PresentationArc).ToHref;
                     retVal.Add(trn);
@@ -123,12 +123,12 @@ namespace braroMex.braroMexCore.Classes
                     if (prevHyc != "")
                     {
                         TreeNode trn = (TreeNode)mainTree.Clone();
-                        TreeNode fndnd = FindTreeNode(ref trn, prevHyc);
-                        fndnd = fndnd.Parent.Parent;
-                        while (fndnd != null && fndnd.Tag as PresentationArc != null)
+                        TreeNode foundNode = FindTreeNode(ref trn, prevHyc);
+                        foundNode = foundNode.Parent.Parent;
+                        while (foundNode != null && foundNode.Tag as PresentationArc != null)
                         {
                             lvl++;
-                            fndnd = fndnd.Parent;
+                            foundNode = foundNode.Parent;
                         }
                     }
                     currAbs = Regex.Split(currAbs, "::")[0];

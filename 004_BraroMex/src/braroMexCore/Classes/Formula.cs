@@ -33,7 +33,7 @@ namespace braroMex.braroMexCore.Classes
         }
         public static List<FormulaError> GetFormulaErrorsForJava(string strpath)
         {
-            TaxonomyManaging taxMngsr = new TaxonomyManaging();
+            TaxonomyManaging txMgr = new TaxonomyManaging();
             List<FormulaError> formErrors = new List<FormulaError>();
             //Applicable to only Error and Warnings
             if (File.Exists(strpath))
@@ -76,10 +76,10 @@ namespace braroMex.braroMexCore.Classes
                                                 varval.value = e1.Attribute("reportvalue").Value;
                                                 if (strval != null)
                                                 {
-                                                    var docid = taxMngsr.GetHrefById(strval);
+                                                    var docid = txMgr.GetHrefById(strval);
                                                     if (docid != null && docid != string.Empty)
                                                     {
-                                                        string lable = taxMngsr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
+                                                        string lable = txMgr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
                                                         varval.elementLable = lable;
                                                     }
                                                     else
@@ -116,7 +116,7 @@ namespace braroMex.braroMexCore.Classes
         }
         public static List<FormulaError> GetFormulaErrors(string strpath)
         {
-            TaxonomyManaging taxMngsr = new TaxonomyManaging();
+            TaxonomyManaging txMgr = new TaxonomyManaging();
             List<FormulaError> formErrors = new List<FormulaError>();
             //Applicable to only Error and Warnings
             if (File.Exists(strpath))
@@ -164,10 +164,10 @@ namespace braroMex.braroMexCore.Classes
                                             // Label for variable
                                             if (codt != null)
                                             {
-                                                var docid = taxMngsr.GetHrefById(codt);
+                                                var docid = txMgr.GetHrefById(codt);
                                                 if (docid != null && docid != string.Empty)
                                                 {
-                                                    string lable = taxMngsr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
+                                                    string lable = txMgr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
                                                     varval.elementLable = lable;
                                                 }
                                                 else
@@ -208,10 +208,10 @@ namespace braroMex.braroMexCore.Classes
                                             varval.value = e2.Value;
                                             if (strval != null)
                                             {
-                                                var docid = taxMngsr.GetHrefById(strval);
+                                                var docid = txMgr.GetHrefById(strval);
                                                 if (docid != null && docid != string.Empty)
                                                 {
-                                                    string lable = taxMngsr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
+                                                    string lable = txMgr.GetLabelValue(docid, "http://www.xbrl.org/2003/role/label");
                                                     varval.elementLable = lable;
                                                 }
                                                 else

@@ -2239,8 +2239,8 @@ namespace braroMex.braroMexCore.Classes
             {
                 foreach (Microsoft.Office.Interop.Excel.Worksheet ws in CommonData._WORKBOOK.Sheets)
                 {
-                    SheetDetails sheptDet = new SheetDetails(ws.Name);
-                    if (sheptDet == null || !sheptDet.IsActive)
+                    SheetDetails sheetDet = new SheetDetails(ws.Name);
+                    if (sheetDet == null || !sheetDet.IsActive)
                         continue;
 
                     Startup.UnlockAllSheets(ws.Name);

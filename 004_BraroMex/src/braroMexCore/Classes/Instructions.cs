@@ -192,14 +192,14 @@ namespace braroMex.braroMexCore.Classes
                                     }
                                     if (ins.InstId == "sg-as_DisclosureOfCompleteSetOfFinancialStatementsTextBlock") //Since notes is to keep changin
                                     {
-                                        var boldst = ins.InstMsg.IndexOf("\\b") + 1;
-                                        var uness = ins.InstMsg.IndexOf("\\u");
-                                        var lbU = uness - boldst - 1;
+                                        var boldStart = ins.InstMsg.IndexOf("\\b") + 1;
+                                        var underlineStart = ins.InstMsg.IndexOf("\\u");
+                                        var lbU = underlineStart - boldStart - 1;
                                         var designS = ins.InstMsg.LastIndexOf("\\b") - 3;
                                         var designEn = ins.InstMsg.LastIndexOf("\\u") - 3;
                                         var lbE = designEn - designS - 2;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Bold = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Bold = true;
 
                                         ws.get_Range(horSt + r, Type.Missing).get_Characters(designS, lbE).Font.Underline = true;
                                         ws.get_Range(horSt + r, Type.Missing).get_Characters(designS, lbE).Font.Bold = true;
@@ -207,47 +207,47 @@ namespace braroMex.braroMexCore.Classes
                                     else if (ins.InstMsg.Contains("\\bin dollars per share.\\u"))
                                     {
 
-                                        var boldst = ins.InstMsg.IndexOf("\\b") + 1;
-                                        var uness = ins.InstMsg.IndexOf("\\u");
-                                        var lbU = uness - boldst - 1;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Bold = true;
+                                        var boldStart = ins.InstMsg.IndexOf("\\b") + 1;
+                                        var underlineStart = ins.InstMsg.IndexOf("\\u");
+                                        var lbU = underlineStart - boldStart - 1;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Bold = true;
                                     }
                                     else if (ins.InstMsg.Contains("\\bactual number of shares.\\u"))
                                     {
 
-                                        var boldst = ins.InstMsg.IndexOf("\\b") + 1;
-                                        var uness = ins.InstMsg.IndexOf("\\u");
-                                        var lbU = uness - boldst - 1;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Bold = true;
+                                        var boldStart = ins.InstMsg.IndexOf("\\b") + 1;
+                                        var underlineStart = ins.InstMsg.IndexOf("\\u");
+                                        var lbU = underlineStart - boldStart - 1;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Bold = true;
                                     }
                                     else if (ins.InstMsg.Contains("\\bagrees to the non-compliance with accounting standards\\u"))
                                     {
 
-                                        var boldst = ins.InstMsg.IndexOf("\\b") + 1;
-                                        var uness = ins.InstMsg.IndexOf("\\u");
-                                        var lbU = uness - boldst - 1;
+                                        var boldStart = ins.InstMsg.IndexOf("\\b") + 1;
+                                        var underlineStart = ins.InstMsg.IndexOf("\\u");
+                                        var lbU = underlineStart - boldStart - 1;
 
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Bold = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Bold = true;
                                     }
                                     else if (ins.InstMsg.Contains("\\b\\u"))
                                     {
-                                        var boldst = ins.InstMsg.IndexOf("\\b\\u") + 1;
-                                        var uness = ins.InstMsg.IndexOf("\\b\\u", boldst);
-                                        var lbU = uness - boldst - 1;
+                                        var boldStart = ins.InstMsg.IndexOf("\\b\\u") + 1;
+                                        var underlineStart = ins.InstMsg.IndexOf("\\b\\u", boldStart);
+                                        var lbU = underlineStart - boldStart - 1;
                                         display = display.Replace("\\b\\u", string.Empty);
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Bold = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Bold = true;
                                     }
                                     if (ins.InstMsg.Contains("\\h"))
                                     {
-                                        var boldst = display.IndexOf("\\h") + 1;
-                                        var uness = display.IndexOf("\\h", boldst);
-                                        var lbU = uness - boldst - 1;
+                                        var boldStart = display.IndexOf("\\h") + 1;
+                                        var underlineStart = display.IndexOf("\\h", boldStart);
+                                        var lbU = underlineStart - boldStart - 1;
                                         ws.get_Range(horSt + r, Type.Missing).Font.ColorIndex = 53;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldst, lbU).Font.ColorIndex = 5;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.ColorIndex = 5;
                                     }
                                     ws.Select(Type.Missing);
                                     ws.get_Range(horSt + r, Type.Missing).Select();

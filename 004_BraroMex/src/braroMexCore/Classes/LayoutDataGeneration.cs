@@ -165,7 +165,7 @@ namespace braroMex.braroMexCore.Classes
                     int coordkeytemp = 0;
                     coordkeytemp = 0;
                     PrimaryElement primElem = null;
-                    Range rngqq = null;
+                    Range cell = null;
                     for (int i = lyt.TablePlaceholder.StartRow; i <= lyt.TablePlaceholder.EndRow; i++)
                     {
                         if (!primIsHorizontal)
@@ -188,17 +188,17 @@ namespace braroMex.braroMexCore.Classes
                                 primElem = primaryItems[coordkeytemp++];
                             }
 
-                            String coltk = j.Chr();
+                            String colLetter = j.Chr();
 
-                            rngqq = ws.get_Range(coltk + i);
+                            cell = ws.get_Range(colLetter + i);
 
-                            if (Convert.ToBoolean(rngqq.EntireColumn.Hidden))
+                            if (Convert.ToBoolean(cell.EntireColumn.Hidden))
                             {
                                 continue;
                             }
                             
 
-                            object valcal = rngqq.Value2;
+                            object valcal = cell.Value2;
                             string valcal1 = valcal.ToNullString();
 
                             string horDomain = coordRow[i - lyt.TablePlaceholder.StartRow];
@@ -223,7 +223,7 @@ namespace braroMex.braroMexCore.Classes
                                 string tyDomRestrictn = string.Empty;
                                 if (lyt.IsPlaceholderHorizontal(domainPlaceHolders[ty]))
                                 {
-                                    tyDomRestrictn = ((object)ws.get_Range(coltk + domainPlaceHolders[ty].StartRow).Value2).ToNullString();
+                                    tyDomRestrictn = ((object)ws.get_Range(colLetter + domainPlaceHolders[ty].StartRow).Value2).ToNullString();
                                 }
                                 else
                                 {
@@ -265,7 +265,7 @@ namespace braroMex.braroMexCore.Classes
                                                                     " must be of type date for element";
                                                 List<ErrorElementLinks> elmntlinks = new List<ErrorElementLinks>();
                                                 ErrorElementLinks elmnt = new ErrorElementLinks();
-                                                elmnt.linkelementExcelAddr = ws.Name + ":" + coltk + i;
+                                                elmnt.linkelementExcelAddr = ws.Name + ":" + colLetter + i;
                                                 elmnt.linkelementId = primElem.ElHref.ElementId();
                                                 elmnt.linkelementLabel = tm.GetLabelValue(primElem.ElHref, primElem.LabelRole);
                                                 elmnt.linkelementVal = tyDomRestrictn;
@@ -284,7 +284,7 @@ namespace braroMex.braroMexCore.Classes
                                 {
                                     if (valcal != null)
                                     {
-                                        if (!ws.get_Range(coltk + i).Formula.ToString().StartsWith("="))
+                                        if (!ws.get_Range(colLetter + i).Formula.ToString().StartsWith("="))
                                         {
                                             ErrorsToDisplay err = new ErrorsToDisplay();
                                             err.errorId = "XBRL Error";
@@ -294,7 +294,7 @@ namespace braroMex.braroMexCore.Classes
                                                                 " can not be empty for element";
                                             List<ErrorElementLinks> elmntlinks = new List<ErrorElementLinks>();
                                             ErrorElementLinks elmnt = new ErrorElementLinks();
-                                            elmnt.linkelementExcelAddr = ws.Name + ":" + coltk + i;
+                                            elmnt.linkelementExcelAddr = ws.Name + ":" + colLetter + i;
                                             elmnt.linkelementId = primElem.ElHref.ElementId();
                                             elmnt.linkelementLabel = tm.GetLabelValue(primElem.ElHref, primElem.LabelRole);
                                             elmnt.linkelementVal = valcal.ToNullString();
@@ -316,7 +316,7 @@ namespace braroMex.braroMexCore.Classes
                             DateTime st = DateTime.MinValue;
                             if (stPlaceholder != null)
                             {
-                                dynamic val = colsStDt[coltk];
+                                dynamic val = colsStDt[colLetter];
                                 if (val != null)
                                 {
                                     String sta = val.ToString();
@@ -331,7 +331,7 @@ namespace braroMex.braroMexCore.Classes
                             DateTime en = DateTime.MinValue;
                             if (endPlaceholder != null)
                             {
-                                dynamic val = colsEndDt[coltk];
+                                dynamic val = colsEndDt[colLetter];
                                 if (val != null)
                                 {
                                     String sta = val.ToString();
@@ -386,7 +386,7 @@ namespace braroMex.braroMexCore.Classes
                             }
                             
                             mydate.CellValue = valcal1;
-                            mydate.ColName = coltk;
+                            mydate.ColName = colLetter;
                             mydate.DimensionHrefs = canenbeuseAsPrimatyHref;
 
                             if (domains != null)
@@ -411,7 +411,7 @@ namespace braroMex.braroMexCore.Classes
                             mydate.Unit = useunit;
                             mydate.Scale = usescale;
                             mydate.RowNo = i;
-                            mydate.ColName = coltk;
+                            mydate.ColName = colLetter;
                             mydate.SheetName = ws.Name;
                             retLayout.Add(mydate);
                         }

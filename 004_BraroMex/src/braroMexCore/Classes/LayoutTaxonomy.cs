@@ -299,14 +299,14 @@ namespace braroMex.braroMexCore.Classes
                             {
                                 while (findCount > 1)
                                 {
-                                    var pppel = new PrimaryElement();
-                                    pppel.Column = prel.Column;
-                                    pppel.ElHref = prel.ElHref;
-                                    pppel.IndentLevel = prel.IndentLevel;
-                                    pppel.LabelRole = prel.LabelRole;
-                                    pppel.LabelValue = prel.LabelValue;
-                                    pppel.Row = prel.Row;
-                                    lstPrel.Insert(l, pppel);
+                                    var copyEl = new PrimaryElement();
+                                    copyEl.Column = prel.Column;
+                                    copyEl.ElHref = prel.ElHref;
+                                    copyEl.IndentLevel = prel.IndentLevel;
+                                    copyEl.LabelRole = prel.LabelRole;
+                                    copyEl.LabelValue = prel.LabelValue;
+                                    copyEl.Row = prel.Row;
+                                    lstPrel.Insert(l, copyEl);
                                     findCount = findCount - 1;
                                     l += 1;
                                 }

@@ -320,14 +320,14 @@ namespace braroMex.braroMexCore.Classes
                                     exDomains = domCombinationsWithLabel;
                                     if (isForTotal)
                                     {
-                                        string dynComib = string.Empty;
+                                        string dynComb = string.Empty;
                                         foreach (var val in exDomains.Keys)                                       
                                         {
-                                            dynComib = dynComib + "0" + DomainElement.S_DimCom;
+                                            dynComb = dynComb + "0" + DomainElement.S_DimCom;
                                             exDomains[val].Add("Total");
                                         }
-                                        dynComib = dynComib.TrimEnd(DomainElement.S_DimCom.ToCharArray());
-                                        dimCom.Add(dynComib);
+                                        dynComb = dynComb.TrimEnd(DomainElement.S_DimCom.ToCharArray());
+                                        dimCom.Add(dynComb);
                                     }
                                 }
                             }

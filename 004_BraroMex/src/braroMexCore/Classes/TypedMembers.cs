@@ -1424,19 +1424,19 @@ namespace braroMex.braroMexCore.Classes
                     if (strval != string.Empty)
                     {
 
-                        foreach (TypedDimLayoutData tdlhre in lytdata)
+                        foreach (TypedDimLayoutData typedData in lytdata)
                         {
-                            if (strval == tdlhre.strDom)
+                            if (strval == typedData.strDom)
                             {
                                 if (plccompany != null)
                                 {
-                                    ws.get_Range(plccompany.StartCol + row).Value2 = tdlhre.compLabel;
+                                    ws.get_Range(plccompany.StartCol + row).Value2 = typedData.compLabel;
                                 }
 
                                 int k = 0;
                                 for (int i = ExtensionMethods.Asc(lyt.TablePlaceholder.StartCol); i <= ExtensionMethods.Asc(lyt.TablePlaceholder.EndCol); i++)
                                 {
-                                    PrimaryData pd = tdlhre.primData[k];
+                                    PrimaryData pd = typedData.primData[k];
 
                                     string strpr = ExtensionMethods.ToNullString(ws.get_Range(ExtensionMethods.Chr(i) + lyt.GetTopPrimaryRow()).Value2);
                                     if (strpr != null && pd != null)
@@ -1524,19 +1524,19 @@ namespace braroMex.braroMexCore.Classes
 
                     if (strval != string.Empty)
                     {
-                        foreach (TypedDimLayoutData tdlhre in lytdata)
+                        foreach (TypedDimLayoutData typedData in lytdata)
                         {
-                            if (strval == tdlhre.strDom)
+                            if (strval == typedData.strDom)
                             {
                                 if (plccompany != null)
                                 {
-                                    ws.get_Range(ExtensionMethods.Chr(cm) + plccompany.StartRow).Value2 = tdlhre.compLabel;
+                                    ws.get_Range(ExtensionMethods.Chr(cm) + plccompany.StartRow).Value2 = typedData.compLabel;
                                 }
 
                                 int k = 0;
                                 for (int i = lyt.TablePlaceholder.StartRow; i <= lyt.TablePlaceholder.EndRow; i++)
                                 {
-                                    PrimaryData pd = tdlhre.primData[k];
+                                    PrimaryData pd = typedData.primData[k];
 
                                     string strpr = ExtensionMethods.ToNullString(ws.get_Range(lyt.GetLeftPrimaryCol() + i).Value2);
                                     if (strpr != null && pd != null)

@@ -177,13 +177,13 @@ namespace braroMex.IXVIVEL.UI.UserControls
         private void ToolStripMenuClearRichText_Click(object sender, EventArgs e)
         {
 
-            TreeNode tesst = TreeViewListNotes.SelectedNode;
+            TreeNode selectedNode = TreeViewListNotes.SelectedNode;
             Worksheet ws = CommonData._WORKBOOK.ActiveSheet as Worksheet;
-            if (tesst == null)
+            if (selectedNode == null)
                 return;
-            if (tesst.Name == "")
+            if (selectedNode.Name == "")
                 return;
-            RowCol = tesst.Name;
+            RowCol = selectedNode.Name;
             string[] rc = RowCol.Split('-');
             FootNotesBL FootNotesBL = new FootNotesBL(false);
             bool Isdeleted = FootNotesBL.DeleteFootNote(Convert.ToInt32(rc[1]), rc[0], ref ws);
