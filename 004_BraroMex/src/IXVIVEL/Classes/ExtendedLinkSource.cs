@@ -12,8 +12,7 @@ namespace braroMex.IXVIVEL.Classes
 		{
 			get
 			{
-				string result = extendedLinkId;
-				return result;
+				return extendedLinkId;
 			}
 			set
 			{
@@ -25,8 +24,7 @@ namespace braroMex.IXVIVEL.Classes
 		{
 			get
 			{
-				string result = sheetName;
-				return result;
+				return sheetName;
 			}
 			set
 			{
@@ -38,8 +36,7 @@ namespace braroMex.IXVIVEL.Classes
 		{
 			get
 			{
-				TablesSheet result = sheetDetails;
-				return result;
+				return sheetDetails;
 			}
 			set
 			{

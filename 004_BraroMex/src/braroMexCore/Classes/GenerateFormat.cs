@@ -22,10 +22,10 @@ namespace braroMex.braroMexCore.Classes
 {
     partial class GenerateFormat
     {
-        public const double NumericMinValue = (double)-9.99999999999999E+14;
-        public const double NumericMaxValue = (double)9.99999999999999E+14;
-        public const double NumericZero = (double)0.0;
-        public const double NumericOne = (double)1.0;
+        public const double NumericMinValue = -9.99999999999999E+14;
+        public const double NumericMaxValue = 9.99999999999999E+14;
+        public const double NumericZero = 0.0;
+        public const double NumericOne = 1.0;
         public const double ToolboxImgWidth = 36.00;
         public const double ToolboxImgHeight = 36.00;
 

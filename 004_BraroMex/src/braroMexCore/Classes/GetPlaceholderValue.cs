@@ -857,8 +857,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 string strDate = cellValue.ToString();
 
-                string date = strDate;
-                return date;
+                return strDate;
             }
             return null;
         }
@@ -881,8 +880,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 string strDate = cellValue.ToString();
 
-                string date = strDate;
-                return date;
+                return strDate;
             }
             return null;
         }
@@ -1018,8 +1016,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 string strDate = cellValue.ToString();
 
-                string date = strDate;
-                return date;
+                return strDate;
             }
             return null;
         }
@@ -1063,8 +1060,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 string strDate = cellValue.ToString();
 
-                string date = strDate;
-                return date;
+                return strDate;
             }
             return null;
         }

@@ -877,10 +877,7 @@ namespace braroMex.braroMexCore.Classes
 
         public static string GetGroupDomainString()
         {
-            string strCompanyReporting = string.Empty;
-            strCompanyReporting = CommonData._APPCONFIG.NatureOfReportStandalone;
-            string groupDomainString = strCompanyReporting;
-            return groupDomainString;
+            return CommonData._APPCONFIG.NatureOfReportStandalone;
         }
 
 

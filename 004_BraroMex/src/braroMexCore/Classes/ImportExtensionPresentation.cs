@@ -234,8 +234,7 @@ namespace braroMex.braroMexCore.Classes
         public TreeNode GetPrimaryReoderedTreeNode(TreeNode trnPrim, List<PrimaryElement> lstExtPrim)
         {
             ReoderedTreeNodeRecursively(trnPrim, lstExtPrim);
-            TreeNode ret = trnPrim;
-            return ret;
+            return trnPrim;
         }
 
         void ReoderedTreeNodeRecursively(TreeNode trn, List<PrimaryElement> lstExtPrim)
