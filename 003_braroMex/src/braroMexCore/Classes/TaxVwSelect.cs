@@ -434,7 +434,7 @@ namespace braroMex.braroMexCore.Classes
             rng.Value2 = el.Title.Substring(el.Title.IndexOf("]") + 1);
             rng.Font.ColorIndex = ExcelColor2003.White;
             rng.Font.Size = 14;
-            rng.Interior.ColorIndex = 45;
+            rng.Interior.ColorIndex = ExcelColor2003.LightOrange;
             ws.get_Range("A1", "C1").EntireColumn.Select();
             ws.get_Range("A1", "C1").EntireColumn.Hidden = true;
         }

@@ -24,7 +24,7 @@ namespace braroMex.braroMexCore.Classes
             {
                 if (s.StartsWith("="))
                 {
-                    if (Convert.ToBoolean(rng.Locked) == true && (int)rng.Interior.ColorIndex == 37 && s.IndexOf("if(", StringComparison.OrdinalIgnoreCase) < 0 && !s.Contains(":") && !s.Contains("!") && !s.Contains("$"))
+                    if (Convert.ToBoolean(rng.Locked) == true && (int)rng.Interior.ColorIndex == (int)ExcelColor2003.PaleBlue && s.IndexOf("if(", StringComparison.OrdinalIgnoreCase) < 0 && !s.Contains(":") && !s.Contains("!") && !s.Contains("$"))
                     {
                         string[] arr1 = s.Split('+');
                         List<string> part2 = new List<string>();

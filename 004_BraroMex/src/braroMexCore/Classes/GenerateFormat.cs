@@ -109,7 +109,7 @@ namespace braroMex.braroMexCore.Classes
                             {
                                 if (range1.StartsWith("*")==true)
                                 {
-                                   ws.Range[p.StartCol + rowNo].get_Characters(1, 1).Font.ColorIndex = 3; // 'red
+                                   ws.Range[p.StartCol + rowNo].get_Characters(1, 1).Font.ColorIndex = ExcelColor2003.Red; // 'red
                                 }
                             }
                         }
@@ -124,7 +124,7 @@ namespace braroMex.braroMexCore.Classes
                             {
                                 if (range1.StartsWith("*") == true)
                                 {
-                                    ws.Range[colAsc.Chr() + p.StartRow].get_Characters(1, 1).Font.ColorIndex = 3; // 'red
+                                    ws.Range[colAsc.Chr() + p.StartRow].get_Characters(1, 1).Font.ColorIndex = ExcelColor2003.Red; // 'red
                                 }
                             }
                         }
@@ -426,19 +426,19 @@ namespace braroMex.braroMexCore.Classes
         {
             // white color variables
             Microsoft.Office.Interop.Excel.Range white = ws.Range[lyt.GetActualStartCol() + lyt.GetActualStartRow(), lyt.GetReferenceCol() + lyt.GetActualEndRow()];
-            white.Font.ColorIndex = 2;
+            white.Font.ColorIndex = ExcelColor2003.White;
             white.ShrinkToFit = false;
 
             white = ws.Range[lyt.GetActualStartCol() + lyt.GetActualStartRow(), lyt.GetActualEndCol() + lyt.GetReferenceRow()];
-            white.Font.ColorIndex = 2;
+            white.Font.ColorIndex = ExcelColor2003.White;
             white.ShrinkToFit = false;
 
             white = ws.Range[lyt.GetActualStartCol() + (lyt.EndRow + 1), lyt.GetActualEndCol() + lyt.GetActualEndRow()];
-            white.Font.ColorIndex = 2;
+            white.Font.ColorIndex = ExcelColor2003.White;
             white.ShrinkToFit = false;
 
             white = ws.Range[(lyt.EndCol.Asc() + 1).Chr() + lyt.GetActualStartRow(), lyt.GetActualEndCol() + lyt.GetActualEndRow()];
-            white.Font.ColorIndex = 2;
+            white.Font.ColorIndex = ExcelColor2003.White;
             white.ShrinkToFit = false;
         }
 
@@ -541,7 +541,7 @@ namespace braroMex.braroMexCore.Classes
             if (isAbs)
             {
                 oRng.Locked = true;
-                oRng.Interior.ColorIndex = 2;
+                oRng.Interior.ColorIndex = ExcelColor2003.White;
                 oRng.Borders.LineStyle = XlLineStyle.xlDot;
             }
             else
@@ -555,9 +555,9 @@ namespace braroMex.braroMexCore.Classes
                     {
                         oRng.Locked = false;
                         oRng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-                        oRng.Interior.ColorIndex = 36;
+                        oRng.Interior.ColorIndex = ExcelColor2003.LightYellow;
                         oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                        oRng.Interior.PatternColorIndex = 15;
+                        oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
 
                         oRng.NumberFormat = NumberFormat.General;
                         oRng.WrapText = true;
@@ -638,7 +638,7 @@ namespace braroMex.braroMexCore.Classes
                     oRng.HorizontalAlignment = XlHAlign.xlHAlignRight;
 
                     oRng.Interior.Pattern = XlPattern.xlPatternSolid;
-                    oRng.Interior.ColorIndex = 2;
+                    oRng.Interior.ColorIndex = ExcelColor2003.White;
 
                     double min = NumericMinValue;
                     XlDVType minMaxValidate = XlDVType.xlValidateDecimal;
@@ -697,7 +697,7 @@ namespace braroMex.braroMexCore.Classes
                     oRng.Font.Bold = false;
                     oRng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
                     oRng.Interior.Pattern = XlPattern.xlPatternSolid;
-                    oRng.Interior.ColorIndex = 2;
+                    oRng.Interior.ColorIndex = ExcelColor2003.White;
                     oRng.Validation.Add(XlDVType.xlValidateDecimal, XlDVAlertStyle.xlValidAlertStop, 
                         XlFormatConditionOperator.xlBetween, "1900", "2050");
 
@@ -725,9 +725,9 @@ namespace braroMex.braroMexCore.Classes
                     oRng.Font.Bold = false;
                     if (dataType == "http://www.xbrl.org/dtr/type/non-numeric:textBlockItemType" || dataType == "http://www.xbrl.org/dtr/type/non-numeric:xmlItemType" || dataType == "http://www.xbrl.org/dtr/type/non-numeric:xmlNodesItemType")
                     {
-                        oRng.Interior.ColorIndex = 2;
+                        oRng.Interior.ColorIndex = ExcelColor2003.White;
                         oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                        oRng.Interior.PatternColorIndex = 15;
+                        oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
                         oRng.Value2 = "Add Text Block";
                         oRng.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                         oRng.VerticalAlignment = XlVAlign.xlVAlignCenter;
@@ -739,9 +739,9 @@ namespace braroMex.braroMexCore.Classes
                         {
                             oRng.Locked = false;
                             oRng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-                            oRng.Interior.ColorIndex = 36;
+                            oRng.Interior.ColorIndex = ExcelColor2003.LightYellow;
                             oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                            oRng.Interior.PatternColorIndex = 15;
+                            oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
 
                             oRng.NumberFormat = NumberFormat.General;
                             oRng.WrapText = true;
@@ -771,9 +771,9 @@ namespace braroMex.braroMexCore.Classes
                         {
                             oRng.Locked = false;
                             oRng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-                            oRng.Interior.ColorIndex = 36;
+                            oRng.Interior.ColorIndex = ExcelColor2003.LightYellow;
                             oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                            oRng.Interior.PatternColorIndex = 15;
+                            oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
 
                             oRng.NumberFormat = NumberFormat.General;
                             oRng.WrapText = true;
@@ -805,9 +805,9 @@ namespace braroMex.braroMexCore.Classes
                         }
                         else
                         {
-                            oRng.Interior.ColorIndex = 2;
+                            oRng.Interior.ColorIndex = ExcelColor2003.White;
                             oRng.Interior.Pattern = XlPattern.xlPatternLightUp;
-                            oRng.Interior.PatternColorIndex = 15;
+                            oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
                         }
                     }
 
@@ -891,9 +891,9 @@ namespace braroMex.braroMexCore.Classes
                     oRng.Locked = false;
 
                     oRng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-                    oRng.Interior.ColorIndex = 36;
+                    oRng.Interior.ColorIndex = ExcelColor2003.LightYellow;
                     oRng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                    oRng.Interior.PatternColorIndex = 15;
+                    oRng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
 
                     oRng.NumberFormat = NumberFormat.General;
                     oRng.WrapText = true;
@@ -1573,7 +1573,7 @@ namespace braroMex.braroMexCore.Classes
             osheet.TextFrame.Orientation = MsoTextOrientation.msoTextOrientationHorizontal;
             osheet.TextFrame.VerticalAlignment =XlVAlign.xlVAlignCenter;
             osheet.TextFrame.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-            osheet.TextFrame.Characters().Font.ColorIndex = 2;
+            osheet.TextFrame.Characters().Font.ColorIndex = ExcelColor2003.White;
             if (title.Length < 80)
             {
                 osheet.TextFrame.Characters().Font.Size = 14;
@@ -1626,7 +1626,7 @@ namespace braroMex.braroMexCore.Classes
             osheet.TextFrame.Orientation = MsoTextOrientation.msoTextOrientationHorizontal;
             osheet.TextFrame.VerticalAlignment = XlVAlign.xlVAlignCenter;
             osheet.TextFrame.HorizontalAlignment = XlHAlign.xlHAlignLeft;
-            osheet.TextFrame.Characters().Font.ColorIndex = 2;
+            osheet.TextFrame.Characters().Font.ColorIndex = ExcelColor2003.White;
 
             if (title.Length < 80)
             {
@@ -1676,7 +1676,7 @@ namespace braroMex.braroMexCore.Classes
 
                         Microsoft.Office.Interop.Excel.Range opt1 = ws.get_Range((lyt.TablePlaceholder.StartCol.Asc() + 1).Chr() + 3, null);
                         opt1.Value2 = "Click on edit to open scoping question and make changes to the filing information.";
-                        opt1.Font.ColorIndex = 3;
+                        opt1.Font.ColorIndex = ExcelColor2003.Red;
                     }
                 }
                 else
@@ -1694,7 +1694,7 @@ namespace braroMex.braroMexCore.Classes
 
                                 Microsoft.Office.Interop.Excel.Range opt1 = ws.get_Range((lyt.TablePlaceholder.StartCol.Asc() + 1).Chr() + (lyt.GetActualStartRow() - 1), null);
                                 opt1.Value2 = "Click on edit to open scoping question and make changes to the filing information.";
-                                opt1.Font.ColorIndex = 3;
+                                opt1.Font.ColorIndex = ExcelColor2003.Red;
                             }
 
                             if ((i - 1) == 0)
@@ -2037,8 +2037,8 @@ namespace braroMex.braroMexCore.Classes
                 }
                 if (oShape != null)
                 {
-                    oShape.Height = 36.00f;
-                    oShape.Width = 36.00f;
+                    oShape.Height = (float)ToolboxImgHeight;
+                    oShape.Width = (float)ToolboxImgWidth;
                 }
             }
             catch
@@ -2094,8 +2094,8 @@ namespace braroMex.braroMexCore.Classes
                 }
                 if (oShape != null)
                 {
-                    oShape.Height = 36.00f;
-                    oShape.Width = 36.00f;
+                    oShape.Height = (float)ToolboxImgHeight;
+                    oShape.Width = (float)ToolboxImgWidth;
                 }
             }
             catch
@@ -2124,8 +2124,8 @@ namespace braroMex.braroMexCore.Classes
                 }
                 if (oShape != null)
                 {
-                    oShape.Height = 36.00f;
-                    oShape.Width = 36.00f;
+                    oShape.Height = (float)ToolboxImgHeight;
+                    oShape.Width = (float)ToolboxImgWidth;
                 }
             }
             catch
@@ -2160,8 +2160,8 @@ namespace braroMex.braroMexCore.Classes
                 }
                 if (oShape != null)
                 {
-                    oShape.Height = 36.00f;
-                    oShape.Width = 36.00f;
+                    oShape.Height = (float)ToolboxImgHeight;
+                    oShape.Width = (float)ToolboxImgWidth;
                 }
             }
             catch

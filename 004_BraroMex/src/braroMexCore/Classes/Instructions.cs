@@ -160,8 +160,8 @@ namespace braroMex.braroMexCore.Classes
                                         ws.get_Range("D" + dr, Type.Missing).Value2 = display;
                                     }
                                     ws.get_Range("D" + dr, Type.Missing).Interior.Pattern = Excel.XlPattern.xlPatternSolid;
-                                    ws.get_Range("D" + dr, Type.Missing).Interior.ColorIndex = 2;
-                                    ws.get_Range("D" + dr, Type.Missing).Font.ColorIndex = 53;
+                                    ws.get_Range("D" + dr, Type.Missing).Interior.ColorIndex = ExcelColor2003.White;
+                                    ws.get_Range("D" + dr, Type.Missing).Font.ColorIndex = ExcelColor2003.Brown;
                                     ws.get_Range("D" + dr, Type.Missing).Font.Bold = true;
                                     ws.get_Range("D" + dr, Type.Missing).ShrinkToFit = false;
                                 }
@@ -175,7 +175,7 @@ namespace braroMex.braroMexCore.Classes
                                     var horzSt = Convert.ToInt32(Layout.TablePlaceholder.EndCol.Asc()) + 3;
                                     var horSt = horzSt.Chr();
                                     var display = ins.InstMsg;
-                                    ws.get_Range(horSt + r, Type.Missing).Font.ColorIndex = 53; // to be uniform for the font colour, however might be subject to changes depending on the brief.
+                                    ws.get_Range(horSt + r, Type.Missing).Font.ColorIndex = ExcelColor2003.Brown; // to be uniform for the font colour, however might be subject to changes depending on the brief.
                                     string displayMsg = ins.InstMsg;
                                     displayMsg = displayMsg.Replace("\\ball\\u", "all");
                                     displayMsg = displayMsg.Replace("\\bin dollars per share.\\u", "in dollars per share.");
@@ -245,15 +245,15 @@ namespace braroMex.braroMexCore.Classes
                                         var boldStart = display.IndexOf("\\h") + 1;
                                         var underlineStart = display.IndexOf("\\h", boldStart);
                                         var lbU = underlineStart - boldStart - 1;
-                                        ws.get_Range(horSt + r, Type.Missing).Font.ColorIndex = 53;
+                                        ws.get_Range(horSt + r, Type.Missing).Font.ColorIndex = ExcelColor2003.Brown;
                                         ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.Underline = true;
-                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.ColorIndex = 5;
+                                        ws.get_Range(horSt + r, Type.Missing).get_Characters(boldStart, lbU).Font.ColorIndex = ExcelColor2003.Blue;
                                     }
                                     ws.Select(Type.Missing);
                                     ws.get_Range(horSt + r, Type.Missing).Select();
                                     ws.get_Range(horSt + r, Type.Missing).WrapText = true;
                                     ws.get_Range(horSt + r, Type.Missing).Interior.Pattern = Excel.XlPattern.xlPatternSolid;
-                                    ws.get_Range(horSt + r, Type.Missing).Interior.ColorIndex = 2;
+                                    ws.get_Range(horSt + r, Type.Missing).Interior.ColorIndex = ExcelColor2003.White;
                                     if (taxonomyUsed.Contains("sg-fsh"))
                                     {
                                         ws.get_Range(horSt + r, Type.Missing).EntireColumn.ColumnWidth = 35;
@@ -316,8 +316,8 @@ namespace braroMex.braroMexCore.Classes
                                     ws.get_Range("D" + dr, Type.Missing).Value2 = display;
                                 }
                                 ws.get_Range("D" + dr, Type.Missing).Interior.Pattern = Excel.XlPattern.xlPatternSolid;
-                                ws.get_Range("D" + dr, Type.Missing).Interior.ColorIndex = 2;
-                                ws.get_Range("D" + dr, Type.Missing).Font.ColorIndex = 53;
+                                ws.get_Range("D" + dr, Type.Missing).Interior.ColorIndex = ExcelColor2003.White;
+                                ws.get_Range("D" + dr, Type.Missing).Font.ColorIndex = ExcelColor2003.Brown;
                                 ws.get_Range("D" + dr, Type.Missing).Font.Bold = true;
                                 ws.get_Range("D" + dr, Type.Missing).ShrinkToFit = false;
                             }

@@ -334,7 +334,7 @@ namespace braroMex.braroMexCore.Classes
                 if (tc1.TableFormat == "Abstract")
                 {
                     rng.Locked = true;
-                    rng.Interior.ColorIndex = 2;
+                    rng.Interior.ColorIndex = ExcelColor2003.White;
                     rng.Interior.Pattern = XlPattern.xlPatternGray8;
                 }
                 else if (tc1.TableFormat == "Date")
@@ -349,7 +349,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         rng.HorizontalAlignment = XlHAlign.xlHAlignLeft;
                     }
-                    rng.Interior.ColorIndex = 2;
+                    rng.Interior.ColorIndex = ExcelColor2003.White;
 
                 }
                 else if (tc1.TableFormat == "Decimal" || tc1.TableFormat == "Percentage")
@@ -372,7 +372,7 @@ namespace braroMex.braroMexCore.Classes
                     {
                         rng.HorizontalAlignment = XlHAlign.xlHAlignRight;
                     }
-                    rng.Interior.ColorIndex = 2;
+                    rng.Interior.ColorIndex = ExcelColor2003.White;
 
                     rng.Validation.Add(XlDVType.xlValidateDecimal, XlDVAlertStyle.xlValidAlertStop, XlFormatConditionOperator.xlBetween, "-999999999999999", "999999999999999");
                     rng.Validation.IgnoreBlank = true;
@@ -395,17 +395,17 @@ namespace braroMex.braroMexCore.Classes
                     rng.NumberFormat = "General";
                     rng.WrapText = true;
                     rng.HorizontalAlignment = LngLbl.GetHorizontalAlignmentForLanguage(XlHAlign.xlHAlignLeft);
-                    rng.Interior.ColorIndex = 2;
+                    rng.Interior.ColorIndex = ExcelColor2003.White;
                     rng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                    rng.Interior.PatternColorIndex = 15;
+                    rng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
                 }
                 else if (tc1.TableFormat == "List")
                 {
                     rng.Locked = false;
                     rng.HorizontalAlignment = LngLbl.GetHorizontalAlignmentForLanguage(XlHAlign.xlHAlignLeft);
-                    rng.Interior.ColorIndex = 36;
+                    rng.Interior.ColorIndex = ExcelColor2003.LightYellow;
                     rng.Interior.Pattern = XlPattern.xlPatternLightHorizontal;
-                    rng.Interior.PatternColorIndex = 15;
+                    rng.Interior.PatternColorIndex = ExcelColor2003.Gray25;
                     rng.NumberFormat = "General";
                     rng.WrapText = true;
 
@@ -435,7 +435,7 @@ namespace braroMex.braroMexCore.Classes
                         rng.Value2 = String.Join("+", formulaTerms);
                     }
                     rng.Locked = true;
-                    rng.Interior.ColorIndex = 37;
+                    rng.Interior.ColorIndex = ExcelColor2003.PaleBlue;
                 }
                 rng.Borders.LineStyle = XlLineStyle.xlContinuous;
             }

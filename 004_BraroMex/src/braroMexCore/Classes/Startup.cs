@@ -109,7 +109,7 @@ namespace braroMex.braroMexCore.Classes
 
             ws.get_Range("A2", "C2").Merge(true);
             ws.get_Range("A2", "C2").Borders.LineStyle = XlLineStyle.xlContinuous;
-            ws.get_Range("A2", Type.Missing).Font.ColorIndex = 2;
+            ws.get_Range("A2", Type.Missing).Font.ColorIndex = ExcelColor2003.White;
             ws.get_Range("A2", Type.Missing).Interior.Color = ColorTranslator.ToOle(Color.FromArgb(150, 150, 150));
             ws.get_Range("A2", Type.Missing).Value2 = "Content Page";
             ws.get_Range("A2", Type.Missing).Font.Size = 18;
@@ -124,9 +124,9 @@ namespace braroMex.braroMexCore.Classes
 
             ws.get_Range("C" + rows, "C" + rows).Locked = false;
             ws.get_Range("C" + rows, "C" + rows).HorizontalAlignment = XlHAlign.xlHAlignLeft;
-            ws.get_Range("C" + rows, "C" + rows).Interior.ColorIndex = 15;
+            ws.get_Range("C" + rows, "C" + rows).Interior.ColorIndex = ExcelColor2003.Gray25;
             ws.get_Range("C" + rows, "C" + rows).Value2 = "Remarks (not saved in XBRL)";
-            ws.get_Range("C" + rows, "C" + rows).Font.ColorIndex = 1;
+            ws.get_Range("C" + rows, "C" + rows).Font.ColorIndex = ExcelColor2003.Black;
             ws.get_Range("C" + rows, "C" + rows).Borders.LineStyle = XlLineStyle.xlDot;
             ws.get_Range("C" + rows, "C" + rows).ColumnWidth = 30;
             ws.get_Range("C" + rows, "C" + rows).WrapText = true;
@@ -138,8 +138,8 @@ namespace braroMex.braroMexCore.Classes
 
                 Range cell = ws.get_Range("B" + rows, Type.Missing);
                 ws.get_Range("B" + rows, Type.Missing).Value2 = group;
-                ws.get_Range("B" + rows, Type.Missing).Interior.ColorIndex = 15;
-                ws.get_Range("B" + rows, Type.Missing).Font.ColorIndex = 1;
+                ws.get_Range("B" + rows, Type.Missing).Interior.ColorIndex = ExcelColor2003.Gray25;
+                ws.get_Range("B" + rows, Type.Missing).Font.ColorIndex = ExcelColor2003.Black;
                 ws.get_Range("B" + rows, Type.Missing).Borders.LineStyle = XlLineStyle.xlDot;
 
 
@@ -151,7 +151,7 @@ namespace braroMex.braroMexCore.Classes
                 {
                     cell = ws.get_Range("B" + rows, Type.Missing);
                     ws.get_Range("B" + rows, Type.Missing).Value2 = sheet.LinkName;
-                    ws.get_Range("B" + rows, Type.Missing).Font.ColorIndex = 5;
+                    ws.get_Range("B" + rows, Type.Missing).Font.ColorIndex = ExcelColor2003.Blue;
                     ws.get_Range("B" + rows, Type.Missing).Borders.LineStyle = XlLineStyle.xlDot;
                     cell.Select();
                     ws.get_Range("B" + rows, Type.Missing).Font.Underline = XlUnderlineStyle.xlUnderlineStyleNone;
