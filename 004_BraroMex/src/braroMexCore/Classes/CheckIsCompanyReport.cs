@@ -70,9 +70,9 @@ namespace braroMex.braroMexCore.Classes
 
                             string ElementCellAddress = null;
                             if (IsPrimRangeHoriz)
-                                ElementCellAddress = leftCol + curcellValue;
-                            else
                                 ElementCellAddress = curcellValue.Chr() + topRow;
+                            else
+                                ElementCellAddress = leftCol + curcellValue;
 
                             lytels.Add(new LayoutElement { WorksheetName = shtdetails.SheetName, ElementId = prm.ElHref.ElementId(), ElementCellAddress = ElementCellAddress });
                             curcellValue = curcellValue + 1;
