@@ -42,6 +42,10 @@ namespace braroMex.braroMexCore.Classes
                             if (chkEle.ThenElement.Contains("("))
                             {
                                 strifEle = ProcessElementValue(chkEle.ThenElement, false, insd);
+                                brl.RuleType = "CheckElement";
+                                brl.IfelementId = chkEle.IfElement.Split('(')[0];
+                                brl.ThenelementId = chkEle.ThenElement.Split('(')[0];
+                                brl.ruleResult = chkEle.ThenConstant.Split('|').Any(thenVal => IsValueCompare(chkEle.ThenOperator, strifEle, thenVal));
                             }
                         }
                     }
