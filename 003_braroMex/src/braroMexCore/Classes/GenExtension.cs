@@ -317,7 +317,7 @@ namespace braroMex.braroMexCore.Classes
 					tempPrLinks.Add(curPrLink);
 				}
 			}
-			catch { }
+			catch { throw; }
 		}
 
 		List<PresentationArc> CreatePresentationArcs(List<PrimaryElement> AllPrimEls)
