@@ -304,8 +304,9 @@ namespace braroMex.braroMexCore.Classes
                 rgRow.EntireRow.RowHeight = 30;
                 Startup.LockAllSheets(newWS.Name);
             }
-            catch 
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             objStartup.Protect();
         }
