@@ -63,5 +63,26 @@ namespace braroMex.Tests
                 CommonData._APPCONFIG = appConfig;
             }
         }
+
+        [Fact]
+        public void ABalanceSheetItemWithoutItsTypeRemovesNoStatement()
+        {
+            const string classified = "http://example.com/tiny/role/BalanceSheet", liquidity = "http://example.com/tiny/role/LiquidityBalanceSheet";
+            TaxonomyTableXMLPath links = new TaxonomyTableXMLPath
+            {
+                Version = "SFRS 2024",
+                AllExtendedLink = new List<Item> { new Item { value = classified }, new Item { value = liquidity } },
+                BalancesheetItem = { new BalancesheetItem { value = liquidity }, new BalancesheetItem { typeOfFinancialStatement = "1", value = classified } }
+            };
+            DataStructure.CustomConfigureAppObject = new CustomConfigureApp
+            {
+                MappingTaxonomy = new MappingTaxonomy { TaxonomyNames = new List<TaxonomyName> { new TaxonomyName { name = "SFRS", TaxonomyTableXMLPath = links } } }
+            };
+            List<string> sheetsToRemove = new List<string>();
+
+            ActionScopingQuestion.SetMinimumExtendedLinksListCommon(null, null, null, null, "1", null, ref sheetsToRemove, "SFRS 2024", "SFRS");
+
+            Assert.DoesNotContain(classified, sheetsToRemove);
+        }
     }
 }

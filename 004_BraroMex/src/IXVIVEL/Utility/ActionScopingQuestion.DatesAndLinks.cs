@@ -478,8 +478,10 @@ namespace braroMex.IXVIVEL.Utility
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    ApplicationLog.WriteLog(ex);
+                    return;
                 }
 
                 MandatoryExtendedlinkAsPerScopingQuestion.Find(file => file.Contains("dei_BusinessTag"));
