@@ -137,7 +137,7 @@ namespace braroMex.IXVIVEL.Utility
                     }
                 }
             }
-            return false;
+            return dataInserted;
         }
 
         /// <summary>
