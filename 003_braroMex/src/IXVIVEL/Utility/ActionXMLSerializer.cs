@@ -19,6 +19,7 @@ namespace braroMex.IXVIVEL.Utility
             }
             catch (Exception )
             {
+                throw;
             }
         }
 
