@@ -127,6 +127,28 @@ namespace braroMex.Tests
             }
         }
 
+        [Fact]
+        public void AWorkbookWhoseProjectSettingsLackAnEntryStartsWithTheOthers()
+        {
+            Dictionary<string, object> got = AddInDomain.Run(StartWithoutPackageVersion);
+
+            Assert.Equal("Package", got["ProjectMode"]);
+        }
+
+        /// <summary>
+        /// In the add-in's domain: a new workbook whose project settings (MainSheet!B23) lack their PackageVersion entry, started
+        /// </summary>
+        private static void StartWithoutPackageVersion()
+        {
+            Excel.Workbook wb = AddInDomain.NewWorkbook();
+            Excel.Range settings = ((Excel.Worksheet)wb.Sheets["MainSheet"]).get_Range("B23", Type.Missing);
+            XDocument config = XDocument.Parse(Convert.ToString(settings.Value2));
+            config.Root.Elements("add").Single(e => e.Attribute("key").Value == "PackageVersion").Remove();
+            settings.Value2 = config.ToString();
+            AddInDomain.Start(wb);
+            AppDomain.CurrentDomain.SetData("got", new Dictionary<string, object> { { "ProjectMode", CommonData._PROJECTCONFIG.ProjectMode } });
+        }
+
         /// <summary>
         /// Keeps each scoping question's default answer (a list question's first item; the prior period, which has none, the year
         /// 2023) in the workbook, as the scoping screen keeps the answers it is given

@@ -45,37 +45,37 @@ namespace braroMex.braroMexCore.Classes
 
                 if (resultSet != null)
                 {
-                    PackageName = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "PackageName").Attribute("value").Value;
+                    PackageName = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "PackageName")?.Attribute("value").Value;
 
-                    PackageDescription = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "PackageDescription").Attribute("value").Value;
+                    PackageDescription = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "PackageDescription")?.Attribute("value").Value;
 
-                    PackageAuthor = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "PackageAuthor").Attribute("value").Value;
+                    PackageAuthor = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "PackageAuthor")?.Attribute("value").Value;
 
-                    CreatedOn = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "CreatedOn").Attribute("value").Value;
+                    CreatedOn = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "CreatedOn")?.Attribute("value").Value;
 
-                    PackageVersion = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "PackageVersion").Attribute("value").Value;
+                    PackageVersion = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "PackageVersion")?.Attribute("value").Value;
 
                     if(!string.IsNullOrEmpty(((object)((Excel.Worksheet)CommonData._WORKBOOK.Worksheets["MainSheet"]).get_Range("X1", Type.Missing).Value2).ToNullString()))
-                       SecurityCode = CommonData.ConvertToSecureString(EncryptDecrypt.Decrypt(resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "SecurityCode").Attribute("value").Value));
+                       SecurityCode = CommonData.ConvertToSecureString(EncryptDecrypt.Decrypt(resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "SecurityCode")?.Attribute("value").Value));
                     else
                        SecurityCode = CommonData.ConvertToSecureString("123");
                     
                     
-                    TaxonomyPath = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "TaxonomyPath").Attribute("value").Value;
+                    TaxonomyPath = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "TaxonomyPath")?.Attribute("value").Value;
 
-                    PublishPath = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "PublishPath").Attribute("value").Value;
+                    PublishPath = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "PublishPath")?.Attribute("value").Value;
 
-                    Culture = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "Culture").Attribute("value").Value;
+                    Culture = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "Culture")?.Attribute("value").Value;
 
-                    Scheme = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "Scheme").Attribute("value").Value;
+                    Scheme = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "Scheme")?.Attribute("value").Value;
 
-                    ProjectMode = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "ProjectMode").Attribute("value").Value;
+                    ProjectMode = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "ProjectMode")?.Attribute("value").Value;
 
-                    StartupSheet = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "StartupSheet").Attribute("value").Value;
+                    StartupSheet = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "StartupSheet")?.Attribute("value").Value;
 
-                    VersionNo = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "VersionNo").Attribute("value").Value;
+                    VersionNo = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "VersionNo")?.Attribute("value").Value;
 
-                    IsTriggered = resultSet.Root.Elements("add").First(p => p.Attribute("key").Value == "IsTriggered").Attribute("value").Value;
+                    IsTriggered = resultSet.Root.Elements("add").FirstOrDefault(p => p.Attribute("key").Value == "IsTriggered")?.Attribute("value").Value;
                 }
                 else
                 {
