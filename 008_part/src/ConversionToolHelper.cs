@@ -172,7 +172,7 @@ namespace WordDocXTool
 
             }
 
-            foreach (Process p in procList.Where((item)=>item.ProcessName.ToLower().IndexOf("excel")>=0))
+            foreach (Process p in procList.Where((item)=>item.ProcessName.ToLower().IndexOf("excel")>=0 && item.MainWindowHandle == IntPtr.Zero))
             {
                 try
                 {
