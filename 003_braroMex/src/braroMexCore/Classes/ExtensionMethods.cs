@@ -225,6 +225,13 @@ namespace braroMex.braroMexCore.Classes
                         i = i + 1;
                     }
                 }
+                else
+                {
+                    foreach (Microsoft.Office.Interop.Excel.Range cell in oRng.Cells)
+                    {
+                        cell.AddComment(cmt);
+                    }
+                }
             }
 
         }
@@ -250,6 +257,11 @@ namespace braroMex.braroMexCore.Classes
                 else
                 {
                     if (oRng.Columns.Count == 1)
+                    {
+                        rngLoop = oRng.Worksheet.Range[ExtensionMethods.Chr(oRng.Column) + oRng.Row, ExtensionMethods.Chr(oRng.Column) + oRng.Row];
+                        cmtStr = CommonData._WORKBOOK.Application.WorksheetFunction.Clean(rngLoop.Comment.Text());
+                    }
+                    else
                     {
                         rngLoop = oRng.Worksheet.Range[ExtensionMethods.Chr(oRng.Column) + oRng.Row, ExtensionMethods.Chr(oRng.Column) + oRng.Row];
                         cmtStr = CommonData._WORKBOOK.Application.WorksheetFunction.Clean(rngLoop.Comment.Text());
