@@ -71,6 +71,8 @@ namespace TaxonomyLoader.Render
         void _bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             dt2 = DateTime.Now;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
             Debug.Print("Taxonomy loaded in " + Math.Round(TimeSpan.FromTicks(dt2.Ticks - dt1.Ticks).TotalSeconds) + " seconds");
         }
 

@@ -85,6 +85,8 @@ namespace TaxonomyLoaderProcessor.Render
         void _bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             dt2 = DateTime.Now;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message);
         }
 
         private class DoTaxonomyWorkArgs
